@@ -1,0 +1,49 @@
+using System.Net;
+using uLink;
+
+namespace uLobby 
+{
+    /// <summary>
+    /// Identity of one participant: its role, network endpoint and player number.
+    /// </summary>
+    public class LobbyPeer 
+    {
+        private LobbyPeerType _type;
+        private IPEndPoint _endpoint;
+        private uint _player;
+
+        /// <summary>
+        /// Setters are private, and in this class only the constructor assigns them.
+        /// </summary>
+        public LobbyPeerType type
+        {
+            get { return _type; }
+            private set { _type = value; }
+        }
+        public IPEndPoint endpoint
+        {
+            get { return _endpoint; }
+            private set { _endpoint = value; }
+        }
+        /// <summary>
+        /// Write-only property. The player number can be read only through _player.
+        /// </summary>
+        private uint player
+        {
+            set { _player = value; }
+        }
+        /// <summary>
+        /// The constructor is internal, so only this assembly can create peers.
+        /// </summary>
+        internal LobbyPeer(LobbyPeerType type, uint player, IPEndPoint endpoint) 
+        {
+            this.type = type;
+            this.endpoint = endpoint;
+            this.player = player;
+        }
+
+        internal static void RegisterMessages() { }
+
+        static void WriteLobbyPeer(BitStream stream, object value, object[] codecOptions) { }
+     }
+}

@@ -1,0 +1,29 @@
+using System.Collections.Generic;
+
+namespace uLobby
+{
+	/// <summary>
+	/// Friend list.
+	/// </summary>
+	public class FriendList
+	{
+		/// <summary>
+		/// Both lists start out empty, so a new owner has no friends and no pending invitations.
+		/// </summary>
+		internal FriendList(Account account)
+		{
+			this.owner     = account;
+			this.friends     = new List<FriendInfo>();
+			this.invitations = new List<FriendInvitation>();
+		}
+
+
+		private List<FriendInfo>       friends;
+		private List<FriendInvitation> invitations;
+		private Account owner;
+		private void OnAccountUpdated(Account value)
+		{
+			this.owner = value;
+		}
+	}
+}

@@ -1,0 +1,157 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>
+/// Kill, skill and win counters at three scopes (global, achievement and match), plus XP and gold
+/// rewards.
+/// </summary>
+public class AIStats : MonoBehaviour
+{
+	/// <summary>
+	/// Public entry for resetting per-match state at the start of a match.
+	/// </summary>
+	public void OnStartMatch()
+	{
+	}
+	
+	void Start()
+	{
+	}
+	
+	public void SetMatchWin(int layer)
+	{
+	}
+	
+	public void SetSkillCast(int skill)
+	{
+	}
+	/// <summary>
+	/// XP and gold are passed separately, so a caller can grant one without the other by passing 0.
+	/// </summary>
+	public void SetBonus(GameObject go, float xpBonus, float goldBonus)
+	{
+	}
+	
+	public void SetDeadMinion(GameObject go)
+	{
+	}
+	
+	public void SetDeadHero(GameObject go)
+	{
+	}
+	
+	public void SetDeadTower(GameObject go)
+	{
+	}
+
+	void Update()
+	{
+	}
+
+	void SubTimer()
+	{
+	}
+
+	public void SetLevels()
+	{
+	}
+
+	/// <summary>
+	/// Heroes are fixed-size arrays; towers and minions are Lists, so their counts can change
+	/// during a match.
+	/// </summary>
+	public AttributesController[]			redHeros;
+	public AttributesController[]			blueHeros;
+	
+	public List<AttributesController>		redTowers;
+	public List<AttributesController>		blueTowers;
+	
+	public AttributesController				redNexus;
+	public AttributesController				blueNexus;
+
+	/// <summary>
+	/// Minions are tracked per side and per lane, with lanes A and B.
+	/// </summary>
+	public List<AttributesController>		redMinionsInLaneA;
+	public List<AttributesController>		redMinionsInLaneB;
+
+	public List<AttributesController>		blueMinionsInLaneA;
+	public List<AttributesController>		blueMinionsInLaneB;
+
+	private int								redSideLayer;
+	private int								blueSideLayer;
+	private int								mortoLayer;
+	private int								redStructuresLayer;
+	private int								blueStructuresLayer;
+	/// <summary>
+	/// The global and achievement scopes count only red deaths. The match scope also counts blue
+	/// hero and tower deaths.
+	/// </summary>
+	private int								maxValue;
+	/// <summary>
+	/// Rewards per kill type, set in the Inspector.
+	/// </summary>
+	public float							xpPerMinion;
+	public float							goldPerMinion;
+	public float							xpPerTower;
+	public float							goldPerTower;
+	public float							xpPerHero;
+	public float							goldPerHero;
+	public float							premiumBonusXp;
+	public float							goldDominance;
+	public float							goldInvincibility;
+	public float							goldKillingSpree;
+	public float							goldSpeedrun;
+	private int								totalSpecificHeroKilll;
+	public int								crystalBonus;
+	private int								tmpBlueKillingSpree;
+	private int								blueKillingSpree;
+
+	private int								globalDeadRedMinion;
+	private int								globalDeadRedHero;
+	private int								globalDeadRedTower;
+	/// <summary>
+	/// Indexed by the int passed to SetSkillCast; the array lengths must cover every value passed
+	/// there.
+	/// </summary>
+	private int[]							globalSkillCast;
+	private int								achievementDeadRedMinion;
+	private int								achievementDeadRedHero;
+	private int								achievementDeadRedTower;
+	private int[]							achievementSkillCast;
+	private int								matchDeadRedMinion;
+	private int								matchDeadRedHero;
+	private int								matchDeadBlueHero;
+	private int								matchDeadRedTower;
+	private int								matchDeadBlueTower;
+	private int[]							matchSkillCast;
+
+	/// <summary>
+	/// Win counters follow the same global, achievement and match split as the kill counters.
+	/// </summary>
+	private int								globalMatchWins;
+	private int								achievementMatchWins;
+	private bool							winThisMatch;
+	private float							timeMatch;
+	/// <summary>
+	/// Public and serialized, so the value in the scene overrides any default set in code.
+	/// </summary>
+	public float							timeToBonus;
+	private int								random;
+	public	int								matchTimer;
+	private int								timeCount;
+	private float							redSourceLevelUpTime;
+	private float							redTowerLevelUpTime;
+	private float							redMinionLevelUpTime;
+	private float							redHeroesLevelUpTime;
+	/// <summary>
+	/// Inspector reference; it stays null unless assigned in the scene.
+	/// </summary>
+	public	BtnStoreGlowEffect				glowEffect;
+	
+	//Track if the player is out of attack range
+	private bool							bOutOfAttackWarn = false;
+	
+	private Analytics analytics;
+	private AttributesController			tempAttr;
+}

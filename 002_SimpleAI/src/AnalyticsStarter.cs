@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class AnalyticsStarter : MonoBehaviour 
+{
+	void Start () 
+	{
+	}
+	
+	void Update () 
+	{
+	}
+}

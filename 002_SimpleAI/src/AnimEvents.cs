@@ -1,0 +1,22 @@
+using UnityEngine;
+
+public class AnimEvents : MonoBehaviour 
+{
+
+	void Start () {
+	}
+
+	/// <summary>
+	/// Animation events find receivers by method name on the same GameObject. A rename stops any
+	/// clip event aimed at it without an error.
+	/// </summary>
+	void SkillPass1(int i)
+	{
+	}
+	
+	void SkillPass2(int i)
+	{
+	}
+	
+	SkillController skillController;
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class AnimationEventObjects : MonoBehaviour
+{
+	public Animation[] 		objectToActivate;
+	/// <summary>
+	/// Separate arrays; nothing here makes their lengths match.
+	/// </summary>
+	public string[] 		nomeDaAnimacao;
+
+	void OnPlayAnimation ()
+	{
+	}
+}

@@ -1,0 +1,29 @@
+using UnityEngine;
+
+public abstract class CharacterMotor : MonoBehaviour 
+{
+	// This value is used to clamp the speed - it's the fastest the player can travel in any direction.
+	public float maxForwardSpeed = 10;
+	/// <summary>
+	/// All three limits default to 10, so speed is capped equally in every direction until tuned.
+	/// </summary>
+	public float maxBackwardsSpeed = 10;
+	public float maxSidewaysSpeed = 10;
+	
+	void Start() 
+	{
+	}
+	
+	/// <summary>
+	/// Write-only: there is no getter, so the motor can be given a direction but not asked for it.
+	/// </summary>
+	public Vector3 desiredMovementDirection {
+		set {
+		}
+	}
+	
+	public Vector3 desiredFacingDirection {
+		set {
+		}
+	}
+}

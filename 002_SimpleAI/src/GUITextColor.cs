@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class GUITextColor : MonoBehaviour {
+	
+	/// <summary>
+	/// Awake runs once on load, before any Start.
+	/// </summary>
+	void Awake()
+	{
+	}
+	
+}

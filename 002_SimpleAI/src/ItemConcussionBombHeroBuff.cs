@@ -1,0 +1,121 @@
+using UnityEngine;
+
+/// <summary>
+/// Concussion bomb variant with passive hero buffs, one flag for each passive index.
+/// </summary>
+public class ItemConcussionBombHeroBuff : MonoBehaviour {
+	private const string PLAY = "Play";
+	private const string ACTIVATE = "Activate";
+	private const string DEACTIVATE = "Deactivate";
+	private const string SKILL_PASS_1 = "SkillPass1";
+	private const string SKILL_PASS_2 = "SkillPass2";
+	private const string ON_UPDATE = "onupdate";
+	/// <summary>
+	/// iTween hash keys; the exact spelling is required.
+	/// </summary>
+	private const string ON_UPDATE_PARAMS = "onupdateparams";
+	private const string ON_COMPLETE = "oncomplete";
+	/// <summary>
+	/// Must match a method name, because iTween calls it by string.
+	/// </summary>
+	private const string UPDATE_VALUE = "UpdateValue";
+	private const string COMPLETE_TWEEN = "CompleteTween";
+	private const string TIME = "time";
+	private const string POSITION = "position";
+	private const string DELAY = "delay";
+	private const string EASE_TYPE = "easeType";
+	private const string FROM = "from";
+	private const string TO = "to";
+	
+	private GameObject 	hero;
+	private bool		isUsed;
+	private Skill		skill;
+	private SkillPosition skillPosition;
+	private SkillTargets skillTargets;
+	
+	public LayerMask collisionDetectionLayer;
+
+	private int 		fxIndex;
+	public iTween.EaseType			easeType;
+	public float		timeToFinish;
+	private int			skillIndex;
+	private int 		team;
+	private Transform	myTransform;
+	
+	#region Range control
+	//range buff
+	private bool affectEnemies;
+	private bool affectAllies;
+	
+	private int enemyLayer;
+	private int allyLayer;
+	private float moveAmount;
+	private float radius;
+	public float explosionImpulseTime;
+	public ParticleEmitter[] particles;
+	private RaycastHit 					hit;
+	#endregion
+	#region Passive
+	/// <summary>
+	/// One flag per passive slot; the index given to ActivatePassive must be within this array's
+	/// length.
+	/// </summary>
+	private bool[] isPassiveActive;
+	#endregion
+	// Use this for initialization
+	void Start ()
+	{
+
+	}
+	
+	public void SetUserTeam(int userTeam)
+	{
+
+	}
+	
+	public void SetUserHero(GameObject userHero)
+	{
+
+	}
+	
+	public void ActivateSkill(int indexSkill)
+	{
+	}
+	
+	public void SkillPass1()
+	{
+
+	}
+	
+	private void SkillPass2()
+	{
+
+	}
+	
+	private void ShakePosition()
+	{
+
+	}
+	
+	private void ResetScript()
+	{
+
+	}
+	
+	private void StartMe()
+	{
+	}
+	#region Passive
+	/// <summary>
+	/// Public entry point for turning on a passive by slot index.
+	/// </summary>
+	public void ActivatePassive(int index)
+	{
+	}
+	
+	private void DeactivatePassive(int index)
+	{
+	}
+
+	#endregion
+}

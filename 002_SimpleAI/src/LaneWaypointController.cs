@@ -1,0 +1,9 @@
+using UnityEngine;
+public class LaneWaypointController : MonoBehaviour {
+	public GameObject[] blueWaypoints;
+	public GameObject[] redWaypoints;
+	
+	void Awake()
+	{
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class LanguageMenu : MonoBehaviour
+{
+	void Start()
+	{
+	}
+}

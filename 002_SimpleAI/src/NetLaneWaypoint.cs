@@ -1,0 +1,53 @@
+using UnityEngine;
+
+/// <summary>
+/// Trigger at a lane point that passes a minion or hero on to the next waypoint of its side.
+/// </summary>
+public class NetLaneWaypoint : MonoBehaviour
+{
+	/// <summary>
+	/// State names sent to the PlayMaker behaviour; they must match the FSM's states.
+	/// </summary>
+	const string ATTACK = "Attack";
+	const string DEAD = "Dead";
+	const string CHASE = "Chase";
+	const string TARGET = "target";
+	const string FIND_MINIONS = "Find Minions";
+	const string FLEE = "Flee";
+	const string TAG_MINION = "Minion";
+	const string TAG_HERO = "Hero";
+	
+	int blueLayer;
+	int redLayer;
+	
+	GameObject nexusBlue;
+	GameObject nexusRed;
+	
+	/// <summary>
+	/// indexRed and indexBlue track the position along each side's waypoint array, since the two
+	/// sides walk the lane in opposite directions.
+	/// </summary>
+	public int indexRed;
+	public int indexBlue;
+	
+	GameObject[] blueWaypoints;
+	GameObject[] redWaypoints;
+	
+	public int laneNumber;
+	
+	public bool isTower;
+	
+	PlayMakerFSM behavior;
+	NetAttributesController attributesController;
+	
+	int otherLayer;
+	
+	GameObject altarRed;
+	GameObject altarBlue;
+	
+	void Start() {
+	}
+	
+	void OnTriggerStay(Collider other) {
+	}
+}

@@ -1,0 +1,81 @@
+using UnityEngine;
+using uLink;
+
+/// <summary>
+/// Orc Regeneration: heals over time in pulses.
+/// </summary>
+public class OrcRegeneration : MonoBehaviour {
+
+    #region Private Consts
+    private const string RAGE = "rage";
+    private const string ACTIVATE = "Activate";
+    #endregion
+
+    #region Private Fields
+    private GameObject hero;
+    private float timeToSkill;
+    private bool isUsed;
+    private Skill skill;
+    private SkillPosition skillPosition;
+    private SkillTargets skillTargets;
+    private bool isFinished;
+    #endregion
+
+    #region Public Fields
+    public GameObject FX;
+    /// <summary>
+    /// Indexed like cooldown, so both arrays need the same length.
+    /// </summary>
+    public float[] timeToFinish;
+    public float timeToEffect;
+    /// <summary>
+    /// Seconds between heals, counted down by effectFrequencyTimer.
+    /// </summary>
+    public float effectFrequency;
+    private float effectFrequencyTimer;
+    public float[] cooldown;
+    #endregion
+
+    #region Private Fields -> Self
+    // Skill Info -> START
+    private AttributesController heroAttributes;
+    // Skill Info -> END
+    private Animation animator;
+    private bool bStarted = false;
+    #endregion
+
+
+    #region Private Methods -> Process Skill
+    private void StartMe() {
+
+    }
+
+    public void ActivateSkill(int indexSkill) {
+    }
+    #endregion
+
+    #region Private Methods -> SkillPass
+    public void SkillPass1() {
+
+    }
+
+    public void SkillPass2() {
+    }
+
+    private void SkillPass3() {
+    }
+    #endregion
+
+    #region Private Methods -> Update
+    /// <summary>
+    /// Unity calls this by name every frame.
+    /// </summary>
+    void Update() {
+    }
+    #endregion
+
+    #region Private Methods -> Animation
+    private void ResetScript() {
+    }
+    #endregion
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class PivotRotation : MonoBehaviour {
+	
+	int direction = 1;
+	
+	float timer = 0.0f;
+
+	void FixedUpdate () {
+	}
+}

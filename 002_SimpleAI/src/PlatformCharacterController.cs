@@ -1,0 +1,24 @@
+using UnityEngine;
+
+public class PlatformCharacterController : MonoBehaviour {
+
+	private CharacterMotor motor;
+	
+	/// <summary>
+	/// Multiplying by 0.25 gives a quarter of the value, for example 10 becomes 2.5.
+	/// </summary>
+	public float walkMultiplier = 0.25f;
+	
+	public bool defaultIsWalk;
+	
+	// Use this for initialization
+	void Start () {
+	}
+	
+
+	
+	void Update()
+	{
+	}
+	
+}

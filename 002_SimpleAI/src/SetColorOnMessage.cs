@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class SetColorOnMessage : MonoBehaviour {
+
+	/// <summary>
+	/// Private, but Unity's SendMessage can still reach it by name.
+	/// </summary>
+	void SetColor(Color color)
+	{
+	}
+}

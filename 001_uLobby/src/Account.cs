@@ -7,6 +7,28 @@ namespace uLobby
 		AccountID id { get; }
 	}
 
+	public struct AccountID
+	{
+	}
+
+	public class Account : IAccount
+	{
+		public AccountID id { get; private set; }
+
+		public Account(AccountID id)
+		{
+			this.id = id;
+		}
+
+		internal static void SerializerStream(uLink.BitStream stream, Account account, object[] codecOptions)
+		{
+		}
+
+		internal static void SerializerProperty(uGameDB.BitStream stream, Account account, object[] codecOptions)
+		{
+		}
+	}
+
 	[Serializable]
 	public enum AccountError : byte
 	{

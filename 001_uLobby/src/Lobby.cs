@@ -77,6 +77,10 @@ namespace uLobby
 		public static bool isServer { get; private set; }
 		public static bool isClient { get; private set; }
 
+		internal static bool isRunningAsServer { get { return isLobby; } }
+
+		internal static MonoBehaviour Master { get; private set; }
+
 		public static void Disconnect()
 		{
 		}

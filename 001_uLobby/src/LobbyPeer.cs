@@ -42,6 +42,21 @@ namespace uLobby
             this.player = player;
         }
 
+        internal static System.Action<LobbyPeer> s_onPeerDisconnected;
+
+        public Account loggedInAccount { get; set; }
+
+        internal static bool TryFind(LobbyPeer sender, out LobbyPeer peer)
+        {
+            peer = sender;
+            return peer != null;
+        }
+
+        internal Request RequestOrRespond(string rpcName, LobbyPeer sender)
+        {
+            return new Request();
+        }
+
         internal static void RegisterMessages() { }
 
         static void WriteLobbyPeer(BitStream stream, object value, object[] codecOptions) { }

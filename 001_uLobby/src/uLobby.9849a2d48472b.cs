@@ -21,6 +21,21 @@ namespace uLobby
 		private List<FriendInfo>       friends;
 		private List<FriendInvitation> invitations;
 		private Account owner;
+		internal void AddInvitation(FriendInvitation invitation)
+		{
+			this.invitations.Add(invitation);
+		}
+
+		internal void RemoveInvitation(FriendInvitation invitation)
+		{
+			this.invitations.Remove(invitation);
+		}
+
+		internal void EliminateInvitation(FriendInvitation invitation)
+		{
+			this.invitations.Remove(invitation);
+		}
+
 		private void OnAccountUpdated(Account value)
 		{
 			this.owner = value;

@@ -9,6 +9,14 @@ namespace uLobby
 	/// </summary>
 	public partial class FriendListManager : ILobbyModule
 	{
+		void ILobbyModule.Start()
+		{
+		}
+
+		void ILobbyModule.Stop()
+		{
+		}
+
 		#region Master
 
 		public static partial class Master
@@ -24,12 +32,12 @@ namespace uLobby
 		sealed class FriendListState
 		{
 			/// <summary>
-			/// Records are keyed by AccountID, so each account maps to at most one FriendList2.
+			/// Records are keyed by AccountID, so each account maps to at most one FriendList.
 			/// </summary>
-			public Dictionary<AccountID, FriendList2> friendRecords;
+			public Dictionary<AccountID, FriendList> friendRecords;
 			public uGameDB.Bucket friendBucket;
 			public FriendList friendList;
-			public FriendList2 currentRecord;
+			public FriendList currentRecord;
 			public bool isLoaded;
 		}
 

@@ -268,7 +268,7 @@ namespace uLobby
             if (!LobbyPeer.TryFind(info.sender, out peer))
                 return;
 
-            if (info == null)
+            if (info.sender == null)
                 return;
 
             //账户注销

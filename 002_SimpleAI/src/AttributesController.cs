@@ -184,6 +184,18 @@ public class AttributesController : MonoBehaviour
 	
 	public	SkillController	skillController;
 	
+	public	SkillController	mySkillManager { get { return skillController; } }
+	
+	public	float			gold;
+	
+	public	Skill			normalAttack;
+	public	Skill			cSpell;
+	public	Skill			tSpell;
+	
+	public	AttributesController m_entity { get { return this; } }
+	
+	public	bool			IsDestroyed;
+	
 	
 	
 	int random;

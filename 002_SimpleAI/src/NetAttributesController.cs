@@ -230,6 +230,8 @@ public class NetAttributesController : uLink.MonoBehaviour
 	// Invincible
 	public List<Renderer> heroRenderer;
 	
+	public List<GameObject> skillOrigins = new List<GameObject>();
+	
 	public bool cannotAttack;
 	public bool isInvincible;
 	public bool isInvisible;

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-public class NetSkill : MonoBehaviour 
+public class NetSkill : Skill
 {
 	public enum typePosition{
 		Rotation,
@@ -99,6 +99,8 @@ public class NetSkill : MonoBehaviour
 	public int itemGold;
 	public int itemPremiumGold;
 	public int itemCrystal;
+	
+	public int price { get { return itemGold; } }
 	public int[] itemOrbs;
 	public int itemQuantity;
 	public ItemTemplate itemCard;

@@ -25,6 +25,22 @@ namespace SimpleAI
 		}
 
 
+		public IEnumerator<T> GetEnumerator()
+		{
+			for (int i = 0; i < pool.Length; i++)
+			{
+				if (active[i])
+				{
+					yield return pool[i].Item;
+				}
+			}
+		}
+
+		IEnumerator IEnumerable.GetEnumerator()
+		{
+			return GetEnumerator();
+		}
+
 		private Node[] pool = null;
 		private bool[] active = null;
 		/// <summary>

@@ -30,6 +30,11 @@ namespace SimpleAI.Navigation
 		{
 		}
 
+		public int CompareTo(PathRequest other)
+		{
+			return m_priority.CompareTo(other.m_priority);
+		}
+
 		private int m_priority;
 		private PathPlanParams m_pathPlanParams;
 		/// <summary>

@@ -24,6 +24,11 @@ namespace SimpleAI.Planning
 		{
 		}
 
+		public override bool Evaluate(Node currentNode)
+		{
+			return currentNode == m_goalNode;
+		}
+
 		private Node m_goalNode;
 	}
 

@@ -1,0 +1,20 @@
+using UnityEngine;
+
+namespace uLobby
+{
+	public partial class InternalHelper
+	{
+		/// <summary>
+		/// Creates the helper object that drives the lobby on the frame loop, unless one is there.
+		/// </summary>
+		internal static void EnsureInstance()
+		{
+			if (InternalHelper.s_instance == null)
+			{
+				GameObject go = new GameObject("uLobby");
+				Object.DontDestroyOnLoad(go);
+				go.AddComponent<InternalHelper>();
+			}
+		}
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class GameManager : MonoBehaviour
+{
+	public static GameManager instance;
+	public GameObject[] TEAMLIST = new GameObject[0];
+	public GameObject HERO;
+}

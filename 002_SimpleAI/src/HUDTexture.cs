@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class HUDTexture : MonoBehaviour
+{
+	public SkillController mySkillManager;
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Item : MonoBehaviour
+{
+	public enum SkillTypeEnum { None, FastoPepperTap }
+	public enum Outtell { enable, disable }
+
+	public SkillTypeEnum item;
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class ItemColorModifier : MonoBehaviour
+{
+	public void ItemFailModifier()
+	{
+	}
+}

@@ -1,0 +1,6 @@
+namespace SimpleAI.Navigation
+{
+	public class PathPlanParams
+	{
+	}
+}

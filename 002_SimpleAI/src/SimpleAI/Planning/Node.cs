@@ -1,0 +1,6 @@
+namespace SimpleAI.Planning
+{
+	public class Node
+	{
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// What a skin changes on its hero.
+/// </summary>
+public class SkinAttributes : MonoBehaviour
+{
+}

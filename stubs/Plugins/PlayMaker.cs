@@ -1,0 +1,52 @@
+// Stand-in for PlayMaker, the visual state-machine plugin: named variables, events and the active
+// state's name. The graphs themselves are scene data and are not written here.
+using System.Collections.Generic;
+using HutongGames.PlayMaker;
+using UnityEngine;
+
+namespace HutongGames.PlayMaker
+{
+	public abstract class NamedVariable { public string Name; }
+	public class FsmBool : NamedVariable { public bool Value; }
+	public class FsmInt : NamedVariable { public int Value; }
+	public class FsmFloat : NamedVariable { public float Value; }
+	public class FsmString : NamedVariable { public string Value = ""; }
+	public class FsmVector3 : NamedVariable { public Vector3 Value; }
+	public class FsmGameObject : NamedVariable { public GameObject Value; }
+
+	public class FsmVariables
+	{
+		readonly Dictionary<string, NamedVariable> vars = new Dictionary<string, NamedVariable>();
+		T Get<T>(string name) where T : NamedVariable, new()
+		{
+			if (!vars.TryGetValue(name, out NamedVariable v)) vars[name] = v = new T { Name = name };
+			return (T)v;
+		}
+		public FsmBool GetFsmBool(string name) => Get<FsmBool>(name);
+		public FsmInt GetFsmInt(string name) => Get<FsmInt>(name);
+		public FsmFloat GetFsmFloat(string name) => Get<FsmFloat>(name);
+		public FsmString GetFsmString(string name) => Get<FsmString>(name);
+		public FsmVector3 GetFsmVector3(string name) => Get<FsmVector3>(name);
+		public FsmGameObject GetFsmGameObject(string name) => Get<FsmGameObject>(name);
+	}
+
+	public class Fsm
+	{
+		public string Name = "FSM";
+		public readonly FsmVariables Variables = new FsmVariables();
+		public string ActiveStateName = "";
+		/// <summary>Events received, oldest first (the graph that would act on them is scene data).</summary>
+		public readonly List<string> Events = new List<string>();
+		public void Event(string name) => Events.Add(name);
+	}
+}
+
+public class PlayMakerFSM : MonoBehaviour
+{
+	public string FsmName = "FSM";
+	readonly Fsm fsm = new Fsm();
+	public Fsm Fsm => fsm;
+	public FsmVariables FsmVariables => fsm.Variables;
+	public string ActiveStateName => fsm.ActiveStateName;
+	public void SendEvent(string eventName) => fsm.Event(eventName);
+}

@@ -1,0 +1,216 @@
+// Stand-in for the Unity engine's physics as plain geometry: sphere and box colliders, trigger and
+// collision messages from overlaps each fixed step, ray and sphere casts, rigidbodies that hold a velocity.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+	public class Collider : Component
+	{
+		public bool enabled = true, isTrigger;
+		public PhysicMaterial material;
+		public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>();
+		public Bounds bounds { get { float r = Radius; return new Bounds(Center, new Vector3(2 * r, 2 * r, 2 * r)); } }
+		internal virtual Vector3 Center => transform.position;
+		internal virtual float Radius => 0;
+		/// <summary>Distance from the point to the collider's surface (0 inside).</summary>
+		internal virtual float Distance(Vector3 p) => Mathf.Max(0, Vector3.Distance(p, Center) - Radius);
+		internal bool Live => enabled && !destroyed && gameObject.activeInHierarchy;
+		public Vector3 ClosestPointOnBounds(Vector3 p)
+		{
+			float d = Vector3.Distance(p, Center);
+			return d <= Radius ? p : Center + (p - Center) / d * Radius;
+		}
+		public bool Raycast(Ray ray, out RaycastHit hit, float distance) => Physics.Cast(this, ray, 0, distance, out hit);
+	}
+	public class PhysicMaterial : Object { }
+	public class SphereCollider : Collider
+	{
+		public float radius = 0.5f;
+		public Vector3 center;
+		internal override Vector3 Center => transform.TransformPoint(center);
+		internal override float Radius { get { Vector3 s = transform.lossyScale; return radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Max(Mathf.Abs(s.y), Mathf.Abs(s.z))); } }
+	}
+	public class CapsuleCollider : SphereCollider { public float height = 2; public int direction = 1; }
+	public class CharacterController : CapsuleCollider
+	{
+		public bool isGrounded = true;
+		public Vector3 velocity;
+		public float slopeLimit = 45, stepOffset = 0.3f;
+		public CollisionFlags Move(Vector3 motion) { transform.position += motion; velocity = motion / Time.deltaTime; return CollisionFlags.None; }
+		public bool SimpleMove(Vector3 speed) { Move(speed * Time.deltaTime); return true; }
+	}
+	[Flags] public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
+	public class BoxCollider : Collider
+	{
+		public Vector3 size = Vector3.one, center;
+		internal override Vector3 Center => transform.TransformPoint(center);
+		internal override float Radius => Vector3.Scale(size * 0.5f, transform.lossyScale).magnitude;
+		internal override float Distance(Vector3 p)
+		{
+			Vector3 l = transform.InverseTransformPoint(p) - center, h = size * 0.5f;
+			Vector3 q = new Vector3(Mathf.Max(0, Mathf.Abs(l.x) - h.x), Mathf.Max(0, Mathf.Abs(l.y) - h.y), Mathf.Max(0, Mathf.Abs(l.z) - h.z));
+			return Vector3.Scale(q, transform.lossyScale).magnitude;
+		}
+	}
+	public class MeshCollider : BoxCollider { }
+
+	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+	[Flags] public enum RigidbodyConstraints { None = 0, FreezePositionY = 4, FreezeRotation = 112, FreezeAll = 126 }
+	public class Rigidbody : Component
+	{
+		public Vector3 velocity, angularVelocity, centerOfMass;
+		public bool isKinematic, useGravity = true, detectCollisions = true, freezeRotation;
+		public float mass = 1, drag, angularDrag = 0.05f;
+		public RigidbodyConstraints constraints;
+		public RigidbodyInterpolation interpolation;
+		public Vector3 position { get => transform.position; set => transform.position = value; }
+		public Quaternion rotation { get => transform.rotation; set => transform.rotation = value; }
+		public void MovePosition(Vector3 p) => transform.position = p;
+		public void MoveRotation(Quaternion r) => transform.rotation = r;
+		public void AddForce(Vector3 f, ForceMode mode = ForceMode.Force)
+		{
+			if (isKinematic) return;
+			velocity += mode == ForceMode.Force ? f / mass * Time.fixedDeltaTime : mode == ForceMode.Acceleration ? f * Time.fixedDeltaTime : mode == ForceMode.Impulse ? f / mass : f;
+		}
+		public void AddExplosionForce(float force, Vector3 at, float radius)
+		{
+			Vector3 d = position - at;
+			if (d.magnitude < radius) AddForce(d.normalized * force * (1 - d.magnitude / radius), ForceMode.Impulse);
+		}
+		public void Sleep() { velocity = Vector3.zero; angularVelocity = Vector3.zero; }
+		public void WakeUp() { }
+		public bool IsSleeping() => velocity == Vector3.zero;
+	}
+	public enum RigidbodyInterpolation { None, Interpolate, Extrapolate }
+
+	public struct ContactPoint { public Vector3 point, normal; public Collider thisCollider, otherCollider; }
+	public class Collision
+	{
+		public Collider collider;
+		public Vector3 relativeVelocity;
+		public ContactPoint[] contacts = new ContactPoint[0];
+		public GameObject gameObject => collider.gameObject;
+		public Transform transform => collider.transform;
+		public Rigidbody rigidbody => collider.attachedRigidbody;
+	}
+
+	public struct RaycastHit
+	{
+		public Vector3 point, normal;
+		public float distance;
+		public Collider collider;
+		public Transform transform => collider?.transform;
+		public Rigidbody rigidbody => collider?.attachedRigidbody;
+	}
+
+	public struct LayerMask
+	{
+		public int value;
+		public static implicit operator int(LayerMask m) => m.value;
+		public static implicit operator LayerMask(int v) => new LayerMask { value = v };
+		/// <summary>The project's layer table (the scenes' layer names; the engine reserves 0-7).</summary>
+		public static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "", "", "",
+			"BlueSide", "RedSide", "BlueStructures", "RedStructures", "Dead", "MainCameraBlue", "MainCameraRed", "Ground", "Minimap", "GUI" };
+		public static int NameToLayer(string name) => Array.IndexOf(names, name);
+		public static string LayerToName(int layer) => layer >= 0 && layer < names.Length ? names[layer] : "";
+	}
+
+	public static class Physics
+	{
+		public const int DefaultRaycastLayers = ~4;
+		public const int AllLayers = -1;
+		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
+		static readonly HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
+		static readonly HashSet<(int, int)> ignored = new HashSet<(int, int)>();
+
+		internal static void Reset() { touching.Clear(); ignored.Clear(); }
+		static IEnumerable<Collider> All(int mask) => Object.FindObjectsOfType<Collider>().Where(c => c.Live && (mask & (1 << c.gameObject.layer)) != 0);
+		public static void IgnoreLayerCollision(int a, int b, bool ignore = true) { if (ignore) { ignored.Add((a, b)); ignored.Add((b, a)); } else { ignored.Remove((a, b)); ignored.Remove((b, a)); } }
+		public static void IgnoreCollision(Collider a, Collider b, bool ignore = true) { }
+
+		/// <summary>One fixed step: moves rigidbodies by their velocity, then sends trigger and collision messages for overlaps that began, stayed or ended.</summary>
+		internal static void Step()
+		{
+			foreach (Rigidbody rb in Object.FindObjectsOfType<Rigidbody>().Where(r => !r.isKinematic))
+				rb.transform.position += rb.velocity * Time.fixedDeltaTime;
+			Collider[] all = All(AllLayers).ToArray();
+			var now = new HashSet<(Collider, Collider)>();
+			for (int i = 0; i < all.Length; i++)
+				for (int j = i + 1; j < all.Length; j++)
+				{
+					Collider a = all[i], b = all[j];
+					if (a.gameObject == b.gameObject || ignored.Contains((a.gameObject.layer, b.gameObject.layer))) continue;
+					if (a.Distance(b.Center) > b.Radius && b.Distance(a.Center) > a.Radius) continue;
+					var key = a.GetInstanceID() < b.GetInstanceID() ? (a, b) : (b, a);
+					now.Add(key);
+				}
+			foreach (var p in now) Notify(p, touching.Contains(p) ? "Stay" : "Enter");
+			foreach (var p in touching.Where(p => !now.Contains(p)).ToList()) Notify(p, "Exit");
+			touching.Clear();
+			touching.UnionWith(now);
+		}
+
+		static void Notify((Collider a, Collider b) p, string phase)
+		{
+			if (p.a.isTrigger || p.b.isTrigger)
+			{
+				if (p.a.gameObject) p.a.gameObject.SendMessage("OnTrigger" + phase, p.b, SendMessageOptions.DontRequireReceiver);
+				if (p.b.gameObject) p.b.gameObject.SendMessage("OnTrigger" + phase, p.a, SendMessageOptions.DontRequireReceiver);
+			}
+			else if (p.a.attachedRigidbody || p.b.attachedRigidbody)
+			{
+				Vector3 rv = (p.a.attachedRigidbody ? p.a.attachedRigidbody.velocity : Vector3.zero) - (p.b.attachedRigidbody ? p.b.attachedRigidbody.velocity : Vector3.zero);
+				if (p.a.gameObject) p.a.gameObject.SendMessage("OnCollision" + phase, new Collision { collider = p.b, relativeVelocity = rv }, SendMessageOptions.DontRequireReceiver);
+				if (p.b.gameObject) p.b.gameObject.SendMessage("OnCollision" + phase, new Collision { collider = p.a, relativeVelocity = -rv }, SendMessageOptions.DontRequireReceiver);
+			}
+		}
+
+		// Marches along the ray to the first point within `radius` of the collider's surface.
+		internal static bool Cast(Collider c, Ray ray, float radius, float max, out RaycastHit hit)
+		{
+			hit = default;
+			Vector3 d = ray.direction.normalized;
+			float t0 = Vector3.Dot(c.Center - ray.origin, d), reach = c.Radius + radius;
+			Vector3 closest = ray.origin + d * t0;
+			if (Vector3.Distance(closest, c.Center) > reach) return false;
+			float t = Mathf.Max(0, t0 - reach), end = Mathf.Min(max, t0 + reach), step = Mathf.Max(reach / 64, 1e-3f);
+			for (; t <= end; t += step)
+			{
+				Vector3 p = ray.origin + d * t;
+				if (c.Distance(p) <= radius)
+				{
+					hit = new RaycastHit { point = p, distance = t, collider = c, normal = (p - c.Center).normalized };
+					return true;
+				}
+			}
+			return false;
+		}
+
+		public static RaycastHit[] SphereCastAll(Ray ray, float radius, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
+		{
+			var hits = new List<RaycastHit>();
+			foreach (Collider c in All(layerMask))
+				if (Cast(c, ray, radius, distance, out RaycastHit h)) hits.Add(h);
+			return hits.OrderBy(h => h.distance).ToArray();
+		}
+		public static RaycastHit[] SphereCastAll(Vector3 origin, float radius, Vector3 direction, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) => SphereCastAll(new Ray(origin, direction), radius, distance, layerMask);
+		public static bool SphereCast(Ray ray, float radius, out RaycastHit hit, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
+		{
+			RaycastHit[] all = SphereCastAll(ray, radius, distance, layerMask);
+			hit = all.FirstOrDefault();
+			return all.Length > 0;
+		}
+		public static RaycastHit[] RaycastAll(Ray ray, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) => SphereCastAll(ray, 0, distance, layerMask);
+		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) => RaycastAll(new Ray(origin, direction), distance, layerMask);
+		public static bool Raycast(Ray ray, out RaycastHit hit, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) => SphereCast(ray, 0, out hit, distance, layerMask);
+		public static bool Raycast(Ray ray, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) => Raycast(ray, out _, distance, layerMask);
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) => Raycast(new Ray(origin, direction), out hit, distance, layerMask);
+		public static bool Raycast(Vector3 origin, Vector3 direction, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) => Raycast(new Ray(origin, direction), distance, layerMask);
+		public static bool Linecast(Vector3 start, Vector3 end, int layerMask = DefaultRaycastLayers) => Raycast(start, end - start, Vector3.Distance(start, end), layerMask);
+		public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hit, int layerMask = DefaultRaycastLayers) => Raycast(start, end - start, out hit, Vector3.Distance(start, end), layerMask);
+		public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = AllLayers) => All(layerMask).Where(c => c.Distance(position) <= radius).ToArray();
+		public static bool CheckSphere(Vector3 position, float radius, int layerMask = DefaultRaycastLayers) => OverlapSphere(position, radius, layerMask).Length > 0;
+	}
+}

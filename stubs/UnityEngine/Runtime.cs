@@ -1,0 +1,234 @@
+// Stand-in for the Unity engine's static services: Time, Input, Debug, Application, Screen, PlayerPrefs, Resources, Random.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+
+namespace UnityEngine
+{
+	public static class Time
+	{
+		public const float FrameStep = 0.02f;
+		public static float time { get; private set; }
+		public static float deltaTime => FrameStep * timeScale;
+		public static float smoothDeltaTime => deltaTime;
+		public static float fixedDeltaTime = FrameStep;
+		public static float fixedTime => time;
+		public static float timeScale = 1;
+		public static float realtimeSinceStartup { get; private set; }
+		public static float timeSinceLevelLoad => time - levelLoadTime;
+		internal static float levelLoadTime;
+		public static int frameCount { get; private set; }
+		internal static void Advance() { time += deltaTime; realtimeSinceStartup += FrameStep; frameCount++; }
+		internal static void Reset() { time = 0; realtimeSinceStartup = 0; frameCount = 0; timeScale = 1; levelLoadTime = 0; }
+	}
+
+	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public struct Touch
+	{
+		public int fingerId;
+		public Vector2 position, deltaPosition;
+		public float deltaTime;
+		public int tapCount;
+		public TouchPhase phase;
+	}
+
+	public enum KeyCode
+	{
+		None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
+		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
+		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
+		Delete = 127, KeypadEnter = 271, UpArrow = 273, DownArrow, RightArrow, LeftArrow,
+		RightShift = 303, LeftShift, RightControl, LeftControl, RightAlt, LeftAlt,
+		Mouse0 = 323, Mouse1, Mouse2
+	}
+
+	/// <summary>Input state a host or a test sets; keys and buttons pressed this frame count as down until the frame ends.</summary>
+	public static class Input
+	{
+		static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
+		static readonly HashSet<string> held = new HashSet<string>(), down = new HashSet<string>(), up = new HashSet<string>();
+		static readonly bool[] buttons = new bool[3], buttonsDown = new bool[3], buttonsUp = new bool[3];
+		public static Vector3 mousePosition;
+		public static Touch[] touches = new Touch[0];
+		public static string inputString = "";
+		public static bool multiTouchEnabled = true;
+		public static Vector3 acceleration;
+
+		public static void SetAxis(string name, float value) => axes[name] = value;
+		public static void SetKey(string key, bool pressed)
+		{
+			key = key.ToLowerInvariant();
+			if (pressed && held.Add(key)) down.Add(key);
+			if (!pressed && held.Remove(key)) up.Add(key);
+		}
+		public static void SetKey(KeyCode key, bool pressed) => SetKey(key.ToString(), pressed);
+		public static void SetMouseButton(int b, bool pressed)
+		{
+			if (pressed && !buttons[b]) buttonsDown[b] = true;
+			if (!pressed && buttons[b]) buttonsUp[b] = true;
+			buttons[b] = pressed;
+		}
+		internal static void EndFrame()
+		{
+			down.Clear(); up.Clear(); inputString = "";
+			Array.Clear(buttonsDown, 0, 3); Array.Clear(buttonsUp, 0, 3);
+		}
+		internal static void Reset()
+		{
+			axes.Clear(); held.Clear(); EndFrame(); Array.Clear(buttons, 0, 3);
+			mousePosition = Vector3.zero; touches = new Touch[0];
+		}
+
+		public static float GetAxis(string name) => axes.TryGetValue(name, out float v) ? v : 0;
+		public static float GetAxisRaw(string name) => GetAxis(name);
+		public static bool GetButton(string name) => held.Contains(name.ToLowerInvariant());
+		public static bool GetButtonDown(string name) => down.Contains(name.ToLowerInvariant());
+		public static bool GetButtonUp(string name) => up.Contains(name.ToLowerInvariant());
+		public static bool GetKey(string key) => held.Contains(key.ToLowerInvariant());
+		public static bool GetKey(KeyCode key) => GetKey(key.ToString());
+		public static bool GetKeyDown(string key) => down.Contains(key.ToLowerInvariant());
+		public static bool GetKeyDown(KeyCode key) => GetKeyDown(key.ToString());
+		public static bool GetKeyUp(string key) => up.Contains(key.ToLowerInvariant());
+		public static bool GetKeyUp(KeyCode key) => GetKeyUp(key.ToString());
+		public static bool GetMouseButton(int b) => buttons[b];
+		public static bool GetMouseButtonDown(int b) => buttonsDown[b];
+		public static bool GetMouseButtonUp(int b) => buttonsUp[b];
+		public static bool anyKey => held.Count > 0 || buttons.Any(b => b);
+		public static bool anyKeyDown => down.Count > 0 || buttonsDown.Any(b => b);
+		public static int touchCount => touches.Length;
+		public static Touch GetTouch(int i) => touches[i];
+	}
+
+	public static class Debug
+	{
+		public static bool isDebugBuild = true;
+		public static void Log(object message) => Console.WriteLine(message);
+		public static void Log(object message, Object context) => Log(message);
+		public static void LogWarning(object message) => Console.WriteLine("Warning: " + message);
+		public static void LogWarning(object message, Object context) => LogWarning(message);
+		public static void LogError(object message) => Console.WriteLine("Error: " + message);
+		public static void LogError(object message, Object context) => LogError(message);
+		public static void LogException(Exception e) => Console.WriteLine("Exception: " + e);
+		public static void DrawLine(Vector3 start, Vector3 end) => DrawLine(start, end, Color.white);
+		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration = 0) => lines.Add((start, end, color));
+		public static void DrawRay(Vector3 start, Vector3 dir) => DrawLine(start, start + dir);
+		public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration = 0) => DrawLine(start, start + dir, color);
+		public static void Break() { }
+		/// <summary>Lines drawn since the world was cleared (nothing renders them).</summary>
+		public static readonly List<(Vector3 start, Vector3 end, Color color)> lines = new List<(Vector3, Vector3, Color)>();
+	}
+
+	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer }
+	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+
+	public class AsyncOperation : YieldInstruction { public bool isDone => Engine.pendingLevel == null; public float progress => isDone ? 1 : 0; public bool allowSceneActivation = true; }
+
+	public static class Application
+	{
+		public static bool quitting { get; private set; }
+		public static bool isPlaying => true;
+		public static bool isEditor => false;
+		public static bool isLoadingLevel => Engine.pendingLevel != null;
+		public static bool runInBackground;
+		public static int targetFrameRate = -1;
+		public static RuntimePlatform platform = RuntimePlatform.LinuxPlayer;
+		public static NetworkReachability internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+		public static string unityVersion => "3.5.7";
+		public static string persistentDataPath = Path.Combine(Path.GetTempPath(), "game-data");
+		public static string dataPath => AppContext.BaseDirectory;
+		public static string lastOpenedURL;
+		public static int loadedLevel { get; private set; }
+		public static string loadedLevelName { get; private set; } = "";
+		/// <summary>The build's level names by index; a level loaded by a new name is added.</summary>
+		public static readonly List<string> levels = new List<string>();
+		public static int levelCount => levels.Count;
+
+		public static void Quit() { if (!quitting) { quitting = true; Engine.Quit(); } }
+		public static void OpenURL(string url) => lastOpenedURL = url;
+		public static void LoadLevel(string name) => Engine.pendingLevel = name;
+		public static void LoadLevel(int index) => Engine.pendingLevel = index < levels.Count ? levels[index] : index.ToString();
+		public static AsyncOperation LoadLevelAsync(string name) { LoadLevel(name); return new AsyncOperation(); }
+		public static AsyncOperation LoadLevelAsync(int index) { LoadLevel(index); return new AsyncOperation(); }
+		internal static void SetLevel(string name)
+		{
+			if (!levels.Contains(name)) levels.Add(name);
+			loadedLevel = levels.IndexOf(name);
+			loadedLevelName = name;
+			Time.levelLoadTime = Time.time;
+		}
+		internal static void Reset() { quitting = false; loadedLevel = 0; loadedLevelName = ""; lastOpenedURL = null; targetFrameRate = -1; }
+	}
+
+	public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation, Landscape = 3 }
+	public static class Screen
+	{
+		public static int width = 960, height = 640;
+		public static float dpi = 160;
+		public static ScreenOrientation orientation = ScreenOrientation.LandscapeLeft;
+		public static int sleepTimeout;
+		public static bool showCursor = true, lockCursor, fullScreen;
+	}
+
+	/// <summary>Key/value settings kept in a file under Application.persistentDataPath.</summary>
+	public static class PlayerPrefs
+	{
+		static Dictionary<string, string> data;
+		static string FilePath => Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt");
+		static Dictionary<string, string> Data
+		{
+			get
+			{
+				if (data != null) return data;
+				data = new Dictionary<string, string>();
+				if (File.Exists(FilePath))
+					foreach (string line in File.ReadAllLines(FilePath))
+					{
+						int i = line.IndexOf('\t');
+						if (i > 0) data[Uri.UnescapeDataString(line.Substring(0, i))] = Uri.UnescapeDataString(line.Substring(i + 1));
+					}
+				return data;
+			}
+		}
+		static void Set(string key, string value) { Data[key] = value; Save(); }
+		public static void Save()
+		{
+			Directory.CreateDirectory(Application.persistentDataPath);
+			File.WriteAllLines(FilePath, Data.Select(p => Uri.EscapeDataString(p.Key) + "\t" + Uri.EscapeDataString(p.Value)));
+		}
+		public static void SetInt(string key, int value) => Set(key, value.ToString());
+		public static void SetFloat(string key, float value) => Set(key, value.ToString(System.Globalization.CultureInfo.InvariantCulture));
+		public static void SetString(string key, string value) => Set(key, value);
+		public static int GetInt(string key, int def = 0) => Data.TryGetValue(key, out string v) && int.TryParse(v, out int r) ? r : def;
+		public static float GetFloat(string key, float def = 0) => Data.TryGetValue(key, out string v) && float.TryParse(v, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float r) ? r : def;
+		public static string GetString(string key, string def = "") => Data.TryGetValue(key, out string v) ? v : def;
+		public static bool HasKey(string key) => Data.ContainsKey(key);
+		public static void DeleteKey(string key) { Data.Remove(key); Save(); }
+		public static void DeleteAll() { Data.Clear(); Save(); }
+	}
+
+	/// <summary>Assets by path; a host or a test registers them (no asset files are built here).</summary>
+	public static class Resources
+	{
+		static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
+		public static void Register(string path, Object asset) => assets[path] = asset;
+		public static Object Load(string path) => assets.TryGetValue(path, out Object o) ? o : null;
+		public static Object Load(string path, Type t) { Object o = Load(path); return t.IsInstanceOfType(o) ? o : null; }
+		public static T Load<T>(string path) where T : Object => Load(path) as T;
+		public static Object[] LoadAll(string path) => assets.Where(p => p.Key.StartsWith(path)).Select(p => p.Value).ToArray();
+		public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation();
+	}
+
+	public static class Random
+	{
+		static System.Random rng = new System.Random(1);
+		public static int seed { set => rng = new System.Random(value); }
+		public static float value => (float)rng.NextDouble();
+		public static float Range(float min, float max) => min + (max - min) * value;
+		public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);
+		public static Vector2 insideUnitCircle { get { float a = Range(0, 2 * Mathf.PI), r = Mathf.Sqrt(value); return new Vector2(Mathf.Cos(a) * r, Mathf.Sin(a) * r); } }
+		public static Vector3 insideUnitSphere => onUnitSphere * Mathf.Pow(value, 1f / 3);
+		public static Vector3 onUnitSphere => new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f)).normalized;
+		public static Quaternion rotation => Quaternion.Euler(Range(0, 360f), Range(0, 360f), Range(0, 360f));
+	}
+}

@@ -1,0 +1,6 @@
+// Stand-in for uLink's utility component that moves a networked character on a platform.
+using UnityEngine;
+
+public class uLinkStrictPlatformer : uLink.MonoBehaviour
+{
+}

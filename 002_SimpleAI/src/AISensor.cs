@@ -10,6 +10,17 @@ public class AISensor : MonoBehaviour
 {
 	private void AwakeCharacter()
 	{
+		brain = GetComponent<Brain>();
+		behavior = GetComponent<PlayMakerFSM>();
+		isValid = behavior.FsmVariables.GetFsmBool(IS_VALID);
+		friendTeam = new List<GameObject>();
+		enemyTeam = new List<GameObject>();
+		myLayer = gameObject.layer;
+		bool blue = myLayer == LayerMask.NameToLayer("BlueSide") || myLayer == LayerMask.NameToLayer("BlueStructures");
+		friendUnitLayer = LayerMask.NameToLayer(blue ? "BlueSide" : "RedSide");
+		friendStructureLayer = LayerMask.NameToLayer(blue ? "BlueStructures" : "RedStructures");
+		enemyUnitLayer = LayerMask.NameToLayer(blue ? "RedSide" : "BlueSide");
+		enemyStructureLayer = LayerMask.NameToLayer(blue ? "RedStructures" : "BlueStructures");
 	}
 
 	/// <summary>
@@ -18,10 +29,62 @@ public class AISensor : MonoBehaviour
 	/// </summary>
 	void OnTriggerStay(Collider other)
 	{
+		if (isValid == null)
+		{
+			return;
+		}
+		otherGameObject = other.gameObject;
+		otherTag = otherGameObject.tag;
+		otherLayer = otherGameObject.layer;
+		bool friend = otherLayer == friendUnitLayer || otherLayer == friendStructureLayer;
+		if (!friend && otherLayer != enemyUnitLayer && otherLayer != enemyStructureLayer)
+		{
+			return;
+		}
+		List<GameObject> team = friend ? friendTeam : enemyTeam;
+		if (team.Contains(otherGameObject))
+		{
+			return;
+		}
+		if (otherTag == TAG_HERO)
+		{
+			if (friend) totalHeroFriends++; else totalHeroOpponents++;
+		}
+		else if (otherTag == TAG_MINION)
+		{
+			if (friend) totalMinionFriends++; else totalMinionOpponents++;
+		}
+		else if (otherTag == TAG_TOWER)
+		{
+			if (friend) totalTowerFriends++; else totalTowerOpponents++;
+		}
+		else
+		{
+			return;
+		}
+		team.Add(otherGameObject);
 	}
 
+	/// <summary>
+	/// Runs after the physics step: hands what was counted to the Brain and the FSM, then starts
+	/// the count again for the next step.
+	/// </summary>
 	void Update()
 	{
+		if (isValid == null)
+		{
+			return;
+		}
+		brain.heroFriends = totalHeroFriends;
+		brain.heroOpponents = totalHeroOpponents;
+		brain.minionFriends = totalMinionFriends;
+		brain.minionOpponents = totalMinionOpponents;
+		brain.towerFriends = totalTowerFriends;
+		brain.towerOpponents = totalTowerOpponents;
+		isValid.Value = enemyTeam.Count > 0;
+		totalHeroFriends = totalHeroOpponents = totalMinionFriends = totalMinionOpponents = totalTowerFriends = totalTowerOpponents = 0;
+		friendTeam.Clear();
+		enemyTeam.Clear();
 	}
 
 	/// <summary>

@@ -22,20 +22,34 @@ public class NetInteraction_Chase : uLink.MonoBehaviour
 	NetFSMWrapper m_netFSM;
 	
     void StartMe() {
+		m_navigationAgent = GetComponent<NavigationAgentComponent>();
 	}
     
 	void Update() {
+		if (m_chaseObject && m_bNavRequestCompleted) {
+			SetChaseTarget(m_chaseObject);
+		}
 	}
 
     public void SetChaseTarget(GameObject go) {
+		StartMe();
+		m_chaseObject = go;
+		m_bNavRequestCompleted = false;
+		m_navigationAgent.MoveToGameObject(go, m_replanInterval);
 	}
     
 	public void ClearChaseTarget() {
+		m_chaseObject = null;
+		if (m_navigationAgent) {
+			m_navigationAgent.CancelActiveRequest();
+		}
 	}
 	
 	void OnNavigationRequestSucceeded() {
+		m_bNavRequestCompleted = true;
 	}
     
 	void OnNavigationRequestFailed() {
+		m_bNavRequestCompleted = true;
 	}
 }

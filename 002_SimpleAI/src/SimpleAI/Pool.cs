@@ -10,18 +10,43 @@ namespace SimpleAI
 	{
 		public Pool(int capacity)
 		{
+			pool = new Node[capacity];
+			active = new bool[capacity];
+			available = new Queue<int>(capacity);
+			for (int i = 0; i < capacity; i++)
+			{
+				pool[i].Item = new T();
+				pool[i].NodeIndex = i;
+			}
+			Clear();
 		}
 
 		public void Clear()
 		{
+			available.Clear();
+			for (int i = 0; i < pool.Length; i++)
+			{
+				active[i] = false;
+				available.Enqueue(i);
+			}
+		}
+
+		public Node Get()
+		{
+			Node item = pool[available.Dequeue()];
+			active[item.NodeIndex] = true;
+			return item;
 		}
 
 		public void Return(Node item)
 		{
+			active[item.NodeIndex] = false;
+			available.Enqueue(item.NodeIndex);
 		}
 
 		public void SetItemValue(Node item)
 		{
+			pool[item.NodeIndex].Item = item.Item;
 		}
 
 

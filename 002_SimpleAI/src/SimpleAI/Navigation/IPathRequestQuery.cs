@@ -1,6 +1,9 @@
+using UnityEngine;
+
 namespace SimpleAI.Navigation
 {
 	public interface IPathRequestQuery
 	{
+		Vector3[] GetSolutionPath();
 	}
 }

@@ -20,14 +20,48 @@ namespace SimpleAI.Navigation
 		/// </summary>
 		public void Set(PathPlanParams planParams, Pool<PathPlanner>.Node pathPlanner, IPathAgent agent)
 		{
+			m_pathPlanParams = planParams;
+			m_pathPlanner = pathPlanner;
+			m_agent = agent;
+			m_replanTimeRemaining = 0;
 		}
 
+		public Pool<PathPlanner>.Node GetPathPlanner()
+		{
+			return m_pathPlanner;
+		}
+
+		/// <summary>
+		/// Plans from the agent's position to the goal when the replan timer runs out (at once after
+		/// Set), and tells the agent how it went.
+		/// </summary>
 		public void Update(float deltaTimeInSeconds)
 		{
+			m_replanTimeRemaining -= deltaTimeInSeconds;
+			if (m_replanTimeRemaining > 0)
+			{
+				return;
+			}
+			RestartReplanTimer();
+			m_pathPlanParams.StartPos = m_agent.GetPathAgentFootPos();
+			if (m_pathPlanner.Item.Plan(m_pathPlanParams.StartPos, m_pathPlanParams.GoalPos) == PathPlanner.ePlanStatus.kPlanSucceeded)
+			{
+				m_agent.OnPathPlanSucceeded(this);
+			}
+			else
+			{
+				m_agent.OnPathPlanFailed();
+			}
 		}
 
 		public void RestartReplanTimer()
 		{
+			m_replanTimeRemaining = m_pathPlanParams.ReplanInterval;
+		}
+
+		public Vector3[] GetSolutionPath()
+		{
+			return m_pathPlanner.Item.GetSolutionPath(m_pathPlanParams.StartPos, m_pathPlanParams.GoalPos);
 		}
 
 		public int CompareTo(PathRequest other)

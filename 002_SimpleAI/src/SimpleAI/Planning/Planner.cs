@@ -22,6 +22,7 @@ namespace SimpleAI.Planning
 		/// </summary>
 		public void Awake(Node goalNode)
 		{
+			m_goalNode = goalNode;
 		}
 
 		public override bool Evaluate(Node currentNode)
@@ -40,10 +41,13 @@ namespace SimpleAI.Planning
 
 		public virtual void Awake(int maxNumberOfNodes)
 		{
+			m_maxNumberOfNodes = maxNumberOfNodes;
+			m_planStatus = ePlanStatus.kInvalid;
 		}
 
 		public virtual void Start(SimpleAI.Navigation.IPlanningWorld world)
 		{
+			m_world = world;
 		}
 
 		public virtual void OnDrawGizmos()

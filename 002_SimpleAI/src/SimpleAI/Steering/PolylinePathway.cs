@@ -15,10 +15,12 @@ namespace SimpleAI.Steering
 		/// </summary>
 		public PolylinePathway (int _pointCount)
 		{
+			Initialize (_pointCount, new Vector3[_pointCount]);
 		}
 
 		public PolylinePathway (int _pointCount, Vector3[] _points)
 		{
+			Initialize (_pointCount, _points);
 		}
 
 		/// <summary>
@@ -31,9 +33,47 @@ namespace SimpleAI.Steering
 
 		private void Initialize (int _pointCount, Vector3[] _points)
 		{
+			pointCount = _pointCount;
+			points = new Vector3[pointCount];
+			lengths = new float[pointCount];
+			totalPathLength = 0;
+			for (int i = 0; i < pointCount; i++)
+			{
+				points[i] = _points[i];
+				if (i > 0)
+				{
+					segmentLength = Vector3.Distance (points[i - 1], points[i]);
+					totalPathLength += segmentLength;
+				}
+				lengths[i] = totalPathLength;
+			}
+		}
+
+		public float TotalPathLength
+		{
+			get { return totalPathLength; }
+		}
+
+		/// <summary>
+		/// The point the given distance along the path from its first point, held at the two ends.
+		/// </summary>
+		public Vector3 MapPathDistanceToPoint (float pathDistance)
+		{
+			if (pointCount < 2 || pathDistance <= 0)
+			{
+				return points[0];
+			}
+			int i = 1;
+			while (i < pointCount - 1 && lengths[i] < pathDistance)
+			{
+				i++;
+			}
+			segmentLength = lengths[i] - lengths[i - 1];
+			return Vector3.Lerp (points[i - 1], points[i], (pathDistance - lengths[i - 1]) / segmentLength);
 		}
 
 		private int pointCount;				// Number of points in the circuit
+		private Vector3[] points;
 		private float segmentLength;
 		private float segmentProjection;
 		/// <summary>

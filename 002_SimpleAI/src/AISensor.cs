@@ -65,10 +65,6 @@ public class AISensor : MonoBehaviour
 		team.Add(otherGameObject);
 	}
 
-	/// <summary>
-	/// Runs after the physics step: hands what was counted to the Brain and the FSM, then starts
-	/// the count again for the next step.
-	/// </summary>
 	void Update()
 	{
 		if (isValid == null)

@@ -38,8 +38,7 @@ namespace SimpleAI.Navigation
 		}
 
 		/// <summary>
-		/// The solution as points: the start position, the centres of the cells between, the goal
-		/// position.
+		/// The start position, the centres of the cells between, the goal position.
 		/// </summary>
 		public Vector3[] GetSolutionPath(Vector3 startPos, Vector3 goalPos)
 		{

@@ -31,10 +31,6 @@ namespace SimpleAI.Navigation
 			return m_pathPlanner;
 		}
 
-		/// <summary>
-		/// Plans from the agent's position to the goal when the replan timer runs out (at once after
-		/// Set), and tells the agent how it went.
-		/// </summary>
 		public void Update(float deltaTimeInSeconds)
 		{
 			m_replanTimeRemaining -= deltaTimeInSeconds;

@@ -14,6 +14,7 @@ public class NetHealthBar : MonoBehaviour
 
 	public Transform MyParent {
 		set {
+			myParent = value;
 		}
 	}
 
@@ -34,6 +35,12 @@ public class NetHealthBar : MonoBehaviour
 	Renderer[] renderers;
 
 	void AwakeHealth() {
+		cam = Camera.main;
+		foreach(Camera c in Camera.allCameras)
+			if((c.cullingMask & (1 << LayerMask.NameToLayer("GUI"))) != 0 && c != cam) GUICam = c;
+		UpdateRenderers();
+		SetLayerSide();
+		bAwaked = true;
 	}
 	
 	bool bAwaked;
@@ -42,11 +49,25 @@ public class NetHealthBar : MonoBehaviour
 	public bool hidden;
 
 	public void UpdateRenderers() {
+		renderers = GetComponentsInChildren<Renderer>();
 	}
 
 	public void SetLayerSide() {
+		int layer = myParent.gameObject.layer;
+		bool blue = layer == LayerMask.NameToLayer("BlueSide") || layer == LayerMask.NameToLayer("BlueStructures");
+		foreach(Renderer r in renderers) r.material = blue ? blueMaterial : redMaterial;
+		foreach(Renderer r in myParent.GetComponentsInChildren<Renderer>())
+			if(r.gameObject.layer == LayerMask.NameToLayer("Minimap")) r.material = blue ? blueMinimap : redMinimap;
 	}
 
 	void LateUpdate() {
+		if(!bAwaked) AwakeHealth();
+		bool show = !(dead || hidden || deactiveBar);
+		if(show != look){
+			look = show;
+			foreach(Renderer r in renderers) r.enabled = show;
+		}
+		if(show && cam && GUICam)
+			transform.position = GUICam.ScreenToWorldPoint(cam.WorldToScreenPoint(myParent.position + Vector3.up * offSetY));
 	}
 }

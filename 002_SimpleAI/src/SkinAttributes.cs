@@ -5,4 +5,5 @@ using UnityEngine;
 /// </summary>
 public class SkinAttributes : MonoBehaviour
 {
+	public Material skinMaterial;
 }

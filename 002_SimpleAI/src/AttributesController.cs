@@ -10,6 +10,7 @@ public class AttributesController : MonoBehaviour
 {
 	const string TAG_MINION	= "Minion";
 	const string TAG_HERO	= "Hero";
+	const float RESPAWN_TIME	= 10;
 
 	/// <summary>
 	/// Serialized as ints, so members keep their order: Hero 0, Minion 1, Tower 2, Source 3.
@@ -209,6 +210,7 @@ public class AttributesController : MonoBehaviour
 	
 	public	void ActiveHeroRenderer(bool active)
 	{
+		foreach(Renderer r in heroRenderer) r.enabled = active;
 	}
 	
 	
@@ -228,42 +230,91 @@ public class AttributesController : MonoBehaviour
 	
 	public	void 	SetReadyToSpawn()
 	{
+		readyToSpawn = true;
 	}
 	
 	void RefreshLevelLabel()
 	{
+		if(!isPlayer) return;
+		GameObject.Find("LevelLabel").guiText.text = levelCurrent.ToString();
+		foreach(GameObject button in levelUpButton) button.SetActive(skillPoints > 0);
 	}
 	
 	public void RefreshXPLabel()
 	{
+		if(!isPlayer) return;
+		xpBar.Value = xpCurrent / xpNextLevel;
+		GameObject.Find("XPLabel").guiText.text = (int)xpCurrent + "/" + (int)xpNextLevel;
 	}
 
 	public void RefreshHPLabel()
 	{
+		healthManager.BuffHealth = hpMaxBuff;
+		healthManager.SetHp(hpMax, hpCurrent);
+		if(!isPlayer) return;
+		hpBar.Value = (float)hpCurrent / (hpMax + hpMaxBuff);
+		GameObject.Find("HPLabel").guiText.text = hpCurrent + "/" + (hpMax + hpMaxBuff);
 	}
 	
 	public void SetLevel(int level)
 	{
+		LoadHeroStats();
+		levelCurrent = 1;
+		while(levelCurrent < level) IncreaseAttributes();
+		hpCurrent = hpMax + hpMaxBuff;
+		RefreshLevelLabel();
+		RefreshXPLabel();
+		RefreshHPLabel();
 	}
 	
 	public void IncreaseLevel()
 	{
+		IncreaseAttributes();
+		skillPoints++;
+		bLeveledUp = true;
+		soundEffect.PlayOneShot(levelUpAudio);
+		RefreshLevelLabel();
+		RefreshXPLabel();
+		RefreshHPLabel();
 	}
 
 	public void IncreaseStats()
 	{
+		hpMax += hpMaxIncreasePerLevel;
+		hpCurrent += hpMaxIncreasePerLevel;
+		damage += damageIncreasePerLevel;
+		armor += armorIncreasePerLevel;
+		movement += movementIncreasePerLevel;
+		abilityRegeneration += abilityRegenerationIncreasePerLevel;
+		attackRange += attackIncreasePerLevel;
+		RefreshHpMax();
+		RefreshDamage();
+		RefreshMovement();
+		RefreshAttackRange();
 	}
 	
 	public void DebuffAll()
 	{
+		foreach(BuffAttributes buff in listBuffAttributes) buff.expired = true;
+		tmpListBuffAttributes.Clear();
+		refreshBuffList = true;
+		refreshBuffs = true;
 	}
 
 	public void IncreaseAttributes()
 	{
+		levelCurrent++;
+		IncreaseStats();
 	}
 	
 	public void AwakeCharacter ()
 	{
+		bAwakened = true;
+		readyToSpawn = false;
+		IsDestroyed = false;
+		SetLayers(myStringLayer);
+		StartHP();
+		isValid.Value = true;
 	}
 	
 	private float		feedbackTowerSourceAttackedInterval;
@@ -277,10 +328,22 @@ public class AttributesController : MonoBehaviour
 
 	public void	RefreshBuffs()
 	{
+		refreshBuffs = true;
 	}
 
 	public void	ChangeUI()
 	{
+		hpBar = GameObject.Find("HPBar").GetComponent<UIProgressBar>();
+		xpBar = GameObject.Find("XPBar").GetComponent<UIProgressBar>();
+		levelUpButton = new GameObject[cooldownSkills.Length];
+		skillLevelBar = new UIProgressBar[cooldownSkills.Length];
+		for(int i = 0; i < cooldownSkills.Length; i++){
+			levelUpButton[i] = GameObject.Find("LevelUpButton" + i);
+			skillLevelBar[i] = GameObject.Find("SkillLevelBar" + i).GetComponent<UIProgressBar>();
+		}
+		RefreshLevelLabel();
+		RefreshXPLabel();
+		RefreshHPLabel();
 	}
 
 	/// <summary>
@@ -288,6 +351,17 @@ public class AttributesController : MonoBehaviour
 	/// </summary>
 	void FixedUpdate()
 	{
+		for(int i = 0; i < cooldownToCast.Length; i++){
+			if(cooldownToCast[i] <= 0) continue;
+			cooldownToCast[i] = Mathf.Max(0, cooldownToCast[i] - Time.deltaTime);
+			if(cooldownBar[i]) cooldownBar[i].Value = cooldownToCast[i] / cooldownSkills[i];
+		}
+		if(IsDestroyed){
+			if(characterType == CharacterType.Hero && Time.time >= respawnHero) RespawnHero();
+			return;
+		}
+		BuffBehaviour();
+		HealthOverTimeBehaviour();
 	}
 
 	/// <summary>
@@ -295,10 +369,45 @@ public class AttributesController : MonoBehaviour
 	/// </summary>
 	public void SetCurrentHealth(int hpValue, bool ignoreArmor)
 	{
+		SetCurrentHealth(hpValue, ignoreArmor, false);
 	}
 
 	public void SetCurrentHealth(int hpValue, bool ignoreArmor, bool ignoreInvincibility)
 	{
+		if(IsDestroyed || (hpValue < 0 && isInvincible && !ignoreInvincibility)) return;
+		if(hpValue < 0 && !ignoreArmor) hpValue = Mathf.Min(0, hpValue + (int)(armor + armorBuff));
+		hpCurrent = Mathf.Clamp(hpCurrent + hpValue, 0, hpMax + hpMaxBuff);
+		RefreshHPLabel();
+		if(hpCurrent > 0) return;
+		IsDestroyed = true;
+		totalDead++;
+		isValid.Value = false;
+		gameObject.layer = mortoLayer;
+		healthManager.HideHealthBar();
+		DebuffAll();
+		foreach(EffectHealthOverTime effect in listHealthOverTime) effect.expired = true;
+		refreshHealthOverTimeList = true;
+		soundEffect.PlayOneShot(deathAudio);
+		DeathFX();
+		AttributesController killer = myLastOpponent ? myLastOpponent.GetComponent<AttributesController>() : null;
+		float xp = 0, bonusGold = 0;
+		if(characterType == CharacterType.Hero){
+			aiStats.SetDeadHero(gameObject);
+			xp = aiStats.xpPerHero; bonusGold = aiStats.goldPerHero;
+			respawnHero = Time.time + RESPAWN_TIME;
+		}else if(characterType == CharacterType.Minion){
+			aiStats.SetDeadMinion(gameObject);
+			xp = aiStats.xpPerMinion; bonusGold = aiStats.goldPerMinion;
+			MoveFarAway();
+		}else if(characterType == CharacterType.Tower){
+			aiStats.SetDeadTower(gameObject);
+			xp = aiStats.xpPerTower; bonusGold = aiStats.goldPerTower;
+		}else
+			aiStats.SetMatchWin(myLayer == blueStructureLayer ? redLayer : blueLayer);
+		if(killer){
+			killer.SetCurrentXP(xp);
+			killer.gold += bonusGold;
+		}
 	}
 
 	public void StartLane(GameObject lane)
@@ -307,13 +416,22 @@ public class AttributesController : MonoBehaviour
 	
 	void StartCharacterModel()
 	{
+		SetCharacterModelPlayMaker();
+		SetSkin();
 	}
 	void SetCharacterModelPlayMaker()
 	{
+		if(behaviorPlayer && behaviorAI) behavior = isPlayer ? behaviorPlayer : behaviorAI;
+		isValid = behavior.FsmVariables.GetFsmBool("isValid");
+		FSMDamage = behavior.FsmVariables.GetFsmInt("damage");
 	}
 
 	void StartHP()
 	{
+		hpCurrent = hpMax + hpMaxBuff;
+		healthManager.StartHealth(hpCurrent);
+		healthManager.ShowHealthBar();
+		RefreshHPLabel();
 	}
 
 	public bool[]	resetSkill;
@@ -322,26 +440,35 @@ public class AttributesController : MonoBehaviour
 	
 	void RespawnHero()
 	{
+		myTransform.position = spawnPoint.position;
+		AwakeCharacter();
+		soundEffect.PlayOneShot(respawAudio);
 	}
 	
 	public		void 	RefreshHpMax()
 	{
+		hpCurrent = Mathf.Min(hpCurrent, hpMax + hpMaxBuff);
+		RefreshHPLabel();
 	}
 	
 	public		void 	RefreshDamage()
 	{
+		FSMDamage.Value = (int)damage + damageBuff;
 	}
 	
 	public		void 	RefreshMovement()
 	{
+		movementTotal = Mathf.Max(0, movement + movementBuff);
 	}
 	
 	public		void 	RefreshAttackRange()
 	{
+		if(myAttackRange) myAttackRange.radius = attackRange + attackRangeBuff;
 	}
 	
 	public		void 	RefreshViewAndChaseRange()
 	{
+		if(myViewRange) myViewRange.radius = viewRange;
 	}
 	
 	/// <summary>
@@ -349,6 +476,9 @@ public class AttributesController : MonoBehaviour
 	/// </summary>
 	public		void 	SetCooldown(int indexSkill, float coollingTime)
 	{
+		cooldownSkills[indexSkill] = coollingTime;
+		cooldownToCast[indexSkill] = coollingTime;
+		if(cooldownBar[indexSkill]) cooldownBar[indexSkill].Value = 1;
 	}
 	
 	/// <summary>
@@ -364,10 +494,39 @@ public class AttributesController : MonoBehaviour
 	/// </summary>
 	private	void	Awake()
 	{
+		myTransform = transform;
+		blueLayer = LayerMask.NameToLayer("BlueSide");
+		redLayer = LayerMask.NameToLayer("RedSide");
+		blueStructureLayer = LayerMask.NameToLayer("BlueStructures");
+		redStructureLayer = LayerMask.NameToLayer("RedStructures");
+		mortoLayer = LayerMask.NameToLayer("Dead");
+		listBuffAttributes = new List<BuffAttributes>();
+		tmpListBuffAttributes = new List<BuffAttributes>();
+		listHealthOverTime = new List<EffectHealthOverTime>();
+		tmpListHealthOverTime = new List<EffectHealthOverTime>();
+		aiStats = FindObjectOfType<AIStats>();
+		steeringAgent = GetComponent<SteeringAgentComponent>();
+		skinsList = new List<SkinAttributes>(GetComponentsInChildren<SkinAttributes>(true));
+		Transform range = myTransform.Find("AttackRange");
+		if(range) myAttackRange = range.GetComponent<SphereCollider>();
+		range = myTransform.Find("ViewRange");
+		if(range) myViewRange = range.GetComponent<SphereCollider>();
+		StartCharacterModel();
+		if(characterType == CharacterType.Hero) LoadHeroStats();
+		SetLayers(myStringLayer);
+		StartHP();
+		RefreshDamage();
+		RefreshMovement();
+		RefreshAttackRange();
+		RefreshViewAndChaseRange();
+		if(isPlayer) ChangeUI();
 	}
 	
 	public		void 	SetLayers(string sLayer)
 	{
+		myStringLayer = sLayer;
+		myLayer = LayerMask.NameToLayer(sLayer);
+		gameObject.layer = myLayer;
 	}
 	
 	public		void 	SetOpponentFeedback(Transform opponent)
@@ -386,6 +545,10 @@ public class AttributesController : MonoBehaviour
 
 	public void IncreaseSkillLevel(int index)
 	{
+		if(skillPoints <= 0) return;
+		skillPoints--;
+		resetSkill[index] = true;
+		RefreshLevelLabel();
 	}
 	
 	void CheckNearDeath()
@@ -406,10 +569,27 @@ public class AttributesController : MonoBehaviour
 	/// </summary>
 	public void Attack(int idxSound, bool obsoleteRanged)
 	{
+		if(cannotAttack || !target) return;
+		(idxSound == 0 ? attackSound1 : attackSound2).Play();
+		if(isRanged){
+			RangedAttack();
+			return;
+		}
+		AttributesController opponent = target.GetComponent<AttributesController>();
+		opponent.myLastOpponent = gameObject;
+		opponent.SetCurrentHealth(-((int)damage + damageBuff), false);
 	}
 	
 	public void RangedAttack()
 	{
+		Ammunition ammunition = lstAmmunition[shootIndex];
+		shootIndex = (shootIndex + 1) % totalAmmunition;
+		target.GetComponent<AttributesController>().myLastOpponent = gameObject;
+		ammunition.transform.position = PivotTop.position;
+		ammunition.target = target.transform;
+		ammunition.gameObject.SetActive(true);
+		ammunition.activated = true;
+		hasShot = true;
 	}
 	
 	int minimapFeedbackTimes;
@@ -435,6 +615,7 @@ public class AttributesController : MonoBehaviour
 	
 	void DeathFX()
 	{
+		if(fxDeath) Instantiate(fxDeath, myTransform.position, myTransform.rotation);
 	}
 
 #region Buffs
@@ -494,6 +675,18 @@ public class AttributesController : MonoBehaviour
 
 	public void LoadHeroStats()
 	{
+		hpMax = heroStats.hpMax;
+		hpMaxIncreasePerLevel = heroStats.hpMaxIncreasePerLevel;
+		damage = heroStats.damage;
+		damageIncreasePerLevel = heroStats.damageIncreasePerLevel;
+		armor = heroStats.armor;
+		armorIncreasePerLevel = heroStats.armorIncreasePerLevel;
+		movement = heroStats.movement;
+		movementIncreasePerLevel = heroStats.movementIncreasePerLevel;
+		abilityRegeneration = heroStats.abilityRegeneration;
+		abilityRegenerationIncreasePerLevel = heroStats.abilityRegenerationIncreasePerLevel;
+		attackRange = heroStats.attackRange;
+		attackIncreasePerLevel = heroStats.attackIncreasePerLevel;
 	}
 
 	private void OnSteeringRequestSucceeded ()
@@ -512,6 +705,13 @@ public class AttributesController : MonoBehaviour
 	
 	public void	SetCurrentXP(float bonusXP)
 	{
+		xpCurrent += bonusXP;
+		if(xpCurrent >= xpNextLevel){
+			xpCurrent -= xpNextLevel;
+			xpNextLevel *= xpPowerPerLevel;
+			IncreaseLevel();
+		}
+		RefreshXPLabel();
 	}
 
 	public void ReturnToAltar(bool showMessage)
@@ -520,10 +720,13 @@ public class AttributesController : MonoBehaviour
 
 	private void MoveFarAway()
 	{
+		myTransform.position = new Vector3(0, -1000, 0);
+		SetReadyToSpawn();
 	}
 	
 	private void SetSkin()
 	{
+		foreach(Renderer r in heroRenderer) r.material = skinsList[skinIndex].skinMaterial;
 	}
 	
 	/// <summary>
@@ -532,26 +735,90 @@ public class AttributesController : MonoBehaviour
 	/// </summary>
 	public void	SetBuff(int ID, GameObject buffer, BuffType buffType, float buffValue, EffectManagement buffManagement, float buffDuration, int applicationTimes, float applicationInterval, bool applyBeforeFirstInterval, bool isStackable)
 	{
+		foreach(BuffAttributes old in listBuffAttributes)
+			if(!isStackable && old.ID == ID && !old.expired){
+				old.buffDurationTimer = 0;
+				old.outrangedAura = false;
+				return;
+			}
+		BuffAttributes buff = new BuffAttributes();
+		buff.ID = ID;
+		buff.buffer = buffer;
+		buff.buffType = buffType;
+		buff.buffValue = buffValue;
+		buff.buffManagement = buffManagement;
+		buff.buffDuration = buffDuration;
+		buff.applicationTimes = applicationTimes;
+		buff.applicationInterval = applicationInterval;
+		buff.applicationIntervalTimer = applyBeforeFirstInterval ? applicationInterval : 0;
+		buff.isStackable = isStackable;
+		tmpListBuffAttributes.Add(buff);
+		refreshBuffList = true;
 	}
 	
 	public void OutOfEffectRange(int ID)
 	{
+		foreach(BuffAttributes buff in listBuffAttributes)
+			if(buff.ID == ID && buff.buffManagement == EffectManagement.Aura) buff.outrangedAura = true;
+		foreach(EffectHealthOverTime effect in listHealthOverTime)
+			if(effect.ID == ID && effect.effectManagement == EffectManagement.Aura) effect.outrangedAura = true;
 	}
 	
 	void BuffBehaviour()
 	{
+		if(refreshBuffList) RefreshBuffList();
+		foreach(BuffAttributes buff in listBuffAttributes){
+			if(buff.applicationTimesCounter < buff.applicationTimes){
+				buff.applicationIntervalTimer += Time.deltaTime;
+				if(buff.applicationIntervalTimer >= buff.applicationInterval){
+					buff.applicationIntervalTimer = 0;
+					buff.applicationTimesCounter++;
+					refreshBuffs = true;
+				}
+			}
+			buff.buffDurationTimer += Time.deltaTime;
+			if((buff.buffManagement == EffectManagement.Duration && buff.buffDurationTimer >= buff.buffDuration)
+				|| (buff.buffManagement == EffectManagement.Aura && buff.outrangedAura)){
+				buff.expired = true;
+				refreshBuffList = true;
+				refreshBuffs = true;
+			}
+		}
+		if(refreshBuffs) RefreshBuffValues();
 	}
 	
 	void RefreshBuffList()
 	{
+		listBuffAttributes.AddRange(tmpListBuffAttributes);
+		tmpListBuffAttributes.Clear();
+		listBuffAttributes.RemoveAll(buff => buff.expired);
+		refreshBuffList = false;
 	}
 	
 	private	void RefreshBuffValues()
 	{
+		refreshBuffs = false;
+		float[] total = new float[7];
+		foreach(BuffAttributes buff in listBuffAttributes)
+			if(!buff.expired) total[(int)buff.buffType] += buff.buffValue * buff.applicationTimesCounter;
+		hpMaxBuff = (int)total[(int)BuffType.HealthBuff];
+		armorBuff = (int)total[(int)BuffType.ArmorBuff];
+		damageBuff = (int)total[(int)BuffType.DamageBuff];
+		movementBuff = total[(int)BuffType.MovementBuff];
+		abilityRegenerationBuff = total[(int)BuffType.AbilityRegenerationBuff];
+		attackRangeBuff = total[(int)BuffType.AttackRangeBuff];
+		RefreshHpMax();
+		RefreshDamage();
+		RefreshMovement();
+		RefreshAttackRange();
 	}
 	
 	public void RemoveBuff(int ID)
-	{	
+	{
+		foreach(BuffAttributes buff in listBuffAttributes)
+			if(buff.ID == ID) buff.expired = true;
+		refreshBuffList = true;
+		refreshBuffs = true;
 	}
 	
 	//heal over time
@@ -596,23 +863,72 @@ public class AttributesController : MonoBehaviour
 	
 	public void RemoveHOT(int ID)
 	{
+		RemoveHealthOverTime(ID);
 	}
 
 	//set an effect where the damage/healing is partially repeated
 	public void SetHealthOverTime(int ID, GameObject caster, AttributesController.EffectManagement effectManagement, float effectValue, float effectIncrease, int applicationTimes, float applicationInterval, float effectDuration, bool ignoreArmor, bool ignoreInvincibility, bool applyBeforeFirstInterval, bool isStackable)
 	{
+		foreach(EffectHealthOverTime old in listHealthOverTime)
+			if(!isStackable && old.ID == ID && !old.expired){
+				old.effectDurationTimer = 0;
+				old.applicationTimesCounter = 0;
+				old.outrangedAura = false;
+				return;
+			}
+		EffectHealthOverTime effect = new EffectHealthOverTime();
+		effect.ID = ID;
+		effect.caster = caster;
+		effect.effectManagement = effectManagement;
+		effect.effectValue = effectValue;
+		effect.effectIncrease = effectIncrease;
+		effect.applicationTimes = applicationTimes;
+		effect.applicationInterval = applicationInterval;
+		effect.applicationIntervalTimer = applyBeforeFirstInterval ? applicationInterval : 0;
+		effect.effectDuration = effectDuration;
+		effect.ignoreArmor = ignoreArmor;
+		effect.ignoreInvincibility = ignoreInvincibility;
+		effect.isStackable = isStackable;
+		tmpListHealthOverTime.Add(effect);
+		refreshHealthOverTimeList = true;
 	}
 	
 	void HealthOverTimeBehaviour()
 	{
+		if(refreshHealthOverTimeList) RefreshHealthOverTimeList();
+		foreach(EffectHealthOverTime effect in listHealthOverTime){
+			if(effect.expired) continue;
+			effect.applicationIntervalTimer += Time.deltaTime;
+			effect.effectDurationTimer += Time.deltaTime;
+			if(effect.applicationIntervalTimer >= effect.applicationInterval){
+				effect.applicationIntervalTimer = 0;
+				effect.applicationTimesCounter++;
+				if(effect.caster) myLastOpponent = effect.caster;
+				SetCurrentHealth((int)effect.effectValue, effect.ignoreArmor, effect.ignoreInvincibility);
+				effect.effectValue += effect.effectIncrease;
+			}
+			if((effect.effectManagement == EffectManagement.Duration && effect.effectDurationTimer >= effect.effectDuration)
+				|| (effect.effectManagement != EffectManagement.Duration && effect.applicationTimes > 0 && effect.applicationTimesCounter >= effect.applicationTimes)
+				|| (effect.effectManagement == EffectManagement.Aura && effect.outrangedAura)){
+				effect.expired = true;
+				refreshHealthOverTimeList = true;
+			}
+		}
 	}
 	
 	private		void	RefreshHealthOverTimeList()
 	{
+		listHealthOverTime.AddRange(tmpListHealthOverTime);
+		tmpListHealthOverTime.Clear();
+		listHealthOverTime.RemoveAll(effect => effect.expired);
+		refreshHealthOverTimeList = false;
 	}
 
 	public void RemoveHealthOverTime(int ID)
 	{
+		foreach(EffectHealthOverTime effect in listHealthOverTime)
+			if(effect.ID == ID) effect.expired = true;
+		refreshHealthOverTimeList = true;
 	}
 
 #endregion

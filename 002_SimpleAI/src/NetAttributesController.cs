@@ -169,6 +169,8 @@ public class NetAttributesController : uLink.MonoBehaviour
 	
 	public int totalDead;
 	
+	NetAIStats netAIStats;
+	
 	NetLaneWaypointController laneA;
 	NetLaneWaypointController laneB;
 	
@@ -428,13 +430,16 @@ public class NetAttributesController : uLink.MonoBehaviour
 	{
 		set 
 		{ 
+			XpPowerPerLevel = value;
 		}
 	}
 	
 	public void ActiveHeroRenderer(bool active){
+		foreach(Renderer r in heroRenderer) r.enabled = active;
 	}
 
 	public void SetClientDeadTime(){
+		nextTimeContClient = Time.time + respawnHero;
 	}
 	
 	public void DisableNet(){
@@ -442,13 +447,24 @@ public class NetAttributesController : uLink.MonoBehaviour
 	
 	public void SetReadyToSpawn()
 	{
+		readyToSpawn = true;
 	}
 	
 	void RefreshLevelLabel(){
+		if(!isPlayer) return;
+		GameObject.Find("LevelLabel").guiText.text = levelCurrent.ToString();
+		foreach(GameObject button in levelUpButton) button.SetActive(skillPoints > 0);
+		for(int i = 0; i < skillLevelBar.Length; i++)
+			skillLevelBar[i].Value = (float)skillController.skillLevels[i] / skillController.maxSkillLevels[i];
 	}
 	
 	[RPC]
 	public void SetNewXpOrb(float newCurr, float nextLevel, float currOrbs){
+		xpCurrent = newCurr;
+		xpNextLevel = nextLevel;
+		this.currOrbs = currOrbs;
+		RefreshXPLabel();
+		RefreshOrbLabel();
 	}
 	
 	public void SetOrbs(float Orbs, bool overwrite) {
@@ -478,59 +494,141 @@ public class NetAttributesController : uLink.MonoBehaviour
 	
 	public void RefreshXPLabel()
 	{
+		if(!isPlayer) return;
+		xpBar.Value = xpCurrent / xpNextLevel;
+		GameObject.Find("XPLabel").guiText.text = (int)xpCurrent + "/" + (int)xpNextLevel;
 	}
 	
 	public void RefreshOrbLabel()
 	{
+		if(isPlayer) GameObject.Find("OrbLabel").guiText.text = ((int)currOrbs).ToString();
 	}
 	
 	public void RefreshHPLabel()
 	{
+		NetHealthManager.BuffHealth = hpMaxBuff;
+		NetHealthManager.SetHp(hpMax, hpCurrent);
+		if(!isPlayer) return;
+		hpBar.Value = (float)hpCurrent / (hpMax + hpMaxBuff);
+		GameObject.Find("HPLabel").guiText.text = hpCurrent + "/" + (hpMax + hpMaxBuff);
 	}
 	
 	public void SetLevel(int level)
 	{
+		LoadHeroStats();
+		levelCurrent = 1;
+		while(levelCurrent < level) IncreaseAttributes();
+		hpCurrent = hpMax + hpMaxBuff;
+		RefreshLevelLabel();
+		RefreshXPLabel();
+		RefreshHPLabel();
+		if(uLink.Network.isServer) nv.RPC("LevelUpUpdate", uLink.RPCMode.Others, (byte)levelCurrent);
 	}
 	
 	public void IncreaseLevel()
 	{
+		IncreaseAttributes();
+		skillPoints++;
+		bLeveledUp = true;
+		soundEffect.PlayOneShot(levelUpAudio);
+		RefreshLevelLabel();
+		RefreshXPLabel();
+		RefreshHPLabel();
+		if(uLink.Network.isServer) nv.RPC("LevelUpUpdate", uLink.RPCMode.Others, (byte)levelCurrent);
 	}
 	
 	[RPC]
 	public void LevelUpUpdate(byte levelCurr)
 	{
+		while(levelCurrent < levelCurr) IncreaseLevel();
 	}
 	
 	public void IncreaseStats()
 	{
+		hpMax += hpMaxIncreasePerLevel;
+		hpCurrent += hpMaxIncreasePerLevel;
+		damage += damageIncreasePerLevel;
+		armor += armorIncreasePerLevel;
+		movement += movementIncreasePerLevel;
+		abilityRegeneration += abilityRegenerationIncreasePerLevel;
+		attackRange += attackIncreasePerLevel;
+		RefreshHpMax();
+		RefreshDamage();
+		RefreshMovement();
+		RefreshAttackRange();
 	}
 	
 	public void DebuffAll()
-	{	
+	{
+		foreach(BuffAttributes buff in listBuffAttributes) buff.expired = true;
+		tmpListBuffAttributes.Clear();
+		refreshBuffList = true;
+		refreshBuffs = true;
 	}
 	
 	public void IncreaseAttributes()
 	{
+		levelCurrent++;
+		IncreaseStats();
 	}
 	
 	public void AwakeCharacter()
 	{
+		bAwakened = true;
+		readyToSpawn = false;
+		isDead = false;
+		SetLayers(myStringLayer);
+		StartHP();
+		isValid.Value = true;
 	}
 	
 	public void RefreshBuffs()
 	{
+		refreshBuffs = true;
 	}
 	
 	public void ChangeUI(){
+		hpBar = GameObject.Find("HPBar").GetComponent<UIProgressBar>();
+		xpBar = GameObject.Find("XPBar").GetComponent<UIProgressBar>();
+		levelUpButton = new GameObject[cooldownSkills.Length];
+		skillLevelBar = new UIProgressBar[cooldownSkills.Length];
+		for(int i = 0; i < cooldownSkills.Length; i++){
+			levelUpButton[i] = GameObject.Find("LevelUpButton" + i);
+			skillLevelBar[i] = GameObject.Find("SkillLevelBar" + i).GetComponent<UIProgressBar>();
+		}
+		itemCooldownBar = new UIProgressBar[cooldownItems.Length];
+		for(int i = 0; i < cooldownItems.Length; i++)
+			itemCooldownBar[i] = GameObject.Find("ItemCooldownBar" + i).GetComponent<UIProgressBar>();
+		RefreshLevelLabel();
+		RefreshXPLabel();
+		RefreshHPLabel();
 	}
 	
 	void Update()
 	{
+		if(isDead) spawnContClient = Mathf.Max(0, nextTimeContClient - Time.time);
 	}
 	
 	//*************
 	void FixedUpdate()
 	{
+		for(int i = 0; i < cooldownToCast.Length; i++){
+			if(cooldownToCast[i] <= 0) continue;
+			cooldownToCast[i] = Mathf.Max(0, cooldownToCast[i] - Time.deltaTime);
+			if(cooldownBar[i]) cooldownBar[i].Value = cooldownToCast[i] / cooldownSkills[i];
+		}
+		for(int i = 0; i < cooldownToUseItem.Length; i++){
+			if(cooldownToUseItem[i] <= 0) continue;
+			cooldownToUseItem[i] = Mathf.Max(0, cooldownToUseItem[i] - Time.deltaTime);
+			if(itemCooldownBar != null) itemCooldownBar[i].Value = cooldownToUseItem[i] / cooldownItems[i];
+		}
+		if(uLink.Network.isClient) return;
+		if(isDead){
+			if(characterType == CharacterType.Hero && Time.time >= nextRespawnHero) RespawnHero();
+			return;
+		}
+		BuffBehaviour();
+		HealthOverTimeBehaviour();
 	}
 	
 	/// <summary>
@@ -539,11 +637,47 @@ public class NetAttributesController : uLink.MonoBehaviour
 	/// </summary>
 	public void SetCurrentHealth(int hpValue, int aggressorIndex, bool ignoreArmor, bool ignoreInvincibility)
 	{
+		if(isDead || (hpValue < 0 && isInvincible && !ignoreInvincibility)) return;
+		if(hpValue < 0 && !ignoreArmor) hpValue = Mathf.Min(0, hpValue + (int)(armor + armorBuff));
+		hpCurrent = Mathf.Clamp(hpCurrent + hpValue, 0, hpMax + hpMaxBuff);
+		RefreshHPLabel();
+		if(hpCurrent > 0) return;
+		isDead = true;
+		totalDead++;
+		isValid.Value = false;
+		SetMortoLayer();
+		nv.RPC("SetMortoLayer", uLink.RPCMode.Others);
+		nv.RPC("PlayDeathSound", uLink.RPCMode.Others);
+		DebuffAll();
+		foreach(EffectHealthOverTime effect in listHealthOverTime) effect.expired = true;
+		refreshHealthOverTimeList = true;
+		NetAttributesController killer = aggressorIndex >= 0 ? netAIStats.matchPlayers[aggressorIndex] : null;
+		float xp = 0, bonusGold = 0, orbs = 0;
+		if(characterType == CharacterType.Hero){
+			netAIStats.SetDeadHero(gameObject);
+			xp = netAIStats.xpPerHero; bonusGold = netAIStats.goldPerHero; orbs = netAIStats.orbPerHero;
+			nextRespawnHero = Time.time + respawnHero;
+		}else if(characterType == CharacterType.Minion){
+			netAIStats.SetDeadMinion(gameObject);
+			xp = netAIStats.xpPerMinion; bonusGold = netAIStats.goldPerMinion; orbs = netAIStats.orbPerMinion;
+			MoveFarAway();
+		}else if(characterType == CharacterType.Tower){
+			netAIStats.SetDeadTower(gameObject);
+			xp = netAIStats.xpPerTower; bonusGold = netAIStats.goldPerTower; orbs = netAIStats.orbPerTower;
+		}else
+			netAIStats.SetMatchWin(myLayer == blueStructureLayer ? redLayer : blueLayer);
+		if(killer){
+			killer.SetCurrentXP(xp);
+			killer.gold += bonusGold;
+			killer.SetOrbs(orbs, false);
+		}
 	}
 	
 	[RPC]
 	public void PlayDeathSound()
 	{
+		soundEffect.PlayOneShot(deathAudio);
+		DeathFX();
 	}
 	
 	public void StartLane(GameObject lane)
@@ -552,67 +686,120 @@ public class NetAttributesController : uLink.MonoBehaviour
 	
 	public void StartCharacterModel()
 	{
+		SetCharacterModelPlayMaker();
+		SetSkin();
 	}
 	
 	public void SetCharacterModelPlayMaker(){
+		if(isPlayer && behaviorPlayer) behavior = behaviorPlayer;
+		isValid = behavior.FsmVariables.GetFsmBool("isValid");
+		FSMDamage = behavior.FsmVariables.GetFsmInt("damage");
 	}
 	
 	void StartHP()
 	{
+		hpCurrent = hpMax + hpMaxBuff;
+		NetHealthManager.StartHealth(hpCurrent);
+		NetHealthManager.ShowHealthBar();
+		RefreshHPLabel();
 	}
 	
 	[RPC]
 	void RespawnHeroClient()
 	{
+		NetRespawnHero();
+		PlayRespawAudio();
 	}
 	
 	void Start()
 	{
+		StartCharacterModel();
+		if(characterType == CharacterType.Hero) LoadHeroStats();
+		SetLayers(myStringLayer);
+		StartHP();
+		RefreshDamage();
+		RefreshMovement();
+		RefreshAttackRange();
+		RefreshViewAndChaseRange();
+		if(isPlayer) ChangeUI();
 	}
 	
 	void RespawnHero()
 	{
+		NetRespawnHero();
+		nv.RPC("RespawnHeroClient", uLink.RPCMode.Others);
 	}
 	
 	[RPC]
 	public void PlayRespawAudio()
 	{
+		soundEffect.PlayOneShot(respawAudio);
 	}
 	
 	public void RefreshHpMax()
 	{
+		hpCurrent = Mathf.Min(hpCurrent, hpMax + hpMaxBuff);
+		RefreshHPLabel();
 	}
 	
 	public void RefreshDamage()
 	{
+		FSMDamage.Value = (int)damage + damageBuff;
 	}
 	
 	public void RefreshMovement()
 	{
+		movementTotal = Mathf.Max(0, movement + movementBuff);
 	}
 	
 	public void RefreshAttackRange()
 	{
+		if(myAttackRange) myAttackRange.radius = attackRange + attackRangeBuff;
 	}
 	
 	public void RefreshViewAndChaseRange()
 	{
+		if(myViewRange) myViewRange.radius = viewRange;
 	}
 	
 	public void SetCooldown(int indexSkill, float coollingTime)
 	{
+		cooldownSkills[indexSkill] = coollingTime;
+		cooldownToCast[indexSkill] = coollingTime;
+		if(cooldownBar[indexSkill]) cooldownBar[indexSkill].Value = 1;
 	}
 	
 	public void SetCooldownItem(int indexItem, float coollingTime)
 	{
+		cooldownItems[indexItem] = coollingTime;
+		cooldownToUseItem[indexItem] = coollingTime;
+		if(itemCooldownBar != null) itemCooldownBar[indexItem].Value = 1;
 	}
 	
 	void Awake()
 	{
+		myTransform = transform;
+		nv = GetComponent<uLinkNetworkView>();
+		blueLayer = LayerMask.NameToLayer("BlueSide");
+		redLayer = LayerMask.NameToLayer("RedSide");
+		blueStructureLayer = LayerMask.NameToLayer("BlueStructures");
+		redStructureLayer = LayerMask.NameToLayer("RedStructures");
+		mortoLayer = LayerMask.NameToLayer("Dead");
+		netAIStats = FindObjectOfType<NetAIStats>();
+		steeringAgent = GetComponent<SteeringAgentComponent>();
+		skinsList = new List<SkinAttributes>(GetComponentsInChildren<SkinAttributes>(true));
+		Transform range = myTransform.Find("AttackRange");
+		if(range) myAttackRange = range.GetComponent<SphereCollider>();
+		range = myTransform.Find("ViewRange");
+		if(range) myViewRange = range.GetComponent<SphereCollider>();
 	}
 	
 	public void SetLayers(string sLayer)
 	{
+		myStringLayer = sLayer;
+		myLayer = LayerMask.NameToLayer(sLayer);
+		gameObject.layer = myLayer;
+		if(uLink.Network.isServer) nv.RPC("SetLayer", uLink.RPCMode.Others, sLayer);
 	}
 	
 	
@@ -627,11 +814,22 @@ public class NetAttributesController : uLink.MonoBehaviour
 	[RPC]
 	public void IncreaseSkillLevel(int index)
 	{
+		if(uLink.Network.isClient){
+			nv.RPC("IncreaseSkillLevel", uLink.RPCMode.Server, index);
+			return;
+		}
+		if(skillPoints <= 0 || skillController.skillLevels[index] >= skillController.maxSkillLevels[index]) return;
+		UpdateSkillLevelUp(index);
+		nv.RPC("UpdateSkillLevelUp", uLink.RPCMode.Others, index);
 	}
 	
 	[RPC]
 	void UpdateSkillLevelUp(int index)
 	{
+		skillPoints--;
+		skillController.skillLevels[index]++;
+		resetSkill[index] = true;
+		RefreshLevelLabel();
 	}
 	
 	/*********************************/
@@ -640,20 +838,36 @@ public class NetAttributesController : uLink.MonoBehaviour
 	
 	public void ServerShot()
 	{
+		NetAmmunition ammunition = lstAmmunition[shootIndex];
+		shootIndex = (shootIndex + 1) % totalAmmunition;
+		ammunition.transform.position = PivotTop.position;
+		ammunition.target = target.transform;
+		ammunition.gameObject.SetActive(true);
+		ammunition.activated = true;
+		hasShot = true;
 	}
 	
 	
 	
 	public void PlayAttackSound(int index)
 	{
+		(index == 0 ? attackSound1 : attackSound2).Play();
 	}
 	
 	public void Attack(int idxSound, bool isRangedObsolete)
-	{		
+	{
+		if(cannotAttack || !target) return;
+		PlayAttackSound(idxSound);
+		if(isRanged){
+			RangedAttack();
+			return;
+		}
+		target.GetComponent<NetAttributesController>().SetCurrentHealth(-((int)damage + damageBuff), characterType == CharacterType.Hero ? matchIndex : -1, false, false);
 	}
 	
 	public void RangedAttack()
 	{
+		if(!uLink.Network.isClient) ServerShot();
 	}
 	
 	void CheckDeathMessages()
@@ -682,9 +896,22 @@ public class NetAttributesController : uLink.MonoBehaviour
 	
 	void DeathFX()
 	{
+		if(fxDeath) Instantiate(fxDeath, myTransform.position, myTransform.rotation);
 	}
 	public void LoadHeroStats()
 	{
+		hpMax = heroStats.hpMax;
+		hpMaxIncreasePerLevel = heroStats.hpMaxIncreasePerLevel;
+		damage = heroStats.damage;
+		damageIncreasePerLevel = heroStats.damageIncreasePerLevel;
+		armor = heroStats.armor;
+		armorIncreasePerLevel = heroStats.armorIncreasePerLevel;
+		movement = heroStats.movement;
+		movementIncreasePerLevel = heroStats.movementIncreasePerLevel;
+		abilityRegeneration = heroStats.abilityRegeneration;
+		abilityRegenerationIncreasePerLevel = heroStats.abilityRegenerationIncreasePerLevel;
+		attackRange = heroStats.attackRange;
+		attackIncreasePerLevel = heroStats.attackIncreasePerLevel;
 	}
 	void OnSteeringRequestSucceeded()
 	{
@@ -694,6 +921,15 @@ public class NetAttributesController : uLink.MonoBehaviour
 	}
 	public void SetCurrentXP(float bonusXP)
 	{
+		xpCurrent += bonusXP;
+		xpTotalAmount += bonusXP;
+		if(xpCurrent >= xpNextLevel){
+			xpCurrent -= xpNextLevel;
+			xpNextLevel *= XpPowerPerLevel;
+			IncreaseLevel();
+		}
+		RefreshXPLabel();
+		if(uLink.Network.isServer) nv.RPC("SetNewXpOrb", nv.owner, xpCurrent, xpNextLevel, currOrbs);
 	}
 	public void ReturnToAltar(bool showMessage)
 	{
@@ -701,6 +937,8 @@ public class NetAttributesController : uLink.MonoBehaviour
 	
 	void MoveFarAway()
 	{
+		myTransform.position = new Vector3(0, -1000, 0);
+		SetReadyToSpawn();
 	}
 	
 	[RPC]
@@ -711,24 +949,47 @@ public class NetAttributesController : uLink.MonoBehaviour
 	
 	void NetRespawnHero()
 	{
+		myTransform.position = spawnPoint.position;
+		AwakeCharacter();
 	}
 	
 	void uLink_OnSerializeNetworkView(uLink.BitStream stream, uLink.NetworkMessageInfo info)
 	{
+		if(stream.isWriting){
+			stream.Write(hpCurrent);
+			stream.Write(hpMax + hpMaxBuff);
+		}else{
+			hpCurrent = stream.Read<int>();
+			hpMax = stream.Read<int>();
+			RefreshHPLabel();
+		}
 	}
 	
 	void uLink_OnSerializeNetworkViewOwner(uLink.BitStream stream, uLink.NetworkMessageInfo info)
 	{
+		uLink_OnSerializeNetworkView(stream, info);
+		if(stream.isWriting){
+			stream.Write(gold);
+			stream.Write(skillPoints);
+		}else{
+			gold = stream.Read<float>();
+			skillPoints = stream.Read<int>();
+		}
 	}
 	
 	[RPC]
 	void SetLayer(string layer)
 	{
+		SetLayers(layer);
 	}
 	
 	[RPC]
 	void SetMortoLayer()
 	{
+		isDead = true;
+		gameObject.layer = mortoLayer;
+		NetHealthManager.HideHealthBar();
+		SetClientDeadTime();
 	}
 	
 	//**************************
@@ -749,20 +1010,27 @@ public class NetAttributesController : uLink.MonoBehaviour
 	
 	public void SetSkin()
 	{
+		foreach(Renderer r in heroRenderer) r.material = skinsList[skinIndex].skinMaterial;
 	}
 	
 	public void SetMatchIndex(int index){
+		matchIndex = index;
+		nv.RPC("SyncMatchID", uLink.RPCMode.Others, index);
 	}
 	
 	[RPC]
 	void SyncMatchID(int index){
+		matchIndex = index;
 	}
 	
 	public void SetAccountID(string ID){
+		accountID = ID;
+		nv.RPC("SyncAccountID", uLink.RPCMode.Others, ID);
 	}
 	
 	[RPC]
 	void SyncAccountID(string ID){
+		accountID = ID;
 	}
 	
 	public void DecreaseFreeMatchOrCrystal(){
@@ -799,9 +1067,15 @@ public class NetAttributesController : uLink.MonoBehaviour
 	
 	// Structures //
 	public void SetTowerAttributes(int index){
+		hpMax = TowerHp[index];
+		damage = TowerDamage[index];
+		StartHP();
+		RefreshDamage();
 	}
 	
 	public void SetSourceAttributes(int index){
+		hpMax = SourceHp[index];
+		StartHP();
 	}
 	
 	/// <summary>
@@ -809,25 +1083,90 @@ public class NetAttributesController : uLink.MonoBehaviour
 	/// isStackable allows the same ID to be added more than once.
 	/// </summary>
 	public  void SetBuff(int ID, int casterIndex, GameObject buffer, BuffType buffType, float buffValue, EffectManagement buffManagement, float buffDuration, int applicationTimes, float applicationInterval, bool applyBeforeFirstInterval, bool isStackable){
+		foreach(BuffAttributes old in listBuffAttributes)
+			if(!isStackable && old.ID == ID && !old.expired){
+				old.buffDurationTimer = 0;
+				old.outrangedAura = false;
+				return;
+			}
+		BuffAttributes buff = new BuffAttributes();
+		buff.ID = ID;
+		buff.casterIndex = casterIndex;
+		buff.buffer = buffer;
+		buff.buffType = buffType;
+		buff.buffValue = buffValue;
+		buff.buffManagement = buffManagement;
+		buff.buffDuration = buffDuration;
+		buff.applicationTimes = applicationTimes;
+		buff.applicationInterval = applicationInterval;
+		buff.applicationIntervalTimer = applyBeforeFirstInterval ? applicationInterval : 0;
+		buff.isStackable = isStackable;
+		tmpListBuffAttributes.Add(buff);
+		refreshBuffList = true;
 	}
 	
 	public  void OutOfEffectRange(int ID){
+		foreach(BuffAttributes buff in listBuffAttributes)
+			if(buff.ID == ID && buff.buffManagement == EffectManagement.Aura) buff.outrangedAura = true;
+		foreach(EffectHealthOverTime effect in listHealthOverTime)
+			if(effect.ID == ID && effect.effectManagement == EffectManagement.Aura) effect.outrangedAura = true;
 	}
 	
 	void RefreshBuffList()
 	{
+		listBuffAttributes.AddRange(tmpListBuffAttributes);
+		tmpListBuffAttributes.Clear();
+		listBuffAttributes.RemoveAll(buff => buff.expired);
+		refreshBuffList = false;
 	}
 	
 	void RefreshBuffValues()
 	{
+		refreshBuffs = false;
+		float[] total = new float[7];
+		foreach(BuffAttributes buff in listBuffAttributes)
+			if(!buff.expired) total[(int)buff.buffType] += buff.buffValue * buff.applicationTimesCounter;
+		hpMaxBuff = (int)total[(int)BuffType.HealthBuff];
+		armorBuff = (int)total[(int)BuffType.ArmorBuff];
+		damageBuff = (int)total[(int)BuffType.DamageBuff];
+		movementBuff = total[(int)BuffType.MovementBuff];
+		abilityRegenerationBuff = total[(int)BuffType.AbilityRegenerationBuff];
+		attackRangeBuff = total[(int)BuffType.AttackRangeBuff];
+		RefreshHpMax();
+		RefreshDamage();
+		RefreshMovement();
+		RefreshAttackRange();
 	}
 	
 	void BuffBehaviour()
 	{
+		if(refreshBuffList) RefreshBuffList();
+		foreach(BuffAttributes buff in listBuffAttributes){
+			if(buff.applicationTimesCounter < buff.applicationTimes){
+				buff.applicationIntervalTimer += Time.deltaTime;
+				if(buff.applicationIntervalTimer >= buff.applicationInterval){
+					buff.applicationIntervalTimer = 0;
+					buff.applicationTimesCounter++;
+					refreshBuffs = true;
+				}
+			}
+			buff.buffDurationTimer += Time.deltaTime;
+			if((buff.buffManagement == EffectManagement.Duration && buff.buffDurationTimer >= buff.buffDuration)
+				|| (buff.buffManagement == EffectManagement.Aura && buff.outrangedAura)){
+				buff.expired = true;
+				refreshBuffList = true;
+				refreshBuffs = true;
+			}
+		}
+		if(refreshBuffs) RefreshBuffValues();
 	}
 	
 	public void RemoveBuff(int ID)
 	{
+		foreach(BuffAttributes buff in listBuffAttributes)
+			if(buff.ID == ID) buff.expired = true;
+		refreshBuffList = true;
+		refreshBuffs = true;
 	}
 	
 	//****** Health Over Time *******
@@ -836,22 +1175,71 @@ public class NetAttributesController : uLink.MonoBehaviour
 	bool refreshHealthOverTimeList;
 	
 	public void RemoveHOT(int ID){
+		RemoveHealthOverTime(ID);
 	}
 	
 	public void SetHealthOverTime(int ID, int casterIndex, GameObject caster, EffectManagement effectManagement, float effectValue, float effectIncrease, int applicationTimes, 
 		float applicationInterval, float effectDuration, bool ignoreArmor, bool ignoreInvincibility, bool applyBeforeFirstInterval, bool isStackable)
 	{
+		foreach(EffectHealthOverTime old in listHealthOverTime)
+			if(!isStackable && old.ID == ID && !old.expired){
+				old.effectDurationTimer = 0;
+				old.applicationTimesCounter = 0;
+				old.outrangedAura = false;
+				return;
+			}
+		EffectHealthOverTime effect = new EffectHealthOverTime();
+		effect.ID = ID;
+		effect.casterIndex = casterIndex;
+		effect.caster = caster;
+		effect.effectManagement = effectManagement;
+		effect.effectValue = effectValue;
+		effect.effectIncrease = effectIncrease;
+		effect.applicationTimes = applicationTimes;
+		effect.applicationInterval = applicationInterval;
+		effect.applicationIntervalTimer = applyBeforeFirstInterval ? applicationInterval : 0;
+		effect.effectDuration = effectDuration;
+		effect.ignoreArmor = ignoreArmor;
+		effect.ignoreInvincibility = ignoreInvincibility;
+		effect.isStackable = isStackable;
+		tmpListHealthOverTime.Add(effect);
+		refreshHealthOverTimeList = true;
 	}
 	
 	void HealthOverTimeBehaviour()
 	{
+		if(refreshHealthOverTimeList) RefreshHealthOverTimeList();
+		foreach(EffectHealthOverTime effect in listHealthOverTime){
+			if(effect.expired) continue;
+			effect.applicationIntervalTimer += Time.deltaTime;
+			effect.effectDurationTimer += Time.deltaTime;
+			if(effect.applicationIntervalTimer >= effect.applicationInterval){
+				effect.applicationIntervalTimer = 0;
+				effect.applicationTimesCounter++;
+				SetCurrentHealth((int)effect.effectValue, effect.casterIndex, effect.ignoreArmor, effect.ignoreInvincibility);
+				effect.effectValue += effect.effectIncrease;
+			}
+			if((effect.effectManagement == EffectManagement.Duration && effect.effectDurationTimer >= effect.effectDuration)
+				|| (effect.effectManagement != EffectManagement.Duration && effect.applicationTimes > 0 && effect.applicationTimesCounter >= effect.applicationTimes)
+				|| (effect.effectManagement == EffectManagement.Aura && effect.outrangedAura)){
+				effect.expired = true;
+				refreshHealthOverTimeList = true;
+			}
+		}
 	}
 	
 	void RefreshHealthOverTimeList()
 	{
+		listHealthOverTime.AddRange(tmpListHealthOverTime);
+		tmpListHealthOverTime.Clear();
+		listHealthOverTime.RemoveAll(effect => effect.expired);
+		refreshHealthOverTimeList = false;
 	}
 	
 	public void RemoveHealthOverTime(int ID)
 	{
+		foreach(EffectHealthOverTime effect in listHealthOverTime)
+			if(effect.ID == ID) effect.expired = true;
+		refreshHealthOverTimeList = true;
 	}
 }

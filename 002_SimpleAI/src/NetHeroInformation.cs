@@ -10,6 +10,11 @@ public class NetHeroInformation : MonoBehaviour
 
 	void Awake() 
 	{
+		for(int i = 0; i <= (int)HeroType.Soultaker; i++){
+			lastItem = (GameObject)Instantiate(heroTemplate);
+			lastItem.name = ((HeroType)i).ToString();
+			lastItem.transform.parent = transform;
+		}
 	}
 	public GameObject lastItem;
 

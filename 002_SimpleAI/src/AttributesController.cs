@@ -514,12 +514,12 @@ public class AttributesController : MonoBehaviour
 		StartCharacterModel();
 		if(characterType == CharacterType.Hero) LoadHeroStats();
 		SetLayers(myStringLayer);
+		if(isPlayer) ChangeUI();
 		StartHP();
 		RefreshDamage();
 		RefreshMovement();
 		RefreshAttackRange();
 		RefreshViewAndChaseRange();
-		if(isPlayer) ChangeUI();
 	}
 	
 	public		void 	SetLayers(string sLayer)

@@ -716,12 +716,12 @@ public class NetAttributesController : uLink.MonoBehaviour
 		StartCharacterModel();
 		if(characterType == CharacterType.Hero) LoadHeroStats();
 		SetLayers(myStringLayer);
+		if(isPlayer) ChangeUI();
 		StartHP();
 		RefreshDamage();
 		RefreshMovement();
 		RefreshAttackRange();
 		RefreshViewAndChaseRange();
-		if(isPlayer) ChangeUI();
 	}
 	
 	void RespawnHero()

@@ -1,0 +1,221 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+using Type = AttributesController.CharacterType;
+using Buff = AttributesController.BuffType;
+using Eff = AttributesController.EffectManagement;
+
+public class Issue9AttributesTests : World
+{
+	// A character as its prefab holds it: health manager with bar, FSM, sounds, one skill slot.
+	static AttributesController Unit(string layer, Type type, System.Action<AttributesController> set = null)
+	{
+		var go = new GameObject(layer + type);
+		go.SetActive(false);
+		var a = go.AddComponent<AttributesController>();
+		a.healthManager = go.AddComponent<HealthManager>();
+		a.healthManager.healthBar = new GameObject().AddComponent<UIProgressBar>();
+		a.healthManager.barRenderer = new Renderer[] { go.AddComponent<MeshRenderer>() };
+		a.behavior = go.AddComponent<PlayMakerFSM>();
+		a.soundEffect = a.attackSound1 = go.AddComponent<AudioSource>();
+		a.myStringLayer = layer; a.characterType = type;
+		a.cooldownSkills = new float[1]; a.cooldownToCast = new float[1]; a.cooldownBar = new[] { new GameObject().AddComponent<UIProgressBar>() };
+		a.heroRenderer = new List<Renderer>(); a.resetSkill = new bool[1];
+		a.hpMax = 100; a.armor = 5; a.damage = 40; a.xpNextLevel = 100; a.xpPowerPerLevel = 1.5f;
+		if (type == Type.Hero)
+		{
+			a.heroStats = go.AddComponent<HeroStats>();
+			a.heroStats.hpMax = 100; a.heroStats.armor = 5; a.heroStats.damage = 20;
+			a.heroStats.hpMaxIncreasePerLevel = 10; a.heroStats.damageIncreasePerLevel = 2;
+			a.spawnPoint = new GameObject("Spawn").transform;
+		}
+		set?.Invoke(a);
+		go.SetActive(true);
+		return a;
+	}
+
+	static AIStats Stats()
+	{
+		var s = new GameObject("AIStats").AddComponent<AIStats>();
+		s.xpPerHero = 50; s.goldPerHero = 30; s.xpPerMinion = 10; s.goldPerMinion = 5;
+		return s;
+	}
+
+	[Fact]
+	public void DamageLessArmorKillsRewardsKillerAndHeroRespawns()
+	{
+		AIStats stats = Stats();
+		AttributesController hero = Unit("BlueSide", Type.Hero);
+		AttributesController minion = Unit("RedSide", Type.Minion, a => a.target = hero.gameObject);
+		minion.Attack(0, false);
+		Assert.Equal(100 - 35, hero.hpCurrent);
+		hero.isInvincible = true;
+		minion.Attack(0, false);
+		hero.SetCurrentHealth(-10, true, true);
+		Assert.Equal(55, hero.hpCurrent);
+		hero.isInvincible = false;
+		minion.Attack(0, false);
+		minion.Attack(0, false);
+		Assert.True(hero.IsDestroyed);
+		Assert.Equal(LayerMask.NameToLayer("Dead"), hero.gameObject.layer);
+		Assert.False(hero.healthManager.barRenderer[0].enabled);
+		Assert.Equal(stats.xpPerHero, minion.xpCurrent);
+		Assert.Equal(stats.goldPerHero, minion.gold);
+		hero.transform.position = new Vector3(9, 0, 9);
+		Frames(300);
+		Assert.True(hero.IsDestroyed);
+		Frames(250);
+		Assert.False(hero.IsDestroyed);
+		Assert.Equal(Vector3.zero, hero.transform.position);
+		Assert.Equal(100, hero.hpCurrent);
+		Assert.Equal(LayerMask.NameToLayer("BlueSide"), hero.gameObject.layer);
+	}
+
+	[Fact]
+	public void NetServerKillsCreditsAggressorAndRespawnsHero()
+	{
+		var stats = new GameObject("NetAIStats").AddComponent<NetAIStats>();
+		stats.xpPerHero = 50; stats.goldPerHero = 30;
+		NetAttributesController killer = NetUnit("RedSide"), victim = NetUnit("BlueSide");
+		stats.matchPlayers[3] = killer;
+		victim.respawnHero = 1;
+		Frames(1);
+		victim.SetCurrentHealth(-50, 3, false, false);
+		Frames(1);
+		Assert.Equal(55, victim.hpCurrent);
+		Assert.Equal(0.55f, victim.NetHealthManager.healthBar.Value, 3);
+		victim.SetCurrentHealth(-100, 3, true, false);
+		Assert.True(victim.isDead);
+		Assert.Equal(LayerMask.NameToLayer("Dead"), victim.gameObject.layer);
+		Assert.Equal(50, killer.xpCurrent);
+		Assert.Equal(30, killer.gold);
+		Frames(51);
+		Assert.False(victim.isDead);
+		Assert.Equal(100, victim.hpCurrent);
+	}
+
+	static NetAttributesController NetUnit(string layer)
+	{
+		var go = new GameObject(layer);
+		go.SetActive(false);
+		go.AddComponent<uLinkNetworkView>();
+		var a = go.AddComponent<NetAttributesController>();
+		a.NetHealthManager = go.AddComponent<NetHealthManager>();
+		a.NetHealthManager.healthBar = go.AddComponent<UIProgressBar>();
+		a.NetHealthManager.barRenderer = new Renderer[0];
+		a.behavior = go.AddComponent<PlayMakerFSM>();
+		a.soundEffect = go.AddComponent<AudioSource>();
+		a.heroStats = go.AddComponent<HeroStats>();
+		a.heroStats.hpMax = 100; a.heroStats.armor = 5;
+		a.myStringLayer = layer; a.xpNextLevel = 100;
+		a.cooldownSkills = a.cooldownToCast = a.cooldownItems = a.cooldownToUseItem = new float[0];
+		a.spawnPoint = go.transform; a.heroRenderer = new List<Renderer>();
+		go.SetActive(true);
+		return a;
+	}
+
+	[Fact]
+	public void XpLevelsUpRaisesStatsAndRefreshesHud()
+	{
+		foreach (string n in new[] { "HPBar", "XPBar", "SkillLevelBar0" }) new GameObject(n).AddComponent<UIProgressBar>();
+		foreach (string n in new[] { "HPLabel", "XPLabel", "LevelLabel" }) new GameObject(n).AddComponent<GUIText>();
+		var button = new GameObject("LevelUpButton0");
+		AttributesController hero = Unit("BlueSide", Type.Hero, a => { a.isPlayer = true; a.levelCurrent = 1; });
+		hero.SetCurrentXP(120);
+		Assert.Equal(2, hero.levelCurrent);
+		Assert.Equal(110, hero.hpMax);
+		Assert.Equal(22, hero.behavior.FsmVariables.GetFsmInt("damage").Value);
+		Assert.Equal(1, hero.skillPoints);
+		Assert.Equal("2", GameObject.Find("LevelLabel").guiText.text);
+		Assert.Equal("20/150", GameObject.Find("XPLabel").guiText.text);
+		Assert.True(button.activeSelf);
+		hero.SetLevel(4);
+		Assert.Equal(130, hero.hpMax);
+		Assert.Equal("130/130", GameObject.Find("HPLabel").guiText.text);
+	}
+
+	[Fact]
+	public void BuffsApplyPerIntervalAndComeOffAgain()
+	{
+		AttributesController u = Unit("RedSide", Type.Minion);
+		u.SetBuff(1, null, Buff.DamageBuff, 2.9f, Eff.Duration, 0.5f, 2, 0.1f, true, false);
+		u.SetBuff(2, null, Buff.ArmorBuff, 3, Eff.Aura, 0, 1, 0, true, false);
+		u.SetBuff(3, null, Buff.HealthBuff, 50, Eff.Permanent, 0, 1, 0, true, true);
+		Frames(1);
+		u.SetBuff(1, null, Buff.DamageBuff, 2.9f, Eff.Duration, 0.5f, 2, 0.1f, true, false);
+		Assert.Equal(2, u.damageBuff);
+		Assert.Equal(3, u.armorBuff);
+		Assert.Equal(50, u.hpMaxBuff);
+		Frames(6);
+		Assert.Equal(5, u.damageBuff);
+		Assert.Equal(45, u.behavior.FsmVariables.GetFsmInt("damage").Value);
+		u.OutOfEffectRange(2);
+		u.RemoveBuff(3);
+		Frames(30);
+		Assert.Equal(0, u.damageBuff + u.armorBuff + u.hpMaxBuff);
+		Assert.Empty(u.listBuffAttributes);
+	}
+
+	[Fact]
+	public void HealthOverTimeTicksGrowsAndStops()
+	{
+		AttributesController u = Unit("RedSide", Type.Minion);
+		u.SetHealthOverTime(7, null, Eff.Permanent, -10, -5, 3, 0.2f, 0, false, false, true, false);
+		Frames(1);
+		Assert.Equal(95, u.hpCurrent);
+		Frames(11);
+		Assert.Equal(85, u.hpCurrent);
+		Frames(30);
+		Assert.Equal(70, u.hpCurrent);
+		u.SetHealthOverTime(8, null, Eff.Duration, 4, 0, 0, 0.1f, 5, false, false, false, false);
+		Frames(13);
+		Assert.Equal(78, u.hpCurrent);
+		u.RemoveHOT(8);
+		Frames(20);
+		Assert.Equal(78, u.hpCurrent);
+	}
+
+	[Fact]
+	public void CooldownsCountDownAndAttacksRespectRules()
+	{
+		AttributesController target = Unit("BlueSide", Type.Minion);
+		var ammo = new List<Ammunition>();
+		for (int i = 0; i < 2; i++) { var s = new GameObject("Shot"); s.SetActive(false); ammo.Add(s.AddComponent<Ammunition>()); }
+		AttributesController u = Unit("RedSide", Type.Minion, a => { a.target = target.gameObject; a.isRanged = true; a.lstAmmunition = ammo; a.totalAmmunition = 2; a.PivotTop = a.transform; });
+		u.SetCooldown(0, 1);
+		Frames(25);
+		Assert.Equal(0.5f, u.cooldownBar[0].Value, 2);
+		Frames(30);
+		Assert.Equal(0, u.cooldownBar[0].Value);
+		u.cannotAttack = true;
+		u.Attack(0, false);
+		Assert.False(ammo[0].activated);
+		u.cannotAttack = false;
+		u.Attack(0, false);
+		u.Attack(0, false);
+		Assert.True(ammo[0].activated && ammo[1].gameObject.activeSelf);
+		Assert.Equal(target.transform, ammo[1].target);
+	}
+
+	[Fact]
+	public void StatsScreenShowsSelectedHeroAndSpendsSkillPoint()
+	{
+		AttributesController hero = Unit("BlueSide", Type.Hero, a => a.levelCurrent = 10);
+		hero.skillPoints = 1;
+		Stats().blueHeros = new[] { hero };
+		var go = new GameObject("Pause");
+		var p = go.AddComponent<PauseCharacterStats>();
+		p.heroBorders = new[] { new GameObject().transform };
+		p.heroLevelCurrentArmorBar = p.heroLevelCurrentDamageBar = go.AddComponent<UIProgressBar>();
+		p.heroLevelCurrentHealthBar = new GameObject().AddComponent<UIProgressBar>();
+		p.heroLevelCurrentMovementBar = p.heroLevelCurrentRangeBar = go.AddComponent<UIProgressBar>();
+		p.heroNextLevelArrows = new Renderer[] { new GameObject().AddComponent<MeshRenderer>(), go.AddComponent<MeshRenderer>(), go.AddComponent<MeshRenderer>(), go.AddComponent<MeshRenderer>(), go.AddComponent<MeshRenderer>() };
+		p.skillNextLevelArrows = new Renderer[0];
+		p.SelectHero(0);
+		Assert.Equal(0.5f, p.heroLevelCurrentHealthBar.Value, 3);
+		Assert.False(p.heroNextLevelArrows[0].enabled);
+		p.IncreaseSkillLevel();
+		Assert.Equal(0, hero.skillPoints);
+		Assert.True(hero.resetSkill[0]);
+	}
+}

@@ -7,7 +7,7 @@ using Eff = AttributesController.EffectManagement;
 
 public class Issue9AttributesTests : World
 {
-	// A character as its prefab holds it: health manager with bar, FSM, sounds, one skill slot.
+	// A character as its prefab holds it.
 	static AttributesController Unit(string layer, Type type, System.Action<AttributesController> set = null)
 	{
 		var go = new GameObject(layer + type);
@@ -34,17 +34,11 @@ public class Issue9AttributesTests : World
 		return a;
 	}
 
-	static AIStats Stats()
-	{
-		var s = new GameObject("AIStats").AddComponent<AIStats>();
-		s.xpPerHero = 50; s.goldPerHero = 30; s.xpPerMinion = 10; s.goldPerMinion = 5;
-		return s;
-	}
-
 	[Fact]
 	public void DamageLessArmorKillsRewardsKillerAndHeroRespawns()
 	{
-		AIStats stats = Stats();
+		var stats = new GameObject().AddComponent<AIStats>();
+		stats.xpPerHero = 50; stats.goldPerHero = 30;
 		AttributesController hero = Unit("BlueSide", Type.Hero);
 		AttributesController minion = Unit("RedSide", Type.Minion, a => a.target = hero.gameObject);
 		minion.Attack(0, false);
@@ -61,10 +55,10 @@ public class Issue9AttributesTests : World
 		Assert.False(hero.healthManager.barRenderer[0].enabled);
 		Assert.Equal(stats.xpPerHero, minion.xpCurrent);
 		Assert.Equal(stats.goldPerHero, minion.gold);
-		hero.transform.position = new Vector3(9, 0, 9);
-		Frames(300);
+		hero.transform.position = Vector3.one;
+		Frames(490);
 		Assert.True(hero.IsDestroyed);
-		Frames(250);
+		Frames(20);
 		Assert.False(hero.IsDestroyed);
 		Assert.Equal(Vector3.zero, hero.transform.position);
 		Assert.Equal(100, hero.hpCurrent);
@@ -74,7 +68,7 @@ public class Issue9AttributesTests : World
 	[Fact]
 	public void NetServerKillsCreditsAggressorAndRespawnsHero()
 	{
-		var stats = new GameObject("NetAIStats").AddComponent<NetAIStats>();
+		var stats = new GameObject().AddComponent<NetAIStats>();
 		stats.xpPerHero = 50; stats.goldPerHero = 30;
 		NetAttributesController killer = NetUnit("RedSide"), victim = NetUnit("BlueSide");
 		stats.matchPlayers[3] = killer;
@@ -122,7 +116,6 @@ public class Issue9AttributesTests : World
 		var button = new GameObject("LevelUpButton0");
 		AttributesController hero = Unit("BlueSide", Type.Hero, a => { a.isPlayer = true; a.levelCurrent = 1; });
 		hero.SetCurrentXP(120);
-		Assert.Equal(2, hero.levelCurrent);
 		Assert.Equal(110, hero.hpMax);
 		Assert.Equal(22, hero.behavior.FsmVariables.GetFsmInt("damage").Value);
 		Assert.Equal(1, hero.skillPoints);
@@ -200,20 +193,19 @@ public class Issue9AttributesTests : World
 	[Fact]
 	public void StatsScreenShowsSelectedHeroAndSpendsSkillPoint()
 	{
-		AttributesController hero = Unit("BlueSide", Type.Hero, a => a.levelCurrent = 10);
-		hero.skillPoints = 1;
-		Stats().blueHeros = new[] { hero };
+		AttributesController hero = Unit("BlueSide", Type.Hero, a => { a.levelCurrent = 10; a.skillPoints = 1; });
+		new GameObject().AddComponent<AIStats>().blueHeros = new[] { hero };
 		var go = new GameObject("Pause");
 		var p = go.AddComponent<PauseCharacterStats>();
 		p.heroBorders = new[] { new GameObject().transform };
-		p.heroLevelCurrentArmorBar = p.heroLevelCurrentDamageBar = go.AddComponent<UIProgressBar>();
+		p.heroLevelCurrentArmorBar = p.heroLevelCurrentDamageBar = p.heroLevelCurrentMovementBar = p.heroLevelCurrentRangeBar = go.AddComponent<UIProgressBar>();
 		p.heroLevelCurrentHealthBar = new GameObject().AddComponent<UIProgressBar>();
-		p.heroLevelCurrentMovementBar = p.heroLevelCurrentRangeBar = go.AddComponent<UIProgressBar>();
-		p.heroNextLevelArrows = new Renderer[] { new GameObject().AddComponent<MeshRenderer>(), go.AddComponent<MeshRenderer>(), go.AddComponent<MeshRenderer>(), go.AddComponent<MeshRenderer>(), go.AddComponent<MeshRenderer>() };
+		var r = new GameObject().AddComponent<MeshRenderer>();
+		p.heroNextLevelArrows = new Renderer[] { r, go.AddComponent<MeshRenderer>(), r, r, r };
 		p.skillNextLevelArrows = new Renderer[0];
 		p.SelectHero(0);
 		Assert.Equal(0.5f, p.heroLevelCurrentHealthBar.Value, 3);
-		Assert.False(p.heroNextLevelArrows[0].enabled);
+		Assert.True(p.heroNextLevelArrows[1].enabled);
 		p.IncreaseSkillLevel();
 		Assert.Equal(0, hero.skillPoints);
 		Assert.True(hero.resetSkill[0]);

@@ -695,6 +695,7 @@ public class AttributesController : MonoBehaviour
 
 	private void OnPathRequestSucceeded ()
 	{
+		steeringAgent.m_speed = movementTotal;
 	}
 
 	//there will be a buff list temp to add buff, so buff list won't be ever passed while being iterated

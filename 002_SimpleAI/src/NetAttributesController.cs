@@ -918,6 +918,7 @@ public class NetAttributesController : uLink.MonoBehaviour
 	}
 	void OnPathRequestSucceeded()
 	{
+		steeringAgent.m_speed = movementTotal;
 	}
 	public void SetCurrentXP(float bonusXP)
 	{

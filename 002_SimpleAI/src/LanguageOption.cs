@@ -12,13 +12,23 @@ public class LanguageOption : MonoBehaviour {
 	public Transform switchOff;
 	
 	void Start () {
+		switchOn.gameObject.SetActive(myIndex == indexOfActiveLanguage);
+		switchOff.gameObject.SetActive(myIndex != indexOfActiveLanguage);
 	}
 	
 	void SelectLanguage()
 	{
+		foreach (LanguageOption option in FindObjectsOfType(typeof(LanguageOption)))
+			option.UnselectLanguage();
+		indexOfActiveLanguage = myIndex;
+		changedLanguage = true;
+		switchOn.gameObject.SetActive(true);
+		switchOff.gameObject.SetActive(false);
 	}
 	
 	public void UnselectLanguage()
 	{
+		switchOn.gameObject.SetActive(false);
+		switchOff.gameObject.SetActive(true);
 	}
 }

@@ -6,13 +6,17 @@ public class LoadSplash : MonoBehaviour
 	
 	void Start()
 	{
+		SetLegendaryLogo();
+		Invoke("StartLoadSplash", 2);
 	}
 	
 	private void SetLegendaryLogo()
 	{
+		logoRenderer.enabled = true;
 	}
 	
 	private void StartLoadSplash()
 	{
+		Application.LoadLevel(LoadingManager.SPLASH);
 	}
 }

@@ -18,6 +18,12 @@ public class HeroConfig
 
         public HERO_ATTRIBUTES(float hp, float damage, float armor, float move, float ability, float range)
         {
+            HP = hp;
+            Damage = damage;
+            Armor = armor;
+            Move = move;
+            Ability = ability;
+            Range = range;
         }
     }
     
@@ -28,6 +34,8 @@ public class HeroConfig
         public string prefabName;
         public SKILL_REPLACE(int index, string prefabName)
 		{
+			this.index = index;
+			this.prefabName = prefabName;
 		}
     }
     
@@ -42,6 +50,11 @@ public class HeroConfig
 
     public HeroConfig(string id, int level, int skinID, HERO_ATTRIBUTES attributes, SKILL_REPLACE[] newSkills)
 	{
+		this.id = id;
+		this.level = level;
+		this.skinID = skinID;
+		this.attributes = attributes;
+		this.newSkills = newSkills;
 	}
 }
 

@@ -26,5 +26,13 @@ public class MapSelectionTemplate : MonoBehaviour {
 
 	public void SetMap(MapsAttributesController attributes)
 	{
+		this.attributes = attributes;
+		attributes.card = this;
+		isLocked = attributes.isLocked || fullVersionButton;
+		locked.gameObject.SetActive(isLocked);
+		renderer.material.mainTexture = attributes.primaryObjective == MapInfoLoader.PrimaryObjective.TIME_ATTACK ? timeAttackImage
+			: attributes.primaryObjective == MapInfoLoader.PrimaryObjective.SURVIVAL ? survivalImage : sourceImage;
+		selectButton.SetState(!attributes.isLocked);
+		selectButton.onPress = attributes.LoadMap;
 	}
 }

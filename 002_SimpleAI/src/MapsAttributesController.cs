@@ -56,5 +56,45 @@ public class MapsAttributesController : Object
 	
 	public void LoadMap()
 	{
+		if (card.fullVersionButton)
+		{
+			((Etcetera)FindObjectOfType(typeof(Etcetera))).Purchase("FullVersion", card.transform.parent.gameObject, "FullVersionBought");
+			return;
+		}
+		if (isLocked)
+			return;
+
+		MapInfoLoader.hint = hint;
+		MapInfoLoader.victoryBonus = victoryBonus;
+		MapInfoLoader.isQuickMatch = isQuickMatch;
+		MapInfoLoader.stageName = stageName;
+		MapInfoLoader.unityMap = unityMap;
+		MapInfoLoader.matchTime = matchTime;
+		MapInfoLoader.id = id;
+		MapInfoLoader.illumination = illumination;
+		MapInfoLoader.primaryObjective = primaryObjective;
+		MapInfoLoader.secondaryObjectiveOne = secondaryObjective1;
+		MapInfoLoader.secondaryObjectiveTwo = secondaryObjective2;
+		MapInfoLoader.enemyHeroNameObjective = enemyHeroNameObjective;
+		MapInfoLoader.killsHeroQuantityObjective = killsHeroQuantityObjective;
+		MapInfoLoader.killsSpreeQuantityObjective = killsSpreeQuantityObjective;
+		MapInfoLoader.dominanceObjective = dominanceObjective;
+		MapInfoLoader.enemyHeroes = enemyHeroes;
+		MapInfoLoader.secondaryDescription1 = objective1;
+		MapInfoLoader.secondaryDescription2 = objective2;
+		MapInfoLoader.secondaryBigDescription1 = objective1Big;
+		MapInfoLoader.secondaryBigDescription2 = objective2Big;
+		MapInfoLoader.sourceLevel = sourceLevel;
+		MapInfoLoader.towerLevel = towerLevel;
+		MapInfoLoader.minionLevel = minionLevel;
+		MapInfoLoader.enemySourceLevel = enemySourceLevel;
+		MapInfoLoader.enemyTowerLevel = enemyTowerLevel;
+		MapInfoLoader.enemyMinionLevel = enemyMinionLevel;
+		MapInfoLoader.enemyLevelUpTimeSource = enemyLevelUpTimeSource;
+		MapInfoLoader.enemyLevelUpTimeTower = enemyLevelUpTimeTower;
+		MapInfoLoader.enemyLevelUpTimeMinion = enemyLevelUpTimeMinion;
+		MapInfoLoader.enemyLevelUpTimeHeroes = enemyLevelUpTimeHeroes;
+
+		((SetUpMatch)FindObjectOfType(typeof(SetUpMatch))).SetupMatch();
 	}
 }

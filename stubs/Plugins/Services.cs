@@ -8,12 +8,50 @@ public class Analytics : MonoBehaviour
 
 public class Etcetera : MonoBehaviour
 {
+	// Store: a paid purchase would send onPurchased to the receiver; nothing is ever paid here.
+	public void Purchase(string productID, GameObject receiver, string onPurchased)
+	{
+		Debug.Log("Store unavailable: " + productID + " not purchased");
+	}
+
+	public void RestorePurchases()
+	{
+		Debug.Log("Store unavailable: nothing restored");
+	}
+
+	public void ShowLeaderboards()
+	{
+		Debug.Log("Not signed in: no leaderboards");
+	}
+
+	public void ShowAchievements()
+	{
+		Debug.Log("Not signed in: no achievements");
+	}
+
+	public void HideBanner()
+	{
+		Debug.Log("No ad banner");
+	}
+
+	public void ShowMailComposer(string body)
+	{
+		Debug.Log("E-mail unavailable");
+	}
 }
 
 public class FacebookPlugin : MonoBehaviour
 {
+	public void Post(string message)
+	{
+		Debug.Log("Facebook unavailable");
+	}
 }
 
 public class TwitterPlugin : MonoBehaviour
 {
+	public void Post(string message)
+	{
+		Debug.Log("Twitter unavailable");
+	}
 }

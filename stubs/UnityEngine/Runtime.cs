@@ -212,11 +212,25 @@ namespace UnityEngine
 	{
 		static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
 		public static void Register(string path, Object asset) => assets[path] = asset;
-		public static Object Load(string path) => assets.TryGetValue(path, out Object o) ? o : null;
+		public static Object Load(string path) => assets.TryGetValue(path, out Object o) ? o : LoadFile(path);
+		/// <summary>A text file shipped beside the program under Resources/ (any extension), as a TextAsset.</summary>
+		static Object LoadFile(string path)
+		{
+			string dir = Path.Combine(AppContext.BaseDirectory, "Resources", Path.GetDirectoryName(path));
+			string file = Directory.Exists(dir) ? Directory.GetFiles(dir, Path.GetFileName(path) + ".*").FirstOrDefault() : null;
+			return file == null ? null : assets[path] = new TextAsset { name = Path.GetFileName(path), text = File.ReadAllText(file) };
+		}
 		public static Object Load(string path, Type t) { Object o = Load(path); return t.IsInstanceOfType(o) ? o : null; }
 		public static T Load<T>(string path) where T : Object => Load(path) as T;
 		public static Object[] LoadAll(string path) => assets.Where(p => p.Key.StartsWith(path)).Select(p => p.Value).ToArray();
 		public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation();
+	}
+
+	public static class QualitySettings
+	{
+		static int level;
+		public static int GetQualityLevel() => level;
+		public static void SetQualityLevel(int index) => level = index;
 	}
 
 	public static class Random

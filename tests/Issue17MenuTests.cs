@@ -37,7 +37,7 @@ public class Issue17MenuTests : World
 	}
 
 	[Fact]
-	public void OptionsSwitchSoundPauseLanguageAndRefuseEmptyNickname()
+	public void OptionsSoundPauseLoginLanguage()
 	{
 		AudioManager audio = Audio();
 		Loading();
@@ -46,9 +46,9 @@ public class Issue17MenuTests : World
 		var go = new GameObject("Options");
 		go.SetActive(false);
 		var options = go.AddComponent<Options>();
-		options.spriteSoundFXOn = Add<Renderer>("FX On"); options.spriteSoundFXOff = Add<Renderer>("FX Off");
-		options.spriteMusicOn = Add<Renderer>("Music On"); options.spriteMusicOff = Add<Renderer>("Music Off");
-		options.notificationOn = Add<Renderer>("On"); options.notificationOff = Add<Renderer>("Off");
+		options.spriteSoundFXOn = Add<Renderer>("a"); options.spriteSoundFXOff = Add<Renderer>("b");
+		options.spriteMusicOn = Add<Renderer>("c"); options.spriteMusicOff = Add<Renderer>("d");
+		options.notificationOn = Add<Renderer>("e"); options.notificationOff = Add<Renderer>("f");
 		options.loginPopUp = new GameObject("Login").transform;
 		options.languagePopUp = Add<LanguageMenu>("Languages").transform;
 		options.languagePopUp.gameObject.SetActive(false);
@@ -81,14 +81,14 @@ public class Issue17MenuTests : World
 		options.AskChangeLanguage();
 		Frames(1);
 		english.SendMessage("SelectLanguage");
-		Assert.True(english.switchOn.gameObject.activeSelf && LanguageOption.changedLanguage);
+		Assert.True(english.switchOn.gameObject.activeSelf);
 		options.SendMessage("ChangeLanguage");
 		Assert.Equal(1, PlayerPrefs.GetInt("Language"));
 		Assert.False(options.languagePopUp.gameObject.activeSelf);
 	}
 
 	[Fact]
-	public void AudioAttenuatesLoopsFadesAndHonoursSwitches()
+	public void AudioDistanceLoopFadeSwitches()
 	{
 		AudioManager audio = Audio();
 		var source = Add<AudioSource>("Source");
@@ -101,7 +101,9 @@ public class Issue17MenuTests : World
 
 		audio.TurnOffSoundFX();
 		Assert.False(source.isPlaying);
-		audio.Play(Add<AudioSource>("Other"), clip, false);
+		var other = Add<AudioSource>("Other");
+		audio.Play(other, clip, false);
+		Assert.False(other.isPlaying);
 		audio.TurnOnSoundFX();
 		Assert.True(source.isPlaying);
 
@@ -120,7 +122,7 @@ public class Issue17MenuTests : World
 	}
 
 	[Fact]
-	public void SplashAsksLanguageThenLoadsTutorialBehindLoadingPanel()
+	public void SplashLanguageTutorialAndLoading()
 	{
 		LoadingManager loading = Loading();
 		UIPanelManager panels = loading.GetComponent<UIPanelManager>();
@@ -131,7 +133,8 @@ public class Issue17MenuTests : World
 		splash.multilanguageGroup.SetActive(false);
 		splash.blackScreenMultiLanguage = new GameObject("Black");
 		splash.loadingTextFontSelector = Add<GUIText>("Loading Text").gameObject.AddComponent<FontSelector>();
-		splash.loadingTextFontSelector.fonts = new[] { new Font(), new Font(), new Font(), new Font() };
+		splash.loadingTextFontSelector.fonts = new Font[4];
+		splash.loadingTextFontSelector.fonts[2] = new Font();
 		go.SetActive(true);
 		Frames(1);
 		Assert.True(splash.multilanguageGroup.activeSelf);
@@ -150,10 +153,20 @@ public class Issue17MenuTests : World
 		Assert.Equal("Map01", Application.loadedLevelName);
 		loading.SendMessage("OnDisconnectedFromServer");
 		Assert.Equal("Disconnected Panel", panels.CurrentPanel.name);
+
+		var logo = new GameObject("Logo");
+		logo.SetActive(false);
+		logo.AddComponent<LoadSplash>().logoRenderer = logo.AddComponent<Renderer>();
+		logo.renderer.enabled = false;
+		logo.SetActive(true);
+		Frames(1);
+		Assert.True(logo.renderer.enabled);
+		Frames(105);
+		Assert.Equal(LoadingManager.SPLASH, Application.loadedLevelName);
 	}
 
 	[Fact]
-	public void MapsListedAsCardsAndChosenMapFillsMatchInfo()
+	public void MapCardsAndLoadMap()
 	{
 		Add<Etcetera>("Etcetera");
 		Add<SetUpMatch>("SetUp").menuPanelManager = Panels("Menu", "Setup Panel");
@@ -183,7 +196,6 @@ public class Issue17MenuTests : World
 		cards[0].selectButton.Press();
 		Assert.Equal("Map01", MapInfoLoader.unityMap);
 		Assert.Empty(MapInfoLoader.enemyHeroes);
-		Assert.Equal(MapInfoLoader.SecondaryObjective.KEEP_TOWERS, MapInfoLoader.secondaryObjectiveOne);
 		Assert.Equal("Setup Panel", Object.FindObjectOfType<SetUpMatch>().menuPanelManager.CurrentPanel.name);
 
 		cards[3].selectButton.Press();

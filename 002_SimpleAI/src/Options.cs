@@ -89,11 +89,8 @@ public class Options : MonoBehaviour {
     }
 
     public void Awake() {
-        myTransform = transform;
         HUDPanel = GameObject.Find("HUD");
         miniMapCam = GameObject.Find("MiniMap Camera");
-        aiStats = (AIStats)FindObjectOfType(typeof(AIStats));
-        itemManager = (ItemManager)FindObjectOfType(typeof(ItemManager));
         multiplayerSetupMatch = (MultiplayerSetupMatch)FindObjectOfType(typeof(MultiplayerSetupMatch));
         characterStats = (PauseCharacterStats)FindObjectOfType(typeof(PauseCharacterStats));
         setupMatch = (SetUpMatch)FindObjectOfType(typeof(SetUpMatch));

@@ -11,22 +11,22 @@ public class Etcetera : MonoBehaviour
 	// Store: a paid purchase would send onPurchased to the receiver; nothing is ever paid here.
 	public void Purchase(string productID, GameObject receiver, string onPurchased)
 	{
-		Debug.Log("Store unavailable: " + productID + " not purchased");
+		Debug.Log(productID + " not purchased");
 	}
 
 	public void RestorePurchases()
 	{
-		Debug.Log("Store unavailable: nothing restored");
+		Debug.Log("Nothing restored");
 	}
 
 	public void ShowLeaderboards()
 	{
-		Debug.Log("Not signed in: no leaderboards");
+		Debug.Log("Not signed in");
 	}
 
 	public void ShowAchievements()
 	{
-		Debug.Log("Not signed in: no achievements");
+		Debug.Log("Not signed in");
 	}
 
 	public void HideBanner()

@@ -8,12 +8,50 @@ public class Analytics : MonoBehaviour
 
 public class Etcetera : MonoBehaviour
 {
+	// Store: a paid purchase would send onPurchased to the receiver; nothing is ever paid here.
+	public void Purchase(string productID, GameObject receiver, string onPurchased)
+	{
+		Debug.Log(productID + " not purchased");
+	}
+
+	public void RestorePurchases()
+	{
+		Debug.Log("Nothing restored");
+	}
+
+	public void ShowLeaderboards()
+	{
+		Debug.Log("Not signed in");
+	}
+
+	public void ShowAchievements()
+	{
+		Debug.Log("Not signed in");
+	}
+
+	public void HideBanner()
+	{
+		Debug.Log("No ad banner");
+	}
+
+	public void ShowMailComposer(string body)
+	{
+		Debug.Log("E-mail unavailable");
+	}
 }
 
 public class FacebookPlugin : MonoBehaviour
 {
+	public void Post(string message)
+	{
+		Debug.Log("Facebook unavailable");
+	}
 }
 
 public class TwitterPlugin : MonoBehaviour
 {
+	public void Post(string message)
+	{
+		Debug.Log("Twitter unavailable");
+	}
 }

@@ -84,41 +84,114 @@ public class NetPhoenixEnflame : MonoBehaviour
 
     private void StartMe()
     {
+        if (bStarted) return;
+        bStarted = true;
+        myTransform = transform;
+        skill = GetComponent<NetSkill>();
+        skillPosition = GetComponent<NetSkillPosition>();
+        skillTargets = GetComponent<NetSkillTargets>();
+        hero = skill.hero;
+        heroTransform = hero.transform;
+        heroAnimation = hero.GetComponentInChildren<Animation>();
+        heroAttributesController = hero.GetComponent<NetAttributesController>();
+        timeToPass1 = heroAnimation[ACTIVATE].length;
+        effectFrequency = 1;
     }
 
     public void ActivateSkill(int indexSkill)
     {
+        StartMe();
+        skillIndex = indexSkill;
+        target = skill.opponent.transform;
+        targetAttributes = target.GetComponent<NetAttributesController>();
+        heroAnimation.CrossFade(ACTIVATE);
+        heroAttributesController.SetCooldown(skill.indexSkill, cooldown[skillIndex]);
+        isUsed = true;
     }
 
     public void SkillPass1()
     {
+        shot.position = trail.position = heroTransform.position;
+        shot.gameObject.SetActive(true);
+        trail.gameObject.SetActive(true);
+        didShot = true;
     }
 
     public void SkillPass2()
     {
+        // The shot lands: the target starts burning for overtimeDuration.
+        didShot = false;
+        shot.gameObject.SetActive(false);
+        DismissTrail();
+        enflameHit.position = target.position;
+        enflameHit.gameObject.SetActive(true);
+        fireEffect.gameObject.SetActive(true);
+        spinningFire.gameObject.SetActive(true);
+        timerOvertimeDuration = overtimeDuration;
+        effectFrequencyTimer = effectFrequency;
+        timeToFinish = timeToSkill + overtimeDuration;
+        doingDamage = true;
     }
 
     public void FinishSkill()
     {
+        doingDamage = false;
+        DismissEffect();
+        Finished();
     }
 
     public void DismissEffect()
     {
+        fireEffect.gameObject.SetActive(false);
+        spinningFire.gameObject.SetActive(false);
+        enflameHit.gameObject.SetActive(false);
     }
 
     public void DismissTrail()
     {
+        trail.gameObject.SetActive(false);
     }
 
     private void Finished()
     {
+        heroAnimation.CrossFade(DEACTIVATE);
+        skill.SetFinishedSkill();
+        skill.ResetScriptz();
     }
 
     private void Update()
     {
+        if (!isUsed) return;
+        timeToSkill += Time.deltaTime;
+        if (!didPass1 && timeToSkill >= timeToPass1)
+        {
+            didPass1 = true;
+            SkillPass1();
+        }
+        if (didShot)
+        {
+            shot.position = trail.position = Vector3.MoveTowards(shot.position, target.position, speed * Time.deltaTime);
+            if (Vector3.Distance(shot.position, target.position) <= minDistance) SkillPass2();
+        }
+        if (!doingDamage) return;
+        fireEffect.position = spinningFire.position = targetAttributes.transform.position;
+        timerOvertimeDuration -= Time.deltaTime;
+        effectFrequencyTimer += Time.deltaTime;
+        if (effectFrequencyTimer >= effectFrequency && timerOvertimeDuration > 0)
+        {
+            effectFrequencyTimer = 0;
+            if (!uLink.Network.isClient) skill.ApplyEffectCurrentAgent(targetAttributes.gameObject);
+        }
+        if (!didFinish && timeToSkill >= timeToFinish)
+        {
+            didFinish = true;
+            FinishSkill();
+        }
     }
 
     private void ResetScript()
     {
+        isUsed = didPass1 = didShot = doingDamage = didFinish = false;
+        timeToSkill = 0;
     }
 }

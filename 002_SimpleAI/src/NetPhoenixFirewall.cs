@@ -82,18 +82,41 @@ public class NetPhoenixFirewall : MonoBehaviour
 
 	private void StartMe()
 	{
+		if(bStarted) return;
+		bStarted = true;
+		myTransform = transform;
+		skill = GetComponent<NetSkill>();
+		skillPosition = GetComponent<NetSkillPosition>();
+		skillTargets = GetComponent<NetSkillTargets>();
+		hero = skill.hero;
+		heroTransform = hero.transform;
+		heroAnimation = hero.GetComponentInChildren<Animation>();
+		heroAttributesController = hero.GetComponent<NetAttributesController>();
+		timeToPass1 = heroAnimation[ACTIVATE].length;
+		effectFrequency = 1;
 	}
 
 	public void ActivateSkill(int indexSkill)
 	{
+		StartMe();
+		skillIndex = indexSkill;
+		didShots = new bool[shots.Count];
+		heroAnimation.CrossFade(ACTIVATE);
+		heroAttributesController.SetCooldown(skill.indexSkill, cooldown[skillIndex]);
+		isUsed = true;
 	}
 
 	public void DoShot()
 	{
+		shot = shots[shotIndex++];
+		shot.position = heroTransform.position;
+		shot.gameObject.SetActive(true);
 	}
 
 	public void SkillPass1()
 	{
+		while(shotIndex < shots.Count) DoShot();
+		didIt = true;
 	}
 
 	/// <summary>
@@ -101,29 +124,74 @@ public class NetPhoenixFirewall : MonoBehaviour
 	/// </summary>
 	public void DeactiveShot(int index)
 	{
+		// The shot reached its spot of the wall: the fire lights there.
+		didShots[index] = true;
+		shots[index].gameObject.SetActive(false);
+		fireplace[index].position = burnFloor[index].position = targets[index].position;
+		fireplace[index].gameObject.SetActive(true);
+		burnFloor[index].gameObject.SetActive(true);
+		if(System.Array.IndexOf(didShots, false) >= 0) return;
+		burning = true;
+		timeToFinish = timeToSkill + duration[skillIndex];
 	}
 
 	public void DismissFireplace()
 	{
+		foreach(Transform t in fireplace) t.gameObject.SetActive(false);
 	}
 
 	public void FinishSkill()
 	{
+		burning = false;
+		dismissWall = true;
+		RemoveWall();
+		DismissFireplace();
+		Finished();
 	}
 
 	public void Update()
 	{
+		if(!isUsed) return;
+		timeToSkill += Time.deltaTime;
+		if(!didPass1 && timeToSkill >= timeToPass1){
+			didPass1 = true;
+			SkillPass1();
+		}
+		for(int i = 0; didIt && i < shots.Count; i++){
+			if(didShots[i]) continue;
+			shots[i].position = Vector3.MoveTowards(shots[i].position, targets[i].position, speed * Time.deltaTime);
+			if(Vector3.Distance(shots[i].position, targets[i].position) <= minDistance) DeactiveShot(i);
+		}
+		if(!burning) return;
+		effectFrequencyTimer += Time.deltaTime;
+		if(effectFrequencyTimer >= effectFrequency){
+			effectFrequencyTimer = 0;
+			if(!uLink.Network.isClient) skill.ApplyEffectCurrent();
+		}
+		if(!didFinish && timeToSkill >= timeToFinish){
+			didFinish = true;
+			FinishSkill();
+		}
 	}
 
 	public void RemoveWall()
 	{
+		if(!dismissWall) return;
+		dismissWall = false;
+		foreach(Transform t in burnFloor) t.gameObject.SetActive(false);
 	}
 
 	public void Finished()
 	{
+		heroAnimation.CrossFade(DEACTIVATE);
+		skill.SetFinishedSkill();
+		skill.ResetScriptz();
 	}
 
 	private void ResetScript()
 	{
+		isUsed = didIt = didPass1 = burning = didFinish = false;
+		timeToSkill = effectFrequencyTimer = 0;
+		shotIndex = 0;
 	}
 }

@@ -77,22 +77,64 @@ public class NetPhoenixFlameOfHope : MonoBehaviour
 
 	private void Update()
 	{
+		if(!isUsed) return;
+		timeToSkill += Time.deltaTime;
+		if(!didPass1 && timeToSkill >= timeToPass1){
+			didPass1 = true;
+			SkillPass1();
+		}
+		if(!didPass2 && timeToSkill >= timeToPass2){
+			didPass2 = true;
+			SkillPass2();
+		}
+		for(int i = 0; didPass2 && i < lstHeroes.Count && i < FXTargets.Count; i++)
+			FXTargets[i].position = lstHeroes[i].position;
 	}
 
 	private void StartMe()
 	{
+		if(bStarted) return;
+		bStarted = true;
+		myTransform = transform;
+		skill = GetComponent<NetSkill>();
+		skillPosition = GetComponent<NetSkillPosition>();
+		skillTargets = GetComponent<NetSkillTargets>();
+		hero = skill.hero;
+		heroTransform = hero.transform;
+		heroAnimation = hero.GetComponentInChildren<Animation>();
+		heroAttributesController = hero.GetComponent<NetAttributesController>();
+		effect = explosion.transform;
+		standardTexture = effect.renderer.material;
+		timeToPass1 = heroAnimation[ACTIVATE].length;
+		timeToPass2 = timeToPass1 + explosion[ACTIVATE].length;
+		if(lstHeroes == null) lstHeroes = new List<Transform>();
 	}
 
 	public void ActivateSkill(int indexSkill)
 	{
+		StartMe();
+		skillIndex = indexSkill;
+		heroAnimation.CrossFade(ACTIVATE);
+		heroAttributesController.SetCooldown(skill.indexSkill, cooldown[skillIndex]);
+		isUsed = true;
 	}
 
 	public void SkillPass1()
 	{
+		effect.position = heroTransform.position;
+		fxIndex = 0;
+		effect.renderer.material = effectTexture[fxIndex];
+		explosion.Play(ACTIVATE);
 	}
 
 	private void SkillPass2()
 	{
+		// The allies in range take the buff; it comes off with the debuff step.
+		for(int i = 0; i < lstHeroes.Count; i++){
+			if(i < FXTargets.Count) FXTargets[i].gameObject.SetActive(true);
+			if(!uLink.Network.isClient) skill.ApplyEffectBuffAgent(lstHeroes[i].gameObject);
+		}
+		Invoke(DEBUFF, buffDuration[skillIndex]);
 	}
 
 	/// <summary>
@@ -101,10 +143,14 @@ public class NetPhoenixFlameOfHope : MonoBehaviour
 	/// </summary>
 	public void SetTarget(Transform targ)
 	{
+		SetTargetClient(targ);
+		if(!uLink.Network.isClient && didPass2 && !didDebuff) skill.ApplyEffectBuffAgent(targ.gameObject);
 	}
 
 	public void UnsetTarget(Transform targ)
 	{
+		UnsetTargetClient(targ);
+		if(!uLink.Network.isClient && didPass2 && !didDebuff) skill.RemoveBuff(targ.gameObject);
 	}
 
 	/// <summary>
@@ -112,21 +158,41 @@ public class NetPhoenixFlameOfHope : MonoBehaviour
 	/// </summary>
 	public void SetTargetClient(Transform targ)
 	{
+		StartMe();
+		if(!lstHeroes.Contains(targ)) lstHeroes.Add(targ);
 	}
 
 	public void UnsetTargetClient(Transform targ)
 	{
+		StartMe();
+		lstHeroes.Remove(targ);
 	}
 
 	public void Debuff()
 	{
+		if(didDebuff) return;
+		didDebuff = true;
+		fxIndex = 1;
+		effect.renderer.material = effectTexture[fxIndex];
+		explosion.Play(DEACTIVATE);
+		for(int i = 0; i < lstHeroes.Count; i++){
+			if(!uLink.Network.isClient) skill.RemoveBuff(lstHeroes[i].gameObject);
+		}
+		DeactiveBirds();
+		heroAnimation.CrossFade(DEACTIVATE);
+		skill.SetFinishedSkill();
+		skill.ResetScriptz();
 	}
 
 	public void DeactiveBirds()
 	{
+		foreach(Transform t in FXTargets) t.gameObject.SetActive(false);
 	}
 
 	private void ResetScript()
 	{
+		isUsed = didPass1 = didPass2 = didDebuff = false;
+		timeToSkill = 0;
+		if(effect) effect.renderer.material = standardTexture;
 	}
 }

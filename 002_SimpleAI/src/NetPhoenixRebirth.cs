@@ -95,45 +95,129 @@ public class NetPhoenixRebirth : MonoBehaviour
 
 	private void StartMe()
 	{
+		if(bStarted) return;
+		bStarted = true;
+		myTransform = transform;
+		skill = GetComponent<NetSkill>();
+		skillPosition = GetComponent<NetSkillPosition>();
+		skillTargets = GetComponent<NetSkillTargets>();
+		hero = skill.hero;
+		heroTransform = hero.transform;
+		heroAnimation = hero.GetComponentInChildren<Animation>();
+		heroAttributesController = hero.GetComponent<NetAttributesController>();
+		effectManager = GetComponentInChildren<SkillEffectManager>();
+		yellowPhoenix = myTransform.Find("YellowPhoenix");
+		effect = myTransform.Find("Effect");
+		explosion1 = effect.Find("Explosion1").animation;
+		explosion2 = effect.Find("Explosion2").animation;
+		explosion3 = effect.Find("Explosion3").animation;
+		rebirthFireBall = myTransform.Find("RebirthFireBall");
+		fireUp = rebirthFireBall.animation;
+		rebirthEgg = myTransform.Find("RebirthEgg").gameObject;
+		rebirthEggHit = rebirthEgg.animation;
+		standardMaterial = heroAttributesController.heroRenderer[0].material;
+		timeToPass1 = heroAnimation[ACTIVATE].length;
+		timeToPass3 = timeToPass1 + fireUp[ACTIVATE].length;
+		timeToPass4 = timeToPass3 + buffDuration;
 	}
 
 	public void ActivateSkill(int indexSkill)
 	{
+		StartMe();
+		skillIndex = indexSkill;
+		heroAnimation.CrossFade(ACTIVATE);
+		heroAttributesController.SetCooldown(skill.indexSkill, cooldown[skillIndex]);
+		isUsed = true;
 	}
 
 	private void Update()
 	{
+		if(!isUsed) return;
+		timeToSkill += Time.deltaTime;
+		if(!didPass1 && timeToSkill >= timeToPass1){
+			didPass1 = true;
+			SkillPass1();
+		}
+		if(!didPass3 && timeToSkill >= timeToPass3){
+			didPass3 = true;
+			SkillPass3();
+		}
+		if(!didPass4 && timeToSkill >= timeToPass4){
+			didPass4 = true;
+			SkillPass4();
+		}
 	}
 
 	public void SkillPass1()
 	{
+		// The fire-ball bursts around the hero.
+		effect.position = rebirthFireBall.position = heroTransform.position;
+		rebirthFireBall.gameObject.SetActive(true);
+		fireUp.Play(ACTIVATE);
+		explosion1.Play(ACTIVATE);
+		if(!uLink.Network.isClient) skill.ApplyEffectCurrent();
 	}
 
 	public void SkillPass3()
 	{
+		// The hero turns into the egg, buffed while it lasts.
+		isEgg = true;
+		rebirthFireBall.gameObject.SetActive(false);
+		heroAttributesController.ActiveHeroRenderer(false);
+		rebirthEgg.transform.position = heroTransform.position;
+		rebirthEgg.SetActive(true);
+		explosion2.Play(ACTIVATE);
+		if(uLink.Network.isClient) return;
+		foreach(NetSkillEffect e in effectManager.GetComponents<NetSkillEffect>()) e.ApplyEffectBuffAgent(hero);
 	}
 
 	public void SkillPass4()
 	{
+		// The egg hatches: the hero is reborn and the egg's buff comes off.
+		isEgg = false;
+		rebirthEggHit.Play(ACTIVATE);
+		heroAttributesController.ActiveHeroRenderer(true);
+		foreach(Renderer r in heroAttributesController.heroRenderer) r.material = effectMaterial[0];
+		Invoke("DisableHit", rebirthEggHit[ACTIVATE].length);
+		if(!uLink.Network.isClient)
+			foreach(NetSkillEffect e in effectManager.GetComponents<NetSkillEffect>()){
+				e.RemoveBuff(hero);
+				e.ApplyEffectCurrentAgent(hero);
+			}
+		SkillPass5();
 	}
 
 	public void SkillPass5()
 	{
+		yellowPhoenix.position = heroTransform.position;
+		yellowPhoenix.gameObject.SetActive(true);
+		explosion3.Play(ACTIVATE);
+		Invoke("SkillPass6", explosion3[ACTIVATE].length);
 	}
 
 	public void SkillPass6()
 	{
+		yellowPhoenix.gameObject.SetActive(false);
+		foreach(Renderer r in heroAttributesController.heroRenderer) r.material = standardMaterial;
+		Finished();
 	}
 
 	private void Finished()
 	{
+		heroAnimation.CrossFade(DEACTIVATE);
+		skill.SetFinishedSkill();
+		skill.ResetScriptz();
 	}
 
 	private void DisableHit()
 	{
+		rebirthEggHit.Stop();
+		rebirthEgg.SetActive(false);
 	}
 
 	private void ResetScript()
 	{
+		isUsed = isEgg = didPass1 = didPass3 = didPass4 = false;
+		timeToSkill = 0;
 	}
 }

@@ -92,50 +92,148 @@ public class NetPillbugBurrow : MonoBehaviour
 
     private void StartMe()
     {
+        if (bStarted) return;
+        bStarted = true;
+        myTransform = transform;
+        skill = GetComponent<NetSkill>();
+        skillPosition = GetComponent<NetSkillPosition>();
+        skillTargets = GetComponent<NetSkillTargets>();
+        hero = skill.hero;
+        heroTransform = hero.transform;
+        heroAnimation = hero.GetComponentInChildren<Animation>();
+        heroAttributesController = hero.GetComponent<NetAttributesController>();
+        healthBar = hero.GetComponentInChildren<NetHealthBar>();
+        shadow = heroAttributesController.shadow;
+        pileParent = myTransform.Find("PileParent");
+        pile = pileParent.Find("Pile").animation;
+        pileMoving = pileParent.Find("PileMoving").animation;
+        stones = pile.renderer;
+        avalanche = pileMoving.renderer;
+        holeParent = myTransform.Find("HoleParent");
+        hole = holeParent.Find("Hole").animation;
+        holeRenderer = hole.renderer;
+        explosion = myTransform.Find("Explosion");
+        enemyFeedback = myTransform.Find("EnemyFeedback");
+        timeToPass1 = heroAnimation[ACTIVATE].length;
+        timeToPass2 = timeToPass1 + hole[ACTIVATE].length;
     }
 
     public void ActivateSkill(int indexSkill)
     {
+        StartMe();
+        skillIndex = indexSkill;
+        timeToPass3 = timeToPass2 + duration[skillIndex];
+        timeToPass4 = timeToPass3 + pile[ACTIVATE].length;
+        heroAnimation.CrossFade(ACTIVATE);
+        heroAttributesController.SetCooldown(skill.indexSkill, cooldown[skillIndex]);
+        isUsed = true;
     }
 
     private void SkillPass1()
     {
+        // The hole opens under the hero.
+        holeParent.parent = null;
+        holeParent.position = heroTransform.position;
+        UpdateAlpha(1);
+        hole.Play(ACTIVATE);
+        PlaySound();
     }
 
     private void PlaySound()
     {
+        GetComponent<AudioSource>().Play();
     }
 
     private void SkillPass2()
     {
+        // Underground: the hero is hidden and cannot be hurt; only the moving pile shows.
+        isUnder = didBurrow = true;
+        heroAttributesController.ActiveHeroRenderer(false);
+        shadow.enabled = false;
+        healthBar.gameObject.SetActive(false);
+        heroAttributesController.isInvincible = heroAttributesController.cannotAttack = true;
+        pileParent.gameObject.SetActive(true);
+        avalanche.enabled = true;
+        pileMoving.Play(ACTIVATE);
+        iTween.ValueTo(gameObject, iTween.Hash("from", 1f, "to", 0f, "time", 0.5f, "onupdate", "UpdateAlpha"));
     }
 
     private void BringArmor()
     {
+        StartArmorAnimation();
+        ArmorDown();
     }
 
     private void Update()
     {
+        if (!isUsed) return;
+        timeToSkill += Time.deltaTime;
+        if (isUnder) pileParent.position = heroTransform.position;
+        if (!didPass1 && timeToSkill >= timeToPass1)
+        {
+            didPass1 = true;
+            SkillPass1();
+        }
+        if (!didPass2 && timeToSkill >= timeToPass2)
+        {
+            didPass2 = true;
+            SkillPass2();
+        }
+        if (!didPass3 && timeToSkill >= timeToPass3)
+        {
+            didPass3 = true;
+            OpenHoleOut();
+            BringPillbugBack();
+        }
+        if (!didPass4 && timeToSkill >= timeToPass4)
+        {
+            didPass4 = true;
+            BringArmor();
+            Finished();
+        }
     }
 
     private void StartArmorAnimation()
     {
+        heroAnimation.CrossFade(DEACTIVATE);
     }
 
     private void ArmorDown()
     {
+        pileParent.gameObject.SetActive(false);
+        stones.enabled = avalanche.enabled = false;
+        explosion.gameObject.SetActive(false);
+        enemyFeedback.gameObject.SetActive(false);
     }
 
     private void OpenHoleOut()
     {
+        holeParent.position = heroTransform.position;
+        UpdateAlpha(1);
+        hole.Play(DEACTIVATE);
     }
 
     private void BringPillbugBack()
     {
+        // The hero comes up and hits all around.
+        isUnder = false;
+        heroAttributesController.ActiveHeroRenderer(true);
+        shadow.enabled = stones.enabled = true;
+        healthBar.gameObject.SetActive(true);
+        heroAttributesController.isInvincible = heroAttributesController.cannotAttack = false;
+        pileMoving.Stop();
+        pile.Play(ACTIVATE);
+        explosion.position = enemyFeedback.position = heroTransform.position;
+        explosion.gameObject.SetActive(true);
+        enemyFeedback.gameObject.SetActive(true);
+        if (!uLink.Network.isClient) skill.ApplyEffectCurrent();
     }
 
     private void AttachHole()
     {
+        holeParent.parent = myTransform;
+        holeParent.localPosition = Vector3.zero;
+        holeRenderer.enabled = false;
     }
 
     /// <summary>
@@ -143,13 +241,22 @@ public class NetPillbugBurrow : MonoBehaviour
     /// </summary>
     private void UpdateAlpha(float newAlpha)
     {
+        Color c = holeRenderer.material.color;
+        c.a = newAlpha;
+        holeRenderer.material.color = c;
+        holeRenderer.enabled = newAlpha > 0;
     }
 
     private void Finished()
     {
+        AttachHole();
+        skill.SetFinishedSkill();
+        skill.ResetScriptz();
     }
 
     private void ResetScript()
     {
+        isUsed = isUnder = didBurrow = didPass1 = didPass2 = didPass3 = didPass4 = false;
+        timeToSkill = 0;
     }
 }

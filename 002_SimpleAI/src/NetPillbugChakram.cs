@@ -92,10 +92,45 @@ public class NetPillbugChakram : MonoBehaviour
 
     private void StartMe()
     {
+        if (bStarted) return;
+        bStarted = true;
+        myTransform = transform;
+        skill = GetComponent<NetSkill>();
+        skillPosition = GetComponent<NetSkillPosition>();
+        skillTargets = GetComponent<NetSkillTargets>();
+        hero = skill.hero;
+        heroTransform = hero.transform;
+        heroAnimation = hero.GetComponentInChildren<Animation>();
+        heroAttributesController = hero.GetComponent<NetAttributesController>();
+        holdingChakram = myTransform.Find("HoldingChakram").renderer;
+        chakram = myTransform.Find("Chakram");
+        chakramRenderer = chakram.renderer;
+        trail = chakram.Find("Trail");
+        chakramHit = new Transform[myTransform.Find("ChakramHit").childCount];
+        for (int i = 0; i < chakramHit.Length; i++) chakramHit[i] = myTransform.Find("ChakramHit").GetChild(i);
+        targets = new List<GameObject>();
+        timeToPass1 = heroAnimation[ACTIVATE].length;
+        crakramTimeout = 2;
     }
 
     public void ActivateSkill(int indexSkill)
     {
+        StartMe();
+        skillIndex = indexSkill;
+        heroAnimation.CrossFade(ACTIVATE);
+        heroAttributesController.SetCooldown(skill.indexSkill, cooldown[skillIndex]);
+        isUsed = true;
+        if (uLink.Network.isClient) return;
+        // The server picks the opponent, then the other enemies in the area, and tells the clients.
+        List<GameObject> enemies = new List<GameObject>(hero.layer == LayerMask.NameToLayer("BlueSide") ? skill.redTeam : skill.blueTeam);
+        enemies.Remove(skill.opponent);
+        enemies.Insert(0, skill.opponent);
+        int count = Mathf.Min(numberOfTargets, enemies.Count);
+        for (int i = 0; i < count; i++)
+        {
+            SetTargets(enemies[i], i == 0 ? count : 0);
+            GetComponent<uLink.NetworkView>().RPC("MultTargets", uLink.RPCMode.Others, uLink.NetworkView.Get(enemies[i]).viewID, i == 0 ? count : 0);
+        }
     }
 
     /// <summary>
@@ -104,33 +139,84 @@ public class NetPillbugChakram : MonoBehaviour
     /// </summary>
     public void SetTargets(GameObject myTarget, int numTargets)
     {
+        StartMe();
+        if (numTargets > 0)
+        {
+            targets.Clear();
+            totalTargets = numTargets;
+        }
+        targets.Add(myTarget);
+        countTargets = targets.Count;
     }
 
     public void SkillPass1()
     {
+        holdingChakram.enabled = false;
+        chakram.position = heroTransform.position;
+        chakram.gameObject.SetActive(true);
+        trail.gameObject.SetActive(true);
+        targetsCounter = hitIndex = 0;
+        chakramTimerTimeout = 0;
+        currTarget = targets[0].transform;
+        chakramMoving = true;
     }
 
     private void SkillPass2()
     {
+        // The chakram hits its current target and bounces to the next.
+        chakramHit[hitIndex].position = currTarget.position;
+        chakramHit[hitIndex].gameObject.SetActive(true);
+        hitIndex = (hitIndex + 1) % chakramHit.Length;
+        if (!uLink.Network.isClient) skill.ApplyEffectCurrentAgent(currTarget.gameObject);
+        NextTarget();
     }
 
     private void Finished()
     {
+        heroAnimation.CrossFade(DEACTIVATE);
+        skill.SetFinishedSkill();
+        skill.ResetScriptz();
     }
 
     public void Update()
     {
+        if (!isUsed) return;
+        timeToSkill += Time.deltaTime;
+        if (!didPass1 && timeToSkill >= timeToPass1)
+        {
+            didPass1 = true;
+            SkillPass1();
+        }
+        if (!chakramMoving) return;
+        chakramTimerTimeout += Time.deltaTime;
+        chakram.position = Vector3.MoveTowards(chakram.position, currTarget.position, speed * Time.deltaTime);
+        if (chakram.position != currTarget.position)
+        {
+            if (chakramTimerTimeout >= crakramTimeout) NextTarget();
+        }
+        else if (currTarget == heroTransform) FinishedSkill();
+        else SkillPass2();
     }
 
     private void NextTarget()
     {
+        chakramTimerTimeout = 0;
+        targetsCounter++;
+        currTarget = targetsCounter < countTargets ? targets[targetsCounter].transform : heroTransform;
     }
 
     public void FinishedSkill()
     {
+        chakramMoving = false;
+        chakram.gameObject.SetActive(false);
+        foreach (Transform t in chakramHit) t.gameObject.SetActive(false);
+        holdingChakram.enabled = true;
+        Finished();
     }
 
     private void ResetScript()
     {
+        isUsed = didPass1 = chakramMoving = false;
+        timeToSkill = 0;
     }
 }

@@ -86,45 +86,125 @@ public class NetPillbugDFirebomb : MonoBehaviour
 
 	private void StartMe()
 	{
+		if(bStarted) return;
+		bStarted = true;
+		myTransform = transform;
+		skill = GetComponent<NetSkill>();
+		skillPosition = GetComponent<NetSkillPosition>();
+		skillTargets = GetComponent<NetSkillTargets>();
+		hero = skill.hero;
+		heroTransform = hero.transform;
+		heroAnimation = hero.GetComponentInChildren<Animation>();
+		heroAttributesController = hero.GetComponent<NetAttributesController>();
+		skillEffectManager = GetComponentInChildren<SkillEffectManager>();
+		heroCollider = hero.collider;
+		meshToDisable = heroAttributesController.characterModel.transform;
+		ultimatePivot = myTransform.Find("UltimatePivot");
+		arcBall = ultimatePivot.animation;
+		yellowBall = ultimatePivot.Find("YellowBall").renderer;
+		trail = ultimatePivot.GetComponentInChildren<TrailRenderer>();
+		ballTrail = trail;
+		explosionSpriteSheet = myTransform.Find("Explosion");
+		positionOriginalScale = myTransform.localScale.x;
+		timeToPass1 = heroAnimation[ACTIVATE].length;
+		time = arcBall[ACTIVATE].length;
+		timeToPass2 = timeToPass1 + time;
 	}
 
 	public void ActivateSkill(int indexSkill)
 	{
+		StartMe();
+		skillIndex = indexSkill;
+		heroAnimation.CrossFade(ACTIVATE);
+		heroAttributesController.SetCooldown(skill.indexSkill, cooldown[skillIndex]);
+		isUsed = true;
 	}
 
 	private void SkillPass1()
 	{
+		// The pillbug rolls up into the fire bomb and flies to the spot, whose area grows.
+		heroCollider.enabled = false;
+		meshToDisable.gameObject.SetActive(false);
+		ultimatePivot.gameObject.SetActive(true);
+		yellowBall.enabled = ballTrail.enabled = true;
+		arcBall.Play(ACTIVATE);
+		myTransform.localScale = Vector3.one * explosionArea;
+		isChasing = true;
+		iTween.ValueTo(gameObject, iTween.Hash("from", heroTransform.position, "to", myTransform.position, "time", time, "onupdate", "UpdatePosition", "oncomplete", "MovePillBugBack"));
 	}
 
 	private void Update()
 	{
+		if(!isUsed) return;
+		timeToSkill += Time.deltaTime;
+		if(isChasing) ultimatePivot.position = heroTransform.position;
+		if(!didPass1 && timeToSkill >= timeToPass1){
+			didPass1 = true;
+			SkillPass1();
+		}
+		if(!didPass2 && timeToSkill >= timeToPass2){
+			// The bomb bursts: a blast, then the area burns.
+			didPass2 = true;
+			MovePillBugBack();
+			explosionSpriteSheet.position = myTransform.position;
+			explosionSpriteSheet.gameObject.SetActive(true);
+			iTween.ValueTo(gameObject, iTween.Hash("from", 1f, "to", 0f, "time", time, "onupdate", "UpdateAlpha"));
+			if(!uLink.Network.isClient){
+				skill.ApplyEffectCurrent();
+				foreach(NetSkillEffect e in skillEffectManager.GetComponents<NetSkillEffect>()) e.ApplyHealthOverTime();
+			}
+		}
+		if(!didFinished && timeToSkill >= timeToPass2 + time) FinishSkill();
 	}
 
 	public void SetTarget(Transform targ)
 	{
+		if(uLink.Network.isClient || !didPass2 || didFinished) return;
+		foreach(NetSkillEffect e in skillEffectManager.GetComponents<NetSkillEffect>()) e.ApplyHealthOverTimeAgent(targ.gameObject);
 	}
 
 	private void MovePillBugBack()
 	{
+		if(movedBack) return;
+		movedBack = true;
+		isChasing = false;
+		didChase = true;
+		UpdatePosition(myTransform.position);
+		heroCollider.enabled = true;
+		meshToDisable.gameObject.SetActive(true);
+		ultimatePivot.gameObject.SetActive(false);
 	}
 
 	private void UpdatePosition(Vector3 newPosition)
 	{
+		heroTransform.position = newPosition;
 	}
 
 	private void FinishSkill()
 	{
+		didFinished = true;
+		myTransform.localScale = Vector3.one * positionOriginalScale;
+		explosionSpriteSheet.gameObject.SetActive(false);
+		Finished();
 	}
 
 	private void UpdateAlpha(float newAlpha)
 	{
+		Color c = explosionSpriteSheet.renderer.material.color;
+		c.a = newAlpha;
+		explosionSpriteSheet.renderer.material.color = c;
 	}
 
 	private void Finished()
 	{
+		heroAnimation.CrossFade(DEACTIVATE);
+		skill.SetFinishedSkill();
+		skill.ResetScriptz();
 	}
 
 	private void ResetScript()
 	{
+		isUsed = isChasing = didPass1 = didPass2 = didChase = movedBack = didFinished = false;
+		timeToSkill = 0;
 	}
 }

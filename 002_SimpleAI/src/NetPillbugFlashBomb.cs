@@ -59,37 +59,97 @@ public class NetPillbugFlashBomb : MonoBehaviour
 
     public void Update()
     {
+        if (!isUsed) return;
+        timeToSkill += Time.deltaTime;
+        if (!didPass1 && timeToSkill >= timeToPass1)
+        {
+            didPass1 = true;
+            SkillPass1();
+        }
+        if (!didPass2 && timeToSkill >= timeToPass2)
+        {
+            didPass2 = true;
+            SkillPass2();
+        }
+        if (!didFinish && timeToSkill >= timeToFinish)
+        {
+            didFinish = true;
+            Explode();
+            Finished();
+        }
     }
 
     private void StartMe()
     {
+        if (bStarted) return;
+        bStarted = true;
+        myTransform = transform;
+        skill = GetComponent<NetSkill>();
+        skillPosition = GetComponent<NetSkillPosition>();
+        skillTargets = GetComponent<NetSkillTargets>();
+        hero = skill.hero;
+        heroTransform = hero.transform;
+        heroAnimation = hero.GetComponentInChildren<Animation>();
+        heroAttributesController = hero.GetComponent<NetAttributesController>();
+        holdingBomb = myTransform.Find("HoldingBomb").renderer;
+        flashBomb = myTransform.Find("FlashBomb");
+        explosion = myTransform.Find("Explosion").animation;
+        height = 2;
+        time = 0.5f;
+        timeToPass1 = heroAnimation[ACTIVATE].length / 2;
+        timeToPass2 = heroAnimation[ACTIVATE].length;
+        timeToFinish = timeToPass2 + time;
     }
 
     public void ActivateSkill(int indexSkill)
     {
+        StartMe();
+        skillIndex = indexSkill;
+        heroAnimation.CrossFade(ACTIVATE);
+        heroAttributesController.SetCooldown(skill.indexSkill, cooldown[skillIndex]);
+        isUsed = true;
     }
 
     private void SkillPass1()
     {
+        holdingBomb.enabled = true;
     }
 
     private void SkillPass2()
     {
+        // The bomb is thrown from over the hero's head to the spot.
+        holdingBomb.enabled = false;
+        UpdatePosition(heroTransform.position + Vector3.up * height);
+        flashBomb.gameObject.SetActive(true);
+        iTween.ValueTo(gameObject, iTween.Hash("from", flashBomb.position, "to", myTransform.position, "time", time, "onupdate", "UpdatePosition"));
     }
 
     private void UpdatePosition(Vector3 newPosition)
     {
+        flashBomb.position = newPosition;
     }
 
     private void Explode()
     {
+        // The flash blinds the enemies in the area.
+        flashBomb.gameObject.SetActive(false);
+        explosion.transform.position = myTransform.position;
+        explosion.Play(ACTIVATE);
+        if (uLink.Network.isClient) return;
+        skill.ApplyEffectCurrent();
+        skill.ApplyEffectBuff();
     }
 
     private void Finished()
     {
+        heroAnimation.CrossFade(DEACTIVATE);
+        skill.SetFinishedSkill();
+        skill.ResetScriptz();
     }
 
     private void ResetScript()
     {
+        isUsed = didPass1 = didPass2 = didFinish = false;
+        timeToSkill = 0;
     }
 }

@@ -88,8 +88,6 @@ public class NetPhoenixEnflame : MonoBehaviour
         bStarted = true;
         myTransform = transform;
         skill = GetComponent<NetSkill>();
-        skillPosition = GetComponent<NetSkillPosition>();
-        skillTargets = GetComponent<NetSkillTargets>();
         hero = skill.hero;
         heroTransform = hero.transform;
         heroAnimation = hero.GetComponentInChildren<Animation>();
@@ -111,6 +109,7 @@ public class NetPhoenixEnflame : MonoBehaviour
 
     public void SkillPass1()
     {
+        didPass1 = true;
         shot.position = trail.position = heroTransform.position;
         shot.gameObject.SetActive(true);
         trail.gameObject.SetActive(true);
@@ -119,7 +118,6 @@ public class NetPhoenixEnflame : MonoBehaviour
 
     public void SkillPass2()
     {
-        // The shot lands: the target starts burning for overtimeDuration.
         didShot = false;
         shot.gameObject.SetActive(false);
         DismissTrail();
@@ -135,6 +133,7 @@ public class NetPhoenixEnflame : MonoBehaviour
 
     public void FinishSkill()
     {
+        didFinish = true;
         doingDamage = false;
         DismissEffect();
         Finished();
@@ -163,11 +162,7 @@ public class NetPhoenixEnflame : MonoBehaviour
     {
         if (!isUsed) return;
         timeToSkill += Time.deltaTime;
-        if (!didPass1 && timeToSkill >= timeToPass1)
-        {
-            didPass1 = true;
-            SkillPass1();
-        }
+        if (!didPass1 && timeToSkill >= timeToPass1) SkillPass1();
         if (didShot)
         {
             shot.position = trail.position = Vector3.MoveTowards(shot.position, target.position, speed * Time.deltaTime);
@@ -182,11 +177,7 @@ public class NetPhoenixEnflame : MonoBehaviour
             effectFrequencyTimer = 0;
             if (!uLink.Network.isClient) skill.ApplyEffectCurrentAgent(targetAttributes.gameObject);
         }
-        if (!didFinish && timeToSkill >= timeToFinish)
-        {
-            didFinish = true;
-            FinishSkill();
-        }
+        if (!didFinish && timeToSkill >= timeToFinish) FinishSkill();
     }
 
     private void ResetScript()

@@ -86,8 +86,6 @@ public class NetPhoenixFirewall : MonoBehaviour
 		bStarted = true;
 		myTransform = transform;
 		skill = GetComponent<NetSkill>();
-		skillPosition = GetComponent<NetSkillPosition>();
-		skillTargets = GetComponent<NetSkillTargets>();
 		hero = skill.hero;
 		heroTransform = hero.transform;
 		heroAnimation = hero.GetComponentInChildren<Animation>();
@@ -115,6 +113,7 @@ public class NetPhoenixFirewall : MonoBehaviour
 
 	public void SkillPass1()
 	{
+		didPass1 = true;
 		while(shotIndex < shots.Count) DoShot();
 		didIt = true;
 	}
@@ -124,7 +123,6 @@ public class NetPhoenixFirewall : MonoBehaviour
 	/// </summary>
 	public void DeactiveShot(int index)
 	{
-		// The shot reached its spot of the wall: the fire lights there.
 		didShots[index] = true;
 		shots[index].gameObject.SetActive(false);
 		fireplace[index].position = burnFloor[index].position = targets[index].position;
@@ -142,6 +140,7 @@ public class NetPhoenixFirewall : MonoBehaviour
 
 	public void FinishSkill()
 	{
+		didFinish = true;
 		burning = false;
 		dismissWall = true;
 		RemoveWall();
@@ -153,10 +152,7 @@ public class NetPhoenixFirewall : MonoBehaviour
 	{
 		if(!isUsed) return;
 		timeToSkill += Time.deltaTime;
-		if(!didPass1 && timeToSkill >= timeToPass1){
-			didPass1 = true;
-			SkillPass1();
-		}
+		if(!didPass1 && timeToSkill >= timeToPass1) SkillPass1();
 		for(int i = 0; didIt && i < shots.Count; i++){
 			if(didShots[i]) continue;
 			shots[i].position = Vector3.MoveTowards(shots[i].position, targets[i].position, speed * Time.deltaTime);
@@ -168,10 +164,7 @@ public class NetPhoenixFirewall : MonoBehaviour
 			effectFrequencyTimer = 0;
 			if(!uLink.Network.isClient) skill.ApplyEffectCurrent();
 		}
-		if(!didFinish && timeToSkill >= timeToFinish){
-			didFinish = true;
-			FinishSkill();
-		}
+		if(!didFinish && timeToSkill >= timeToFinish) FinishSkill();
 	}
 
 	public void RemoveWall()

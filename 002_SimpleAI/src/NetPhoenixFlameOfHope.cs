@@ -79,14 +79,8 @@ public class NetPhoenixFlameOfHope : MonoBehaviour
 	{
 		if(!isUsed) return;
 		timeToSkill += Time.deltaTime;
-		if(!didPass1 && timeToSkill >= timeToPass1){
-			didPass1 = true;
-			SkillPass1();
-		}
-		if(!didPass2 && timeToSkill >= timeToPass2){
-			didPass2 = true;
-			SkillPass2();
-		}
+		if(!didPass1 && timeToSkill >= timeToPass1) SkillPass1();
+		if(!didPass2 && timeToSkill >= timeToPass2) SkillPass2();
 		for(int i = 0; didPass2 && i < lstHeroes.Count && i < FXTargets.Count; i++)
 			FXTargets[i].position = lstHeroes[i].position;
 	}
@@ -97,8 +91,6 @@ public class NetPhoenixFlameOfHope : MonoBehaviour
 		bStarted = true;
 		myTransform = transform;
 		skill = GetComponent<NetSkill>();
-		skillPosition = GetComponent<NetSkillPosition>();
-		skillTargets = GetComponent<NetSkillTargets>();
 		hero = skill.hero;
 		heroTransform = hero.transform;
 		heroAnimation = hero.GetComponentInChildren<Animation>();
@@ -121,6 +113,7 @@ public class NetPhoenixFlameOfHope : MonoBehaviour
 
 	public void SkillPass1()
 	{
+		didPass1 = true;
 		effect.position = heroTransform.position;
 		fxIndex = 0;
 		effect.renderer.material = effectTexture[fxIndex];
@@ -129,7 +122,7 @@ public class NetPhoenixFlameOfHope : MonoBehaviour
 
 	private void SkillPass2()
 	{
-		// The allies in range take the buff; it comes off with the debuff step.
+		didPass2 = true;
 		for(int i = 0; i < lstHeroes.Count; i++){
 			if(i < FXTargets.Count) FXTargets[i].gameObject.SetActive(true);
 			if(!uLink.Network.isClient) skill.ApplyEffectBuffAgent(lstHeroes[i].gameObject);

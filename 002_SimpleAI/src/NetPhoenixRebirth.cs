@@ -99,8 +99,6 @@ public class NetPhoenixRebirth : MonoBehaviour
 		bStarted = true;
 		myTransform = transform;
 		skill = GetComponent<NetSkill>();
-		skillPosition = GetComponent<NetSkillPosition>();
-		skillTargets = GetComponent<NetSkillTargets>();
 		hero = skill.hero;
 		heroTransform = hero.transform;
 		heroAnimation = hero.GetComponentInChildren<Animation>();
@@ -134,23 +132,14 @@ public class NetPhoenixRebirth : MonoBehaviour
 	{
 		if(!isUsed) return;
 		timeToSkill += Time.deltaTime;
-		if(!didPass1 && timeToSkill >= timeToPass1){
-			didPass1 = true;
-			SkillPass1();
-		}
-		if(!didPass3 && timeToSkill >= timeToPass3){
-			didPass3 = true;
-			SkillPass3();
-		}
-		if(!didPass4 && timeToSkill >= timeToPass4){
-			didPass4 = true;
-			SkillPass4();
-		}
+		if(!didPass1 && timeToSkill >= timeToPass1) SkillPass1();
+		if(!didPass3 && timeToSkill >= timeToPass3) SkillPass3();
+		if(!didPass4 && timeToSkill >= timeToPass4) SkillPass4();
 	}
 
 	public void SkillPass1()
 	{
-		// The fire-ball bursts around the hero.
+		didPass1 = true;
 		effect.position = rebirthFireBall.position = heroTransform.position;
 		rebirthFireBall.gameObject.SetActive(true);
 		fireUp.Play(ACTIVATE);
@@ -160,7 +149,7 @@ public class NetPhoenixRebirth : MonoBehaviour
 
 	public void SkillPass3()
 	{
-		// The hero turns into the egg, buffed while it lasts.
+		didPass3 = true;
 		isEgg = true;
 		rebirthFireBall.gameObject.SetActive(false);
 		heroAttributesController.ActiveHeroRenderer(false);
@@ -173,7 +162,7 @@ public class NetPhoenixRebirth : MonoBehaviour
 
 	public void SkillPass4()
 	{
-		// The egg hatches: the hero is reborn and the egg's buff comes off.
+		didPass4 = true;
 		isEgg = false;
 		rebirthEggHit.Play(ACTIVATE);
 		heroAttributesController.ActiveHeroRenderer(true);

@@ -96,8 +96,6 @@ public class NetPillbugBurrow : MonoBehaviour
         bStarted = true;
         myTransform = transform;
         skill = GetComponent<NetSkill>();
-        skillPosition = GetComponent<NetSkillPosition>();
-        skillTargets = GetComponent<NetSkillTargets>();
         hero = skill.hero;
         heroTransform = hero.transform;
         heroAnimation = hero.GetComponentInChildren<Animation>();
@@ -113,7 +111,6 @@ public class NetPillbugBurrow : MonoBehaviour
         hole = holeParent.Find("Hole").animation;
         holeRenderer = hole.renderer;
         explosion = myTransform.Find("Explosion");
-        enemyFeedback = myTransform.Find("EnemyFeedback");
         timeToPass1 = heroAnimation[ACTIVATE].length;
         timeToPass2 = timeToPass1 + hole[ACTIVATE].length;
     }
@@ -131,7 +128,7 @@ public class NetPillbugBurrow : MonoBehaviour
 
     private void SkillPass1()
     {
-        // The hole opens under the hero.
+        didPass1 = true;
         holeParent.parent = null;
         holeParent.position = heroTransform.position;
         UpdateAlpha(1);
@@ -146,7 +143,7 @@ public class NetPillbugBurrow : MonoBehaviour
 
     private void SkillPass2()
     {
-        // Underground: the hero is hidden and cannot be hurt; only the moving pile shows.
+        didPass2 = true;
         isUnder = didBurrow = true;
         heroAttributesController.ActiveHeroRenderer(false);
         shadow.enabled = false;
@@ -160,8 +157,10 @@ public class NetPillbugBurrow : MonoBehaviour
 
     private void BringArmor()
     {
+        didPass4 = true;
         StartArmorAnimation();
         ArmorDown();
+        Finished();
     }
 
     private void Update()
@@ -169,28 +168,10 @@ public class NetPillbugBurrow : MonoBehaviour
         if (!isUsed) return;
         timeToSkill += Time.deltaTime;
         if (isUnder) pileParent.position = heroTransform.position;
-        if (!didPass1 && timeToSkill >= timeToPass1)
-        {
-            didPass1 = true;
-            SkillPass1();
-        }
-        if (!didPass2 && timeToSkill >= timeToPass2)
-        {
-            didPass2 = true;
-            SkillPass2();
-        }
-        if (!didPass3 && timeToSkill >= timeToPass3)
-        {
-            didPass3 = true;
-            OpenHoleOut();
-            BringPillbugBack();
-        }
-        if (!didPass4 && timeToSkill >= timeToPass4)
-        {
-            didPass4 = true;
-            BringArmor();
-            Finished();
-        }
+        if (!didPass1 && timeToSkill >= timeToPass1) SkillPass1();
+        if (!didPass2 && timeToSkill >= timeToPass2) SkillPass2();
+        if (!didPass3 && timeToSkill >= timeToPass3) OpenHoleOut();
+        if (!didPass4 && timeToSkill >= timeToPass4) BringArmor();
     }
 
     private void StartArmorAnimation()
@@ -203,19 +184,19 @@ public class NetPillbugBurrow : MonoBehaviour
         pileParent.gameObject.SetActive(false);
         stones.enabled = avalanche.enabled = false;
         explosion.gameObject.SetActive(false);
-        enemyFeedback.gameObject.SetActive(false);
     }
 
     private void OpenHoleOut()
     {
+        didPass3 = true;
         holeParent.position = heroTransform.position;
         UpdateAlpha(1);
         hole.Play(DEACTIVATE);
+        BringPillbugBack();
     }
 
     private void BringPillbugBack()
     {
-        // The hero comes up and hits all around.
         isUnder = false;
         heroAttributesController.ActiveHeroRenderer(true);
         shadow.enabled = stones.enabled = true;
@@ -223,9 +204,8 @@ public class NetPillbugBurrow : MonoBehaviour
         heroAttributesController.isInvincible = heroAttributesController.cannotAttack = false;
         pileMoving.Stop();
         pile.Play(ACTIVATE);
-        explosion.position = enemyFeedback.position = heroTransform.position;
+        explosion.position = heroTransform.position;
         explosion.gameObject.SetActive(true);
-        enemyFeedback.gameObject.SetActive(true);
         if (!uLink.Network.isClient) skill.ApplyEffectCurrent();
     }
 
@@ -233,7 +213,6 @@ public class NetPillbugBurrow : MonoBehaviour
     {
         holeParent.parent = myTransform;
         holeParent.localPosition = Vector3.zero;
-        holeRenderer.enabled = false;
     }
 
     /// <summary>
@@ -244,7 +223,6 @@ public class NetPillbugBurrow : MonoBehaviour
         Color c = holeRenderer.material.color;
         c.a = newAlpha;
         holeRenderer.material.color = c;
-        holeRenderer.enabled = newAlpha > 0;
     }
 
     private void Finished()

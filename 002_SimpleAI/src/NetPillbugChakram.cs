@@ -96,15 +96,12 @@ public class NetPillbugChakram : MonoBehaviour
         bStarted = true;
         myTransform = transform;
         skill = GetComponent<NetSkill>();
-        skillPosition = GetComponent<NetSkillPosition>();
-        skillTargets = GetComponent<NetSkillTargets>();
         hero = skill.hero;
         heroTransform = hero.transform;
         heroAnimation = hero.GetComponentInChildren<Animation>();
         heroAttributesController = hero.GetComponent<NetAttributesController>();
         holdingChakram = myTransform.Find("HoldingChakram").renderer;
         chakram = myTransform.Find("Chakram");
-        chakramRenderer = chakram.renderer;
         trail = chakram.Find("Trail");
         chakramHit = new Transform[myTransform.Find("ChakramHit").childCount];
         for (int i = 0; i < chakramHit.Length; i++) chakramHit[i] = myTransform.Find("ChakramHit").GetChild(i);
@@ -121,7 +118,6 @@ public class NetPillbugChakram : MonoBehaviour
         heroAttributesController.SetCooldown(skill.indexSkill, cooldown[skillIndex]);
         isUsed = true;
         if (uLink.Network.isClient) return;
-        // The server picks the opponent, then the other enemies in the area, and tells the clients.
         List<GameObject> enemies = new List<GameObject>(hero.layer == LayerMask.NameToLayer("BlueSide") ? skill.redTeam : skill.blueTeam);
         enemies.Remove(skill.opponent);
         enemies.Insert(0, skill.opponent);
@@ -151,6 +147,7 @@ public class NetPillbugChakram : MonoBehaviour
 
     public void SkillPass1()
     {
+        didPass1 = true;
         holdingChakram.enabled = false;
         chakram.position = heroTransform.position;
         chakram.gameObject.SetActive(true);
@@ -163,7 +160,6 @@ public class NetPillbugChakram : MonoBehaviour
 
     private void SkillPass2()
     {
-        // The chakram hits its current target and bounces to the next.
         chakramHit[hitIndex].position = currTarget.position;
         chakramHit[hitIndex].gameObject.SetActive(true);
         hitIndex = (hitIndex + 1) % chakramHit.Length;
@@ -182,11 +178,7 @@ public class NetPillbugChakram : MonoBehaviour
     {
         if (!isUsed) return;
         timeToSkill += Time.deltaTime;
-        if (!didPass1 && timeToSkill >= timeToPass1)
-        {
-            didPass1 = true;
-            SkillPass1();
-        }
+        if (!didPass1 && timeToSkill >= timeToPass1) SkillPass1();
         if (!chakramMoving) return;
         chakramTimerTimeout += Time.deltaTime;
         chakram.position = Vector3.MoveTowards(chakram.position, currTarget.position, speed * Time.deltaTime);

@@ -90,8 +90,6 @@ public class NetPillbugDFirebomb : MonoBehaviour
 		bStarted = true;
 		myTransform = transform;
 		skill = GetComponent<NetSkill>();
-		skillPosition = GetComponent<NetSkillPosition>();
-		skillTargets = GetComponent<NetSkillTargets>();
 		hero = skill.hero;
 		heroTransform = hero.transform;
 		heroAnimation = hero.GetComponentInChildren<Animation>();
@@ -122,7 +120,7 @@ public class NetPillbugDFirebomb : MonoBehaviour
 
 	private void SkillPass1()
 	{
-		// The pillbug rolls up into the fire bomb and flies to the spot, whose area grows.
+		didPass1 = true;
 		heroCollider.enabled = false;
 		meshToDisable.gameObject.SetActive(false);
 		ultimatePivot.gameObject.SetActive(true);
@@ -138,12 +136,8 @@ public class NetPillbugDFirebomb : MonoBehaviour
 		if(!isUsed) return;
 		timeToSkill += Time.deltaTime;
 		if(isChasing) ultimatePivot.position = heroTransform.position;
-		if(!didPass1 && timeToSkill >= timeToPass1){
-			didPass1 = true;
-			SkillPass1();
-		}
+		if(!didPass1 && timeToSkill >= timeToPass1) SkillPass1();
 		if(!didPass2 && timeToSkill >= timeToPass2){
-			// The bomb bursts: a blast, then the area burns.
 			didPass2 = true;
 			MovePillBugBack();
 			explosionSpriteSheet.position = myTransform.position;

@@ -61,16 +61,8 @@ public class NetPillbugFlashBomb : MonoBehaviour
     {
         if (!isUsed) return;
         timeToSkill += Time.deltaTime;
-        if (!didPass1 && timeToSkill >= timeToPass1)
-        {
-            didPass1 = true;
-            SkillPass1();
-        }
-        if (!didPass2 && timeToSkill >= timeToPass2)
-        {
-            didPass2 = true;
-            SkillPass2();
-        }
+        if (!didPass1 && timeToSkill >= timeToPass1) SkillPass1();
+        if (!didPass2 && timeToSkill >= timeToPass2) SkillPass2();
         if (!didFinish && timeToSkill >= timeToFinish)
         {
             didFinish = true;
@@ -85,8 +77,6 @@ public class NetPillbugFlashBomb : MonoBehaviour
         bStarted = true;
         myTransform = transform;
         skill = GetComponent<NetSkill>();
-        skillPosition = GetComponent<NetSkillPosition>();
-        skillTargets = GetComponent<NetSkillTargets>();
         hero = skill.hero;
         heroTransform = hero.transform;
         heroAnimation = hero.GetComponentInChildren<Animation>();
@@ -112,12 +102,13 @@ public class NetPillbugFlashBomb : MonoBehaviour
 
     private void SkillPass1()
     {
+        didPass1 = true;
         holdingBomb.enabled = true;
     }
 
     private void SkillPass2()
     {
-        // The bomb is thrown from over the hero's head to the spot.
+        didPass2 = true;
         holdingBomb.enabled = false;
         UpdatePosition(heroTransform.position + Vector3.up * height);
         flashBomb.gameObject.SetActive(true);
@@ -131,7 +122,6 @@ public class NetPillbugFlashBomb : MonoBehaviour
 
     private void Explode()
     {
-        // The flash blinds the enemies in the area.
         flashBomb.gameObject.SetActive(false);
         explosion.transform.position = myTransform.position;
         explosion.Play(ACTIVATE);

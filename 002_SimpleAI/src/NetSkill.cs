@@ -117,26 +117,52 @@ public class NetSkill : Skill
 	
 	public void SetDidFinishAnticipation(bool _didFinishAnticipation)
     {
-    }
+		didFinishAnticipation = _didFinishAnticipation;
+	}
 	
 	public void FailSKill()
 	{
+		HideFeedback();
+		StopSound();
+		heroAttributes.skillController.ForceHideCancel();
+		heroAttributes.skillController.skillState[indexSkill] = NetSkillController.state.Ready;
+		GetComponent<PlayMakerFSM>().SendEvent(ON_FAIL_SKILL);
+		ResetScriptz();
 	}
 	
 	void StopSound()
 	{
+		if(audioSource) audioSource.Stop();
 	}
 	
 	public void ResetScriptz()
 	{
+		opponent = null;
+		target = hero;
+		didStartAnticipation = false;
+		didFinishAnticipation = false;
+		positionType = tmpPosType;
+		SendMessage("ResetScript", SendMessageOptions.DontRequireReceiver);
 	}
 	
 	void Awake()
 	{
+		myTransform = transform;
+		nv = GetComponent<uLink.NetworkView>();
+		skillTargets = GetComponent<NetSkillTargets>();
+		skillPosition = GetComponent<NetSkillPosition>();
+		audioSource = GetComponent<AudioSource>();
+		Transform effectsParent = myTransform.Find(EFFECTS);
+		effects = effectsParent ? effectsParent.GetComponents<NetSkillEffect>() : GetComponents<NetSkillEffect>();
+		tmpPosType = positionType;
 	}
 	
 	public void SetHero(GameObject newHero)
     {
+		hero = newHero;
+		heroAttributes = hero.GetComponent<NetAttributesController>();
+		target = hero;
+		isPlayer = heroAttributes.isPlayer;
 	}
 	
 	void Start()
@@ -145,42 +171,108 @@ public class NetSkill : Skill
 	
 	void StartMe()
 	{
+		if(bStarted) return;
+		bStarted = true;
+		mainCamera = Camera.main;
+		if(feedbackArea) feedbackEffect = ((Transform)Instantiate(feedbackArea, myTransform.position, myTransform.rotation)).gameObject;
+		if(feedbackLine) feedbackEffectLine = ((Transform)Instantiate(feedbackLine, myTransform.position, myTransform.rotation)).gameObject;
+		if(feedbackRange) feedbackRangeEffect = ((Transform)Instantiate(feedbackRange, myTransform.position, myTransform.rotation)).gameObject;
+		ChangeRange();
+		ChangeArea();
+		HideFeedback();
 	}
 
 	public void SetFinishedSkill()
     {
+		heroAttributes.skillController.skillState[indexSkill] = NetSkillController.state.Ready;
+		didStartAnticipation = false;
+		if(isWaveType()) skillPosition.StopWave();
 	}
 
 	void Update () {
+		if(!hero) return;
+		// The icon stays grey until the skill is back to Ready and its cooldown has run out.
+		NetSkillController controller = heroAttributes.skillController;
+		if(controller.inGray[indexSkill] && controller.skillState[indexSkill] == NetSkillController.state.Ready && heroAttributes.cooldownToCast[indexSkill] <= 0)
+			controller.Grayscale(indexSkill, false);
+		if(!showFeedback) return;
+		if(feedbackRangeEffect) feedbackRangeEffect.transform.position = hero.transform.position;
+		if(feedbackEffectLine) feedbackEffectLine.transform.position = hero.transform.position;
+		if(feedbackEffect) feedbackEffect.transform.position = positionType == typePosition.Rotation ? hero.transform.position : myTransform.position;
 	}
 	
 	public void HideFeedback()
     {
+		showFeedback = false;
+		if(feedbackEffect) feedbackEffect.SetActive(false);
+		if(feedbackEffectLine) feedbackEffectLine.SetActive(false);
+		if(feedbackRangeEffect) feedbackRangeEffect.SetActive(false);
 	}
 	
 	public void SetRotationFeedback()
     {
+		ShowFeedback(feedbackEffect);
 	}
 	
 	public void SetLocalFeedback()
     {
+		ShowFeedback(feedbackEffect);
+		ShowFeedback(feedbackRangeEffect);
 	}
 	
 	public void SetLineFeedback()
     {
+		ShowFeedback(feedbackEffectLine);
 	}
 	
 	public void SetRangeFeedback()
     {
+		ShowFeedback(feedbackRangeEffect);
 	}
 	
 	public void UseSkill(int skillIndex)
 	{
+		indexSkill = skillIndex;
+		indexLevel = heroAttributes.skillController.skillLevels[indexSkill] - 1;
+		didStartAnticipation = true;
+		didFinishAnticipation = false;
+		PlayMakerFSM fsm = GetComponent<PlayMakerFSM>();
+		fsm.FsmVariables.GetFsmInt(INDEX_SKILL).Value = indexSkill;
+		fsm.FsmVariables.GetFsmGameObject(TARGET).Value = target;
+		fsm.SendEvent(ON_TAP_SKILL);
+		skillPosition.SetPositionType(positionType);
+		skillPosition.SetTargets(target, hero);
+		skillTargets.SetSkillType(skillType);
+		skillTargets.SetTargets(target, hero);
+		switch(positionType){
+		case typePosition.Rotation:
+			SetRotationFeedback();
+			break;
+		case typePosition.Opponent:
+		case typePosition.WaveOpponent:
+			SetRangeFeedback();
+			break;
+		case typePosition.Local:
+		case typePosition.WaveLocal:
+			SetLocalFeedback();
+			break;
+		case typePosition.WaveRotation:
+			SetLineFeedback();
+			break;
+		default:
+			// HeroLocal and HeroStay land on the hero: no target to wait for.
+			skillPosition.SetHeroPosition();
+			skillPosition.FinishAnticipation();
+			return;
+		}
+		skillPosition.SetThisAsActiveSkill();
 	}
 	
 	public void SetSkillPosType(typePosition tmpPosType)
     {
-    }
+		positionType = tmpPosType;
+		skillPosition.SetPositionType(tmpPosType);
+	}
 	
 	public void SetSkillTarget(uLink.NetworkViewID id)
 	{
@@ -210,7 +302,10 @@ public class NetSkill : Skill
 
     private void SetSkillTargetHelper(GameObject go)
     {
-    }
+		target = go;
+		if (skillTargets != null)
+			skillTargets.SetCanUseSkill(true);
+	}
 	
 	public void UseItem(int itemIndex)
 	{
@@ -220,38 +315,56 @@ public class NetSkill : Skill
 	
 	public void ApplyEffectCurrent()
 	{
+		foreach(NetSkillEffect effect in effects)
+			effect.ApplyEffectCurrent();
 	}	
 	
 	public void ApplyEffectBuff()
 	{
+		foreach(NetSkillEffect effect in effects)
+			effect.ApplyEffectBuff();
 	}
 	
     public void ApplyEffectBuffAgent(GameObject go)
 	{
+		foreach(NetSkillEffect effect in effects)
+			effect.ApplyEffectBuffAgent(go);
 	}
 	
 	public void ApplyEffectCurrentAgent(GameObject go)
 	{
+		foreach(NetSkillEffect effect in effects)
+			effect.ApplyEffectCurrentAgent(go);
 	}
 	
 	public void ApplyHealthOverTime()
 	{
+		foreach(NetSkillEffect effect in effects)
+			effect.ApplyHealthOverTime();
 	}
 
 	public void ApplyHealthOverTimeAgent(GameObject go)
 	{
+		foreach(NetSkillEffect effect in effects)
+			effect.ApplyHealthOverTimeAgent(go);
 	}
 	
 	public void OutOfRadius(GameObject go)
 	{
+		foreach(NetSkillEffect effect in effects)
+			effect.OutOfEffectRange(go);
 	}
 	
 	public void InsideRadius(GameObject go)
 	{
+		foreach(NetSkillEffect effect in effects)
+			effect.InEffectRange(go);
 	}
 	
 	public void RemoveBuff(GameObject go)
 	{
+		foreach(NetSkillEffect effect in effects)
+			effect.RemoveBuff(go);
 	}	
 	
 	/* Generic Code */
@@ -286,14 +399,28 @@ public class NetSkill : Skill
 	
 	public void ActivateSkill(int index)
     {
+		// Every script on the skill gets ActivateSkill(level index) by message; this one keeps the
+		// controller's state and icon.
+		NetSkillController controller = heroAttributes.skillController;
+		controller.skillState[indexSkill] = NetSkillController.state.Using;
+		controller.Grayscale(indexSkill, true);
+		controller.ForceHideCancel();
+		if(sounds != null && sounds.Length > 0 && audioSource){
+			audioSource.clip = sounds[0];
+			audioSource.Play();
+		}
+		if(isWaveType()) skillPosition.StartWave();
 	}
 
 	public void DisablePassive()
 	{
+		SendMessage("DeactivatePassive", indexLevel, SendMessageOptions.DontRequireReceiver);
 	}
 	
 	public void EnablePassive()
 	{
+		indexLevel = heroAttributes.skillController.skillLevels[indexSkill] - 1;
+		SendMessage("ActivatePassive", indexLevel, SendMessageOptions.DontRequireReceiver);
 	}
 	
 	public void UpgradeItem()
@@ -307,9 +434,23 @@ public class NetSkill : Skill
     
     public void ChangeRange()
     {
-    }
+		if(feedbackRangeEffect) feedbackRangeEffect.transform.localScale = Vector3.one * skillRange * 2;
+	}
     
     public void ChangeArea()
     {
-    }
+		SphereCollider area = GetComponent<SphereCollider>();
+		if(feedbackEffect && area) feedbackEffect.transform.localScale = Vector3.one * area.radius * 2;
+	}
+
+	void ShowFeedback(GameObject feedback)
+	{
+		showFeedback = true;
+		if(feedback) feedback.SetActive(true);
+	}
+	
+	bool isWaveType()
+	{
+		return positionType == typePosition.WaveOpponent || positionType == typePosition.WaveRotation || positionType == typePosition.WaveLocal;
+	}
 }

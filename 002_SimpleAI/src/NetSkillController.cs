@@ -96,22 +96,38 @@ public class NetSkillController : uLink.MonoBehaviour {
 		
 	}
 	void Awake () {
+		attributes = GetComponent<NetAttributesController>();
+		attributes.skillController = this;
 	}
 	
 	public void DeactivateAllPassive()
     {
-
+		for(int i = 0; i < skill.Length; i++)
+			if(skill[i] && skillLevels[i] > 0 && skill[i].GetComponent<NetSkill>().isPassive)
+				skill[i].GetComponent<NetSkill>().DisablePassive();
 	}
 	public void ActivateAllPassive()
     {
-
+		for(int i = 0; i < skill.Length; i++)
+			if(skill[i] && skillLevels[i] > 0 && skill[i].GetComponent<NetSkill>().isPassive)
+				skill[i].GetComponent<NetSkill>().EnablePassive();
 	}
 	public void StartSkillController()
     {
+		for(int i = 0; i < skill.Length; i++)
+			if(skill[i]) SetSkillSlot(i, skill[i]);
 	}
 
 	public void SetSkillSlot(int i, GameObject go)
 	{
+		skill[i] = go;
+		tmpSkill = go.GetComponent<NetSkill>();
+		tmpSkill.SetHero(gameObject);
+		tmpSkill.indexSkill = i;
+		normalIcons[i] = tmpSkill.picture;
+		grayIcons[i] = tmpSkill.grayPicture;
+		go.SendMessage("StartMe", SendMessageOptions.DontRequireReceiver);
+		initiated[i] = true;
 	}
 
 	public void SetItemSlot(int i, GameObject go)
@@ -170,28 +186,64 @@ public class NetSkillController : uLink.MonoBehaviour {
 	
 	public void LevelUpSkill(int skillIndex)
 	{
+		// The ultimate is the last skill; it rises only once the hero has reached nextUltimateSkill.
+		int ultimate = skill.Length - 1;
+		while(ultimate > 0 && !skill[ultimate]) ultimate--;
+		if(skillIndex == ultimate && attributes.levelCurrent < attributes.nextUltimateSkill) return;
+		int level = skillLevels[skillIndex];
+		attributes.IncreaseSkillLevel(skillIndex);
+		tmpSkill = skill[skillIndex].GetComponent<NetSkill>();
+		if(tmpSkill.isPassive && skillLevels[skillIndex] > level) tmpSkill.EnablePassive();
 	}
 	
 	void CheckDoubleTap()
     {
+		// A tap on a skill button while a skill waits for its target cancels that skill.
+		for(int i = 0; i < skill.Length; i++)
+			if(skillState[i] == state.Anticipation)
+				skill[i].GetComponent<NetSkillPosition>().FailSkill();
+		ForceHideCancel();
 	}
 	
 	public void ResetSkills() 
     {
+		for(int i = 0; i < skill.Length; i++){
+			if(!skill[i]) continue;
+			skillState[i] = state.Ready;
+			skill[i].GetComponent<NetSkill>().ResetScriptz();
+			Grayscale(i, false);
+		}
+		ForceHideCancel();
 	}
 	
 	public void StartMe () 
 	{
+		StartSkillController();
+		ActivateAllPassive();
 	}
 	
 	public void UseSkill (int index)
 	{
-	
+		isSecondTap = skillState[index] == state.Anticipation;
+		CheckDoubleTap();
+		if(isSecondTap || !skill[index] || skillLevels[index] == 0 || skillState[index] != state.Ready || attributes.cooldownToCast[index] > 0 || attributes.disableSkills)
+			return;
+		tmpSkill = skill[index].GetComponent<NetSkill>();
+		if(tmpSkill.isPassive) return;
+		skillState[index] = state.Anticipation;
+		if(index < cancelIcon.Count) cancelIcon[index].SetActive(true);
+		if(uLink.Network.isClient) networkView.RPC("TryUseSkill", uLink.RPCMode.Server, index);
+		else if(uLink.Network.isServer) networkView.RPC("ProxyUseSkill", uLink.RPCMode.OthersExceptOwner, index);
+		tmpSkill.UseSkill(index);
 	}
 	
 	[RPC]
 	public void ProxyUseSkill (int index)
 	{
+		tmpSkill = skill[index].GetComponent<NetSkill>();
+		tmpSkill.indexSkill = index;
+		tmpSkill.indexLevel = skillLevels[index] - 1;
+		skillState[index] = state.Using;
 	}
 	
 
@@ -209,6 +261,7 @@ public class NetSkillController : uLink.MonoBehaviour {
 
 	public void Grayscale(int index, bool setGray)
 	{
+		inGray[index] = setGray;
 	}
 	
 	public void ItemGrayscale(int index, bool setGray)
@@ -217,5 +270,7 @@ public class NetSkillController : uLink.MonoBehaviour {
 	
 	public void ForceHideCancel()
 	{
+		foreach(GameObject icon in cancelIcon)
+			icon.SetActive(false);
 	}
 }

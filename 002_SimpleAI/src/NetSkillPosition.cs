@@ -59,28 +59,57 @@ public class NetSkillPosition : uLink.MonoBehaviour {
 	
 	public void ResetScript() 
 	{
+		isOutOfRange = false;
+		isWaveMoving = false;
+		updatePosition = false;
+		myOpponent = null;
+		SetCanUseSkill(false);
+		if(!isParent){
+			transform.parent = myParent;
+			transform.localPosition = Vector3.zero;
+		}
 	}
 	
 	public void SetPositionType(NetSkill.typePosition _positionType)
     {
-    }
+		positionType = _positionType;
+	}
 	
 	public void SetTargets(GameObject _target, GameObject _hero)
     {
+		target = _target;
+		hero = _hero;
 	}
 	
 	void Start () 
 	{
-		
+		skill = GetComponent<NetSkill>();
+		nv = GetComponent<uLink.NetworkView>();
+		isValid = GetComponent<PlayMakerFSM>().FsmVariables.GetFsmBool(IS_VALID);
+		blueSideLayer = LayerMask.NameToLayer("BlueSide");
+		redSideLayer = LayerMask.NameToLayer("RedSide");
+		obstaculoLayer = LayerMask.NameToLayer("Obstaculo");
+		guiLayer = LayerMask.NameToLayer("GUI");
+		cameraGUI = cameraGUI ? cameraGUI : Camera.main;
+		if(!myParent) myParent = transform.parent;
 	}
 	
 	public void SetHeroPosition()
 	{
+		transform.position = hero.transform.position;
+		transform.rotation = hero.transform.rotation;
 	}
 	
 	void SetLocationTarget()
     {
-    }
+		SetTarget(hit.point);
+		SetSkillLocationTarget(hit.point);
+		if(uLink.Network.isClient){
+			nv.RPC("SetTarget", uLink.RPCMode.Server, hit.point);
+			nv.RPC("SetSkillLocationTarget", uLink.RPCMode.Server, hit.point);
+		}
+		distance = Vector3.Distance(hero.transform.position, hit.point);
+	}
 	
 	public void SetSkillLocationTarget(Vector3 hitPos)
     {
@@ -93,7 +122,13 @@ public class NetSkillPosition : uLink.MonoBehaviour {
 	
 	void SetOpponentTarget()
     {
-    }
+		SetSkillOpponentTarget(hit.point);
+		if(uLink.Network.isClient) nv.RPC("SetSkillOpponentTarget", uLink.RPCMode.Server, hit.point);
+		myOpponent = skill.opponent;
+		if(!myOpponent) return;
+		SetTarget(myOpponent.transform.position);
+		distance = Vector3.Distance(hero.transform.position, myOpponent.transform.position);
+	}
 	
 	public void SetSkillOpponentTarget(Vector3 hit)
     {
@@ -104,11 +139,39 @@ public class NetSkillPosition : uLink.MonoBehaviour {
 	
 	public void SetPositions()
 	{
+		// A tap picks the target by the skill's position type, then the cast goes on only in range.
+		distance = 0;
+		switch(positionType){
+		case NetSkill.typePosition.Opponent:
+		case NetSkill.typePosition.WaveOpponent:
+			SetOpponentTarget();
+			break;
+		case NetSkill.typePosition.Rotation:
+		case NetSkill.typePosition.WaveRotation:
+			SetRotationTarget();
+			break;
+		default:
+			SetLocationTarget();
+			break;
+		}
+		if((positionType == NetSkill.typePosition.Opponent || positionType == NetSkill.typePosition.WaveOpponent) && !myOpponent){
+			FailSkill();
+			return;
+		}
+		SetOutOfRange(distance > (skill.customRange ? skill.skillRange : skill.heroAttributes.attackRange));
+		if(isOutOfRange)
+			FailSkill();
+		else
+			FinishAnticipation();
 	}
 	
 	void SetRotationTarget()
     {
-    }
+		SetHeroPosition();
+		transform.LookAt(new Vector3(hit.point.x, transform.position.y, hit.point.z));
+		SetSkillRotationTarget(hit.point);
+		if(uLink.Network.isClient) nv.RPC("SetSkillRotationTarget", uLink.RPCMode.Server, hit.point);
+	}
 	
 	public void SetSkillRotationTarget(Vector3 hit)
     {
@@ -119,20 +182,47 @@ public class NetSkillPosition : uLink.MonoBehaviour {
 
 	void Update () 
 	{
-		
+		if(!updatePosition) return;
+		// While the skill waits for its target, a touch (or click) on the world picks it; a touch on
+		// the GUI is left to the buttons.
+		Vector3 touch;
+		if(Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Began)
+			touch = Input.GetTouch(0).position;
+		else if(Input.GetMouseButtonDown(0))
+			touch = Input.mousePosition;
+		else
+			return;
+		rayHUD = cameraGUI.ScreenPointToRay(touch);
+		if(Physics.Raycast(rayHUD, 1000, 1 << guiLayer)) return;
+		ray = Camera.main.ScreenPointToRay(touch);
+		if(Physics.Raycast(ray, out hit, 1000))
+			SetPositions();
 	}
 	
 	void FixedUpdate()
 	{
+		if(updatePosition && (positionType == NetSkill.typePosition.HeroLocal || positionType == NetSkill.typePosition.HeroStay))
+			SetHeroPosition();
+		if(!isWaveMoving) return;
+		transform.position += transform.forward * skill.waveSpeed * Time.deltaTime;
+		waveTimer += Time.deltaTime;
+		if(waveTimer >= skill.waveDuration || (skill.limitedWaveRange && Vector3.Distance(hero.transform.position, transform.position) > skill.skillRange))
+			StopWave();
 	}
 	
 	
 	public void StartWave()
     {
+		if(!isParent) transform.parent = null;
+		if(positionType != NetSkill.typePosition.WaveLocal) SetHeroPosition();
+		if(myOpponent) transform.LookAt(myOpponent.transform.position);
+		waveTimer = 0;
+		isWaveMoving = true;
 	}
 	
 	public void StopWave()
     {
+		isWaveMoving = false;
 	}
 
 
@@ -152,25 +242,42 @@ public class NetSkillPosition : uLink.MonoBehaviour {
 	
 	public void SetOutOfRange(bool rangeness)
     {
+		isOutOfRange = rangeness;
 	}
 	
 	public void SetTempLocation(Vector3 hit)
     {
+		if(!isParent) transform.parent = null;
+		transform.position = hit;
 	}
 	
 	public void SetThisAsActiveSkill()
     {
+		hero.GetComponent<PlayMakerFSM>().FsmVariables.GetFsmGameObject(CURRENT_SKILL).Value = gameObject;
+		updatePosition = true;
 	}
 	
 	public void FailSkill()
     {
+		updatePosition = false;
+		if(uLink.Network.isClient) nv.RPC("FailSkill", uLink.RPCMode.Server);
+		skill.FailSKill();
 	}
 	
 	public void FinishAnticipation()
     {
+		updatePosition = false;
+		skill.HideFeedback();
+		// The owner's cast goes on to the server; both run the skill's scripts.
+		if(uLink.Network.isClient) nv.RPC(FINISH_ANTICIPATION, uLink.RPCMode.Server);
+		if(!isParent && positionType != NetSkill.typePosition.HeroStay) transform.parent = null;
+		skill.SetDidFinishAnticipation(true);
+		SendMessage("ActivateSkill", skill.indexLevel);
 	}
 	
 	public void SetCanUseSkill(bool canUse)
     {
+		canUseSkill = canUse;
+		isValid.Value = canUse;
 	}
 }

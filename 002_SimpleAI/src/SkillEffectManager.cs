@@ -1,5 +1,50 @@
 using UnityEngine;
 
+/// <summary>
+/// Drives the effects of a skill whose script keeps them in one place (the effects under this
+/// object unless the Inspector lists them).
+/// </summary>
 public class SkillEffectManager : MonoBehaviour
 {
+	public NetSkillEffect[] effects;
+
+	void Awake()
+	{
+		if(effects == null || effects.Length == 0) effects = GetComponentsInChildren<NetSkillEffect>();
+	}
+
+	public void ApplyEffectCurrent()
+	{
+		foreach(NetSkillEffect effect in effects) effect.ApplyEffectCurrent();
+	}
+
+	public void ApplyEffectBuff()
+	{
+		foreach(NetSkillEffect effect in effects) effect.ApplyEffectBuff();
+	}
+
+	public void ApplyHealthOverTime()
+	{
+		foreach(NetSkillEffect effect in effects) effect.ApplyHealthOverTime();
+	}
+
+	public void ApplyEffectCurrentAgent(GameObject agent)
+	{
+		foreach(NetSkillEffect effect in effects) effect.ApplyEffectCurrentAgent(agent);
+	}
+
+	public void ApplyEffectBuffAgent(GameObject agent)
+	{
+		foreach(NetSkillEffect effect in effects) effect.ApplyEffectBuffAgent(agent);
+	}
+
+	public void ApplyHealthOverTimeAgent(GameObject agent)
+	{
+		foreach(NetSkillEffect effect in effects) effect.ApplyHealthOverTimeAgent(agent);
+	}
+
+	public void RemoveBuff(GameObject agent)
+	{
+		foreach(NetSkillEffect effect in effects) effect.RemoveBuff(agent);
+	}
 }

@@ -186,6 +186,7 @@ public class NetInputController : uLink.MonoBehaviour {
 	GameObject temporaryHero;
 	
 	void OnDestroy(){
+		if(instance == this) instance = null;
 	}
 
 	int guiLayer;
@@ -193,58 +194,133 @@ public class NetInputController : uLink.MonoBehaviour {
 	public NetAttributesController heroInfo;
 	
 	void Awake(){
+		instance = this;
+		blueSideLayer = LayerMask.NameToLayer("BlueSide");
+		blueStructuresLayer = LayerMask.NameToLayer("BlueStructures");
+		redSideLayer = LayerMask.NameToLayer("RedSide");
+		redStructuresLayer = LayerMask.NameToLayer("RedStructures");
+		obstacleLayer = LayerMask.NameToLayer("Obstaculo");
+		guiLayer = LayerMask.NameToLayer("GUI");
 	}
 	
 	void Start () {
+		pingManager = FindObjectOfType<PingManager>();
+		netAIStats = FindObjectOfType<NetAIStats>();
+		GameObject nearDeath = GameObject.Find("FeedbackNearDeath");
+		if(nearDeath){
+			feedbackNearDeathScreen = nearDeath.GetComponent<Renderer>();
+			feedbackNearDeath = nearDeath.GetComponentsInChildren<Renderer>();
+		}
 	}
 	
 	public void SetObject(GameObject go, NetFSMWrapper wrapper){
+		hero = go;
+		myHero = go;
+		Wrapper = wrapper;
+		heroStarted = false;
 	}
 	
 	public void SetProxy(NetAttributesController proxyAttributes){
+		myProxies.Add(proxyAttributes);
 	}
 	
 	void UpdateProxies(){
+		myProxies.RemoveAll(proxy => !proxy);
 	}
 	
 	public void UpdateAlliesHUD(){
 	}
 
 	void Update () {
+		if(!EnableInputs || !hero || inStun) return;
+		if(!heroStarted) StartHero();
+		ZoomControl();
+		Vector3 touch;
+		if(Input.touchCount == 1 && Input.GetTouch(0).phase == TouchPhase.Began)
+			touch = Input.GetTouch(0).position;
+		else if(Input.touchCount == 0 && Input.GetMouseButtonDown(0))
+			touch = Input.mousePosition;
+		else
+			return;
+		// Taps on the GUI are the buttons'; while a skill waits for its target the tap is the skill's.
+		if(cameraGUI && Physics.Raycast(cameraGUI.ScreenPointToRay(touch), 1000, 1 << guiLayer)) return;
+		if(System.Array.IndexOf(heroInfo.skillController.skillState, NetSkillController.state.Anticipation) >= 0) return;
+		ray = Camera.main.ScreenPointToRay(touch);
+		if(pingSelected){
+			if(Physics.Raycast(ray, out hit, 1000, movementMask)) ShowPing(hit.point);
+			return;
+		}
+		CheckOpponentTap();
 	}
 
 	void ShowPing(Vector3 position){
+		pingSelected = false;
+		pingManager.ShowPing(position, heroInfo.matchIndex);
 	}
 
 	void SelectPing(){
+		pingSelected = !pingSelected;
 	}
 	
 	void ZoomControl() {
+		if(Input.touchCount != 2){
+			bStartedZoom = false;
+			return;
+		}
+		currentDistance = Vector2.Distance(Input.GetTouch(0).position, Input.GetTouch(1).position);
+		if(!bStartedZoom){
+			bStartedZoom = true;
+			fTouchDistance = currentDistance;
+			return;
+		}
+		// Spreading the fingers brings the camera nearer, pinching takes it away, within the limits.
+		currentZoom = Mathf.Clamp(currentZoom - (currentDistance - fTouchDistance) * ZoomSpeed, minDistance, maxDistance);
+		fTouchDistance = currentDistance;
+		height = Mathf.Lerp(minHeight, maxHeight, (currentZoom - minDistance) / (maxDistance - minDistance));
+		Camera.main.transform.position = hero.transform.position + new Vector3(0, height, -currentZoom);
+		Camera.main.transform.LookAt(hero.transform.position);
+		if(DebugZoom) Debug.Log("Zoom " + currentZoom + " height " + height);
 	}
 
 	
 	void StartHero(){
+		heroInfo = hero.GetComponent<NetAttributesController>();
+		playMakerFSM = hero.GetComponent<PlayMakerFSM>();
+		bool isBlue = hero.layer == blueSideLayer;
+		unitLayer = isBlue ? redSideLayer : blueSideLayer;
+		structureLayer = isBlue ? redStructuresLayer : blueStructuresLayer;
+		heroStarted = true;
 	}
 	
 	void UpdateReturningToAltar(){
+		currentIsReturningToAltar = heroInfo.returningToAltar;
 	}
 	
 	void FixedUpdate() {
+		if(!hero || !heroStarted) return;
+		UpdateProxies();
+		UpdateReturningToAltar();
+		NearDeath();
+		if(isFeedbackActive) AnimateFeedbacks();
 	}
 	
 	public void UseSkill(int IndexSkill)
 	{
+		hero.SendMessage(USE_SKILL, IndexSkill);
 	}
 	
 	public void IncreaseSkillLevel(int IndexSkill)
 	{
+		heroInfo.skillController.LevelUpSkill(IndexSkill);
 	}
 	
 	public void UseItem(int itemIndex)
 	{
+		heroInfo.skillController.UseItem(itemIndex);
 	}
 	
 	public void startHero() {
+		heroStarted = false;
 	}
 	
 	int buttonIndex;
@@ -258,16 +334,41 @@ public class NetInputController : uLink.MonoBehaviour {
 	
 	//********************
 	void CheckOpponentTap(){
+		// A tap near an enemy unit or structure chases and attacks it; elsewhere on the ground the
+		// hero moves there.
+		foreach(RaycastHit opponentHit in Physics.SphereCastAll(ray, 0.5f, 1000, (1 << unitLayer) | (1 << structureLayer))){
+			targetOpponent = opponentHit.collider.gameObject;
+			playMakerFSM.FsmVariables.GetFsmGameObject(OPPONENT).Value = targetOpponent;
+			playMakerFSM.SendEvent(SET_CHASE);
+			if(uLink.Network.isClient) Wrapper.SetNetOpponent(targetOpponent);
+			return;
+		}
+		if(!Physics.Raycast(ray, out hit, 1000, movementMask)) return;
+		targetOpponent = null;
+		playMakerFSM.FsmVariables.GetFsmGameObject(OPPONENT).Value = null;
+		playMakerFSM.FsmVariables.GetFsmVector3(TARGET).Value = hit.point;
+		playMakerFSM.SendEvent(MOVE_TO_TARGET);
+		if(uLink.Network.isClient) Wrapper.SetChaseOnServer(hit.point);
 	}
 	
 	//****************
 	// Feedback
 	// ********************
 	
-	public void NearDeath(){        
+	public void NearDeath(){
+		// Below a quarter of its health the hero's screen warns; dead, the death screen shows.
+		bool nearDeath = !heroInfo.isDead && heroInfo.hpCurrent < (heroInfo.hpMax + heroInfo.hpMaxBuff) / 4;
+		if(feedbackDeath) feedbackDeath.enabled = heroInfo.isDead;
+		if(nearDeath == isFeedbackActive || !feedbackNearDeathScreen) return;
+		isFeedbackActive = nearDeath;
+		foreach(Renderer feedback in feedbackNearDeath)
+			feedback.enabled = nearDeath;
 	}
     
 	void AnimateFeedbacks()
     {
+		Color color = feedbackNearDeathScreen.material.color;
+		color.a = Mathf.PingPong(Time.time, 1.0f);
+		feedbackNearDeathScreen.material.color = color;
 	}
 }

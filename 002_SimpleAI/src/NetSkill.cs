@@ -446,7 +446,10 @@ public class NetSkill : Skill
 	void ShowFeedback(GameObject feedback)
 	{
 		showFeedback = true;
-		if(feedback) feedback.SetActive(true);
+		if(!feedback) return;
+		feedback.SetActive(true);
+		feedback.SendMessage(UPDATE_FEEDBACK, hero.layer, SendMessageOptions.DontRequireReceiver);
+		feedback.SendMessage(START_FEEDBACK, SendMessageOptions.DontRequireReceiver);
 	}
 	
 	bool isWaveType()

@@ -54,31 +54,80 @@ public class NetSkillFeedback : MonoBehaviour {
     private float distance;
 
     void Awake() {
-    }
+        myTransform = transform;
+        redLayer = LayerMask.NameToLayer("RedSide");
+        blueLayer = LayerMask.NameToLayer("BlueSide");
+        lstRedFeedback = new List<Transform>();
+        lstBlueFeedback = new List<Transform>();
+        lstRedAffected = new List<Transform>();
+        lstBlueAffected = new List<Transform>();
+        foreach (Transform child in myTransform)
+        {
+            if (child.name == RED_FEEDBACK_NAME) lstRedFeedback.Add(child);
+            else if (child.name == BLUE_FEEDBACK_NAME) lstBlueFeedback.Add(child);
+        }
+        if (GetComponent<Renderer>())
+        {
+            feedbackMaterial = GetComponent<Renderer>().material;
+            standardTargetFeedback = (Texture2D)feedbackMaterial.mainTexture;
+        }
+	}
     void StartFeedback() {
-    }
+        lstRedAffected.Clear();
+        lstBlueAffected.Clear();
+        DeactivateFeedback();
+        enableFeedback = true;
+	}
 
     /// <summary>
     /// Unity calls this on the physics step, so it stays in line with the trigger callbacks.
     /// </summary>
     void FixedUpdate() {
-    }
+        if (enableFeedback) ActivateFeedback();
+	}
 
     void UpdateFeedback(int newLayer) {
-    }
+        // The caster's layer decides which side is blue (allies) and which red (enemies).
+        myLayer = newLayer;
+	}
     /// <summary>
     /// OnTriggerEnter and OnTriggerExit are Unity messages and need a trigger collider on this
     /// object. Enter and exit must stay paired so the affected lists stay consistent.
     /// </summary>
     void OnTriggerEnter(Collider other) {
-    }
+        otherLayer = other.gameObject.layer;
+        otherTransform = other.transform;
+        if (otherLayer == myLayer) lstBlueAffected.Add(otherTransform);
+        else if (otherLayer == redLayer || otherLayer == blueLayer) lstRedAffected.Add(otherTransform);
+	}
 
     void OnTriggerExit(Collider other) {
-    }
+        lstRedAffected.Remove(other.transform);
+        lstBlueAffected.Remove(other.transform);
+	}
 
     void ActivateFeedback() {
-    }
+        lstRedAffected.RemoveAll(t => !t);
+        lstBlueAffected.RemoveAll(t => !t);
+        for (indexRed = 0; indexRed < lstRedFeedback.Count; indexRed++)
+        {
+            bool show = enableRed && indexRed < lstRedAffected.Count;
+            lstRedFeedback[indexRed].gameObject.SetActive(show);
+            if (show) lstRedFeedback[indexRed].position = lstRedAffected[indexRed].position;
+        }
+        for (indexBlue = 0; indexBlue < lstBlueFeedback.Count; indexBlue++)
+        {
+            bool show = enableBlue && indexBlue < lstBlueAffected.Count;
+            lstBlueFeedback[indexBlue].gameObject.SetActive(show);
+            if (show) lstBlueFeedback[indexBlue].position = lstBlueAffected[indexBlue].position;
+        }
+        if (feedbackMaterial)
+            feedbackMaterial.mainTexture = (enableRed && lstRedAffected.Count > 0) || (enableBlue && lstBlueAffected.Count > 0) ? validTargetFeedback : standardTargetFeedback;
+	}
 
     void DeactivateFeedback() {
-    }
+        enableFeedback = false;
+        foreach (Transform t in lstRedFeedback) t.gameObject.SetActive(false);
+        foreach (Transform t in lstBlueFeedback) t.gameObject.SetActive(false);
+	}
 }

@@ -183,12 +183,12 @@ public class NetSkillPosition : uLink.MonoBehaviour {
 	void Update () 
 	{
 		if(!updatePosition) return;
-		// While the skill waits for its target, a touch (or click) on the world picks it; a touch on
-		// the GUI is left to the buttons.
+		// While the skill waits for its target, lifting the finger (or the button) on the world picks
+		// it; a touch on the GUI is left to the buttons.
 		Vector3 touch;
-		if(Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Began)
+		if(Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Ended)
 			touch = Input.GetTouch(0).position;
-		else if(Input.GetMouseButtonDown(0))
+		else if(Input.GetMouseButtonUp(0))
 			touch = Input.mousePosition;
 		else
 			return;

@@ -155,6 +155,8 @@ public class NetSkill : Skill
 		Transform effectsParent = myTransform.Find(EFFECTS);
 		effects = effectsParent ? effectsParent.GetComponents<NetSkillEffect>() : GetComponents<NetSkillEffect>();
 		tmpPosType = positionType;
+		gold = itemGold;
+		needTarget = positionType != typePosition.HeroLocal && positionType != typePosition.HeroStay;
 	}
 	
 	public void SetHero(GameObject newHero)
@@ -193,12 +195,10 @@ public class NetSkill : Skill
 		if(!hero) return;
 		// The icon stays grey until the skill is back to Ready and its cooldown has run out.
 		NetSkillController controller = heroAttributes.skillController;
+		isAvailable = controller.skillState[indexSkill] == NetSkillController.state.Ready && heroAttributes.cooldownToCast[indexSkill] <= 0;
 		if(controller.inGray[indexSkill] && controller.skillState[indexSkill] == NetSkillController.state.Ready && heroAttributes.cooldownToCast[indexSkill] <= 0)
 			controller.Grayscale(indexSkill, false);
-		if(!showFeedback) return;
-		if(feedbackRangeEffect) feedbackRangeEffect.transform.position = hero.transform.position;
-		if(feedbackEffectLine) feedbackEffectLine.transform.position = hero.transform.position;
-		if(feedbackEffect) feedbackEffect.transform.position = positionType == typePosition.Rotation ? hero.transform.position : myTransform.position;
+		if(showFeedback && feedbackRangeEffect) feedbackRangeEffect.transform.position = hero.transform.position;
 	}
 	
 	public void HideFeedback()

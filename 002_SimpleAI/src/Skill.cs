@@ -17,5 +17,10 @@ public class Skill : MonoBehaviour
 
 	public void Trigger(Action<int, int> onConfirm)
 	{
+		// Every script on the skill gets ActivateSkill by message, as in the Net pipeline; the use
+		// is then confirmed for the hero's team layer and the item's slot.
+		isAvailable = false;
+		SendMessage("ActivateSkill", 0, SendMessageOptions.DontRequireReceiver);
+		onConfirm(transform.parent.gameObject.layer, ItemManager.instance.lstItens.IndexOf(gameObject));
 	}
 }

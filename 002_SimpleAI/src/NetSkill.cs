@@ -154,9 +154,6 @@ public class NetSkill : Skill
 		audioSource = GetComponent<AudioSource>();
 		Transform effectsParent = myTransform.Find(EFFECTS);
 		effects = effectsParent ? effectsParent.GetComponents<NetSkillEffect>() : GetComponents<NetSkillEffect>();
-		tmpPosType = positionType;
-		gold = itemGold;
-		needTarget = positionType != typePosition.HeroLocal && positionType != typePosition.HeroStay;
 	}
 	
 	public void SetHero(GameObject newHero)
@@ -175,6 +172,9 @@ public class NetSkill : Skill
 	{
 		if(bStarted) return;
 		bStarted = true;
+		tmpPosType = positionType;
+		gold = itemGold;
+		needTarget = positionType != typePosition.HeroLocal && positionType != typePosition.HeroStay;
 		mainCamera = Camera.main;
 		if(feedbackArea) feedbackEffect = ((Transform)Instantiate(feedbackArea, myTransform.position, myTransform.rotation)).gameObject;
 		if(feedbackLine) feedbackEffectLine = ((Transform)Instantiate(feedbackLine, myTransform.position, myTransform.rotation)).gameObject;
@@ -187,8 +187,8 @@ public class NetSkill : Skill
 	public void SetFinishedSkill()
     {
 		heroAttributes.skillController.skillState[indexSkill] = NetSkillController.state.Ready;
-		didStartAnticipation = false;
 		if(isWaveType()) skillPosition.StopWave();
+		ResetScriptz();
 	}
 
 	void Update () {

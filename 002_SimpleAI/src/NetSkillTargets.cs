@@ -81,7 +81,7 @@ public class NetSkillTargets : MonoBehaviour
 	void OnTriggerStay(Collider col)
 	{
 		// The skill may go on while its opponent (or its allied target) stands in the area.
-		if(col.gameObject == skill.opponent || (col.gameObject == skill.target && col.gameObject != hero))
+		if(col.gameObject == skill.opponent || (col.gameObject == skill.target && skill.target != skill.hero))
 			SetCanUseSkill(true);
 	}
 

@@ -204,8 +204,6 @@ public class NetInputController : uLink.MonoBehaviour {
 	}
 	
 	void Start () {
-		pingManager = FindObjectOfType<PingManager>();
-		netAIStats = FindObjectOfType<NetAIStats>();
 		GameObject nearDeath = GameObject.Find("FeedbackNearDeath");
 		if(nearDeath){
 			feedbackNearDeathScreen = nearDeath.GetComponent<Renderer>();
@@ -246,20 +244,13 @@ public class NetInputController : uLink.MonoBehaviour {
 		if(cameraGUI && Physics.Raycast(cameraGUI.ScreenPointToRay(touch), 1000, 1 << guiLayer)) return;
 		if(System.Array.IndexOf(heroInfo.skillController.skillState, NetSkillController.state.Anticipation) >= 0) return;
 		ray = Camera.main.ScreenPointToRay(touch);
-		if(pingSelected){
-			if(Physics.Raycast(ray, out hit, 1000, movementMask)) ShowPing(hit.point);
-			return;
-		}
 		CheckOpponentTap();
 	}
 
 	void ShowPing(Vector3 position){
-		pingSelected = false;
-		pingManager.ShowPing(position, heroInfo.matchIndex);
 	}
 
 	void SelectPing(){
-		pingSelected = !pingSelected;
 	}
 	
 	void ZoomControl() {
@@ -279,7 +270,6 @@ public class NetInputController : uLink.MonoBehaviour {
 		height = Mathf.Lerp(minHeight, maxHeight, (currentZoom - minDistance) / (maxDistance - minDistance));
 		Camera.main.transform.position = hero.transform.position + new Vector3(0, height, -currentZoom);
 		Camera.main.transform.LookAt(hero.transform.position);
-		if(DebugZoom) Debug.Log("Zoom " + currentZoom + " height " + height);
 	}
 
 	
@@ -293,13 +283,11 @@ public class NetInputController : uLink.MonoBehaviour {
 	}
 	
 	void UpdateReturningToAltar(){
-		currentIsReturningToAltar = heroInfo.returningToAltar;
 	}
 	
 	void FixedUpdate() {
 		if(!hero || !heroStarted) return;
 		UpdateProxies();
-		UpdateReturningToAltar();
 		NearDeath();
 		if(isFeedbackActive) AnimateFeedbacks();
 	}

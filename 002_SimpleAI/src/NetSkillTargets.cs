@@ -74,8 +74,8 @@ public class NetSkillTargets : MonoBehaviour
 		otherGameObject = col.gameObject;
 		if(!blueTeam.Remove(otherGameObject) && !redTeam.Remove(otherGameObject)) return;
 		skill.OutOfRadius(otherGameObject);
-		if(otherGameObject == hero) SendMessage(UNSET_TARGET_IN_AREA, col.transform, SendMessageOptions.DontRequireReceiver);
 		if(otherGameObject == skill.opponent || otherGameObject == skill.target) SetCanUseSkill(false);
+		if(otherGameObject == hero) SendMessage(UNSET_TARGET_IN_AREA, col.transform, SendMessageOptions.DontRequireReceiver);
 	}
 	
 	void OnTriggerStay(Collider col)

@@ -1,8 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Drives the effects of a skill whose script keeps them in one place (the effects under this
-/// object unless the Inspector lists them).
+/// Drives a skill's effects: those the Inspector lists, else the ones under this object.
 /// </summary>
 public class SkillEffectManager : MonoBehaviour
 {

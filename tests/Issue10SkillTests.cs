@@ -214,6 +214,10 @@ public class Issue10SkillTests : World
 		Tap(enemy.transform.position);
 		Assert.Same(enemy.gameObject, fsm.FsmVariables.GetFsmGameObject("Opponent").Value);
 		Assert.Equal(new[] { "Move To Target", "SetChase" }, fsm.Fsm.Events);
+		AddSkill(c, 0, NetSkill.typePosition.Local);
+		c.StartMe();
+		input.UseSkill(0);
+		Assert.Equal(State.Anticipation, c.skillState[0]);
 
 		Input.touches = new[] { new Touch { position = new Vector2(400, 300) }, new Touch { position = new Vector2(500, 300) } };
 		Frames(1);

@@ -343,7 +343,7 @@ public class NetInputController : uLink.MonoBehaviour {
 	// Feedback
 	// ********************
 	
-	public void NearDeath(){
+	public void NearDeath(){        
 		// Below a quarter of its health the hero's screen warns; dead, the death screen shows.
 		bool nearDeath = !heroInfo.isDead && heroInfo.hpCurrent < (heroInfo.hpMax + heroInfo.hpMaxBuff) / 4;
 		if(feedbackDeath) feedbackDeath.enabled = heroInfo.isDead;

@@ -118,7 +118,7 @@ public class NetSkill : Skill
 	public void SetDidFinishAnticipation(bool _didFinishAnticipation)
     {
 		didFinishAnticipation = _didFinishAnticipation;
-	}
+    }
 	
 	public void FailSKill()
 	{
@@ -272,7 +272,7 @@ public class NetSkill : Skill
     {
 		positionType = tmpPosType;
 		skillPosition.SetPositionType(tmpPosType);
-	}
+    }
 	
 	public void SetSkillTarget(uLink.NetworkViewID id)
 	{
@@ -305,7 +305,7 @@ public class NetSkill : Skill
 		target = go;
 		if (skillTargets != null)
 			skillTargets.SetCanUseSkill(true);
-	}
+    }
 	
 	public void UseItem(int itemIndex)
 	{
@@ -435,13 +435,13 @@ public class NetSkill : Skill
     public void ChangeRange()
     {
 		if(feedbackRangeEffect) feedbackRangeEffect.transform.localScale = Vector3.one * skillRange * 2;
-	}
+    }
     
     public void ChangeArea()
     {
 		SphereCollider area = GetComponent<SphereCollider>();
 		if(feedbackEffect && area) feedbackEffect.transform.localScale = Vector3.one * area.radius * 2;
-	}
+    }
 
 	void ShowFeedback(GameObject feedback)
 	{

@@ -71,25 +71,25 @@ public class NetSkillFeedback : MonoBehaviour {
             feedbackMaterial = GetComponent<Renderer>().material;
             standardTargetFeedback = (Texture2D)feedbackMaterial.mainTexture;
         }
-	}
+    }
     void StartFeedback() {
         lstRedAffected.Clear();
         lstBlueAffected.Clear();
         DeactivateFeedback();
         enableFeedback = true;
-	}
+    }
 
     /// <summary>
     /// Unity calls this on the physics step, so it stays in line with the trigger callbacks.
     /// </summary>
     void FixedUpdate() {
         if (enableFeedback) ActivateFeedback();
-	}
+    }
 
     void UpdateFeedback(int newLayer) {
         // The caster's layer decides which side is blue (allies) and which red (enemies).
         myLayer = newLayer;
-	}
+    }
     /// <summary>
     /// OnTriggerEnter and OnTriggerExit are Unity messages and need a trigger collider on this
     /// object. Enter and exit must stay paired so the affected lists stay consistent.
@@ -99,12 +99,12 @@ public class NetSkillFeedback : MonoBehaviour {
         otherTransform = other.transform;
         if (otherLayer == myLayer) lstBlueAffected.Add(otherTransform);
         else if (otherLayer == redLayer || otherLayer == blueLayer) lstRedAffected.Add(otherTransform);
-	}
+    }
 
     void OnTriggerExit(Collider other) {
         lstRedAffected.Remove(other.transform);
         lstBlueAffected.Remove(other.transform);
-	}
+    }
 
     void ActivateFeedback() {
         lstRedAffected.RemoveAll(t => !t);
@@ -114,7 +114,7 @@ public class NetSkillFeedback : MonoBehaviour {
             bool show = enableRed && indexRed < lstRedAffected.Count;
             lstRedFeedback[indexRed].gameObject.SetActive(show);
             if (show) lstRedFeedback[indexRed].position = lstRedAffected[indexRed].position;
-        }
+    }
         for (indexBlue = 0; indexBlue < lstBlueFeedback.Count; indexBlue++)
         {
             bool show = enableBlue && indexBlue < lstBlueAffected.Count;
@@ -123,11 +123,11 @@ public class NetSkillFeedback : MonoBehaviour {
         }
         if (feedbackMaterial)
             feedbackMaterial.mainTexture = (enableRed && lstRedAffected.Count > 0) || (enableBlue && lstBlueAffected.Count > 0) ? validTargetFeedback : standardTargetFeedback;
-	}
+    }
 
     void DeactivateFeedback() {
         enableFeedback = false;
         foreach (Transform t in lstRedFeedback) t.gameObject.SetActive(false);
         foreach (Transform t in lstBlueFeedback) t.gameObject.SetActive(false);
-	}
+    }
 }

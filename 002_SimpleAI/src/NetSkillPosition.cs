@@ -73,7 +73,7 @@ public class NetSkillPosition : uLink.MonoBehaviour {
 	public void SetPositionType(NetSkill.typePosition _positionType)
     {
 		positionType = _positionType;
-	}
+    }
 	
 	public void SetTargets(GameObject _target, GameObject _hero)
     {
@@ -109,7 +109,7 @@ public class NetSkillPosition : uLink.MonoBehaviour {
 			nv.RPC("SetSkillLocationTarget", uLink.RPCMode.Server, hit.point);
 		}
 		distance = Vector3.Distance(hero.transform.position, hit.point);
-	}
+    }
 	
 	public void SetSkillLocationTarget(Vector3 hitPos)
     {
@@ -128,7 +128,7 @@ public class NetSkillPosition : uLink.MonoBehaviour {
 		if(!myOpponent) return;
 		SetTarget(myOpponent.transform.position);
 		distance = Vector3.Distance(hero.transform.position, myOpponent.transform.position);
-	}
+    }
 	
 	public void SetSkillOpponentTarget(Vector3 hit)
     {
@@ -171,7 +171,7 @@ public class NetSkillPosition : uLink.MonoBehaviour {
 		transform.LookAt(new Vector3(hit.point.x, transform.position.y, hit.point.z));
 		SetSkillRotationTarget(hit.point);
 		if(uLink.Network.isClient) nv.RPC("SetSkillRotationTarget", uLink.RPCMode.Server, hit.point);
-	}
+    }
 	
 	public void SetSkillRotationTarget(Vector3 hit)
     {
@@ -201,8 +201,6 @@ public class NetSkillPosition : uLink.MonoBehaviour {
 	
 	void FixedUpdate()
 	{
-		if(updatePosition && (positionType == NetSkill.typePosition.HeroLocal || positionType == NetSkill.typePosition.HeroStay))
-			SetHeroPosition();
 		if(!isWaveMoving) return;
 		transform.position += transform.forward * skill.waveSpeed * Time.deltaTime;
 		waveTimer += Time.deltaTime;

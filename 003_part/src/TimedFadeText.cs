@@ -34,4 +34,10 @@ public class TimedFadeText : MonoBehaviour
 			iTween.ValueTo(gameObject, iTween.Hash("from", startAlpha, "to", 0, "time", fadeTime, "onupdate", "UpdateFade"));
 		}
 	}
+	
+	public virtual void UpdateFade(float alpha)
+	{
+		var textColor = guiText.material.color;
+		guiText.material.color = new Color(textColor.r, textColor.g, textColor.b, alpha);
+	}
 }

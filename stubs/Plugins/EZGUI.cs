@@ -37,3 +37,11 @@ public class UIBtnChangePanel : MonoBehaviour
 	public UIPanelManager panelManager;
 	public string panel;
 }
+
+public class SpriteText : MonoBehaviour
+{
+	public string text = "";
+	public Color color = Color.white;
+	public string Text { get => text; set => text = value; }
+	public void SetColor(Color c) => color = c;
+}

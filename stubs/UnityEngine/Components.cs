@@ -30,6 +30,7 @@ namespace UnityEngine
 		readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
 		readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
 		public Shader shader;
+		internal Renderer owner;
 		public Material() { name = "Material"; }
 		public Material(Shader shader) : this() { this.shader = shader; }
 		public Material(Material source) : this()
@@ -63,8 +64,17 @@ namespace UnityEngine
 		public bool enabled = true;
 		public bool castShadows, receiveShadows;
 		public bool isVisible => enabled && gameObject.activeInHierarchy;
-		public Material material { get => m_materials.Length > 0 ? m_materials[0] : null; set { if (m_materials.Length == 0) m_materials = new Material[1]; m_materials[0] = value; } }
-		public Material sharedMaterial { get => material; set => material = value; }
+		/// <summary>This renderer's own copy of its first material, made on first use (sharedMaterial is the one shared).</summary>
+		public Material material
+		{
+			get
+			{
+				if (m_materials.Length > 0 && m_materials[0] != null && m_materials[0].owner != this) m_materials[0] = new Material(m_materials[0]) { owner = this };
+				return sharedMaterial;
+			}
+			set => sharedMaterial = value;
+		}
+		public Material sharedMaterial { get => m_materials.Length > 0 ? m_materials[0] : null; set { if (m_materials.Length == 0) m_materials = new Material[1]; m_materials[0] = value; } }
 		public Material[] materials { get => m_materials; set => m_materials = value; }
 		public Material[] sharedMaterials { get => m_materials; set => m_materials = value; }
 		public Bounds bounds => new Bounds(transform.position, transform.lossyScale);
@@ -113,6 +123,7 @@ namespace UnityEngine
 	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
 	public enum QueueMode { CompleteOthers, PlayNow }
 	public class AnimationClip : Object { public float length = 1; public WrapMode wrapMode; public float frameRate = 30; }
+	[Serializable]
 	public class AnimationState
 	{
 		public string name;
@@ -135,7 +146,8 @@ namespace UnityEngine
 		public WrapMode wrapMode;
 		public bool animatePhysics;
 		public AnimationState this[string name] { get { if (!states.ContainsKey(name)) AddClip(new AnimationClip { name = name }, name); return states[name]; } }
-		public void AddClip(AnimationClip c, string name) { states[name] = new AnimationState { name = name, clip = c, wrapMode = c.wrapMode }; Engine.BeforeUpdate -= Tick; Engine.BeforeUpdate += Tick; }
+		public void AddClip(AnimationClip c, string name) { states[name] = new AnimationState { name = name, clip = c, wrapMode = c.wrapMode }; Hook(); }
+		void Hook() { Engine.BeforeUpdate -= Tick; Engine.BeforeUpdate += Tick; }
 		public AnimationClip GetClip(string name) => states.TryGetValue(name, out AnimationState s) ? s.clip : null;
 		public void RemoveClip(string name) => states.Remove(name);
 		public int GetClipCount() => states.Count;
@@ -149,10 +161,11 @@ namespace UnityEngine
 			AnimationState st = this[name];
 			foreach (AnimationState s in states.Values) if (s != st && (mode == PlayMode.StopAll || s.layer == st.layer)) s.enabled = false;
 			st.enabled = true; st.time = 0; st.weight = 1;
+			Hook();
 			return true;
 		}
 		public void CrossFade(string name, float fade = 0.3f, PlayMode mode = PlayMode.StopSameLayer) => Play(name, mode);
-		public void Blend(string name, float weight = 1, float fade = 0.3f) { this[name].enabled = true; this[name].weight = weight; }
+		public void Blend(string name, float weight = 1, float fade = 0.3f) { this[name].enabled = true; this[name].weight = weight; Hook(); }
 		public AnimationState PlayQueued(string name, QueueMode q = QueueMode.CompleteOthers, PlayMode m = PlayMode.StopSameLayer) { Play(name, m); return this[name]; }
 		public AnimationState CrossFadeQueued(string name, float fade = 0.3f, QueueMode q = QueueMode.CompleteOthers, PlayMode m = PlayMode.StopSameLayer) => PlayQueued(name, q, m);
 		public void Stop() { foreach (AnimationState s in states.Values) { s.enabled = false; s.time = 0; } }

@@ -42,7 +42,7 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			OnReset?.Invoke();
-			foreach (GameObject g in objects.ToList()) g.destroyed = true;
+			foreach (GameObject g in objects.ToList()) { g.destroyed = true; foreach (Component c in g.components) c.destroyed = true; }
 			foreach (MonoBehaviour b in behaviours) b.destroyed = true;
 			objects.Clear(); behaviours.Clear(); destroys.Clear();
 			pendingLevel = null;
@@ -308,6 +308,22 @@ namespace UnityEngine
 			{
 				var copy = (IList)Activator.CreateInstance(v.GetType());
 				foreach (object x in list) copy.Add(Remap(x, map));
+				return copy;
+			}
+			// Tables and [Serializable] classes (the Inspector's nested data) are copied too, not shared.
+			if (v is IDictionary table)
+			{
+				var copy = (IDictionary)Activator.CreateInstance(v.GetType());
+				foreach (DictionaryEntry x in table) copy[Remap(x.Key, map)] = Remap(x.Value, map);
+				return copy;
+			}
+			Type t = v.GetType();
+			if (t.IsClass && !(v is Object) && t.IsDefined(typeof(SerializableAttribute), false) && t.Assembly != typeof(object).Assembly)
+			{
+				object copy = map[v] = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
+				for (; t != null; t = t.BaseType)
+					foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+						f.SetValue(copy, Remap(f.GetValue(v), map));
 				return copy;
 			}
 			return v;

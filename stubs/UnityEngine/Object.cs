@@ -148,13 +148,21 @@ namespace UnityEngine
 		public void BroadcastMessage(string method, SendMessageOptions options) => BroadcastMessage(method, null, options);
 		public void BroadcastMessage(string method, object value, SendMessageOptions options)
 		{
-			if (!activeInHierarchy) return;
-			Engine.Send(this, method, value);
-			foreach (Transform c in transform.Cast<Transform>().ToList()) c.gameObject.BroadcastMessage(method, value, SendMessageOptions.DontRequireReceiver);
+			if (!Broadcast(method, value) && options == SendMessageOptions.RequireReceiver)
+				Debug.LogError("BroadcastMessage " + method + " has no receiver!");
+		}
+		bool Broadcast(string method, object value)
+		{
+			if (!activeInHierarchy) return false;
+			bool any = Engine.Send(this, method, value);
+			foreach (Transform c in transform.Cast<Transform>().ToList()) any |= c.gameObject.Broadcast(method, value);
+			return any;
 		}
 		public void SendMessageUpwards(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
 		{
-			for (Transform p = transform; p != null; p = p.parent) Engine.Send(p.gameObject, method, value);
+			bool any = false;
+			for (Transform p = transform; p != null; p = p.parent) any |= Engine.Send(p.gameObject, method, value);
+			if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessageUpwards " + method + " has no receiver!");
 		}
 
 		public static GameObject Find(string name)
@@ -265,7 +273,7 @@ namespace UnityEngine
 		public Coroutine StartCoroutine(string method, object value = null)
 		{
 			MethodInfo m = Engine.Method(GetType(), method);
-			return m == null ? null : StartCoroutine((IEnumerator)m.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { value }));
+			return m == null ? null : Engine.StartRoutine(this, (IEnumerator)m.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { value }), method);
 		}
 		public void StopCoroutine(string method) { foreach (var r in routines.Where(r => r.method == method)) r.stopped = true; }
 		public void StopCoroutine(IEnumerator routine) { foreach (var r in routines.Where(r => r.stack.Contains(routine))) r.stopped = true; }

@@ -156,15 +156,24 @@ namespace UnityEngine
 		{
 			if (p.a.isTrigger || p.b.isTrigger)
 			{
-				if (p.a.gameObject) p.a.gameObject.SendMessage("OnTrigger" + phase, p.b, SendMessageOptions.DontRequireReceiver);
-				if (p.b.gameObject) p.b.gameObject.SendMessage("OnTrigger" + phase, p.a, SendMessageOptions.DontRequireReceiver);
+				Tell(p.a, "OnTrigger" + phase, p.b);
+				Tell(p.b, "OnTrigger" + phase, p.a);
 			}
 			else if (p.a.attachedRigidbody || p.b.attachedRigidbody)
 			{
 				Vector3 rv = (p.a.attachedRigidbody ? p.a.attachedRigidbody.velocity : Vector3.zero) - (p.b.attachedRigidbody ? p.b.attachedRigidbody.velocity : Vector3.zero);
-				if (p.a.gameObject) p.a.gameObject.SendMessage("OnCollision" + phase, new Collision { collider = p.b, relativeVelocity = rv }, SendMessageOptions.DontRequireReceiver);
-				if (p.b.gameObject) p.b.gameObject.SendMessage("OnCollision" + phase, new Collision { collider = p.a, relativeVelocity = -rv }, SendMessageOptions.DontRequireReceiver);
+				Tell(p.a, "OnCollision" + phase, new Collision { collider = p.b, relativeVelocity = rv });
+				Tell(p.b, "OnCollision" + phase, new Collision { collider = p.a, relativeVelocity = -rv });
 			}
+		}
+
+		// The collider's object hears it, and the object of the rigidbody it belongs to (a compound body's root).
+		static void Tell(Collider c, string message, object arg)
+		{
+			if (!c.gameObject) return;
+			Rigidbody rb = c.attachedRigidbody;
+			c.gameObject.SendMessage(message, arg, SendMessageOptions.DontRequireReceiver);
+			if (rb && rb.gameObject != c.gameObject) rb.gameObject.SendMessage(message, arg, SendMessageOptions.DontRequireReceiver);
 		}
 
 		// Marches along the ray to the first point within `radius` of the collider's surface.

@@ -1,19 +1,21 @@
 // Stand-in for PlayMaker, the visual state-machine plugin: named variables, events and the active
 // state's name. The graphs themselves are scene data and are not written here.
+using System;
 using System.Collections.Generic;
 using HutongGames.PlayMaker;
 using UnityEngine;
 
 namespace HutongGames.PlayMaker
 {
-	public abstract class NamedVariable { public string Name; }
-	public class FsmBool : NamedVariable { public bool Value; }
-	public class FsmInt : NamedVariable { public int Value; }
-	public class FsmFloat : NamedVariable { public float Value; }
-	public class FsmString : NamedVariable { public string Value = ""; }
-	public class FsmVector3 : NamedVariable { public Vector3 Value; }
-	public class FsmGameObject : NamedVariable { public GameObject Value; }
+	[Serializable] public abstract class NamedVariable { public string Name; }
+	[Serializable] public class FsmBool : NamedVariable { public bool Value; }
+	[Serializable] public class FsmInt : NamedVariable { public int Value; }
+	[Serializable] public class FsmFloat : NamedVariable { public float Value; }
+	[Serializable] public class FsmString : NamedVariable { public string Value = ""; }
+	[Serializable] public class FsmVector3 : NamedVariable { public Vector3 Value; }
+	[Serializable] public class FsmGameObject : NamedVariable { public GameObject Value; }
 
+	[Serializable]
 	public class FsmVariables
 	{
 		readonly Dictionary<string, NamedVariable> vars = new Dictionary<string, NamedVariable>();
@@ -30,6 +32,7 @@ namespace HutongGames.PlayMaker
 		public FsmGameObject GetFsmGameObject(string name) => Get<FsmGameObject>(name);
 	}
 
+	[Serializable]
 	public class Fsm
 	{
 		public string Name = "FSM";

@@ -174,13 +174,16 @@ namespace UnityEngine
 	public static class PlayerPrefs
 	{
 		static Dictionary<string, string> data;
+		static string dataFile;
 		static string FilePath => Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt");
 		static Dictionary<string, string> Data
 		{
 			get
 			{
-				if (data != null) return data;
+				// Read again when persistentDataPath has been pointed elsewhere.
+				if (data != null && dataFile == FilePath) return data;
 				data = new Dictionary<string, string>();
+				dataFile = FilePath;
 				if (File.Exists(FilePath))
 					foreach (string line in File.ReadAllLines(FilePath))
 					{

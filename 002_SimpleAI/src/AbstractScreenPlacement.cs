@@ -138,6 +138,8 @@ public class AbstractScreenPlacement : MonoBehaviour
 	/// </summary>
 	void Start()
 	{
+		if (!onAwake)
+			StartME();
 	}
 	/// <summary>
 	/// Unity calls Awake once the object is active, even if this component is disabled. Start runs
@@ -145,6 +147,8 @@ public class AbstractScreenPlacement : MonoBehaviour
 	/// </summary>
 	void Awake()
 	{
+		if (onAwake)
+			StartME();
 	}
 	/// <summary>
 	/// onAwake is public and shows in the Inspector. scaled is private and not serialized, so it
@@ -154,10 +158,48 @@ public class AbstractScreenPlacement : MonoBehaviour
 	bool scaled = false;
 	void StartME()
 	{
+		if (GUICamera == null)
+			GUICamera = Camera.main;
+		Vector3 pos = transform.position;
+		if (AdjustPosition && !ignoreZ)
+			pos.z = 0;
+		float depth = Vector3.Dot(pos - GUICamera.transform.position, GUICamera.transform.forward);
+		Vector3 min = GUICamera.ViewportToWorldPoint(new Vector3(0, 0, depth));
+		Vector3 max = GUICamera.ViewportToWorldPoint(new Vector3(1, 1, depth));
+		Vector3 size = renderer.bounds.size;
+		if (FullScreen && !scaled)
+		{
+			tmpX = (max.x - min.x) / size.x;
+			tmpY = (max.y - min.y) / size.y;
+			transform.localScale *= Mathf.Max(tmpX, tmpY);
+			size *= Mathf.Max(tmpX, tmpY);
+			pos = new Vector3((min.x + max.x) / 2, (min.y + max.y) / 2, pos.z);
+			scaled = true;
+		}
+		switch (horizontalAlignment)
+		{
+			case HorizontalAlignment.LEFT: pos.x = min.x + size.x / 2; break;
+			case HorizontalAlignment.CENTER: pos.x = (min.x + max.x) / 2; break;
+			case HorizontalAlignment.RIGHT: pos.x = max.x - size.x / 2; break;
+			case HorizontalAlignment.OBJECT: pos.x = relativeObject.position.x; break;
+		}
+		switch (verticalAlignment)
+		{
+			case VerticalAlignment.TOP: pos.y = max.y - size.y / 2; break;
+			case VerticalAlignment.CENTER: pos.y = (min.y + max.y) / 2; break;
+			case VerticalAlignment.BOTTOM: pos.y = min.y + size.y / 2; break;
+			case VerticalAlignment.OBJECT: pos.y = relativeObject.position.y; break;
+		}
+		transform.position = pos;
+		if (DebugMode)
+			Debug.Log(name + " placed at " + pos);
+		if (InvokeDestroy)
+			Invoke("DestroyThis", 0);
 	}
 
 	void DestroyThis()
 	{
+		Destroy(this);
 	}
 
 	/// <summary>
@@ -166,6 +208,8 @@ public class AbstractScreenPlacement : MonoBehaviour
 	/// </summary>
 	void LateUpdate()
 	{
+		if (horizontalAlignment == HorizontalAlignment.OBJECT || verticalAlignment == VerticalAlignment.OBJECT)
+			StartME();
 	}
 
     /// <summary>
@@ -173,6 +217,8 @@ public class AbstractScreenPlacement : MonoBehaviour
     /// </summary>
     void Update()
 	{
+		if (alwaysRecursive)
+			BroadcastMessage("StartME", SendMessageOptions.DontRequireReceiver);
 	}
 	
 	#endregion

@@ -9,6 +9,9 @@ public class AditionalEffects : MonoBehaviour {
 	public Transform deathSprite;
 	void Start()
 	{
+		skinnedMeshRenderer = GetComponentInChildren<SkinnedMeshRenderer>();
+		standardMaterial = skinnedMeshRenderer.material;
+		deathSprite.gameObject.SetActive(false);
 	}
 
 	/// <summary>
@@ -17,10 +20,14 @@ public class AditionalEffects : MonoBehaviour {
 	/// </summary>
 	void Death()
 	{
+		skinnedMeshRenderer.material = deathMaterial;
+		deathSprite.gameObject.SetActive(true);
 	}
 
 	void Respawn()
 	{
+		skinnedMeshRenderer.material = standardMaterial;
+		deathSprite.gameObject.SetActive(false);
 	}
 
 	private SkinnedMeshRenderer skinnedMeshRenderer;

@@ -4,6 +4,7 @@ public class AnimEvents : MonoBehaviour
 {
 
 	void Start () {
+		skillController = transform.root.GetComponent<SkillController>();
 	}
 
 	/// <summary>
@@ -12,10 +13,12 @@ public class AnimEvents : MonoBehaviour
 	/// </summary>
 	void SkillPass1(int i)
 	{
+		skillController.SkillPass1(i);
 	}
 	
 	void SkillPass2(int i)
 	{
+		skillController.SkillPass2(i);
 	}
 	
 	SkillController skillController;

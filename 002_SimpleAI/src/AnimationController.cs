@@ -9,12 +9,17 @@ public class AnimationController : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
+		character.animation.Play("Idle");
 	}
 	
 	// Update is called once per frame
 	void Update () {
+		if (Input.GetButtonDown("Fire1"))
+			Throw();
 	}
 	
 	public void Throw(){
+		character.animation.Play("Throw");
+		character.animation.PlayQueued("Idle");
 	}
 }

@@ -10,9 +10,11 @@ public class AnimationEvent2 : MonoBehaviour {
 	
 	void OnActivate ()
 	{
+		objectToActivate.SetActive(true);
 	}
 	
 	void OnFinish ()
 	{
+		objetctToFinish.SetActive(false);
 	}
 }

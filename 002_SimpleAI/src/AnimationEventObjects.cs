@@ -10,5 +10,7 @@ public class AnimationEventObjects : MonoBehaviour
 
 	void OnPlayAnimation ()
 	{
+		for (int i = 0; i < objectToActivate.Length; i++)
+			objectToActivate[i].Play(nomeDaAnimacao[i]);
 	}
 }

@@ -34,5 +34,21 @@ public class BackgroundResize : MonoBehaviour
     /// </summary>
     private void Start()
 	{
+		myTransform = transform;
+		Vector3 scale = myTransform.localScale;
+		switch (resizeKind)
+		{
+			case RESIZE_KIND.UPPER_LEFT_ALIGN:
+				Vector3 upperLeft = myTransform.position + new Vector3(-scale.x / 2, scale.y / 2, 0);
+				myTransform.localScale = new Vector3(Screen.width, Screen.height, scale.z);
+				myTransform.position = upperLeft + new Vector3(Screen.width / 2f, -Screen.height / 2f, 0);
+				break;
+			case RESIZE_KIND.STRECH_FROM_CENTER:
+				myTransform.localScale = new Vector3(Mathf.Max(scale.x, Screen.width + 8), Mathf.Max(scale.y, Screen.height + 8), scale.z);
+				break;
+			case RESIZE_KIND.STRECH_TO_SCREEN:
+				myTransform.localScale = new Vector3(Mathf.Max(scale.x, Screen.width * 4 / 3f), Mathf.Max(scale.y, Screen.height * 4 / 3f), scale.z);
+				break;
+		}
 	}
 }

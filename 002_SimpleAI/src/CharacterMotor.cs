@@ -10,8 +10,12 @@ public abstract class CharacterMotor : MonoBehaviour
 	public float maxBackwardsSpeed = 10;
 	public float maxSidewaysSpeed = 10;
 	
+	protected Vector3 movementDirection;
+	protected Vector3 facingDirection;
+	
 	void Start() 
 	{
+		facingDirection = transform.forward;
 	}
 	
 	/// <summary>
@@ -19,11 +23,13 @@ public abstract class CharacterMotor : MonoBehaviour
 	/// </summary>
 	public Vector3 desiredMovementDirection {
 		set {
+			movementDirection = Vector3.ClampMagnitude(value, 1);
 		}
 	}
 	
 	public Vector3 desiredFacingDirection {
 		set {
+			facingDirection = Vector3.ClampMagnitude(value, 1);
 		}
 	}
 }

@@ -12,9 +12,20 @@ public class FPSCounter : MonoBehaviour
 	
 	void Start() 
 	{
+		timeleft = updateInterval;
 	}
 
 	void Update() 
 	{
+		timeleft -= Time.deltaTime;
+		accum += Time.timeScale / Time.deltaTime;
+		++frames;
+		if (timeleft <= 0.0f)
+		{
+			guiText.text = (accum / frames).ToString("f2") + " FPS";
+			timeleft = updateInterval;
+			accum = 0.0f;
+			frames = 0;
+		}
 	}
 }

@@ -7,6 +7,7 @@ public class GUITextColor : MonoBehaviour {
 	/// </summary>
 	void Awake()
 	{
+		guiText.material = new Material(guiText.material);
 	}
 	
 }

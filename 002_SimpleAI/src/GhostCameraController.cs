@@ -35,22 +35,38 @@ public class GhostCameraController : MonoBehaviour
 	// Update is called once per frame
 	void Update () 
 	{
+		if (axis != Axes.MouseY)
+			rotationX += Input.GetAxis("Mouse X") * sensitivityX;
+		if (axis != Axes.MouseX)
+			rotationY += Input.GetAxis("Mouse Y") * sensitivityY;
+		KeyLookAround();
+		KeyLookUp();
+		Adjust360andClamp();
+		transform.localRotation = Quaternion.Euler(-rotationY, rotationX, 0);
 	}
 
 	
 	void KeyLookAround ()
 	{
+		rotationX += Input.GetAxis("Horizontal") * lookSpeed;
 	}	
 	
 	void KeyLookUp()
 	{	
+		rotationY += Input.GetAxis("Vertical") * lookSpeed;
 	}
 	
 	void Adjust360andClamp()
 	{
+		if (rotationX < -360) rotationX += 360;
+		if (rotationX > 360) rotationX -= 360;
+		rotationX = Mathf.Clamp(rotationX, minimumX, maximumX);
+		rotationY = Mathf.Clamp(rotationY, minimumY, maximumY);
 	}
 	
 	void Start ()
 	{
+		rotationX = transform.localEulerAngles.y;
+		rotationY = -Mathf.DeltaAngle(0, transform.localEulerAngles.x);
 	}
 }

@@ -8,5 +8,6 @@ public class HidePlaneBackside : MonoBehaviour
 	/// </summary>
 	void Update () 
 	{
+		renderer.enabled = Vector3.Dot(transform.up, Camera.main.transform.position - transform.position) > 0;
 	}
 }

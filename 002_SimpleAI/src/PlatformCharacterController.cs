@@ -13,12 +13,19 @@ public class PlatformCharacterController : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
+		motor = GetComponent<CharacterMotor>();
 	}
 	
 
 	
 	void Update()
 	{
+		Vector3 directionVector = new Vector3(Input.GetAxis("Horizontal"), 0, Input.GetAxis("Vertical"));
+		if (defaultIsWalk != Input.GetKey(KeyCode.LeftShift))
+			directionVector *= walkMultiplier;
+		motor.desiredMovementDirection = directionVector;
+		if (directionVector != Vector3.zero)
+			motor.desiredFacingDirection = directionVector;
 	}
 	
 }

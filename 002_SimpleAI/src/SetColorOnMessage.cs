@@ -7,5 +7,6 @@ public class SetColorOnMessage : MonoBehaviour {
 	/// </summary>
 	void SetColor(Color color)
 	{
+		renderer.material.color = color;
 	}
 }

@@ -32,6 +32,12 @@ public class ShooterGameCamera : MonoBehaviour
 
 	void Start () 
 	{
+		if (player == null)
+			player = GameObject.FindWithTag(findPlayerByTag).transform;
+		cam = transform;
+		maxCamDist = Vector3.Distance(cam.position, player.position);
+		mask = ~((1 << player.gameObject.layer) | (1 << LayerMask.NameToLayer("Ignore Raycast")));
+		angleH = cam.eulerAngles.y;
 	}
 	
 	/// <summary>
@@ -39,6 +45,20 @@ public class ShooterGameCamera : MonoBehaviour
 	/// </summary>
 	void LateUpdate () 
 	{
+		angleH += Mathf.Clamp(Input.GetAxis("Mouse X"), -1, 1) * horizontalAimingSpeed * mouseSensitivity * Time.deltaTime;
+		angleV -= Mathf.Clamp(Input.GetAxis("Mouse Y"), -1, 1) * verticalAimingSpeed * mouseSensitivity * Time.deltaTime;
+		angleV = Mathf.Clamp(angleV, minVerticalAngle, maxVerticalAngle);
+		
+		Quaternion aimRotation = Quaternion.Euler(angleV, angleH, 0);
+		Vector3 back = aimRotation * Vector3.back;
+		float camDist = maxCamDist;
+		RaycastHit hit;
+		if (Physics.Raycast(player.position, back, out hit, maxCamDist, mask))
+			camDist = hit.distance;
+		
+		cam.position = Vector3.Lerp(cam.position, player.position + back * camDist, Time.deltaTime / smoothingTime);
+		cam.rotation = aimRotation;
+		aimTarget.position = cam.position + cam.forward * (maxCamDist * 2);
 	}
     
     /// <summary>
@@ -46,5 +66,7 @@ public class ShooterGameCamera : MonoBehaviour
     /// </summary>
     void OnGUI()
     {	
+        if (reticle != null)
+            GUI.DrawTexture(new Rect(Screen.width / 2 - reticle.width / 2, Screen.height / 2 - reticle.height / 2, reticle.width, reticle.height), reticle);
     }
 }

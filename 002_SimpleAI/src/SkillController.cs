@@ -9,4 +9,12 @@ public class SkillController : MonoBehaviour
 	public void SetInstanceItens(ItemManager itemManager)
 	{
 	}
+
+	public void SkillPass1(int i)
+	{
+	}
+
+	public void SkillPass2(int i)
+	{
+	}
 }

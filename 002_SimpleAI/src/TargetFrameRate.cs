@@ -10,5 +10,6 @@ public class TargetFrameRate : MonoBehaviour {
 	/// </summary>
 	void Awake()
 	{
+		Application.targetFrameRate = frameRate;
 	}
 }

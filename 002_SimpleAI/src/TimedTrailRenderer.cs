@@ -10,6 +10,7 @@ public class TimedTrailRenderer : MonoBehaviour
 	{
 		public float timeCreated = 0.0f; // The time this point was created.
 		public bool  lineBreak   = false; // Whether to put a break between this point and the next.
+		public Vector3 position;
 	}
 
 	public bool emit = true;
@@ -58,14 +59,75 @@ public class TimedTrailRenderer : MonoBehaviour
 	/// </summary>
 	void OnEnable()
 	{	
+		o = new GameObject("Trail");
+		o.AddComponent<MeshFilter>();
+		o.AddComponent<MeshRenderer>().material = material;
 	}
 	
 	void OnDisable()
 	{
+		Destroy(o);
 	}
 	
 	void Update()
 	{	
+		if (!emit && emitTime > 0)
+			emitTime -= Time.deltaTime;
+		bool emitting = emit || emitTime > 0;
+
+		while (points.Count > 0 && Time.time - ((Point)points[0]).timeCreated > lifeTime)
+			points.RemoveAt(0);
+
+		if (emitting)
+		{
+			Vector3 position = transform.position;
+			Point last = points.Count > 0 ? (Point)points[points.Count - 1] : null;
+			if (last == null || !lastFrameEmit)
+			{
+				if (last != null)
+					last.lineBreak = true;
+				points.Add(new Point { timeCreated = Time.time, position = position });
+			}
+			else if (Vector3.Distance(last.position, position) >= minVertexDistance)
+			{
+				Point prev = points.Count > 1 ? (Point)points[points.Count - 2] : null;
+				if (prev == null || prev.lineBreak || Vector3.Distance(prev.position, position) > maxVertexDistance
+					|| Vector3.Angle(last.position - prev.position, position - last.position) > maxAngle)
+					points.Add(new Point { timeCreated = Time.time, position = position });
+				else
+				{
+					last.position = position;
+					last.timeCreated = Time.time;
+				}
+			}
+		}
+		else if (points.Count == 0 && autoDestruct)
+			Destroy(gameObject);
+		lastFrameEmit = emitting;
+
+		if (Time.time - lastRebuildTime < maxRebuildTime)
+			return;
+		lastRebuildTime = Time.time;
+		Mesh mesh = o.GetComponent<MeshFilter>().mesh;
+		Vector3[] vertices = new Vector3[points.Count * 2];
+		Vector2[] uv = new Vector2[points.Count * 2];
+		var triangles = new System.Collections.Generic.List<int>();
+		for (int i = 0; i < points.Count; i++)
+		{
+			Point p = (Point)points[i];
+			float age = (Time.time - p.timeCreated) / lifeTime;
+			float size = sizes != null && sizes.Length > 0 ? sizes[Mathf.Min((int)(age * sizes.Length), sizes.Length - 1)] : 1;
+			vertices[i * 2] = p.position + Vector3.up * size / 2;
+			vertices[i * 2 + 1] = p.position - Vector3.up * size / 2;
+			uv[i * 2] = new Vector2(i / uvLengthScale, 0);
+			uv[i * 2 + 1] = new Vector2(i / uvLengthScale, 1);
+			if (i > 0 && !((Point)points[i - 1]).lineBreak)
+				triangles.AddRange(new int[] { i * 2 - 2, i * 2 - 1, i * 2, i * 2 - 1, i * 2 + 1, i * 2 });
+		}
+		mesh.Clear();
+		mesh.vertices = vertices;
+		mesh.uv = uv;
+		mesh.triangles = triangles.ToArray();
 	}
 	
 }

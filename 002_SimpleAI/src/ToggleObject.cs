@@ -14,9 +14,12 @@ public class ToggleObject : MonoBehaviour {
 	// Use this for initialization
 	void Start ()
 	{
+		if (gObject == null)
+			gObject = GameObject.Find(gameObjectName);
 	}
 	
 	private void Toggle()
 	{
+		gObject.SetActive(!gObject.activeSelf);
 	}
 }

@@ -11,6 +11,7 @@ public class TranslateUVs : MonoBehaviour{
     
     void Start ()
     {
+        myRenderer = renderer;
     }
     
     /// <summary>
@@ -18,5 +19,7 @@ public class TranslateUVs : MonoBehaviour{
     /// </summary>
     protected void FixedUpdate()
     {
+        Util.TranslateMatrix(ref t, new Vector3(Time.fixedDeltaTime, 0, 0));
+        myRenderer.material.mainTextureOffset = new Vector2(t.m03, t.m13);
     }     
 }

@@ -18,9 +18,11 @@ public class TriggerSendMessage : MonoBehaviour {
 
 	void OnTriggerEnter(Collider col)
 	{
+		gameObject.SendMessage(onEnterMessage);
 	}
 	
 	void OnTriggerExit(Collider col)
 	{
+		gameObject.SendMessage(onExitMessage);
 	}
 }

@@ -11,6 +11,12 @@ public class Util
 	/// </summary>
 	public static void TransformFromMatrix(Matrix4x4 matrix, Transform trans)
 	{
+		Vector3 x = new Vector3(matrix.m00, matrix.m10, matrix.m20);
+		Vector3 y = new Vector3(matrix.m01, matrix.m11, matrix.m21);
+		Vector3 z = new Vector3(matrix.m02, matrix.m12, matrix.m22);
+		trans.localScale = new Vector3(x.magnitude, y.magnitude, z.magnitude);
+		trans.rotation = Quaternion.LookRotation(z, y);
+		trans.position = new Vector3(matrix.m03, matrix.m13, matrix.m23);
 	}
 	
 	/// <summary>
@@ -19,29 +25,51 @@ public class Util
 	/// </summary>
 	public static void TranslateMatrix(ref Matrix4x4 m, Vector3 position)
 	{
+		m.m03 += position.x;
+		m.m13 += position.y;
+		m.m23 += position.z;
 	}
 }
 
 public class DrawArea
 {	
+	private Vector3 min;
+	private Vector3 max;
+
 	public DrawArea (Vector3 min, Vector3 max)	
 	{		
+		this.min = min;
+		this.max = max;
+	}
+	
+	private Vector3 Point (Vector3 p)
+	{
+		return min + Vector3.Scale(p, max - min);
 	}
 	
 	public void DrawLine (Vector3 a, Vector3 b, Color c) 
 	{		
+		Debug.DrawLine(Point(a), Point(b), c);
 	}	
 
 	public void DrawRay (Vector3 start, Vector3 dir, Color c) 
 	{		
+		DrawLine(start, start + dir, c);
 	}
  		
 	public void DrawRect (Vector3 a, Vector3 b, Color c) 
 	{		
+		DrawRect(a, new Vector3(b.x - a.x, 0, 0), new Vector3(0, b.y - a.y, 0), c);
 	}	
 
 	public void DrawDiamond (Vector3 a, Vector3 b, Color c) 
 	{
+		Vector3 left = new Vector3(a.x, (a.y + b.y) / 2, a.z), right = new Vector3(b.x, left.y, a.z);
+		Vector3 bottom = new Vector3((a.x + b.x) / 2, a.y, a.z), top = new Vector3(bottom.x, b.y, a.z);
+		DrawLine(left, top, c);
+		DrawLine(top, right, c);
+		DrawLine(right, bottom, c);
+		DrawLine(bottom, left, c);
 	}	
 	
 	/// <summary>
@@ -50,10 +78,20 @@ public class DrawArea
 	/// </summary>
 	public void DrawRect (Vector3 corner, Vector3 dirA, Vector3 dirB, Color c) 
 	{
+		DrawLine(corner, corner + dirA, c);
+		DrawLine(corner + dirA, corner + dirA + dirB, c);
+		DrawLine(corner + dirA + dirB, corner + dirB, c);
+		DrawLine(corner + dirB, corner, c);
 	}	
 	
 	public void DrawCube (Vector3 corner, Vector3 dirA, Vector3 dirB, Vector3 dirC, Color c)
 	{
+		DrawRect(corner, dirA, dirB, c);
+		DrawRect(corner + dirC, dirA, dirB, c);
+		DrawRay(corner, dirC, c);
+		DrawRay(corner + dirA, dirC, c);
+		DrawRay(corner + dirB, dirC, c);
+		DrawRay(corner + dirA + dirB, dirC, c);
 	}	
 }
 
@@ -67,9 +105,13 @@ public class SmoothFollower
 	/// </summary>
 	public SmoothFollower(float smoothingTime)
 	{
+		this.smoothingTime = smoothingTime;
+		prediction = 1;
 	}
 	
 	public SmoothFollower(float smoothingTime, float prediction)
 	{
+		this.smoothingTime = smoothingTime;
+		this.prediction = prediction;
 	}
 }

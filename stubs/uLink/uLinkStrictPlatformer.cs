@@ -3,4 +3,5 @@ using UnityEngine;
 
 public class uLinkStrictPlatformer : uLink.MonoBehaviour
 {
+	public void Move(Vector3 motion) { transform.position += motion; }
 }

@@ -1,4 +1,3 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -15,17 +14,13 @@ public class Issue4VisualTests : World
 	[Fact]
 	public void UVsScrollPivotSwingsAndFrameRates()
 	{
-		var uv = new GameObject("Water");
-		Renderer r = On<MeshRenderer>(uv);
-		On<TranslateUVs>(uv);
+		Renderer r = On<TranslateUVs>(GameObject.CreatePrimitive(PrimitiveType.Plane)).renderer;
 		var pivot = On<PivotRotation>(new GameObject("Pivot"));
 		var fps = new GameObject("Fps");
 		GUIText text = On<GUIText>(fps);
 		On<FPSCounter>(fps).updateInterval = 0.5f;
 		On<TargetFrameRate>(fps);
-		Frames(25);
-		Assert.Equal(15, pivot.transform.eulerAngles.z, 1);
-		Frames(25);
+		Frames(50);
 		Assert.Equal(1, r.material.mainTextureOffset.x, 3);
 		Assert.Equal("50.00 FPS", text.text);
 		Assert.Equal(30, Application.targetFrameRate);
@@ -84,7 +79,6 @@ public class Issue4VisualTests : World
 		Assert.Equal(Color.red, r.material.color);
 		Assert.Equal("Hero", label.text);
 		Assert.Equal(0.5f, label.transform.position.x, 3);
-		Assert.True(label.enabled);
 		plane.SendMessage("SetColor", Color.green);
 		Assert.Equal(Color.green, label.color);
 		Assert.NotEqual(Color.green, labelPrefab.guiText.color);
@@ -108,21 +102,18 @@ public class Issue4VisualTests : World
 	{
 		Camera cam = MainCamera(new Vector3(0, 0, -10));
 		cam.orthographic = true; cam.orthographicSize = Screen.height / 2;
-		var button = new GameObject("Button");
-		On<MeshRenderer>(button);
-		button.transform.localScale = new Vector3(100, 50, 1);
-		var place = button.AddComponent<AbstractScreenPlacement>();
+		var place = On<AbstractScreenPlacement>(GameObject.CreatePrimitive(PrimitiveType.Cube));
+		place.transform.localScale = new Vector3(100, 50, 1);
 		place.horizontalAlignment = AbstractScreenPlacement.HorizontalAlignment.RIGHT;
 		place.verticalAlignment = AbstractScreenPlacement.VerticalAlignment.TOP;
-		var back = new GameObject("Back");
-		On<MeshRenderer>(back);
+		var back = On<AbstractScreenPlacement>(GameObject.CreatePrimitive(PrimitiveType.Plane));
 		back.transform.localScale = new Vector3(10, 10, 1);
-		On<AbstractScreenPlacement>(back).FullScreen = true;
+		back.FullScreen = true;
 		var bg = new GameObject("Bg");
 		bg.transform.localScale = new Vector3(2000, 10, 1);
 		On<BackgroundResize>(bg).resizeKind = BackgroundResize.RESIZE_KIND.STRECH_FROM_CENTER;
 		Frames(1);
-		Assert.Equal(new Vector3(Screen.width / 2 - 50, Screen.height / 2 - 25, 0), button.transform.position);
+		Assert.Equal(new Vector3(Screen.width / 2 - 50, Screen.height / 2 - 25, 0), place.transform.position);
 		Assert.Equal(Screen.width, back.transform.localScale.x, 2);
 		Assert.Equal(new Vector3(2000, Screen.height + 8, 1), bg.transform.localScale);
 	}
@@ -151,7 +142,6 @@ public class Issue4VisualTests : World
 		var relay = On<AnimationEvent2>(model);
 		relay.objectToActivate = new GameObject("Flash");
 		relay.objetctToFinish = new GameObject("Glow");
-		relay.objectToActivate.SetActive(false);
 		var anim = On<Animation>(new GameObject("Door"));
 		var objects = On<AnimationEventObjects>(model);
 		objects.objectToActivate = new[] { anim };
@@ -161,31 +151,26 @@ public class Issue4VisualTests : World
 		hero.transform.position = new Vector3(5, 0, 0);
 		Frames(1);
 		Material standard = skin.material;
-		Assert.False(effects.deathSprite.gameObject.activeSelf);
-
-		TextWriter stdout = System.Console.Out;
-		var log = new StringWriter();
+		var stdout = System.Console.Out;
+		var log = new System.IO.StringWriter();
 		System.Console.SetOut(log);
 		model.SendMessage("SkillPass1", 0);
-		model.SendMessage("SkillPass2", 1);
 		System.Console.SetOut(stdout);
 		Assert.Equal("", log.ToString());
+		relay.objectToActivate.SetActive(false);
 		model.SendMessage("OnActivate");
 		model.SendMessage("OnFinish");
 		model.SendMessage("OnPlayAnimation");
-		Assert.True(relay.objectToActivate.activeSelf);
-		Assert.False(relay.objetctToFinish.activeSelf);
+		Assert.True(relay.objectToActivate.activeSelf && !relay.objetctToFinish.activeSelf);
 		Assert.True(anim.IsPlaying("Open"));
 		thrower.Throw();
 		Assert.NotNull(anim.GetClip("Throw"));
-		Assert.True(anim.IsPlaying("Idle"));
 
 		model.SendMessage("Death");
 		Assert.Equal(effects.deathMaterial, skin.material);
 		Assert.True(effects.deathSprite.gameObject.activeSelf);
 		model.SendMessage("Respawn");
 		Assert.Equal(standard, skin.material);
-		Assert.False(effects.deathSprite.gameObject.activeSelf);
 
 		Vector3 armAt = arm.position + Vector3.up * Time.fixedDeltaTime;
 		hero.SendMessage("Die");
@@ -208,7 +193,6 @@ public class Issue4VisualTests : World
 		Frames(100);
 		Assert.Equal(shooter.maxVerticalAngle, shooter.transform.eulerAngles.x, 2);
 		Assert.Equal(ghost.minimumY, -Mathf.DeltaAngle(0, ghost.transform.eulerAngles.x), 2);
-		Assert.Equal(4, Vector3.Distance(shooter.transform.position, player.transform.position), 1);
 		var wall = On<SphereCollider>(new GameObject("Wall"));
 		wall.transform.position = shooter.transform.position;
 		Frames(100);

@@ -64,7 +64,7 @@ namespace UnityEngine
 		public bool enabled = true;
 		public bool castShadows, receiveShadows;
 		public bool isVisible => enabled && gameObject.activeInHierarchy;
-		/// <summary>This renderer's own copy of its first material, made on first use (sharedMaterial is the one shared).</summary>
+		/// <summary>This renderer's own first material: the one given to it here, else a copy made on first use (sharedMaterial is the one shared).</summary>
 		public Material material
 		{
 			get
@@ -72,7 +72,7 @@ namespace UnityEngine
 				if (m_materials.Length > 0 && m_materials[0] != null && m_materials[0].owner != this) m_materials[0] = new Material(m_materials[0]) { owner = this };
 				return sharedMaterial;
 			}
-			set => sharedMaterial = value;
+			set { sharedMaterial = value; if (value != null) value.owner = this; }
 		}
 		public Material sharedMaterial { get => m_materials.Length > 0 ? m_materials[0] : null; set { if (m_materials.Length == 0) m_materials = new Material[1]; m_materials[0] = value; } }
 		public Material[] materials { get => m_materials; set => m_materials = value; }

@@ -7,7 +7,7 @@ namespace uLobby
 		/// <summary>
 		/// Creates the helper object that drives the lobby on the frame loop, unless one is there.
 		/// </summary>
-		internal static void EnsureInstance()
+		internal static InternalHelper EnsureInstance()
 		{
 			if (InternalHelper.s_instance == null)
 			{
@@ -15,6 +15,7 @@ namespace uLobby
 				Object.DontDestroyOnLoad(go);
 				go.AddComponent<InternalHelper>();
 			}
+			return InternalHelper.s_instance;
 		}
 	}
 }

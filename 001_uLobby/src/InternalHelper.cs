@@ -30,6 +30,7 @@ namespace uLobby
 
 		protected void Update()
 		{
+			Lobby.HandleUpdateMessage();
 		}
 
 		/// <summary>

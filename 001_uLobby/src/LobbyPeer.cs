@@ -26,11 +26,12 @@ namespace uLobby
             private set { _endpoint = value; }
         }
         /// <summary>
-        /// Write-only property. The player number can be read only through _player.
+        /// The number the lobby gave this peer.
         /// </summary>
-        private uint player
+        internal uint player
         {
-            set { _player = value; }
+            get { return _player; }
+            private set { _player = value; }
         }
         /// <summary>
         /// The constructor is internal, so only this assembly can create peers.
@@ -54,11 +55,21 @@ namespace uLobby
 
         internal Request RequestOrRespond(string rpcName, LobbyPeer sender)
         {
-            return new Request();
+            return new Request(Lobby.Master);
         }
 
-        internal static void RegisterMessages() { }
+        internal static void RegisterMessages()
+        {
+            BitStreamCodec.Add<LobbyPeer>((s, o) => new LobbyPeer((LobbyPeerType)s.Read<byte>(), s.Read<uint>(), s.Read<IPEndPoint>()), WriteLobbyPeer);
+            BitStreamCodec.Add<ServerInfo>((s, o) => new ServerInfo(s.Read<LobbyPeer>(), s.Read<IPEndPoint>(), s.Read<byte[]>()), ServerInfo.DeserializeServerInfo);
+        }
 
-        static void WriteLobbyPeer(BitStream stream, object value, object[] codecOptions) { }
+        static void WriteLobbyPeer(BitStream stream, object value, object[] codecOptions)
+        {
+            LobbyPeer peer = (LobbyPeer)value;
+            stream.Write((byte)peer.type);
+            stream.Write(peer.player);
+            stream.Write(peer.endpoint);
+        }
      }
 }

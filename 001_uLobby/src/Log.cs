@@ -32,20 +32,38 @@ namespace uLobby
 		/// </summary>
 		public delegate void Writer(LogFlags flags, object[] args);
 
-		static void DefaultErrorWriter(LogFlags flags, object[] args) { }
+		static Log()
+		{
+			levelToFlags = new LogFlags[] { LogFlags.All, LogFlags.All, LogFlags.All, LogFlags.All };
+			defaultErrorWriter = DefaultErrorWriter;
+			defaultWarningWriter = DefaultWarningWriter;
+			defaultInfoWriter = DefaultInfoWriter;
+			defaultDebugWriter = DefaultDebugWriter;
+		}
 
-		static void DefaultWarningWriter(LogFlags flags, object[] args) { }
+		static void DefaultErrorWriter(LogFlags flags, object[] args) { UnityEngine.Debug.LogError("uLobby: " + string.Concat(args)); }
 
-		static void DefaultInfoWriter(LogFlags flags, object[] args) { }
+		static void DefaultWarningWriter(LogFlags flags, object[] args) { UnityEngine.Debug.LogWarning("uLobby: " + string.Concat(args)); }
 
-		static void DefaultDebugWriter(LogFlags flags, object[] args) { }
+		static void DefaultInfoWriter(LogFlags flags, object[] args) { UnityEngine.Debug.Log("uLobby: " + string.Concat(args)); }
 
-		public static void Debug(LogFlags flags, params object[] args) { }
+		static void DefaultDebugWriter(LogFlags flags, object[] args) { UnityEngine.Debug.Log("uLobby: " + string.Concat(args)); }
 
-		public static void Info(LogFlags flags, params object[] args) { }
+		/// <summary>
+		/// Writes when the level is at or above minLevel and one of the flags is on for that level.
+		/// </summary>
+		static void Write(LogLevel level, Writer writer, Writer defaultWriter, LogFlags flags, object[] args)
+		{
+			if (level <= minLevel && (levelToFlags[(int)level - 1] & flags) != 0)
+				(writer ?? defaultWriter)(flags, args);
+		}
 
-		public static void Warning(LogFlags flags, params object[] args) { }
+		public static void Debug(LogFlags flags, params object[] args) { Write(LogLevel.Debug, debugWriter, defaultDebugWriter, flags, args); }
 
-		public static void Error(LogFlags flags, params object[] args) { }
+		public static void Info(LogFlags flags, params object[] args) { Write(LogLevel.Info, infoWriter, defaultInfoWriter, flags, args); }
+
+		public static void Warning(LogFlags flags, params object[] args) { Write(LogLevel.Warning, warningWriter, defaultWarningWriter, flags, args); }
+
+		public static void Error(LogFlags flags, params object[] args) { Write(LogLevel.Error, errorWriter, defaultErrorWriter, flags, args); }
 	}
 }

@@ -2,6 +2,8 @@ using System;
 using System.Collections;
 using UnityEngine;
 
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("tests")]
+
 namespace uLobby
 {
 	/// <summary>
@@ -30,28 +32,75 @@ namespace uLobby
 
 		internal object userData;
 
-		public Exception exception { get; }
-		public bool isDone { get; }
-		public bool isSuccessful { get; }
+		internal Request(MonoBehaviour owner) { this.owner = owner; }
 
-		public void Check() { }
+		public event OnDoneHandler OnDone { add { doneHandler += value; } remove { doneHandler -= value; } }
+		public event OnSuccessfulHandler OnSuccessful { add { successHandler += value; } remove { successHandler -= value; } }
+		public event OnExceptionHandler OnException { add { exceptionHandler += value; } remove { exceptionHandler -= value; } }
+
+		public Exception exception { get { return lastException; } }
+		public bool isDone { get { return doneFlag; } }
+		public bool isSuccessful { get { return doneFlag && lastException == null; } }
+
+		public void Check()
+		{
+			if (lastException != null)
+				throw lastException;
+		}
 
 		/// <summary>
 		/// The constraint keeps the static type of the request, so typed subclasses pass through
 		/// unchanged.
 		/// </summary>
-		internal static void RunRequest<TRequest>(TRequest request) where TRequest : Request { }
-		internal void RaiseDoneIfNeeded() { }
+		// userData holds the EnumeratorFactory&lt;TRequest&gt; that builds the request's coroutine.
+		internal static void RunRequest<TRequest>(TRequest request) where TRequest : Request
+		{
+			request.runningCoroutine = request.owner.StartCoroutine(request.Run(((EnumeratorFactory<TRequest>)request.userData)(request)));
+		}
+
+		IEnumerator Run(IEnumerator routine)
+		{
+			while (true)
+			{
+				try
+				{
+					if (!routine.MoveNext())
+						break;
+				}
+				catch (Exception e)
+				{
+					SetException(e);
+					yield break;
+				}
+				yield return routine.Current;
+			}
+			RaiseDoneIfNeeded();
+		}
+
+		internal void RaiseDoneIfNeeded()
+		{
+			if (doneFlag)
+				return;
+			doneFlag = true;
+			if (lastException == null)
+				_RaiseSuccessful();
+			_RaiseDone();
+		}
 
 		/// <summary>
 		/// These hooks are virtual so that Request&lt;T&gt; can call callbacks typed to
 		/// Request&lt;T&gt;.
 		/// </summary>
-		protected virtual void _RaiseDone() { }
-		protected virtual void _RaiseSuccessful() { }
+		protected virtual void _RaiseDone() { if (doneHandler != null) doneHandler(this); }
+		protected virtual void _RaiseSuccessful() { if (successHandler != null) successHandler(this); }
 
-		internal void SetException(Exception exception) { }
-		protected virtual void _RaiseException(Exception exception) { }
+		internal void SetException(Exception exception)
+		{
+			lastException = exception;
+			_RaiseException(exception);
+			RaiseDoneIfNeeded();
+		}
+		protected virtual void _RaiseException(Exception exception) { if (exceptionHandler != null) exceptionHandler(this, exception); }
 	}
 
 	public class Request<T> : Request
@@ -73,16 +122,22 @@ namespace uLobby
 		OnSuccessfulHandler successCallback;
 		OnExceptionHandler exceptionCallback;
 
-		public T result { get; }
+		internal Request(MonoBehaviour owner) : base(owner) { }
+
+		public new event OnDoneHandler OnDone { add { doneCallback += value; } remove { doneCallback -= value; } }
+		public new event OnSuccessfulHandler OnSuccessful { add { successCallback += value; } remove { successCallback -= value; } }
+		public new event OnExceptionHandler OnException { add { exceptionCallback += value; } remove { exceptionCallback -= value; } }
+
+		public T result { get { return resultValue; } }
 
 		/// <summary>
 		/// This only stores the value. It does not mark the request done or call any handler.
 		/// </summary>
 		internal void SetResult(T result) { resultValue = result; }
 
-		protected override void _RaiseDone() { }
-		protected override void _RaiseSuccessful() { }
-		protected override void _RaiseException(Exception exception) { }
+		protected override void _RaiseDone() { base._RaiseDone(); if (doneCallback != null) doneCallback(this); }
+		protected override void _RaiseSuccessful() { base._RaiseSuccessful(); if (successCallback != null) successCallback(this); }
+		protected override void _RaiseException(Exception exception) { base._RaiseException(exception); if (exceptionCallback != null) exceptionCallback(this, exception); }
 	}
 
 	/// <summary>

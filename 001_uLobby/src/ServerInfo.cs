@@ -24,6 +24,12 @@ namespace uLobby
 		public LobbyPeer peer { get; private set; }
 		public IPEndPoint endpoint { get; private set; }
 
-		internal static void DeserializeServerInfo(BitStream stream, object obj, object[] codecOptions) { }
+		internal static void DeserializeServerInfo(BitStream stream, object obj, object[] codecOptions)
+		{
+			ServerInfo server = (ServerInfo)obj;
+			stream.Write(server.peer);
+			stream.Write(server.endpoint);
+			stream.Write(server.rawData);
+		}
 	}
 }

@@ -72,7 +72,7 @@ namespace uLobby
 			if (friend == null)
 				throw new ArgumentNullException("friend");
 
-			LobbyMessage.Invoke(FriendListManager.s_cache, "RemoveFriend", Identity.Request(), Identity.Create(friend));
+			LobbyMessage.Invoke(FriendListManager.s_cache, "RemoveFriend", Identity.Create(friend));
 		}
 
 
@@ -124,7 +124,7 @@ namespace uLobby
 			if (invitation == null)
 				throw new ArgumentNullException("invitation");
 
-			LobbyMessage.Invoke(FriendListManager.s_cache, "AcceptFriendInvitation", Identity.Request(), Identity.Create(invitation));
+			LobbyMessage.Invoke(FriendListManager.s_cache, "AcceptFriendInvitation", Identity.Create(invitation));
 		}
 
 
@@ -145,7 +145,7 @@ namespace uLobby
 			if (invitation == null)
 				throw new ArgumentNullException("invitation");
 
-			LobbyMessage.Invoke(FriendListManager.s_cache, "DeclineFriendInvitation", Identity.Request(), Identity.Create(invitation));
+			LobbyMessage.Invoke(FriendListManager.s_cache, "DeclineFriendInvitation", Identity.Create(invitation));
 		}
 
 

@@ -8,7 +8,8 @@ using UnityEngine;
 using uLobby;
 using Xunit;
 
-public class Issue5LobbyTests : World
+/// <summary>Lobby tests' helpers: the lobby stand-in in a child process, listeners, another peer in this process.</summary>
+public abstract class LobbyWorld : World
 {
 	public class Listener : MonoBehaviour
 	{
@@ -20,15 +21,16 @@ public class Issue5LobbyTests : World
 	}
 
 	/// <summary>Another uLobby peer in this process: its own copy of the assembly, so its own static state and frame loop.</summary>
-	class OtherPeer
+	protected class OtherPeer
 	{
 		readonly Assembly assembly = new AssemblyLoadContext(null, true).LoadFromAssemblyPath(typeof(Lobby).Assembly.Location);
 		public object Call(string type, string method, params object[] args) =>
 			assembly.GetType(type).GetMethods().First(m => m.Name == method && m.GetParameters().Length == args.Length).Invoke(null, args);
+		public object New(string type, params object[] args) => Activator.CreateInstance(assembly.GetType(type), args);
 		public void Step() => Call("UnityEngine.Engine", "Step");
 	}
 
-	static readonly string at = IPAddress.Loopback + ":";
+	protected static readonly string at = IPAddress.Loopback + ":";
 
 	protected int StartLobby()
 	{
@@ -45,6 +47,10 @@ public class Issue5LobbyTests : World
 		return listener;
 	}
 
+}
+
+public class Issue5LobbyTests : LobbyWorld
+{
 	[Fact]
 	public void ServerAndClientConnectExchangeAnRpcAndLeave()
 	{

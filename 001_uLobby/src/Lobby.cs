@@ -209,6 +209,8 @@ namespace uLobby
 			Master = InternalHelper.EnsureInstance();
 			ResetLobby();
 			StartService(new ServerRegistry());
+			StartService(new AccountManager());
+			StartService(new FriendListManager());
 		}
 		internal static void ResetLobby()
 		{

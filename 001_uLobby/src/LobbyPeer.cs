@@ -44,8 +44,23 @@ namespace uLobby
         }
 
         internal static System.Action<LobbyPeer> s_onPeerDisconnected;
+        /// <summary>
+        /// Told the peer and the account it had before, each time loggedInAccount changes.
+        /// </summary>
+        internal static System.Action<LobbyPeer, Account> s_onLoggedInAccountChanged;
 
-        public Account loggedInAccount { get; set; }
+        private Account _loggedInAccount;
+        public Account loggedInAccount
+        {
+            get { return _loggedInAccount; }
+            internal set
+            {
+                Account old = _loggedInAccount;
+                _loggedInAccount = value;
+                if (s_onLoggedInAccountChanged != null)
+                    s_onLoggedInAccountChanged(this, old);
+            }
+        }
 
         internal static bool TryFind(LobbyPeer sender, out LobbyPeer peer)
         {
@@ -55,13 +70,26 @@ namespace uLobby
 
         internal Request RequestOrRespond(string rpcName, LobbyPeer sender)
         {
-            return new Request(Lobby.Master);
+            Request request = new Request(Lobby.Master);
+            request.OnException += (r, e) =>
+            {
+                Log.Warning(LogFlags.Lobby, rpcName, " failed: ", e.Message);
+                AccountException error = e as AccountException;
+                if (error != null)
+                    LobbyMessage.InvokeFor(sender, null, "On" + rpcName + "Failed", error.name, error.error);
+            };
+            return request;
         }
 
         internal static void RegisterMessages()
         {
             BitStreamCodec.Add<LobbyPeer>((s, o) => new LobbyPeer((LobbyPeerType)s.Read<byte>(), s.Read<uint>(), s.Read<IPEndPoint>()), WriteLobbyPeer);
             BitStreamCodec.Add<ServerInfo>((s, o) => new ServerInfo(s.Read<LobbyPeer>(), s.Read<IPEndPoint>(), s.Read<byte[]>()), ServerInfo.DeserializeServerInfo);
+            BitStreamCodec.Add<AccountID>((s, o) => new AccountID(s.Read<string>()), (s, v, o) => s.Write(((AccountID)v).value));
+            BitStreamCodec.Add<Account>((s, o) => Account.Read(s), (s, v, o) => Account.SerializerStream(s, (Account)v, o));
+            BitStreamCodec.Add<FriendInfo>((s, o) => new FriendInfo(Account.Read(s), s.Read<bool>()), FriendInfo.SerializeFriendInfo);
+            BitStreamCodec.Add<FriendInvitation>((s, o) => new FriendInvitation(Account.Read(s), Account.Read(s)), FriendInvitation.SerializeInvitation);
+            BitStreamCodec.Add<FriendList>(FriendList.Read, FriendList.Write);
         }
 
         static void WriteLobbyPeer(BitStream stream, object value, object[] codecOptions)

@@ -15,6 +15,10 @@ namespace uLobby
 		}
 
 
+		public void Accept() { FriendListManager.AcceptInvitationLocally(this); }
+		public void Decline() { FriendListManager.DeclineInvitationLocally(this); }
+
+
 		public Account inviter { get { return this.m_inviter; } }
 		private void OnInviterUpdated(Account value)
 		{

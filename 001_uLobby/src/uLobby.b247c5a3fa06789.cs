@@ -11,10 +11,12 @@ namespace uLobby
 	{
 		void ILobbyModule.Start()
 		{
+			LobbyPeer.s_onLoggedInAccountChanged += FriendListManager.Master.OnLoggedInAccountChanged;
 		}
 
 		void ILobbyModule.Stop()
 		{
+			LobbyPeer.s_onLoggedInAccountChanged -= FriendListManager.Master.OnLoggedInAccountChanged;
 		}
 
 		#region Master
@@ -115,6 +117,8 @@ namespace uLobby
 			// currentRecord must be set before invitations arrive, or this line throws a
 			// NullReferenceException.
 			FriendListManager.s_cache.currentRecord.AddInvitation(invitation);
+			if (FriendListManager.s_OnFriendInvitationReceived != null)
+				FriendListManager.s_OnFriendInvitationReceived(invitation);
 		}
 		#endregion
 		#region Invitation Accepting
@@ -164,6 +168,17 @@ namespace uLobby
 		protected static void _RPCOnFriendInvitationDeclined(FriendInvitation invitation)
 		{
 			FriendListManager.s_cache.currentRecord.RemoveInvitation(invitation);
+			if (FriendListManager.s_OnFriendInvitationDeclined != null)
+				FriendListManager.s_OnFriendInvitationDeclined(invitation);
+		}
+
+
+		[RPC]
+		protected static void _RPCOnFriendInvitationAccepted(FriendInvitation invitation)
+		{
+			FriendListManager.s_cache.currentRecord.RemoveInvitation(invitation);
+			if (FriendListManager.s_OnFriendInvitationAccepted != null)
+				FriendListManager.s_OnFriendInvitationAccepted(invitation);
 		}
 
 
@@ -174,6 +189,52 @@ namespace uLobby
 			// This calls EliminateInvitation, while the declined callback above calls
 			// RemoveInvitation; the two cases stay separate.
 			FriendListManager.s_cache.currentRecord.EliminateInvitation(invitation);
+		}
+		#endregion
+		#region Friends
+
+		[RPC]
+		protected static void _RPCOnFriendListLoaded(FriendList friendList)
+		{
+			FriendListManager.s_cache.friendList = FriendListManager.s_cache.currentRecord = friendList;
+			if (FriendListManager.s_OnFriendListLoaded != null)
+				FriendListManager.s_OnFriendListLoaded(friendList);
+		}
+
+
+		[RPC]
+		protected static void _RPCOnFriendAdded(FriendInfo friend)
+		{
+			FriendListManager.s_cache.friendList.AddFriend(friend);
+			if (FriendListManager.s_OnFriendAdded != null)
+				FriendListManager.s_OnFriendAdded(friend.account);
+		}
+
+
+		[RPC]
+		protected static void _RPCOnFriendRemoved(Account friend)
+		{
+			FriendListManager.s_cache.friendList.RemoveFriend(friend.id);
+			if (FriendListManager.s_OnFriendRemoved != null)
+				FriendListManager.s_OnFriendRemoved(friend);
+		}
+
+
+		[RPC]
+		protected static void _RPCOnFriendLoggedIn(Account friend)
+		{
+			FriendListManager.s_cache.friendList.FindFriend(friend.id).SetOnline(true);
+			if (FriendListManager.s_OnFriendLoggedIn != null)
+				FriendListManager.s_OnFriendLoggedIn(friend);
+		}
+
+
+		[RPC]
+		protected static void _RPCOnFriendLoggedOut(Account friend)
+		{
+			FriendListManager.s_cache.friendList.FindFriend(friend.id).SetOnline(false);
+			if (FriendListManager.s_OnFriendLoggedOut != null)
+				FriendListManager.s_OnFriendLoggedOut(friend);
 		}
 		#endregion
 		#endregion
@@ -278,5 +339,6 @@ namespace uLobby
 		/// consulted here.
 		/// </summary>
 		public static bool isFriendListLoaded { get { return FriendListManager.s_cache.friendList != null; } }
+		public static FriendList friendList { get { return FriendListManager.s_cache.friendList; } }
 	}
 }

@@ -136,7 +136,7 @@ namespace uLobby
             if (data == null)
                 throw new ArgumentNullException("data");
 
-            LobbyMessage.Invoke(AccountManager.s_cache, "RegisterAccount", Identity.Create(name), Identity.Create(password), Identity.Create(data));
+            LobbyMessage.Invoke(AccountManager.s_cache, "RegisterAccount", Identity.Create(name), Identity.Create(AccountManager.HashPassword(password)), Identity.Create(data));
         }
         /// <summary>
         /// 注册账户
@@ -154,8 +154,7 @@ namespace uLobby
             if (passwordHash == null)
                 throw new NullReferenceException("passwordHash");
 
-            // This check tests name a second time, so a null data array is not rejected here.
-            if (name == null)
+            if (data == null)
                 throw new NullReferenceException("data");
 
             LobbyPeer peer;
@@ -204,7 +203,7 @@ namespace uLobby
             if (password == null)
                 throw new ArgumentNullException("password");
 
-            LobbyMessage.Invoke(AccountManager.s_cache, "LogIn", Identity.Create(name), Identity.Create(password));
+            LobbyMessage.Invoke(AccountManager.s_cache, "LogIn", Identity.Create(name), Identity.Create(AccountManager.HashPassword(password)));
         }
 
         [RPC]
@@ -263,8 +262,7 @@ namespace uLobby
         {
             LobbyPeer peer;
 
-            // info is dereferenced here before the null check below, so that later check does not
-            // guard the TryFind call.
+            // TryFind already fails for a null sender, so the check below only repeats it.
             if (!LobbyPeer.TryFind(info.sender, out peer))
                 return;
 

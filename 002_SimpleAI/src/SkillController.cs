@@ -36,4 +36,12 @@ public class SkillController : MonoBehaviour
 	{
 		itemManager.UseItem(index, gameObject);
 	}
+
+	public void SkillPass1(int i)
+	{
+	}
+
+	public void SkillPass2(int i)
+	{
+	}
 }

@@ -155,7 +155,6 @@ public class NetPhoenixEnflame : MonoBehaviour
     {
         heroAnimation.CrossFade(DEACTIVATE);
         skill.SetFinishedSkill();
-        skill.ResetScriptz();
     }
 
     private void Update()

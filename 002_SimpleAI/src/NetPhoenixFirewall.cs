@@ -178,7 +178,6 @@ public class NetPhoenixFirewall : MonoBehaviour
 	{
 		heroAnimation.CrossFade(DEACTIVATE);
 		skill.SetFinishedSkill();
-		skill.ResetScriptz();
 	}
 
 	private void ResetScript()

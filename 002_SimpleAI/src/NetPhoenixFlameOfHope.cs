@@ -123,10 +123,9 @@ public class NetPhoenixFlameOfHope : MonoBehaviour
 	private void SkillPass2()
 	{
 		didPass2 = true;
-		for(int i = 0; i < lstHeroes.Count; i++){
-			if(i < FXTargets.Count) FXTargets[i].gameObject.SetActive(true);
-			if(!uLink.Network.isClient) skill.ApplyEffectBuffAgent(lstHeroes[i].gameObject);
-		}
+		affectedAtt = skill.target.GetComponent<NetAttributesController>();
+		if(!uLink.Network.isClient) skill.ApplyEffectBuffAgent(affectedAtt.gameObject);
+		for(int i = 0; i < lstHeroes.Count && i < FXTargets.Count; i++) FXTargets[i].gameObject.SetActive(true);
 		Invoke(DEBUFF, buffDuration[skillIndex]);
 	}
 
@@ -137,13 +136,11 @@ public class NetPhoenixFlameOfHope : MonoBehaviour
 	public void SetTarget(Transform targ)
 	{
 		SetTargetClient(targ);
-		if(!uLink.Network.isClient && didPass2 && !didDebuff) skill.ApplyEffectBuffAgent(targ.gameObject);
 	}
 
 	public void UnsetTarget(Transform targ)
 	{
 		UnsetTargetClient(targ);
-		if(!uLink.Network.isClient && didPass2 && !didDebuff) skill.RemoveBuff(targ.gameObject);
 	}
 
 	/// <summary>
@@ -168,13 +165,10 @@ public class NetPhoenixFlameOfHope : MonoBehaviour
 		fxIndex = 1;
 		effect.renderer.material = effectTexture[fxIndex];
 		explosion.Play(DEACTIVATE);
-		for(int i = 0; i < lstHeroes.Count; i++){
-			if(!uLink.Network.isClient) skill.RemoveBuff(lstHeroes[i].gameObject);
-		}
+		if(!uLink.Network.isClient) skill.RemoveBuff(affectedAtt.gameObject);
 		DeactiveBirds();
 		heroAnimation.CrossFade(DEACTIVATE);
 		skill.SetFinishedSkill();
-		skill.ResetScriptz();
 	}
 
 	public void DeactiveBirds()

@@ -156,8 +156,7 @@ public class NetPhoenixRebirth : MonoBehaviour
 		rebirthEgg.transform.position = heroTransform.position;
 		rebirthEgg.SetActive(true);
 		explosion2.Play(ACTIVATE);
-		if(uLink.Network.isClient) return;
-		foreach(NetSkillEffect e in effectManager.GetComponents<NetSkillEffect>()) e.ApplyEffectBuffAgent(hero);
+		if(!uLink.Network.isClient) effectManager.ApplyEffectBuffAgent(hero);
 	}
 
 	public void SkillPass4()
@@ -168,11 +167,10 @@ public class NetPhoenixRebirth : MonoBehaviour
 		heroAttributesController.ActiveHeroRenderer(true);
 		foreach(Renderer r in heroAttributesController.heroRenderer) r.material = effectMaterial[0];
 		Invoke("DisableHit", rebirthEggHit[ACTIVATE].length);
-		if(!uLink.Network.isClient)
-			foreach(NetSkillEffect e in effectManager.GetComponents<NetSkillEffect>()){
-				e.RemoveBuff(hero);
-				e.ApplyEffectCurrentAgent(hero);
-			}
+		if(!uLink.Network.isClient){
+			effectManager.RemoveBuff(hero);
+			effectManager.ApplyEffectCurrentAgent(hero);
+		}
 		SkillPass5();
 	}
 
@@ -195,7 +193,6 @@ public class NetPhoenixRebirth : MonoBehaviour
 	{
 		heroAnimation.CrossFade(DEACTIVATE);
 		skill.SetFinishedSkill();
-		skill.ResetScriptz();
 	}
 
 	private void DisableHit()

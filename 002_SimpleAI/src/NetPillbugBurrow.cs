@@ -100,7 +100,7 @@ public class NetPillbugBurrow : MonoBehaviour
         heroTransform = hero.transform;
         heroAnimation = hero.GetComponentInChildren<Animation>();
         heroAttributesController = hero.GetComponent<NetAttributesController>();
-        healthBar = hero.GetComponentInChildren<NetHealthBar>();
+        healthBar = heroAttributesController.NetHealthManager.healthBar.GetComponent<NetHealthBar>();
         shadow = heroAttributesController.shadow;
         pileParent = myTransform.Find("PileParent");
         pile = pileParent.Find("Pile").animation;
@@ -147,7 +147,7 @@ public class NetPillbugBurrow : MonoBehaviour
         isUnder = didBurrow = true;
         heroAttributesController.ActiveHeroRenderer(false);
         shadow.enabled = false;
-        healthBar.gameObject.SetActive(false);
+        healthBar.hidden = true;
         heroAttributesController.isInvincible = heroAttributesController.cannotAttack = true;
         pileParent.gameObject.SetActive(true);
         avalanche.enabled = true;
@@ -200,7 +200,7 @@ public class NetPillbugBurrow : MonoBehaviour
         isUnder = false;
         heroAttributesController.ActiveHeroRenderer(true);
         shadow.enabled = stones.enabled = true;
-        healthBar.gameObject.SetActive(true);
+        healthBar.hidden = false;
         heroAttributesController.isInvincible = heroAttributesController.cannotAttack = false;
         pileMoving.Stop();
         pile.Play(ACTIVATE);
@@ -229,7 +229,6 @@ public class NetPillbugBurrow : MonoBehaviour
     {
         AttachHole();
         skill.SetFinishedSkill();
-        skill.ResetScriptz();
     }
 
     private void ResetScript()

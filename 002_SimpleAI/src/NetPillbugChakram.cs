@@ -171,7 +171,6 @@ public class NetPillbugChakram : MonoBehaviour
     {
         heroAnimation.CrossFade(DEACTIVATE);
         skill.SetFinishedSkill();
-        skill.ResetScriptz();
     }
 
     public void Update()

@@ -145,7 +145,7 @@ public class NetPillbugDFirebomb : MonoBehaviour
 			iTween.ValueTo(gameObject, iTween.Hash("from", 1f, "to", 0f, "time", time, "onupdate", "UpdateAlpha"));
 			if(!uLink.Network.isClient){
 				skill.ApplyEffectCurrent();
-				foreach(NetSkillEffect e in skillEffectManager.GetComponents<NetSkillEffect>()) e.ApplyHealthOverTime();
+				skillEffectManager.ApplyHealthOverTime();
 			}
 		}
 		if(!didFinished && timeToSkill >= timeToPass2 + time) FinishSkill();
@@ -154,7 +154,7 @@ public class NetPillbugDFirebomb : MonoBehaviour
 	public void SetTarget(Transform targ)
 	{
 		if(uLink.Network.isClient || !didPass2 || didFinished) return;
-		foreach(NetSkillEffect e in skillEffectManager.GetComponents<NetSkillEffect>()) e.ApplyHealthOverTimeAgent(targ.gameObject);
+		skillEffectManager.ApplyHealthOverTimeAgent(targ.gameObject);
 	}
 
 	private void MovePillBugBack()
@@ -193,7 +193,6 @@ public class NetPillbugDFirebomb : MonoBehaviour
 	{
 		heroAnimation.CrossFade(DEACTIVATE);
 		skill.SetFinishedSkill();
-		skill.ResetScriptz();
 	}
 
 	private void ResetScript()

@@ -125,16 +125,13 @@ public class NetPillbugFlashBomb : MonoBehaviour
         flashBomb.gameObject.SetActive(false);
         explosion.transform.position = myTransform.position;
         explosion.Play(ACTIVATE);
-        if (uLink.Network.isClient) return;
-        skill.ApplyEffectCurrent();
-        skill.ApplyEffectBuff();
+        if (!uLink.Network.isClient) skill.ApplyEffectBuff();
     }
 
     private void Finished()
     {
         heroAnimation.CrossFade(DEACTIVATE);
         skill.SetFinishedSkill();
-        skill.ResetScriptz();
     }
 
     private void ResetScript()

@@ -70,39 +70,92 @@ public class PhoenixEnflame : MonoBehaviour {
     #endregion
     #region Private Methods -> Process Skill
     private void StartMe() {
+        if (bStarted) return;
+        bStarted = true;
+        myTransform = transform;
+        skill = GetComponent<Skill>();
+        hero = myTransform.parent.gameObject;
+        heroTransform = hero.transform;
+        heroAnimation = hero.GetComponentInChildren<Animation>();
+        heroAttributesController = hero.GetComponent<AttributesController>();
+        timeToPass1 = heroAnimation[ACTIVATE].length;
     }
     #endregion
 
     #region Public Methods
     public void ActivateSkill(int indexSkill) {
+        StartMe();
+        skillIndex = indexSkill;
+        target = heroAttributesController.target.transform;
+        targetAttributes = target.GetComponent<AttributesController>();
+        heroAnimation.CrossFade(ACTIVATE);
+        heroAttributesController.SetCooldown(System.Array.IndexOf(heroAttributesController.skillController.skills, skill), cooldown[skillIndex]);
+        isUsed = true;
     }
     #endregion
     #region Private Methods -> SkillPass
     public void SkillPass1() {
+        didPass1 = true;
+        shot.position = trail.position = heroTransform.position;
+        shot.gameObject.SetActive(true);
+        trail.gameObject.SetActive(true);
+        didShot = true;
     }
 
     public void SkillPass2() {
+        didShot = false;
+        shot.gameObject.SetActive(false);
+        DismissTrail();
+        enflameHit.position = target.position;
+        enflameHit.gameObject.SetActive(true);
+        fireEffect.gameObject.SetActive(true);
+        spinningFire.gameObject.SetActive(true);
+        timerOvertimeDuration = overtimeDuration;
+        doingDamage = true;
     }
 
     public void FinishSkill() {
+        doingDamage = false;
+        DismissEffect();
+        Finished();
     }
     public void DismissEffect() {
+        fireEffect.gameObject.SetActive(false);
+        spinningFire.gameObject.SetActive(false);
+        enflameHit.gameObject.SetActive(false);
     }
 
     public void DismissTrail() {
+        trail.gameObject.SetActive(false);
     }
 
     private void Finished() {
+        heroAnimation.CrossFade(DEACTIVATE);
+        ResetScript();
     }
     #endregion
 
     #region Private Methods -> Update
     void Update() {
+        if (!isUsed) return;
+        timeToSkill += Time.deltaTime;
+        if (!didPass1 && timeToSkill >= timeToPass1) SkillPass1();
+        if (didShot)
+        {
+            shot.position = trail.position = Vector3.MoveTowards(shot.position, target.position, speed * Time.deltaTime);
+            if (Vector3.Distance(shot.position, target.position) <= minDistance) SkillPass2();
+        }
+        if (!doingDamage) return;
+        fireEffect.position = spinningFire.position = targetAttributes.transform.position;
+        timerOvertimeDuration -= Time.deltaTime;
+        if (timerOvertimeDuration <= 0) FinishSkill();
     }
     #endregion
 
     #region Private Methods -> Animation
     private void ResetScript() {
+        isUsed = didPass1 = didShot = doingDamage = false;
+        timeToSkill = 0;
     }
     #endregion
 }

@@ -66,48 +66,101 @@ public class PhoenixFirewall : MonoBehaviour {
     #endregion
     #region Private Methods -> Process Skill
     private void StartMe() {
+        if (bStarted) return;
+        bStarted = true;
+        myTransform = transform;
+        skill = GetComponent<Skill>();
+        hero = myTransform.parent.gameObject;
+        heroTransform = hero.transform;
+        heroAnimation = hero.GetComponentInChildren<Animation>();
+        heroAttributesController = hero.GetComponent<AttributesController>();
+        timeToPass1 = heroAnimation[ACTIVATE].length;
     }
     #endregion
 
     #region Public Methods
     public void ActivateSkill(int indexSkill) {
+        StartMe();
+        skillIndex = indexSkill;
+        heroAnimation.CrossFade(ACTIVATE);
+        heroAttributesController.SetCooldown(System.Array.IndexOf(heroAttributesController.skillController.skills, skill), cooldown[skillIndex]);
+        isUsed = true;
+        didShots = new bool[shots.Count];
     }
 
     public void DoShot() {
-
+        shot = shots[shotIndex++];
+        shot.position = heroTransform.position;
+        shot.gameObject.SetActive(true);
     }
     #endregion
 
     #region Private Method -> Skill Pass
     public void SkillPass1() {
+        didPass1 = true;
+        while (shotIndex < shots.Count) DoShot();
+        didIt = true;
     }
 
     /// <summary>
     /// The index refers into shots. It must be within that list's range.
     /// </summary>
     public void DeactiveShot(int index) {
+        didShots[index] = true;
+        shots[index].gameObject.SetActive(false);
+        fireplace[index].position = burnFloor[index].position = targets[index].position;
+        fireplace[index].gameObject.SetActive(true);
+        burnFloor[index].gameObject.SetActive(true);
+        if (System.Array.IndexOf(didShots, false) >= 0) return;
+        burning = true;
+        timeToFinish = timeToSkill + duration[skillIndex];
     }
 
     public void DismissFireplace() {
+        foreach (Transform t in fireplace) t.gameObject.SetActive(false);
     }
 
     public void FinishSkill() {
+        didFinish = true;
+        burning = false;
+        dismissWall = true;
+        RemoveWall();
+        DismissFireplace();
+        Finished();
     }
     #endregion
 
     #region Private Methods -> Update
     public void Update() {
+        if (!isUsed) return;
+        timeToSkill += Time.deltaTime;
+        if (!didPass1 && timeToSkill >= timeToPass1) SkillPass1();
+        for (int i = 0; didIt && i < shots.Count; i++)
+        {
+            if (didShots[i]) continue;
+            shots[i].position = Vector3.MoveTowards(shots[i].position, targets[i].position, speed * Time.deltaTime);
+            if (Vector3.Distance(shots[i].position, targets[i].position) <= minDistance) DeactiveShot(i);
+        }
+        if (burning && !didFinish && timeToSkill >= timeToFinish) FinishSkill();
     }
 
     public void RemoveWall() {
+        if (!dismissWall) return;
+        dismissWall = false;
+        foreach (Transform t in burnFloor) t.gameObject.SetActive(false);
     }
 
     public void Finished() {
+        heroAnimation.CrossFade(DEACTIVATE);
+        ResetScript();
     }
     #endregion
 
     #region Private Methods -> Reset
     private void ResetScript() {
+        isUsed = didIt = didPass1 = burning = didFinish = false;
+        timeToSkill = 0;
+        shotIndex = 0;
     }
     #endregion
 

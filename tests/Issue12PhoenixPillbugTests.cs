@@ -95,7 +95,7 @@ public class Issue12PhoenixPillbugTests : World
 	static bool Active(Component c) => c.gameObject.activeSelf;
 
 	[Fact]
-	public void EnflameShotHitsTheOpponentAndBurnsItOverTime()
+	public void EnflameHitsAndBurnsTheOpponent()
 	{
 		var s = Hero<NetPhoenixEnflame>(Target.EnemyTeam, -10);
 		List<Transform> fx = Objects("Shot", "Trail", "Fire", "Spin", "Hit");
@@ -103,7 +103,7 @@ public class Issue12PhoenixPillbugTests : World
 		s.speed = 20; s.minDistance = 0.2f; s.overtimeDuration = 2.5f;
 		Use(() => skill.opponent = enemy.gameObject);
 		Frames(51);
-		Assert.True(Active(s.shot));
+		Assert.True(Active(s.trail));
 		Frames(5);
 		Assert.Equal(90, enemy.hpCurrent);
 		Finished(125);
@@ -113,7 +113,7 @@ public class Issue12PhoenixPillbugTests : World
 	}
 
 	[Fact]
-	public void FirewallShotsLightAWallThatBurnsEnemiesInside()
+	public void FirewallBurnsEnemiesInside()
 	{
 		var s = Hero<NetPhoenixFirewall>(Target.EnemyTeam, -5);
 		s.shots = Objects("S1", "S2"); s.fireplace = Objects("F1", "F2"); s.burnFloor = Objects("B1", "B2"); s.targets = Objects("T1", "T2");
@@ -129,7 +129,7 @@ public class Issue12PhoenixPillbugTests : World
 	}
 
 	[Fact]
-	public void FlameOfHopeBuffsTheAllyThenTakesItOff()
+	public void FlameOfHopeBuffsThenDebuffsTheAlly()
 	{
 		var s = Hero<NetPhoenixFlameOfHope>(Target.AllyTeam, 0);
 		s.explosion = new GameObject("Explosion", typeof(MeshRenderer)).AddComponent<Animation>();
@@ -145,7 +145,7 @@ public class Issue12PhoenixPillbugTests : World
 	}
 
 	[Fact]
-	public void RebirthBurstsTurnsToABuffedEggAndIsReborn()
+	public void RebirthBurstsThenEggThenReborn()
 	{
 		var s = Hero<NetPhoenixRebirth>(Target.EnemyTeam, -20, "YellowPhoenix", "Effect", "Effect/Explosion1", "Effect/Explosion2", "Effect/Explosion3", "RebirthFireBall", "RebirthEgg", "Manager");
 		s.buffDuration = 1; s.effectMaterial = new[] { new Material() };
@@ -164,7 +164,7 @@ public class Issue12PhoenixPillbugTests : World
 	}
 
 	[Fact]
-	public void BurrowHidesTheHeroUndergroundThenHitsAndStunsAround()
+	public void BurrowHidesThenHitsAndStunsAround()
 	{
 		var s = Hero<NetPillbugBurrow>(Target.EnemyTeam, -15, "PileParent", "PileParent/Pile", "PileParent/PileMoving", "HoleParent", "HoleParent/Hole", "Explosion");
 		s.duration = new[] { 1f };
@@ -184,7 +184,7 @@ public class Issue12PhoenixPillbugTests : World
 	}
 
 	[Fact]
-	public void ChakramBouncesOverItsTargetsAndComesBack()
+	public void ChakramBouncesOverItsTargets()
 	{
 		var s = Hero<NetPillbugChakram>(Target.EnemyTeam, -10, "HoldingChakram", "Chakram", "Chakram/Trail", "ChakramHit", "ChakramHit/Hit");
 		NetAttributesController second = Unit("RedSide", new Vector3(0, 0, 2));
@@ -198,7 +198,7 @@ public class Issue12PhoenixPillbugTests : World
 	}
 
 	[Fact]
-	public void FirebombCarriesThePillbugToTheSpotAndBurnsTheArea()
+	public void FirebombCarriesThePillbugAndBurns()
 	{
 		var s = Hero<NetPillbugDFirebomb>(Target.EnemyTeam, -10, "UltimatePivot", "UltimatePivot/YellowBall", "Explosion", "Manager");
 		skill.transform.Find("UltimatePivot").gameObject.AddComponent<TrailRenderer>();
@@ -220,7 +220,7 @@ public class Issue12PhoenixPillbugTests : World
 	}
 
 	[Fact]
-	public void FlashBombThrownToTheSpotBlindsTheEnemies()
+	public void FlashBombBlindsEnemies()
 	{
 		var s = Hero<NetPillbugFlashBomb>(Target.EnemyTeam, 0, "HoldingBomb", "FlashBomb", "Explosion");
 		NetSkillEffect e = skill.GetComponent<NetSkillEffect>();

@@ -91,7 +91,7 @@ public class NetPhoenixEnflame : MonoBehaviour
         hero = skill.hero;
         heroTransform = hero.transform;
         heroAnimation = hero.GetComponentInChildren<Animation>();
-        heroAttributesController = hero.GetComponent<NetAttributesController>();
+        heroAttributesController = skill.heroAttributes;
         timeToPass1 = heroAnimation[ACTIVATE].length;
         effectFrequency = 1;
     }
@@ -168,7 +168,7 @@ public class NetPhoenixEnflame : MonoBehaviour
             if (Vector3.Distance(shot.position, target.position) <= minDistance) SkillPass2();
         }
         if (!doingDamage) return;
-        fireEffect.position = spinningFire.position = targetAttributes.transform.position;
+        fireEffect.position = spinningFire.position = target.position;
         timerOvertimeDuration -= Time.deltaTime;
         effectFrequencyTimer += Time.deltaTime;
         if (effectFrequencyTimer >= effectFrequency && timerOvertimeDuration > 0)

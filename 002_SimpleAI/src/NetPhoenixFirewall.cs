@@ -89,7 +89,7 @@ public class NetPhoenixFirewall : MonoBehaviour
 		hero = skill.hero;
 		heroTransform = hero.transform;
 		heroAnimation = hero.GetComponentInChildren<Animation>();
-		heroAttributesController = hero.GetComponent<NetAttributesController>();
+		heroAttributesController = skill.heroAttributes;
 		timeToPass1 = heroAnimation[ACTIVATE].length;
 		effectFrequency = 1;
 	}

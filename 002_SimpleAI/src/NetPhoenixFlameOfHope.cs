@@ -94,7 +94,7 @@ public class NetPhoenixFlameOfHope : MonoBehaviour
 		hero = skill.hero;
 		heroTransform = hero.transform;
 		heroAnimation = hero.GetComponentInChildren<Animation>();
-		heroAttributesController = hero.GetComponent<NetAttributesController>();
+		heroAttributesController = skill.heroAttributes;
 		effect = explosion.transform;
 		standardTexture = effect.renderer.material;
 		timeToPass1 = heroAnimation[ACTIVATE].length;

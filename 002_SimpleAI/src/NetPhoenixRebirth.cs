@@ -102,7 +102,7 @@ public class NetPhoenixRebirth : MonoBehaviour
 		hero = skill.hero;
 		heroTransform = hero.transform;
 		heroAnimation = hero.GetComponentInChildren<Animation>();
-		heroAttributesController = hero.GetComponent<NetAttributesController>();
+		heroAttributesController = skill.heroAttributes;
 		effectManager = GetComponentInChildren<SkillEffectManager>();
 		yellowPhoenix = myTransform.Find("YellowPhoenix");
 		effect = myTransform.Find("Effect");

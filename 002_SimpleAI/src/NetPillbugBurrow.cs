@@ -99,7 +99,7 @@ public class NetPillbugBurrow : MonoBehaviour
         hero = skill.hero;
         heroTransform = hero.transform;
         heroAnimation = hero.GetComponentInChildren<Animation>();
-        heroAttributesController = hero.GetComponent<NetAttributesController>();
+        heroAttributesController = skill.heroAttributes;
         healthBar = heroAttributesController.NetHealthManager.healthBar.GetComponent<NetHealthBar>();
         shadow = heroAttributesController.shadow;
         pileParent = myTransform.Find("PileParent");

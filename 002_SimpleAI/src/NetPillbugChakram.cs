@@ -99,7 +99,7 @@ public class NetPillbugChakram : MonoBehaviour
         hero = skill.hero;
         heroTransform = hero.transform;
         heroAnimation = hero.GetComponentInChildren<Animation>();
-        heroAttributesController = hero.GetComponent<NetAttributesController>();
+        heroAttributesController = skill.heroAttributes;
         holdingChakram = myTransform.Find("HoldingChakram").renderer;
         chakram = myTransform.Find("Chakram");
         trail = chakram.Find("Trail");

@@ -93,7 +93,7 @@ public class NetPillbugDFirebomb : MonoBehaviour
 		hero = skill.hero;
 		heroTransform = hero.transform;
 		heroAnimation = hero.GetComponentInChildren<Animation>();
-		heroAttributesController = hero.GetComponent<NetAttributesController>();
+		heroAttributesController = skill.heroAttributes;
 		skillEffectManager = GetComponentInChildren<SkillEffectManager>();
 		heroCollider = hero.collider;
 		meshToDisable = heroAttributesController.characterModel.transform;

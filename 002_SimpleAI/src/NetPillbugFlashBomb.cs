@@ -80,7 +80,7 @@ public class NetPillbugFlashBomb : MonoBehaviour
         hero = skill.hero;
         heroTransform = hero.transform;
         heroAnimation = hero.GetComponentInChildren<Animation>();
-        heroAttributesController = hero.GetComponent<NetAttributesController>();
+        heroAttributesController = skill.heroAttributes;
         holdingBomb = myTransform.Find("HoldingBomb").renderer;
         flashBomb = myTransform.Find("FlashBomb");
         explosion = myTransform.Find("Explosion").animation;

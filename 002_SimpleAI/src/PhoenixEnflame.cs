@@ -146,7 +146,7 @@ public class PhoenixEnflame : MonoBehaviour {
             if (Vector3.Distance(shot.position, target.position) <= minDistance) SkillPass2();
         }
         if (!doingDamage) return;
-        fireEffect.position = spinningFire.position = targetAttributes.transform.position;
+        fireEffect.position = spinningFire.position = target.position;
         timerOvertimeDuration -= Time.deltaTime;
         if (timerOvertimeDuration <= 0) FinishSkill();
     }

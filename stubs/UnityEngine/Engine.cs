@@ -78,6 +78,7 @@ namespace UnityEngine
 				return result;
 			}
 			catch (TargetInvocationException e) { Debug.LogException(e.InnerException); return null; }
+			catch (ArgumentException e) { Debug.LogError(name + ": " + e.Message); return null; }
 		}
 
 		static object Convert(object v, Type t)

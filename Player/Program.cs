@@ -1,8 +1,14 @@
 // The start: does the Unity player's part and no more. Each argument names the components of one
 // GameObject ("A,B" puts A and B on one object); arguments that begin with "-" are left for the game.
+// What scenes and prefabs would hold: "--prefab Name=A,B" registers an inactive template with those
+// components for Resources.Load(Name); "--set Type.field=value" sets a field as the Inspector would
+// (on every such component made here, or a static field) before the objects wake.
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using UnityEngine;
 
@@ -11,20 +17,39 @@ static class Program
 	static int Main(string[] args)
 	{
 		float seconds = float.PositiveInfinity;
+		var made = new List<GameObject>();
+		var sets = new List<string>();
 		for (int i = 0; i < args.Length; i++)
 		{
-			if (args[i] == "--seconds" && i + 1 < args.Length) { seconds = float.Parse(args[++i], System.Globalization.CultureInfo.InvariantCulture); continue; }
+			if (args[i] == "--seconds" && i + 1 < args.Length) { seconds = float.Parse(args[++i], CultureInfo.InvariantCulture); continue; }
+			if (args[i] == "--set" && i + 1 < args.Length) { sets.Add(args[++i]); continue; }
+			bool prefab = args[i] == "--prefab" && i + 1 < args.Length;
+			if (prefab) i++;
 			if (args[i] == "--") break;
 			if (args[i].StartsWith("-")) continue;
-			string[] names = args[i].Split(',');
-			var go = new GameObject(names[0]);
+			string[] names = (prefab ? args[i].Substring(args[i].IndexOf('=') + 1) : args[i]).Split(',');
+			var go = new GameObject(prefab ? args[i].Substring(0, args[i].IndexOf('=')) : names[0]);
+			go.SetActive(false);
 			foreach (string name in names)
 			{
 				Type t = Engine.FindType(name);
 				if (t == null) { Console.Error.WriteLine("No component named " + name); return 1; }
 				go.AddComponent(t);
 			}
+			if (prefab) Resources.Register(go.name, go); else made.Add(go);
 		}
+		foreach (string set in sets)
+		{
+			int dot = set.IndexOf('.'), eq = set.IndexOf('=');
+			Type t = Engine.FindType(set.Substring(0, dot));
+			FieldInfo f = t?.GetField(set.Substring(dot + 1, eq - dot - 1), BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
+			if (f == null) { Console.Error.WriteLine("No field " + set); return 1; }
+			object value = Parse(set.Substring(eq + 1), f.FieldType);
+			if (f.IsStatic) f.SetValue(null, value);
+			foreach (GameObject go in made.Concat(Resources.LoadAll("").OfType<GameObject>()))
+				foreach (Component c in go.GetComponents(t)) f.SetValue(c, value);
+		}
+		foreach (GameObject go in made) go.SetActive(true);
 		var clock = Stopwatch.StartNew();
 		while (!Application.quitting && clock.Elapsed.TotalSeconds < seconds)
 		{
@@ -34,5 +59,15 @@ static class Program
 		}
 		Application.Quit();
 		return 0;
+	}
+
+	static object Parse(string s, Type t)
+	{
+		if (t.IsArray) { string[] parts = s.Split(','); var a = Array.CreateInstance(t.GetElementType(), parts.Length); for (int i = 0; i < parts.Length; i++) a.SetValue(Parse(parts[i], t.GetElementType()), i); return a; }
+		if (t == typeof(string)) return s;
+		if (t.IsEnum) return Enum.Parse(t, s);
+		if (typeof(UnityEngine.Object).IsAssignableFrom(t)) return Resources.Load(s);
+		if (typeof(IConvertible).IsAssignableFrom(t)) return Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
+		return Activator.CreateInstance(t, s);
 	}
 }

@@ -24,19 +24,28 @@ public class GameClient : uLink.MonoBehaviour
 			
 	private void OnLevelWasLoaded()
 	{
+		if (isQuitingMatch)
+		{
+			isQuitingMatch = false;
+			currentDisconnectionMode = null;
+		}
 	}
 	
 	// Use this for initialization
 	void Awake() 
 	{
+		if (!string.IsNullOrEmpty(quickHost))
+			ConnectToGameServer();
 	}
 	
 	void ConnectToGameServer()
 	{
+		Connect(quickHost, quickPort, LobbyClient.playerName, LobbyClient.team.ToString());
 	}
 	
 	void OnDisable()
 	{
+		uLink.Network.Disconnect();
 	}
 	
 	/// <summary>
@@ -44,24 +53,40 @@ public class GameClient : uLink.MonoBehaviour
 	/// </summary>
 	public void Connect(string host, int port, string playerName, string team)
 	{
+		this.playerName = playerName;
+		lastError = uLink.NetworkConnectionError.NoError;
+		currentDisconnectionMode = null;
+		uLink.NetworkConnectionError error = uLink.Network.Connect(host, port, "", playerName, team, (int)heroIndex, skinIndex);
+		if (error != uLink.NetworkConnectionError.NoError)
+			uLink_OnFailedToConnect(error);
 	}
 	
 	void uLink_OnConnectedToServer(IPEndPoint server)
 	{
+		Debug.Log(playerName + " connected to the game server " + server);
+		LobbyClient.isMatchActive = true;
 	}
 	
 	void uLink_OnFailedToConnect(uLink.NetworkConnectionError error)
 	{
+		Debug.Log("Could not connect to the game server: " + error);
+		lastError = error;
+		DisconnectionEvent();
 	}
 	
 	void uLink_OnDisconnectedFromServer(uLink.NetworkDisconnection mode)
 	{
+		Debug.Log("Disconnected from the game server: " + mode);
+		if (!isQuitingMatch)
+			currentDisconnectionMode = mode.ToString();
+		DisconnectionEvent();
 	}
 	
     // This way we can hook a single SoundScript from the Unity inspector to both the
     // uLink_OnFailedToConnect & uLink_OnDisconnected methods.
     void DisconnectionEvent()
     {
+		LobbyClient.isMatchActive = false;
 	}
 	
 	/// <summary>
@@ -69,5 +94,7 @@ public class GameClient : uLink.MonoBehaviour
 	/// </summary>
 	public void OnApplicationPause(bool paused)
 	{
+		if (paused && uLink.Network.isClient)
+			uLink.Network.Disconnect();
 	}
 }

@@ -65,31 +65,62 @@ public class GameServer : uLink.MonoBehaviour
     // instance methods
     public void SetTotalPlayers(int total, int eloBlue, int eloRed)
     {
+		totalPlayersToConnect = total;
+		this.eloBlue = eloBlue;
+		this.eloRed = eloRed;
+		LogInfo("Waiting for " + total + " players (elo blue " + eloBlue + ", red " + eloRed + ")");
+		CheckTotalPlayers(connectedBluePlayers, connectedRedPlayers);
     }
     
     private void StartMatch()
     {
+		match_started = true;
+		LogInfo("Match started with " + totalConnectedPlayers + " players");
+		NetAIStats stats = (NetAIStats)FindObjectOfType(typeof(NetAIStats));
+		if (stats != null)
+			stats.OnStartMatch();
+		foreach (KeyValuePair<NetAttributesController, string> reference in playerReferences)
+			if (reference.Key != null)
+				reference.Key.networkView.RPC("AllCharSpawned", uLink.RPCMode.Server);
 	}
     
     private void Disconnect()
     {
+		LogInfo("Closing the match");
+		uLink.Network.Disconnect();
 	}
     
     private void CheckTeamDisconnection()
     {
+		if (match_started && (connectedBluePlayers == 0 || connectedRedPlayers == 0))
+		{
+			LogInfo((connectedBluePlayers == 0 ? "Blue" : "Red") + " team left the match");
+			Disconnect();
+		}
     }
 
     public void CheckTotalPlayers( int blue, int red )
     {
+		if (!match_started && totalPlayersToConnect > 0 && blue + red >= totalPlayersToConnect)
+			StartMatch();
     }
 
 	// Update is called once per frame
 	void Update()
 	{
+		string info = "Players: blue " + connectedBluePlayers + ", red " + connectedRedPlayers + ", " + totalConnectedPlayers + " of " + totalPlayersToConnect;
+		if (info != connections_info)
+		{
+			connections_info = info;
+			LogInfo(connections_info);
+		}
 	}
 	
 	// Use this for initialization
 	void Awake () {
+		uLink.NetworkConnectionError error = uLink.Network.InitializeServer(maxConnections, port);
+		if (error != uLink.NetworkConnectionError.NoError)
+			LogInfo("Could not start " + gameName + " on port " + port + ": " + error);
 	}
 	
 	/// <summary>
@@ -97,20 +128,55 @@ public class GameServer : uLink.MonoBehaviour
 	/// </summary>
 	public static void LogInfo(string msg)
 	{
+		Debug.Log("GameServer: " + msg);
 	}
 	// Server Only
 	void uLink_OnServerInitialized()
 	{
+		LogInfo(gameName + " initialized on port " + port);
 	}
 	
 	// Server Only
 	void uLink_OnPlayerApproval(uLink.NetworkPlayerApproval approval)
 	{
+		approval.loginData.ReadString();
+		team = approval.loginData.ReadString();
+		int inTeam = team == LobbyClient.TeamMember.Blue.ToString() ? connectedBluePlayers : connectedRedPlayers;
+		if (totalConnectedPlayers >= maxConnections || inTeam >= maxConnections / 2)
+			approval.Deny(uLink.NetworkConnectionError.TooManyConnectedPlayers);
+		else
+			approval.Approve();
 	}
 
     // Server Only
     void uLink_OnPlayerConnected(uLink.NetworkPlayer player)
     {
+		uLink.BitStream loginData = player.loginData;
+		string playerName = loginData.ReadString();
+		team = loginData.ReadString();
+		int hero = loginData.ReadInt32();
+		int skin = loginData.ReadInt32();
+		bool blue = team == LobbyClient.TeamMember.Blue.ToString();
+		
+		Vector3 position = Vector3.zero;
+		Quaternion rotation = Quaternion.identity;
+		GameObject[] spawns = GameObject.FindGameObjectsWithTag(SpawnTag + team);
+		int spawned = blue ? spawnedBlue++ : spawnedRed++;
+		if (spawns.Length > 0)
+		{
+			position = spawns[spawned % spawns.Length].transform.position;
+			rotation = spawns[spawned % spawns.Length].transform.rotation;
+		}
+		GameObject go = uLink.Network.Instantiate(player, proxyPrefab[hero], ownerPrefab[hero], creatorPrefab[hero], position, rotation, 0, playerName, team, skin);
+		
+		if (blue)
+			connectedBluePlayers++;
+		else
+			connectedRedPlayers++;
+		totalConnectedPlayers++;
+		playerReferences.Add(new KeyValuePair<NetAttributesController, string>(go.GetComponent<NetAttributesController>(), playerName));
+		LogInfo(playerName + " joined the " + team + " team as " + (HeroType)hero);
+		UpdatePlayerReferences();
 	}    
 	
 	/// <summary>
@@ -118,12 +184,20 @@ public class GameServer : uLink.MonoBehaviour
 	/// </summary>
 	private void UpdatePlayerReferences()
 	{
+		for (int i = 0; i < playerReferences.Count; i++)
+		{
+			playerReferences[i].Key.SetMatchIndex(i);
+			playerReferences[i].Key.SetAccountID(playerReferences[i].Value);
+		}
+		CheckTotalPlayers(connectedBluePlayers, connectedRedPlayers);
 	}
 	/// <summary>
 	/// Write-only: there is no getter, so callers can assign Match_Info but never read it back.
 	/// </summary>
 	public string Match_Info{
       set {
+			match_info = value;
+			LogInfo(match_info);
 		}
 	}
 	
@@ -132,6 +206,7 @@ public class GameServer : uLink.MonoBehaviour
 	/// </summary>
 	public void SetMatchStart(string start_info)
 	{
+		Match_Info = start_info;
 	}
 	
 	/// <summary>
@@ -139,10 +214,26 @@ public class GameServer : uLink.MonoBehaviour
 	/// </summary>
 	public void SetPostMatchResults(string post_info)
 	{
+		Match_Info = post_info;
 	}
 	
 	// Disconnection
 	void uLink_OnPlayerDisconnected(uLink.NetworkPlayer player)
 	{
+		foreach (KeyValuePair<NetAttributesController, string> reference in playerReferences)
+			if (reference.Key != null && reference.Key.networkView.owner == player)
+			{
+				if (reference.Key.connection_status == NetAttributesController.Connection_Status.CONNECTED)
+					reference.Key.connection_status = NetAttributesController.Connection_Status.LOST_CONNECTION;
+				LogInfo(reference.Value + " left the match");
+			}
+		uLink.BitStream loginData = player.loginData;
+		loginData.ReadString();
+		if (loginData.ReadString() == LobbyClient.TeamMember.Blue.ToString())
+			connectedBluePlayers--;
+		else
+			connectedRedPlayers--;
+		totalConnectedPlayers--;
+		CheckTeamDisconnection();
 	}
 }

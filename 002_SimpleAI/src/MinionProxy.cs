@@ -12,22 +12,27 @@ public class MinionProxy : MonoBehaviour
 	
 	void uLink_OnNetworkInstantiate(uLink.NetworkMessageInfo info)
 	{
+		minionSide = gameObject.layer;
 	}
 	
 	//Set layer mask to player
 	[RPC]
 	void SetLayer(string layer)
 	{
+		gameObject.layer = LayerMask.NameToLayer(layer);
 	}
 	
     //Create FSMEvent SetPlayerRef
 	[RPC]
 	void FSMEvent(byte eventName)
 	{
+		PlayMakerFSM fsm = GetComponent<PlayMakerFSM>();
+		fsm.SendEvent(fsm.FsmEvents[eventName].Name);
 	}
 	
 	[RPC]
 	void RefreshLayer()
 	{
+		gameObject.layer = minionSide;
 	}
 }

@@ -16,6 +16,7 @@ public class NetFSMWrapper : uLink.MonoBehaviour
 	
 	void Start()
 	{
+		behavior = GetComponent<PlayMakerFSM>();
 	}
     
     /// <summary>	
@@ -26,6 +27,11 @@ public class NetFSMWrapper : uLink.MonoBehaviour
 	/// </param>
     public void NetEvent(string eventName)
     {
+		behavior = GetComponent<PlayMakerFSM>();
+		behavior.SendEvent(eventName);
+		int idx = Array.FindIndex(behavior.FsmEvents, e => e.Name == eventName);
+		if (idx >= 0)
+			networkView.RPC("FSMEvent", uLink.RPCMode.Others, (byte)idx);
 	}
     
     /// <summary>
@@ -35,6 +41,8 @@ public class NetFSMWrapper : uLink.MonoBehaviour
     [RPC]
     public void FSMEvent(byte eventIdx)
     {
+		behavior = GetComponent<PlayMakerFSM>();
+		behavior.SendEvent(behavior.FsmEvents[eventIdx].Name);
 	}
 	
 	/// <summary>
@@ -50,6 +58,7 @@ public class NetFSMWrapper : uLink.MonoBehaviour
 	[RPC]
     public void SetNetBoolRPC(byte boolIdx, bool boolean)
     {
+		GetComponent<PlayMakerFSM>().FsmVariables.BoolVariables[boolIdx].Value = boolean;
 	}
 	
 	/// <summary>
@@ -64,6 +73,9 @@ public class NetFSMWrapper : uLink.MonoBehaviour
 	/// </param>
 	public void SetNetBool(string boolName, bool boolean)
     {
+		behavior = GetComponent<PlayMakerFSM>();
+		behavior.FsmVariables.GetFsmBool(boolName).Value = boolean;
+		networkView.RPC("SetNetBoolRPC", uLink.RPCMode.Others, (byte)Array.FindIndex(behavior.FsmVariables.BoolVariables, v => v.Name == boolName), boolean);
 	}
 	
 	/// <summary>
@@ -79,6 +91,7 @@ public class NetFSMWrapper : uLink.MonoBehaviour
 	[RPC]
     public void SetNetIntRPC(byte intIdx, int intValue)
     {		
+		GetComponent<PlayMakerFSM>().FsmVariables.IntVariables[intIdx].Value = intValue;
 	}
 	
 	/// <summary>
@@ -93,6 +106,9 @@ public class NetFSMWrapper : uLink.MonoBehaviour
 	/// </param>
 	public void SetNetInt(string intName, int intValue)
     {
+		behavior = GetComponent<PlayMakerFSM>();
+		behavior.FsmVariables.GetFsmInt(intName).Value = intValue;
+		networkView.RPC("SetNetIntRPC", uLink.RPCMode.Others, (byte)Array.FindIndex(behavior.FsmVariables.IntVariables, v => v.Name == intName), intValue);
 	}
 	
     ///<summary>
@@ -104,6 +120,7 @@ public class NetFSMWrapper : uLink.MonoBehaviour
 	/// </param>
 	public void SetChaseOnServer(Vector3 targetPos)
 	{		
+		networkView.RPC("SetChase", uLink.RPCMode.Server, targetPos.x, targetPos.z);
 	}
 	
 	/// <summary>
@@ -111,6 +128,7 @@ public class NetFSMWrapper : uLink.MonoBehaviour
 	/// </summary>
 	public void NetSetChaseTarget(uLink.NetworkViewID id)
 	{	
+		networkView.RPC("SetChaseTargetFromClient", uLink.RPCMode.Server, id);
 	}
 
 	/// <summary>
@@ -121,6 +139,7 @@ public class NetFSMWrapper : uLink.MonoBehaviour
 	/// </param>
 	public void SetTarget(uLink.NetworkViewID id)
 	{
+		networkView.RPC("SetTarget", uLink.RPCMode.Server, id);
 	}
 
 	/// <summary>
@@ -131,9 +150,11 @@ public class NetFSMWrapper : uLink.MonoBehaviour
 	/// </param>
 	public void SetNetOpponent(GameObject opp)
 	{
+		networkView.RPC("SetOpponent", uLink.RPCMode.Server, uLink.NetworkView.Get(opp).viewID);
 	}
     
     public void SetNetChaseOpponent(uLink.NetworkViewID id)
     {
+		networkView.RPC("SetChaseOpponent", uLink.RPCMode.Server, id);
 	}
 }

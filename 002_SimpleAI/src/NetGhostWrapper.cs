@@ -5,6 +5,7 @@ public class NetGhostWrapper : MonoBehaviour {
 	private uLink.NetworkView nv;
 	
 	void Start (){
+		nv = GetComponent<uLink.NetworkView>();
     }
 	
 	/// <summary>
@@ -12,8 +13,10 @@ public class NetGhostWrapper : MonoBehaviour {
 	/// </summary>
 	[RPC]
 	public void SetOpponentGhost(uLink.NetworkViewID id){
+		GetComponent<NetSkill>().opponent = uLink.NetworkView.Find(id).gameObject;
 	}
 	
 	public void OpponentRPC(GameObject opponent){
+		nv.RPC("SetOpponentGhost", uLink.RPCMode.Others, uLink.NetworkView.Get(opponent).viewID);
 	}
 }

@@ -6,6 +6,7 @@ public class NetPillbugWrapper : MonoBehaviour
 	
 	void Start ()
 	{
+		nv = GetComponent<uLink.NetworkView>();
 	}
 	
 	/// <summary>
@@ -14,5 +15,6 @@ public class NetPillbugWrapper : MonoBehaviour
 	[RPC]
 	public void MultTargets(uLink.NetworkViewID target, int numTargets)
 	{
+		GetComponent<NetPillbugChakram>().SetTargets(uLink.NetworkView.Find(target).gameObject, numTargets);
 	}
 }

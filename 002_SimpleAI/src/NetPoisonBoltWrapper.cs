@@ -13,6 +13,7 @@ public class NetPoisonBoltWrapper : MonoBehaviour
 
 	private void Start()
 	{
+		nv = GetComponent<uLink.NetworkView>();
 	}
 
 	/// <summary>
@@ -22,6 +23,7 @@ public class NetPoisonBoltWrapper : MonoBehaviour
 	[RPC]
 	public void SetTargetOnClient(uLink.NetworkViewID id)
 	{
+		GetComponent<NetAmmunition>().target = uLink.NetworkView.Find(id).transform;
 	}
 
 	/// <summary>
@@ -30,5 +32,6 @@ public class NetPoisonBoltWrapper : MonoBehaviour
 	/// </summary>
 	public void SetTargetRPC(GameObject target)
 	{
+		nv.RPC("SetTargetOnClient", uLink.RPCMode.Others, uLink.NetworkView.Get(target).viewID);
 	}
 }

@@ -12,10 +12,13 @@ public class NetSkillWrapper : MonoBehaviour
 
 	void Start()
 	{		
+		skill = GetComponent<NetSkill>();
+		skillPosition = GetComponent<NetSkillPosition>();
 	}
 	
 	void uLink_OnNetworkInstantiate(uLink.NetworkMessageInfo info)
 	{
+		Start();
 	}
 		
 	/// <summary>
@@ -25,57 +28,68 @@ public class NetSkillWrapper : MonoBehaviour
 	[RPC]
 	private void SetSkillPosType(NetSkill.typePosition tmpPosType)
 	{
+		skill.SetSkillPosType(tmpPosType);
 	}
 	
 	[RPC]
 	private void SetSkillTarget(uLink.NetworkViewID id)
 	{
+		skill.SetSkillTarget(id);
 	}
 	
 	[RPC]
 	private void SetSkillTargetByPosition(Vector3 pos)
 	{
+		skill.SetSkillTargetByPosition(pos);
 	}
 	
 	[RPC]
 	private void SetSkillTargetOpponent(uLink.NetworkViewID id)
 	{
+		skill.SetSkillTargetOpponent(id);
 	}
 	
 	[RPC]
 	private void SetOpponent(uLink.NetworkViewID id)
 	{
+		skillPosition.SetOpponent(id);
 	}
 	
 	[RPC]
 	private void SetSkillLocationTarget(Vector3 hitPos)
 	{
+		skillPosition.SetSkillLocationTarget(hitPos);
 		
 	}
 
 	[RPC]
 	private void SetTarget(Vector3 pos)
 	{
+		skillPosition.SetTarget(pos);
 	}
 	
 	[RPC]
 	private void SetOutOfRange(bool rangeness)
 	{
+		skillPosition.SetOutOfRange(rangeness);
 	}
 	
 	[RPC]
 	private void SetTempLocation(Vector3 hit)
 	{
+		skillPosition.SetTempLocation(hit);
 	}	
 	
 	[RPC]
 	private void RSChargePosition(Vector3 hit)
 	{
+		GetComponent<NetRedStormCharge>().SetChargePosition(hit);
 	}
 
 	[RPC]
 	private void SetThisAsActiveSkill()
 	{
+		skillPosition.SetThisAsActiveSkill();
 	}
 	
 	/// <summary>
@@ -83,31 +97,38 @@ public class NetSkillWrapper : MonoBehaviour
 	/// </summary>
 	public void FailSkillClient()
 	{
+		skill.FailSKill();
 	}
 	
 	[RPC]
 	private void FailSkill()
 	{
+		skillPosition.FailSkill();
 	}
 	
 	[RPC]
 	private void FinishAnticipation()
 	{
+		skill.SetDidFinishAnticipation(true);
+		skillPosition.FinishAnticipation();
 	}
 	
 	[RPC]
 	private void HideFeedback()
 	{
+		skill.HideFeedback();
 	}
 	
 	[RPC]
 	private void SetSkillOpponentTarget(Vector3 hit)
 	{
+		skillPosition.SetSkillOpponentTarget(hit);
 	}
 	
 	[RPC] 
 	private void SetSkillRotationTarget(Vector3 hit)
 	{	
+		skillPosition.SetSkillRotationTarget(hit);
 	}
 	
 	/// <summary>
@@ -117,10 +138,12 @@ public class NetSkillWrapper : MonoBehaviour
 	[RPC]
 	public void SetCanUseSkill(bool canUse)
 	{		
+		skillPosition.SetCanUseSkill(canUse);
 	}
 	
 	[RPC]
 	public void ActivateSkill(int index)
 	{
+		skill.ActivateSkill(index);
 	}
 }

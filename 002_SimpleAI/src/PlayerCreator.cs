@@ -47,15 +47,33 @@ public class PlayerCreator : uLink.MonoBehaviour
 
 	void uLink_OnNetworkInstantiate(uLink.NetworkMessageInfo info)
 	{
+		_attributes = GetComponent<NetAttributesController>();
+		_attributes.isNetworkPlayer = true;
+		_attributes.userName = info.networkView.initialData.ReadString();
+		_attributes.SetLayers(info.networkView.initialData.ReadString() + "Side");
+		_attributes.skinIndex = info.networkView.initialData.ReadInt32();
+		netAIStats = (NetAIStats)FindObjectOfType(typeof(NetAIStats));
+		if (netAIStats != null)
+			netAIStats.SetHero(_attributes);
+		timeToStart = Time.time + MAX_TIME_WAIT;
+		timeOut = Time.time + MAX_TIMEOUT;
 	}
 	
 	[RPC] 
 	private void AllCharSpawned()
 	{
+		canStart = true;
 	}
 	
 	void Update()
 	{
+		if (isStarted || timeOut == 0)
+			return;
+		if (canStart || Time.time > Mathf.Min(timeToStart, timeOut))
+		{
+			isStarted = true;
+			networkView.RPC("CanStartMatch", uLink.RPCMode.Owner);
+		}
 	}
 	
 //---------------------------RPCs------------------------
@@ -63,6 +81,9 @@ public class PlayerCreator : uLink.MonoBehaviour
 	[RPC]
 	private void SetChaseOpponent(uLink.NetworkViewID id)
 	{
+		SetOpponent(id);
+		Fsm.FsmVariables.GetFsmBool(SET_CHASE).Value = true;
+		_attributes.Wrapper.NetEvent(TARGET_SET);
 	}
 	
 	/// <summary>
@@ -71,40 +92,71 @@ public class PlayerCreator : uLink.MonoBehaviour
 	[RPC]	
 	private void SetChase(float posX, float PosZ)
 	{
+		Fsm.FsmVariables.GetFsmVector3(TARGET).Value = new Vector3(posX, transform.position.y, PosZ);
+		Fsm.FsmVariables.GetFsmBool(IS_VALID).Value = false;
+		_attributes.Wrapper.NetEvent(MOVE_TO_TARGET);
 	}
 	
 	[RPC]
 	private void SetChaseTargetFromClient(uLink.NetworkViewID id)
 	{
+		interaction_Chase.SetChaseTarget(uLink.NetworkView.Find(id).gameObject);
 	}
 	
 	[RPC]
 	private void SetTarget(uLink.NetworkViewID id)
 	{
+		GameObject target = uLink.NetworkView.Find(id).gameObject;
+		_attributes.target = target;
+		Fsm.FsmVariables.GetFsmGameObject(TARGET).Value = target;
+		networkView.RPC("SetTarget", uLink.RPCMode.Owner, target.name, target.transform.position);
     }
 	
 	[RPC]
 	private void SetOpponent(uLink.NetworkViewID nvView)
 	{
+		GameObject opponent = uLink.NetworkView.Find(nvView).gameObject;
+		_attributes.netOpponent = opponent;
+		Fsm.FsmVariables.GetFsmGameObject(OPPONENT).Value = opponent;
+		Fsm.FsmVariables.GetFsmBool(IS_VALID).Value = true;
 	}
 	
 	[RPC]
 	private void TryUseSkill(int IndexSkill)
 	{
+		GameObject skill = _attributes.skillController.skill[IndexSkill];
+		if (skill == null || _attributes.disableSkills || _attributes.skillController.skillState[IndexSkill] != NetSkillController.state.Ready)
+		{
+			FailSkill(IndexSkill);
+			return;
+		}
+		Fsm.FsmVariables.GetFsmGameObject(SKILL).Value = skill;
+		_attributes.skillController.UseSkill(IndexSkill);
+		networkView.RPC("ProxyUseSkill", uLink.RPCMode.OthersExceptOwner, IndexSkill);
 	}
 	
 	[RPC]
 	private void FailSkill(int index)
 	{
+		networkView.RPC("FailSkill", uLink.RPCMode.Owner, index);
 	}
 	
 	[RPC]
 	private void FailItem(int index)
 	{
+		networkView.RPC("FailItem", uLink.RPCMode.Owner, index);
 	}
 	
 	[RPC]
 	private void TryUseItem(int IndexItem)
 	{	
+		GameObject item = _attributes.skillController.items[IndexItem];
+		if (item == null || _attributes.skillController.itemState[IndexItem] != NetSkillController.state.Ready)
+		{
+			FailItem(IndexItem);
+			return;
+		}
+		_attributes.skillController.UseItem(IndexItem);
+		networkView.RPC("ProxyUseItem", uLink.RPCMode.OthersExceptOwner, IndexItem);
 	}
 }

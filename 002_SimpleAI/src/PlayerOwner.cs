@@ -13,11 +13,21 @@ public class PlayerOwner : uLink.MonoBehaviour
 
 	void uLink_OnNetworkInstantiate(uLink.NetworkMessageInfo info)
 	{
+		_attributes = GetComponent<NetAttributesController>();
+		_attributes.isPlayer = true;
+		_attributes.isNetworkPlayer = true;
+		_attributes.userName = info.networkView.initialData.ReadString();
+		_attributes.SetLayers(info.networkView.initialData.ReadString() + "Side");
+		_attributes.skinIndex = info.networkView.initialData.ReadInt32();
+		if (NetInputController.instance != null)
+			NetInputController.instance.SetObject(gameObject, _attributes.Wrapper);
 	}
 	
 	[RPC]
 	private void CanStartMatch()
 	{
+		allPlayers = true;
+		Debug.Log(_attributes.userName + ": all players are in, the match starts");
 	}
 	
 	/// <summary>
@@ -27,15 +37,21 @@ public class PlayerOwner : uLink.MonoBehaviour
 	[RPC]
 	private void SetTarget(string targetName, Vector3 targetPos)
 	{
+		_attributes.target = null;
+		foreach (GameObject go in FindObjectsOfType(typeof(GameObject)))
+			if (go.name == targetName && (_attributes.target == null || (go.transform.position - targetPos).sqrMagnitude < (_attributes.target.transform.position - targetPos).sqrMagnitude))
+				_attributes.target = go;
 	}
 	
 	[RPC]
 	private void FailSkill(int i)
 	{
+		_attributes.skillController.skill[i].GetComponent<NetSkillWrapper>().FailSkillClient();
 	}
     
     [RPC]
 	private void FailItem(int i)
 	{
+		_attributes.skillController.items[i].GetComponent<NetSkillWrapper>().FailSkillClient();
 	}
 }

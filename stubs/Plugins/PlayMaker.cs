@@ -1,6 +1,7 @@
 // Stand-in for PlayMaker, the visual state-machine plugin: named variables, events and the active
 // state's name. The graphs themselves are scene data and are not written here.
 using System.Collections.Generic;
+using System.Linq;
 using HutongGames.PlayMaker;
 using UnityEngine;
 
@@ -13,6 +14,7 @@ namespace HutongGames.PlayMaker
 	public class FsmString : NamedVariable { public string Value = ""; }
 	public class FsmVector3 : NamedVariable { public Vector3 Value; }
 	public class FsmGameObject : NamedVariable { public GameObject Value; }
+	public class FsmEvent { public string Name; public FsmEvent(string name) { Name = name; } }
 
 	public class FsmVariables
 	{
@@ -28,6 +30,9 @@ namespace HutongGames.PlayMaker
 		public FsmString GetFsmString(string name) => Get<FsmString>(name);
 		public FsmVector3 GetFsmVector3(string name) => Get<FsmVector3>(name);
 		public FsmGameObject GetFsmGameObject(string name) => Get<FsmGameObject>(name);
+		/// <summary>The variables of each kind in the order the graph declares them (first use here).</summary>
+		public FsmBool[] BoolVariables => vars.Values.OfType<FsmBool>().ToArray();
+		public FsmInt[] IntVariables => vars.Values.OfType<FsmInt>().ToArray();
 	}
 
 	public class Fsm
@@ -44,6 +49,8 @@ namespace HutongGames.PlayMaker
 public class PlayMakerFSM : MonoBehaviour
 {
 	public string FsmName = "FSM";
+	/// <summary>The events the graph declares, in order (scene data a host sets).</summary>
+	public FsmEvent[] FsmEvents = new FsmEvent[0];
 	readonly Fsm fsm = new Fsm();
 	public Fsm Fsm => fsm;
 	public FsmVariables FsmVariables => fsm.Variables;

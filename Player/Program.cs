@@ -2,7 +2,8 @@
 // GameObject ("A,B" puts A and B on one object); arguments that begin with "-" are left for the game.
 // What scenes and prefabs would hold: "--prefab Name=A,B" registers an inactive template with those
 // components for Resources.Load(Name); "--set Type.field=value" sets a field as the Inspector would
-// (on every such component made here, or a static field) before the objects wake.
+// (on every such component made here, or a static field; a component-typed field takes that
+// component of the same object) before the objects wake.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -44,10 +45,11 @@ static class Program
 			Type t = Engine.FindType(set.Substring(0, dot));
 			FieldInfo f = t?.GetField(set.Substring(dot + 1, eq - dot - 1), BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
 			if (f == null) { Console.Error.WriteLine("No field " + set); return 1; }
-			object value = Parse(set.Substring(eq + 1), f.FieldType);
-			if (f.IsStatic) f.SetValue(null, value);
+			string text = set.Substring(eq + 1);
+			if (f.IsStatic) f.SetValue(null, Parse(text, f.FieldType));
 			foreach (GameObject go in made.Concat(Resources.LoadAll("").OfType<GameObject>()))
-				foreach (Component c in go.GetComponents(t)) f.SetValue(c, value);
+				foreach (Component c in go.GetComponents(t))
+					f.SetValue(c, typeof(Component).IsAssignableFrom(f.FieldType) ? go.GetComponent(Engine.FindType(text)) : Parse(text, f.FieldType));
 		}
 		foreach (GameObject go in made) go.SetActive(true);
 		var clock = Stopwatch.StartNew();

@@ -82,7 +82,7 @@ public class PlayerCreator : uLink.MonoBehaviour
 	private void SetChaseOpponent(uLink.NetworkViewID id)
 	{
 		SetOpponent(id);
-		Fsm.FsmVariables.GetFsmBool(SET_CHASE).Value = true;
+		_attributes.Wrapper.SetNetBool(SET_CHASE, true);
 		_attributes.Wrapper.NetEvent(TARGET_SET);
 	}
 	
@@ -93,7 +93,7 @@ public class PlayerCreator : uLink.MonoBehaviour
 	private void SetChase(float posX, float PosZ)
 	{
 		Fsm.FsmVariables.GetFsmVector3(TARGET).Value = new Vector3(posX, transform.position.y, PosZ);
-		Fsm.FsmVariables.GetFsmBool(IS_VALID).Value = false;
+		_attributes.Wrapper.SetNetBool(IS_VALID, false);
 		_attributes.Wrapper.NetEvent(MOVE_TO_TARGET);
 	}
 	
@@ -108,7 +108,6 @@ public class PlayerCreator : uLink.MonoBehaviour
 	{
 		GameObject target = uLink.NetworkView.Find(id).gameObject;
 		_attributes.target = target;
-		Fsm.FsmVariables.GetFsmGameObject(TARGET).Value = target;
 		networkView.RPC("SetTarget", uLink.RPCMode.Owner, target.name, target.transform.position);
     }
 	
@@ -118,7 +117,7 @@ public class PlayerCreator : uLink.MonoBehaviour
 		GameObject opponent = uLink.NetworkView.Find(nvView).gameObject;
 		_attributes.netOpponent = opponent;
 		Fsm.FsmVariables.GetFsmGameObject(OPPONENT).Value = opponent;
-		Fsm.FsmVariables.GetFsmBool(IS_VALID).Value = true;
+		_attributes.Wrapper.SetNetBool(IS_VALID, true);
 	}
 	
 	[RPC]

@@ -88,7 +88,13 @@ namespace uLink
 			try
 			{
 				var r = new BinaryReader(peer.tcp.GetStream());
-				while (true) { byte[] data = r.ReadBytes(r.ReadInt32()); if (gen == generation) inbox.Enqueue((peer, data)); }
+				while (true)
+				{
+					int n = r.ReadInt32();
+					byte[] data = r.ReadBytes(n);
+					if (data.Length < n) throw new EndOfStreamException();
+					if (gen == generation) inbox.Enqueue((peer, data));
+				}
 			}
 			catch (Exception) { if (gen == generation) inbox.Enqueue((peer, null)); }
 		}
@@ -318,7 +324,7 @@ namespace uLink
 			foreach (UnityEngine.MonoBehaviour b in view.GetComponents<UnityEngine.MonoBehaviour>())
 				for (Type t = b.GetType(); t != null && t != typeof(UnityEngine.MonoBehaviour); t = t.BaseType)
 				{
-					MethodInfo m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).FirstOrDefault(x => x.Name == name
+					MethodInfo m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).FirstOrDefault(x => x.Name == name && x.IsDefined(typeof(RPC), false)
 						&& (x.GetParameters().Length == values.Length || (x.GetParameters().Length == values.Length + 1 && x.GetParameters()[values.Length].ParameterType == typeof(NetworkMessageInfo))));
 					if (m == null) continue;
 					ParameterInfo[] ps = m.GetParameters();

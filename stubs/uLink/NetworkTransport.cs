@@ -32,7 +32,7 @@ namespace uLink
 			}
 		}
 
-		class Record { public int view, owner; public byte[] message; }
+		class Record { public int view; public byte[] message; }
 
 		static readonly Dictionary<int, NetworkView> views = new Dictionary<int, NetworkView>();
 		static readonly Dictionary<int, Peer> peers = new Dictionary<int, Peer>();
@@ -48,12 +48,9 @@ namespace uLink
 		public static NetworkPlayer player { get; private set; } = NetworkPlayer.unassigned;
 		public static bool isServer => peerType == NetworkPeerType.Server;
 		public static bool isClient => peerType == NetworkPeerType.Client;
-		public static NetworkStatus status => peerType == NetworkPeerType.Disconnected ? NetworkStatus.Disconnected : peerType == NetworkPeerType.Connecting ? NetworkStatus.Connecting : NetworkStatus.Connected;
 		/// <summary>Seconds since the server started, the same on the server and its clients.</summary>
 		public static double time => clock.Elapsed.TotalSeconds + timeOffset;
 		public static float sendRate = 15;
-		public static int maxConnections { get; private set; }
-		public static NetworkPlayer[] connections => peers.Keys.Select(i => new NetworkPlayer(i)).ToArray();
 
 		static Network()
 		{
@@ -114,7 +111,6 @@ namespace uLink
 				listener.Start();
 			}
 			catch (SocketException) { listener = null; return NetworkConnectionError.CreateSocketOrThreadFailure; }
-			Network.maxConnections = maxConnections;
 			peerType = NetworkPeerType.Server;
 			player = NetworkPlayer.server;
 			nextPlayer = 1; nextView = 1; timeOffset = -clock.Elapsed.TotalSeconds; nextSend = 0;
@@ -208,7 +204,7 @@ namespace uLink
 			int id = nextView;
 			byte[] message = Pack(Msg.Instantiate, id, owner, proxyPrefab, ownerPrefab, creatorPrefab, position, rotation, data);
 			GameObject go = Make(id, owner, creatorPrefab, position, rotation, data);
-			buffered.Add(new Record { view = id, owner = -1, message = message });
+			buffered.Add(new Record { view = id, message = message });
 			foreach (Peer p in peers.Values) p.Send(message);
 			return go;
 		}
@@ -249,13 +245,6 @@ namespace uLink
 			buffered.RemoveAll(r => r.view >= id.id && r.view < id.id + (v == null ? 1 : v.GetComponentsInChildren<NetworkView>(true).Length));
 			foreach (Peer p in peers.Values) p.Send(Pack(Msg.Destroy, id.id));
 		}
-
-		public static void DestroyPlayerObjects(NetworkPlayer owner)
-		{
-			foreach (NetworkView v in views.Values.Where(v => v.owner == owner).ToList()) Destroy(v.viewID);
-		}
-
-		public static void RemoveRPCs(NetworkPlayer sender) => buffered.RemoveAll(r => r.owner == sender.id);
 
 		// ---- RPCs ----
 
@@ -299,7 +288,7 @@ namespace uLink
 				if (p == 0) Deliver(message);
 				else if (peers.TryGetValue(p, out Peer peer)) peer.Send(message);
 			if (target < 0 && (mode == RPCMode.Buffered || mode == RPCMode.OthersBuffered || mode == RPCMode.AllBuffered))
-				buffered.Add(new Record { view = view, owner = from, message = message });
+				buffered.Add(new Record { view = view, message = message });
 		}
 
 		static void Deliver(byte[] message)
@@ -348,15 +337,20 @@ namespace uLink
 		static MethodInfo Serializer(Type t, string name)
 			=> t.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new[] { typeof(BitStream), typeof(NetworkMessageInfo) }, null);
 
+		/// <summary>Each observed script writes its own part, kept apart by the script's name, so a copy reads only the parts its scripts know.</summary>
 		static void Serialize(NetworkView view, BitStream stream, bool forOwner, NetworkMessageInfo info)
 		{
 			IEnumerable<UnityEngine.Component> observed = view.observed != null ? new[] { view.observed } : view.GetComponents<UnityEngine.MonoBehaviour>();
+			var parts = new Dictionary<string, BitStream>();
+			while (stream.isReading && stream.bytesRemaining > 0) parts[stream.ReadString()] = stream.Read<BitStream>();
 			foreach (UnityEngine.Component c in observed)
 			{
 				MethodInfo m = (forOwner ? Serializer(c.GetType(), "uLink_OnSerializeNetworkViewOwner") : null) ?? Serializer(c.GetType(), "uLink_OnSerializeNetworkView");
-				if (m == null || (c is Behaviour b && !b.enabled)) continue;
-				try { m.Invoke(c, new object[] { stream, info }); }
+				if (m == null || (c is Behaviour b && !b.enabled) || (stream.isReading && !parts.ContainsKey(c.GetType().Name))) continue;
+				BitStream part = stream.isWriting ? new BitStream() : parts[c.GetType().Name];
+				try { m.Invoke(c, new object[] { part, info }); }
 				catch (TargetInvocationException e) { UnityEngine.Debug.LogException(e.InnerException); }
+				if (stream.isWriting) { stream.Write(c.GetType().Name); stream.Write(part); }
 			}
 		}
 
@@ -412,7 +406,7 @@ namespace uLink
 					peers[peer.id] = peer;
 					peer.Send(Pack(Msg.Welcome, peer.id, time));
 					foreach (Record r in buffered.ToList())
-						if (r.owner != peer.id) peer.Send(r.message);
+						peer.Send(r.message);
 					Broadcast("uLink_OnPlayerConnected", approval.player);
 					break;
 				case Msg.Welcome when peer == server:

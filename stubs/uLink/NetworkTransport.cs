@@ -65,6 +65,9 @@ namespace uLink
 		internal static void SetLocalData(NetworkPlayer p, object value) { Peer peer = PeerOf(p); if (peer != null) peer.localData = value; }
 		static Peer PeerOf(NetworkPlayer p) => isServer ? (peers.TryGetValue(p.id, out Peer peer) ? peer : null) : p.isServer ? server : null;
 		internal static NetworkView FindView(NetworkViewID id) => views.TryGetValue(id.id, out NetworkView v) ? v : null;
+		/// <summary>View IDs below this are the scene's own (set on a scene object's view before it wakes).</summary>
+		public const int FirstAllocatedViewID = 1000;
+		internal static void Register(NetworkView v) => views[v.viewID.id] = v;
 		internal static void Forget(NetworkView v) { if (views.TryGetValue(v.viewID.id, out NetworkView known) && known == v) views.Remove(v.viewID.id); }
 
 		static void Broadcast(string message, object arg = null)
@@ -113,7 +116,7 @@ namespace uLink
 			catch (SocketException) { listener = null; return NetworkConnectionError.CreateSocketOrThreadFailure; }
 			peerType = NetworkPeerType.Server;
 			player = NetworkPlayer.server;
-			nextPlayer = 1; nextView = 1; timeOffset = -clock.Elapsed.TotalSeconds; nextSend = 0;
+			nextPlayer = 1; nextView = FirstAllocatedViewID; timeOffset = -clock.Elapsed.TotalSeconds; nextSend = 0;
 			TcpListener l = listener;
 			int gen = generation;
 			new Thread(() =>
@@ -153,8 +156,7 @@ namespace uLink
 			return NetworkConnectionError.NoError;
 		}
 
-		public static void Disconnect() => Disconnect(0);
-		public static void Disconnect(int timeout)
+		public static void Disconnect()
 		{
 			if (peerType == NetworkPeerType.Disconnected) return;
 			bool wasServer = isServer, wasConnected = isClient;
@@ -189,9 +191,6 @@ namespace uLink
 
 		// ---- Instantiate and Destroy ----
 
-		public static GameObject Instantiate(GameObject prefab, Vector3 position, Quaternion rotation, int group, params object[] initialData)
-			=> Instantiate(player, prefab, prefab, prefab, position, rotation, group, initialData);
-
 		public static GameObject Instantiate(NetworkPlayer owner, GameObject proxyPrefab, GameObject ownerPrefab, GameObject creatorPrefab, Vector3 position, Quaternion rotation, int group, params object[] initialData)
 			=> Instantiate(owner, proxyPrefab.name, ownerPrefab.name, creatorPrefab.name, position, rotation, group, initialData);
 
@@ -222,7 +221,7 @@ namespace uLink
 				v.owner = owner;
 				v.prefabName = prefab;
 				v.initialData = new BitStream(data.GetDataByteArray());
-				views[v.viewID.id] = v;
+				Register(v);
 			}
 			nextView = Math.Max(nextView, id);
 			go.SetActive(true);

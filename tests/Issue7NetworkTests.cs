@@ -91,9 +91,17 @@ public class Issue7NetworkTests : World
 		Client(port, "Bob", "Red");
 		Assert.True(Until(() => Object.FindObjectOfType<PlayerProxy>() != null, 60));
 
+		GameClient.isQuitingMatch = true;
+		Object.Destroy(Object.FindObjectOfType<GameClient>().gameObject);
+		Assert.True(Until(() => !uLink.Network.isClient, 30));
+		Assert.Null(GameClient.currentDisconnectionMode);
+		GameClient.isQuitingMatch = false;
+		var client = new GameObject("Client").AddComponent<GameClient>();
+		client.Connect("localhost", port, "Ann", "Blue");
+		Assert.True(Until(() => uLink.Network.isClient, 60));
 		server.Kill();
 		Assert.True(Until(() => GameClient.currentDisconnectionMode == "LostConnection", 30));
-		Object.FindObjectOfType<GameClient>().Connect("localhost", port, "Ann", "Blue");
+		client.Connect("localhost", port, "Ann", "Blue");
 		Assert.True(Until(() => GameClient.lastError == uLink.NetworkConnectionError.ConnectionFailed, 30));
 	}
 

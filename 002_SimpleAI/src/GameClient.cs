@@ -45,7 +45,8 @@ public class GameClient : uLink.MonoBehaviour
 	
 	void OnDisable()
 	{
-		uLink.Network.Disconnect();
+		if (isQuitingMatch)
+			uLink.Network.Disconnect();
 	}
 	
 	/// <summary>
@@ -94,7 +95,7 @@ public class GameClient : uLink.MonoBehaviour
 	/// </summary>
 	public void OnApplicationPause(bool paused)
 	{
-		if (paused && uLink.Network.isClient)
-			uLink.Network.Disconnect();
+		if (!paused && LobbyClient.isMatchActive && !uLink.Network.isClient)
+			uLink_OnDisconnectedFromServer(uLink.NetworkDisconnection.LostConnection);
 	}
 }

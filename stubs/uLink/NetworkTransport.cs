@@ -139,7 +139,6 @@ namespace uLink
 		public static NetworkConnectionError Connect(string host, int remotePort, string password = "", params object[] loginData)
 		{
 			if (peerType != NetworkPeerType.Disconnected) return NetworkConnectionError.AlreadyConnectedToAnotherServer;
-			if (string.IsNullOrEmpty(host)) return NetworkConnectionError.EmptyConnectTarget;
 			peerType = NetworkPeerType.Connecting;
 			var login = new BitStream();
 			foreach (object o in loginData) login.WriteObject(o.GetType(), o);
@@ -214,7 +213,6 @@ namespace uLink
 			if (template == null) { UnityEngine.Debug.LogError("Network.Instantiate: no prefab named " + prefab); return null; }
 			var go = (GameObject)UnityEngine.Object.Instantiate(template, position, rotation);
 			NetworkView[] all = go.GetComponentsInChildren<NetworkView>(true);
-			if (all.Length == 0) all = new NetworkView[] { go.AddComponent<uLinkNetworkView>() };
 			foreach (NetworkView v in all)
 			{
 				v.viewID = new NetworkViewID(id++);

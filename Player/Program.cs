@@ -1,9 +1,10 @@
 // The start: does the Unity player's part and no more. Each argument names the components of one
 // GameObject ("A,B" puts A and B on one object); arguments that begin with "-" are left for the game.
 // What scenes and prefabs would hold: "--prefab Name=A,B" registers an inactive template with those
-// components for Resources.Load(Name); "--set Type.field=value" sets a field as the Inspector would
-// (on every such component made here, or a static field; a component-typed field takes that
-// component of the same object) before the objects wake.
+// components for Resources.Load(Name) ("Name=A,B/Child=C" gives it a child with C); "--set
+// Type.field=value" sets a field as the Inspector would (on every such component made here or in
+// their children, or a static field; a component-typed field takes that component of the same
+// object, an object-typed one a child of that name) before the objects wake.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -28,14 +29,19 @@ static class Program
 			if (prefab) i++;
 			if (args[i] == "--") break;
 			if (args[i].StartsWith("-")) continue;
-			string[] names = (prefab ? args[i].Substring(args[i].IndexOf('=') + 1) : args[i]).Split(',');
-			var go = new GameObject(prefab ? args[i].Substring(0, args[i].IndexOf('=')) : names[0]);
-			go.SetActive(false);
-			foreach (string name in names)
+			GameObject go = null;
+			foreach (string part in args[i].Split('/'))
 			{
-				Type t = Engine.FindType(name);
-				if (t == null) { Console.Error.WriteLine("No component named " + name); return 1; }
-				go.AddComponent(t);
+				bool named = prefab || go != null;
+				string[] names = (named ? part.Substring(part.IndexOf('=') + 1) : part).Split(',');
+				var o = new GameObject(named ? part.Substring(0, part.IndexOf('=')) : names[0]);
+				if (go == null) { go = o; go.SetActive(false); } else o.transform.parent = go.transform;
+				foreach (string name in names)
+				{
+					Type t = Engine.FindType(name);
+					if (t == null) { Console.Error.WriteLine("No component named " + name); return 1; }
+					o.AddComponent(t);
+				}
 			}
 			if (prefab) Resources.Register(go.name, go); else made.Add(go);
 		}
@@ -48,8 +54,8 @@ static class Program
 			string text = set.Substring(eq + 1);
 			if (f.IsStatic) f.SetValue(null, Parse(text, f.FieldType));
 			foreach (GameObject go in made.Concat(Resources.LoadAll("").OfType<GameObject>()))
-				foreach (Component c in go.GetComponents(t))
-					f.SetValue(c, typeof(Component).IsAssignableFrom(f.FieldType) ? go.GetComponent(Engine.FindType(text)) : Parse(text, f.FieldType));
+				foreach (Component c in go.GetComponentsInChildren(t, true))
+					f.SetValue(c, typeof(Component).IsAssignableFrom(f.FieldType) ? c.GetComponent(Engine.FindType(text)) : Parse(text, f.FieldType, c.transform));
 		}
 		foreach (GameObject go in made) go.SetActive(true);
 		var clock = Stopwatch.StartNew();
@@ -63,12 +69,13 @@ static class Program
 		return 0;
 	}
 
-	static object Parse(string s, Type t)
+	static object Parse(string s, Type t, Transform within = null)
 	{
-		if (t.IsArray) { string[] parts = s.Split(','); var a = Array.CreateInstance(t.GetElementType(), parts.Length); for (int i = 0; i < parts.Length; i++) a.SetValue(Parse(parts[i], t.GetElementType()), i); return a; }
+		if (t.IsArray) { string[] parts = s.Split(',', StringSplitOptions.RemoveEmptyEntries); var a = Array.CreateInstance(t.GetElementType(), parts.Length); for (int i = 0; i < parts.Length; i++) a.SetValue(Parse(parts[i], t.GetElementType(), within), i); return a; }
+		if (typeof(System.Collections.IList).IsAssignableFrom(t)) { var l = (System.Collections.IList)Activator.CreateInstance(t); foreach (string part in s.Split(',', StringSplitOptions.RemoveEmptyEntries)) l.Add(Parse(part, t.GetGenericArguments()[0], within)); return l; }
 		if (t == typeof(string)) return s;
 		if (t.IsEnum) return Enum.Parse(t, s);
-		if (typeof(UnityEngine.Object).IsAssignableFrom(t)) return Resources.Load(s);
+		if (typeof(UnityEngine.Object).IsAssignableFrom(t)) { Transform child = within?.Find(s); return child == null ? Resources.Load(s) : t == typeof(GameObject) ? child.gameObject : child.GetComponent(t); }
 		if (typeof(IConvertible).IsAssignableFrom(t)) return Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
 		return Activator.CreateInstance(t, s);
 	}

@@ -262,7 +262,7 @@ public class NetSkill : Skill
 		default:
 			// HeroLocal and HeroStay land on the hero: no target to wait for.
 			skillPosition.SetHeroPosition();
-			skillPosition.FinishAnticipation();
+			if(!uLink.Network.isServer) skillPosition.FinishAnticipation();
 			return;
 		}
 		skillPosition.SetThisAsActiveSkill();

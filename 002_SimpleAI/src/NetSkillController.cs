@@ -233,7 +233,6 @@ public class NetSkillController : uLink.MonoBehaviour {
 		skillState[index] = state.Anticipation;
 		if(index < cancelIcon.Count) cancelIcon[index].SetActive(true);
 		if(uLink.Network.isClient) networkView.RPC("TryUseSkill", uLink.RPCMode.Server, index);
-		else if(uLink.Network.isServer) networkView.RPC("ProxyUseSkill", uLink.RPCMode.OthersExceptOwner, index);
 		tmpSkill.UseSkill(index);
 	}
 	

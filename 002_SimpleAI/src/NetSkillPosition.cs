@@ -266,8 +266,8 @@ public class NetSkillPosition : uLink.MonoBehaviour {
     {
 		updatePosition = false;
 		skill.HideFeedback();
-		// The owner's cast goes on to the server; both run the skill's scripts.
-		if(uLink.Network.isClient) nv.RPC(FINISH_ANTICIPATION, uLink.RPCMode.Server);
+		// The owner's cast goes on to the server, which passes it on to the proxies; all run the skill's scripts.
+		if(uLink.Network.isClient && nv.isMine) nv.RPC(FINISH_ANTICIPATION, uLink.RPCMode.Server);
 		if(!isParent && positionType != NetSkill.typePosition.HeroStay) transform.parent = null;
 		skill.SetDidFinishAnticipation(true);
 		SendMessage("ActivateSkill", skill.indexLevel);

@@ -144,6 +144,6 @@ public class NetSkillWrapper : MonoBehaviour
 	[RPC]
 	public void ActivateSkill(int index)
 	{
-		skill.ActivateSkill(index);
+		if(uLink.Network.isServer) GetComponent<uLink.NetworkView>().RPC("FinishAnticipation", uLink.RPCMode.OthersExceptOwner);
 	}
 }

@@ -52,6 +52,7 @@ public class PlayerCreator : uLink.MonoBehaviour
 		_attributes.userName = info.networkView.initialData.ReadString();
 		_attributes.SetLayers(info.networkView.initialData.ReadString() + "Side");
 		_attributes.skinIndex = info.networkView.initialData.ReadInt32();
+		SendMessage("StartMe", SendMessageOptions.DontRequireReceiver);
 		netAIStats = (NetAIStats)FindObjectOfType(typeof(NetAIStats));
 		if (netAIStats != null)
 			netAIStats.SetHero(_attributes);

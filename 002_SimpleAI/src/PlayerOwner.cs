@@ -19,6 +19,7 @@ public class PlayerOwner : uLink.MonoBehaviour
 		_attributes.userName = info.networkView.initialData.ReadString();
 		_attributes.SetLayers(info.networkView.initialData.ReadString() + "Side");
 		_attributes.skinIndex = info.networkView.initialData.ReadInt32();
+		SendMessage("StartMe", SendMessageOptions.DontRequireReceiver);
 		if (NetInputController.instance != null)
 			NetInputController.instance.SetObject(gameObject, _attributes.Wrapper);
 	}

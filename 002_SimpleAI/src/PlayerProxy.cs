@@ -18,6 +18,7 @@ public class PlayerProxy : MonoBehaviour
 		_attributes.userName = info.networkView.initialData.ReadString();
 		_attributes.SetLayers(info.networkView.initialData.ReadString() + "Side");
 		_attributes.skinIndex = info.networkView.initialData.ReadInt32();
+		SendMessage("StartMe", SendMessageOptions.DontRequireReceiver);
 		skill = new GameObject[6];
 		items = new GameObject[3];
 		if (NetInputController.instance != null)
@@ -34,7 +35,7 @@ public class PlayerProxy : MonoBehaviour
     [RPC]
     private void ProxyUseSkill(int index)
     {
-		skill[index].GetComponent<NetSkill>().ActivateSkill(index);
+		Fsm.FsmVariables.GetFsmGameObject("Skill").Value = _attributes.skillController.skill[index];
 	}
     
     [RPC]

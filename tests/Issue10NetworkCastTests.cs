@@ -13,7 +13,7 @@ public class Issue10NetworkCastTests : World
 		"heroRenderer=", "cooldownSkills=0,0,0,0,0,0", "cooldownToCast=0,0,0,0,0,0", "cooldownBar=x,x,x,x,x,x", "cooldownItems=", "cooldownToUseItem=" };
 	static readonly string[] Sets = Fields.Select(f => "NetAttributesController." + f).Concat(new[] { "HeroStats.hpMax=100", "NetHealthManager.barRenderer=",
 		"NetSkillController.skill=Skill", "NetSkillController.skillLevels=1,0,0,0,0,0", "NetSkillController.cancelIcon=", "PlayerCreator.Fsm=PlayMakerFSM", "PlayerOwner.Fsm=PlayMakerFSM",
-		"PlayerProxy.Fsm=PlayMakerFSM", "NetSkill.positionType=HeroLocal", "NetPhoenixFlameOfHope.explosion=Animation", "NetPhoenixFlameOfHope.effectTexture=a,b",
+		"PlayerProxy.Fsm=PlayMakerFSM", "NetSkill.positionType=HeroLocal", "NetSkill.sName=Flame of Hope", "NetPhoenixFlameOfHope.explosion=Animation", "NetPhoenixFlameOfHope.effectTexture=a,b",
 		"NetPhoenixFlameOfHope.FXTargets=", "NetPhoenixFlameOfHope.buffDuration=3", "NetPhoenixFlameOfHope.cooldown=5", "NetSkillEffect.targetType=AllyTeam",
 		"NetSkillEffect.affectHeroes=true", "NetSkillEffect.affectStructures=true", "NetSkillEffect.buffType=HealthBuff", "NetSkillEffect.effectManagement=Duration",
 		"NetSkillEffect.effectBuffValue=10", "NetSkillEffect.effectDuration=3", "NetSkillEffect.applicationTimes=1", "NetSkillEffect.applicationIntervals=0" }).SelectMany(s => new[] { "--set", s }).ToArray();
@@ -46,6 +46,7 @@ public class Issue10NetworkCastTests : World
 		if (go.GetComponent<PlayerOwner>()) go.GetComponent<PlayerOwner>().Fsm = a.behavior;
 		if (go.GetComponent<PlayerProxy>()) go.GetComponent<PlayerProxy>().Fsm = a.behavior;
 		skill.GetComponent<NetSkill>().positionType = NetSkill.typePosition.HeroLocal;
+		skill.GetComponent<NetSkill>().sName = "Flame of Hope";
 		var s = skill.GetComponent<NetPhoenixFlameOfHope>();
 		s.explosion = skill.GetComponent<Animation>();
 		s.effectTexture = new Material[2]; s.FXTargets = new List<Transform>(); s.buffDuration = new[] { 3f }; s.cooldown = new[] { 5f };
@@ -56,12 +57,15 @@ public class Issue10NetworkCastTests : World
 	public void OwnersCastRunsOnTheServerAndTheProxies()
 	{
 		int port = FreePort();
-		Peer("GameServer", "--set", "GameServer.port=" + port, "--set", "GameServer.creatorPrefab=HeroC", "--set", "GameServer.ownerPrefab=HeroO", "--set", "GameServer.proxyPrefab=HeroP");
+		int[] casts = new int[2];
+		var server = Peer("GameServer", "--set", "GameServer.port=" + port, "--set", "GameServer.creatorPrefab=HeroC", "--set", "GameServer.ownerPrefab=HeroO", "--set", "GameServer.proxyPrefab=HeroP");
 		Assert.True(Until(() => PeerSaid("initialized on port " + port), 60));
 		Prefab("HeroO", "PlayerOwner");
 		Prefab("HeroP", "PlayerProxy");
 		new GameObject("Client").AddComponent<GameClient>().Connect("localhost", port, "Ann", "Blue");
-		Peer("GameClient", "--set", "GameClient.quickHost=localhost", "--set", "GameClient.quickPort=" + port, "--set", "LobbyClient.playerName=Bob", "--set", "LobbyClient.team=Red");
+		var bob = Peer("GameClient", "--set", "GameClient.quickHost=localhost", "--set", "GameClient.quickPort=" + port, "--set", "LobbyClient.playerName=Bob", "--set", "LobbyClient.team=Red");
+		server.OutputDataReceived += (o, e) => { if (e.Data?.Contains("Ann uses Flame of Hope") == true) casts[0]++; };
+		bob.OutputDataReceived += (o, e) => { if (e.Data?.Contains("Ann uses Flame of Hope") == true) casts[1]++; };
 		Assert.True(Until(() => Object.FindObjectOfType<PlayerOwner>() != null && Object.FindObjectOfType<PlayerProxy>() != null, 60));
 		Until(() => false, 1);
 		var hero = Object.FindObjectOfType<PlayerOwner>().GetComponent<NetAttributesController>();
@@ -70,10 +74,9 @@ public class Issue10NetworkCastTests : World
 		hero.SendMessage("UseSkill", 0);
 		Assert.Equal(NetSkillController.state.Using, hero.skillController.skillState[0]);
 		Assert.Equal(5, hero.cooldownToCast[0], 1);
-		// The server buffs the caster at the skill's second pass and its state comes back.
-		Until(() => hero.hpMax == 110, 10); System.Console.WriteLine("HPMAX " + hero.hpMax);
-		foreach (string l in peerOutput) System.Console.WriteLine("PEER " + l);
-		Assert.True(PeerSaid("Ann uses Skill"));
-		Assert.False(PeerSaid("Exception"));
+		// The server and Bob's proxy of Ann run the skill; the server's buff at its second pass comes back.
+		Assert.True(Until(() => casts[1] == 1, 30));
+		Assert.True(Until(() => hero.hpMax == 110, 30));
+		Assert.Equal(new[] { 1, 1 }, casts);
 	}
 }

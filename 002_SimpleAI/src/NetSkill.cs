@@ -405,6 +405,7 @@ public class NetSkill : Skill
 		controller.skillState[indexSkill] = NetSkillController.state.Using;
 		controller.Grayscale(indexSkill, true);
 		controller.ForceHideCancel();
+		Debug.Log(heroAttributes.userName + " uses " + sName);
 		if(sounds != null && sounds.Length > 0 && audioSource){
 			audioSource.clip = sounds[0];
 			audioSource.Play();

@@ -2,5 +2,5 @@ using UnityEngine;
 
 public class HUDTexture : MonoBehaviour
 {
-	public SkillController mySkillManager;
+	public SkillController mySkillManager { get { return GetComponent<AttributesController>().mySkillManager; } }
 }

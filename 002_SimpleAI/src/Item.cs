@@ -6,4 +6,8 @@ public class Item : MonoBehaviour
 	public enum Outtell { enable, disable }
 
 	public SkillTypeEnum item;
+	/// <summary>
+	/// Seconds the item's slot waits after each use.
+	/// </summary>
+	public float cooldown;
 }

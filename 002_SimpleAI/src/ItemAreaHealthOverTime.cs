@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Linq;
 
 /// <summary>
 /// Area heal over time that keeps a list of targets inside the area.
@@ -7,6 +8,8 @@ using System.Collections.Generic;
 public class ItemAreaHealthOverTime : MonoBehaviour
 {
 	private const string PLAY = "Play";
+	private const string BLUE_SIDE = "BlueSide";
+	private const string RED_SIDE = "RedSide";
 	private const string ACTIVATE = "Activate";
 	private const string DEACTIVATE = "Deactivate";
 	/// <summary>
@@ -67,33 +70,55 @@ public class ItemAreaHealthOverTime : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
-		
+		myTransform = transform;
+		skill = GetComponent<Skill>();
+		skillPosition = GetComponent<SkillPosition>();
+		skillTargets = GetComponent<SkillTargets>();
+		lstTargets = new List<Transform>();
+		ResetScript();
 	}
 	
 	public void SetUserTeam(int userTeam)
 	{
+		team = userTeam;
+		allyLayer = userTeam;
+		enemyLayer = LayerMask.NameToLayer(userTeam == LayerMask.NameToLayer(BLUE_SIDE) ? RED_SIDE : BLUE_SIDE);
 	}
 	
 	public void SetUserHero(GameObject userHero)
 	{
+		hero = userHero;
 	}
 	
 	public void ActivateSkill(int indexSkill)
 	{
+		skillIndex = indexSkill;
+		isUsed = true;
+		FX1.gameObject.SetActive(true);
+		iTween.ValueTo(gameObject, iTween.Hash(FROM, Vector3.zero, TO, Vector3.one, TIME, areaFXScalingTime, EASE_TYPE, iTween.EaseType.easeOutQuad, ON_UPDATE, UPDATE_VALUE));
+		Invoke(SKILL_PASS_1, areaFXScalingTime);
 	}
 	
 	//play the skill when activated
 	private void UpdateValue(Vector3 newValue)
 	{
-	
+		areaFX.localScale = newValue;
 	}
 	
 	public void SkillPass1()
 	{
+		// Units in the area now get the effect; those walking in later get it through SetTarget.
+		((NetSkill)skill).ApplyHealthOverTime();
+		Invoke(SKILL_PASS_2, timeToFinish);
 	}
 	
 	private void SkillPass2()
 	{
+		// The area closes: everyone still inside loses what it gave.
+		NetSkill net = (NetSkill)skill;
+		foreach(GameObject unit in net.blueTeam.Concat(net.redTeam).ToList()) net.RemoveBuff(unit);
+		foreach(Transform targ in lstTargets) net.RemoveBuff(targ.gameObject);
+		ResetScript();
 	}
 	
 	/// <summary>
@@ -101,13 +126,22 @@ public class ItemAreaHealthOverTime : MonoBehaviour
 	/// </summary>
 	public void SetTarget(Transform targ)
 	{
+		if(lstTargets.Contains(targ)) return;
+		lstTargets.Add(targ);
+		if(!isUsed) return;
+		((NetSkill)skill).ApplyHealthOverTimeAgent(targ.gameObject);
 	}
 	
 	public void UnsetTarget(Transform targ)
 	{
+		if(lstTargets.Remove(targ) && isUsed) ((NetSkill)skill).RemoveBuff(targ.gameObject);
 	}
 	
 	private void ResetScript()
 	{
+		CancelInvoke();
+		isUsed = false;
+		FX1.gameObject.SetActive(false);
+		areaFX.localScale = Vector3.zero;
 	}
 }

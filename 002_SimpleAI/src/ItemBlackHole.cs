@@ -8,6 +8,8 @@ public class ItemBlackHole : MonoBehaviour
 {
 	
 	private const string PLAY = "Play";
+	private const string BLUE_SIDE = "BlueSide";
+	private const string RED_SIDE = "RedSide";
 	private const string ACTIVATE = "Activate";
 	private const string DEACTIVATE = "Deactivate";
 	private const string SKILL_PASS_1 = "SkillPass1";
@@ -80,42 +82,78 @@ public class ItemBlackHole : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
+		myTransform = transform;
+		skill = GetComponent<Skill>();
+		skillPosition = GetComponent<SkillPosition>();
+		skillTargets = GetComponent<SkillTargets>();
+		affectedTargets = new List<GameObject>();
+		particles = GetComponentsInChildren<ParticleEmitter>();
+		radius = GetComponent<SphereCollider>().radius;
+		// Each pulse pulls by an equal share, so the last one brings the targets to the centre.
+		moveAmount = radius / timesToApplyEffect;
+		ResetScript();
 	}
 	
 	public void SetUserTeam(int userTeam)
 	{
+		team = userTeam;
+		allyLayer = userTeam;
+		enemyLayer = LayerMask.NameToLayer(userTeam == LayerMask.NameToLayer(BLUE_SIDE) ? RED_SIDE : BLUE_SIDE);
 	}
 	
 	public void SetUserHero(GameObject userHero)
 	{
+		hero = userHero;
 	}
 	
 	public void ActivateSkill(int indexSkill)
 	{
+		skillIndex = indexSkill;
+		isUsed = true;
+		blackHole.gameObject.SetActive(true);
+		foreach(ParticleEmitter p in particles) p.emit = true;
+		SkillPass1();
 	}
 	
 	private void ApplyEffect()
 	{
+		foreach(RaycastHit hit in Physics.SphereCastAll(myTransform.position, radius, Vector3.up, 0, collisionDetectionLayer)) SetTarget(hit.transform);
+		foreach(GameObject target in affectedTargets){
+			target.transform.position = Vector3.MoveTowards(target.transform.position, myTransform.position, moveAmount);
+			((NetSkill)skill).ApplyEffectCurrentAgent(target);
+		}
+		if(++timesEffected >= timesToApplyEffect) SkillPass2();
 	}
 	
 	public void SkillPass1()
 	{
+		bStartedEffect = true;
+		timeActive = 0;
+		ApplyEffect();
 	}
 	
 	// Update is called once per frame
 	void Update () {
+		if(!bStartedEffect) return;
+		timeActive += Time.deltaTime;
+		if(timeActive < intervalBetweenEffects) return;
+		timeActive = 0;
+		ApplyEffect();
 	}
 	
 	private void SetTarget(Transform targ)
 	{
+		if(targ.gameObject.layer == enemyLayer && !affectedTargets.Contains(targ.gameObject)) affectedTargets.Add(targ.gameObject);
 	}
 	
 	private void UnsetTarget(Transform targ)
 	{
+		affectedTargets.Remove(targ.gameObject);
 	}
 	
 	private void SkillPass2()
 	{
+		ResetScript();
 	}
 	
 	private void ShakePosition()
@@ -124,5 +162,11 @@ public class ItemBlackHole : MonoBehaviour
 	
 	private void ResetScript()
 	{
+		isUsed = false;
+		bStartedEffect = false;
+		timesEffected = 0;
+		affectedTargets.Clear();
+		blackHole.gameObject.SetActive(false);
+		foreach(ParticleEmitter p in particles) p.emit = false;
 	}
 }

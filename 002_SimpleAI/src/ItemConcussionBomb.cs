@@ -6,6 +6,8 @@ using UnityEngine;
 public class ItemConcussionBomb : MonoBehaviour
 {
 	private const string PLAY = "Play";
+	private const string BLUE_SIDE = "BlueSide";
+	private const string RED_SIDE = "RedSide";
 	private const string ACTIVATE = "Activate";
 	private const string DEACTIVATE = "Deactivate";
 	private const string SKILL_PASS_1 = "SkillPass1";
@@ -69,26 +71,52 @@ public class ItemConcussionBomb : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
+		myTransform = transform;
+		skill = GetComponent<Skill>();
+		skillPosition = GetComponent<SkillPosition>();
+		skillTargets = GetComponent<SkillTargets>();
+		radius = GetComponent<SphereCollider>().radius;
+		moveAmount = radius;
+		ResetScript();
 	}
 	
 	public void SetUserTeam(int userTeam)
 	{
+		team = userTeam;
+		allyLayer = userTeam;
+		enemyLayer = LayerMask.NameToLayer(userTeam == LayerMask.NameToLayer(BLUE_SIDE) ? RED_SIDE : BLUE_SIDE);
 	}
 	
 	public void SetUserHero(GameObject userHero)
 	{
+		hero = userHero;
 	}
 	
 	public void ActivateSkill(int indexSkill)
 	{
+		skillIndex = indexSkill;
+		isUsed = true;
+		foreach(ParticleEmitter p in particles) p.emit = true;
+		SkillPass1();
 	}
 	
 	public void SkillPass1()
 	{
+		// Enemies inside the radius are thrown out to its rim and take the blast.
+		foreach(RaycastHit found in Physics.SphereCastAll(myTransform.position, radius, Vector3.up, 0, collisionDetectionLayer)){
+			hit = found;
+			if(hit.transform.gameObject.layer != enemyLayer) continue;
+			Vector3 away = hit.transform.position - myTransform.position;
+			away.y = 0;
+			hit.transform.position = myTransform.position + away.normalized * moveAmount;
+			((NetSkill)skill).ApplyEffectCurrentAgent(hit.transform.gameObject);
+		}
+		Invoke(SKILL_PASS_2, timeToFinish);
 	}
 	
 	private void SkillPass2()
 	{
+		ResetScript();
 	}
 	
 	private void ShakePosition()
@@ -97,5 +125,8 @@ public class ItemConcussionBomb : MonoBehaviour
 	
 	private void ResetScript()
 	{
+		CancelInvoke();
+		isUsed = false;
+		foreach(ParticleEmitter p in particles) p.emit = false;
 	}
 }

@@ -3,8 +3,10 @@ using UnityEngine;
 /// <summary>
 /// Concussion bomb variant with passive hero buffs, one flag for each passive index.
 /// </summary>
-public class ItemConcussionBombHeroBuff : MonoBehaviour {
+public class ItemConcussionBombHeroBuff : MonoBehaviour, IPassiveItem {
 	private const string PLAY = "Play";
+	private const string BLUE_SIDE = "BlueSide";
+	private const string RED_SIDE = "RedSide";
 	private const string ACTIVATE = "Activate";
 	private const string DEACTIVATE = "Deactivate";
 	private const string SKILL_PASS_1 = "SkillPass1";
@@ -65,31 +67,53 @@ public class ItemConcussionBombHeroBuff : MonoBehaviour {
 	// Use this for initialization
 	void Start ()
 	{
-
+		myTransform = transform;
+		skill = GetComponent<Skill>();
+		skillPosition = GetComponent<SkillPosition>();
+		skillTargets = GetComponent<SkillTargets>();
+		radius = GetComponent<SphereCollider>().radius;
+		moveAmount = radius;
+		StartMe();
+		ResetScript();
 	}
 	
 	public void SetUserTeam(int userTeam)
 	{
-
+		team = userTeam;
+		allyLayer = userTeam;
+		enemyLayer = LayerMask.NameToLayer(userTeam == LayerMask.NameToLayer(BLUE_SIDE) ? RED_SIDE : BLUE_SIDE);
 	}
 	
 	public void SetUserHero(GameObject userHero)
 	{
-
+		hero = userHero;
 	}
 	
 	public void ActivateSkill(int indexSkill)
 	{
+		skillIndex = indexSkill;
+		isUsed = true;
+		foreach(ParticleEmitter p in particles) p.emit = true;
+		SkillPass1();
 	}
 	
 	public void SkillPass1()
 	{
-
+		// Enemies inside the radius are thrown out to its rim and take the blast.
+		foreach(RaycastHit found in Physics.SphereCastAll(myTransform.position, radius, Vector3.up, 0, collisionDetectionLayer)){
+			hit = found;
+			if(hit.transform.gameObject.layer != enemyLayer) continue;
+			Vector3 away = hit.transform.position - myTransform.position;
+			away.y = 0;
+			hit.transform.position = myTransform.position + away.normalized * moveAmount;
+			((NetSkill)skill).ApplyEffectCurrentAgent(hit.transform.gameObject);
+		}
+		Invoke(SKILL_PASS_2, timeToFinish);
 	}
 	
 	private void SkillPass2()
 	{
-
+		ResetScript();
 	}
 	
 	private void ShakePosition()
@@ -99,11 +123,14 @@ public class ItemConcussionBombHeroBuff : MonoBehaviour {
 	
 	private void ResetScript()
 	{
-
+		CancelInvoke();
+		isUsed = false;
+		foreach(ParticleEmitter p in particles) p.emit = false;
 	}
 	
 	private void StartMe()
 	{
+		if(isPassiveActive == null) isPassiveActive = new bool[((NetSkill)skill).itemMaxLevel];
 	}
 	#region Passive
 	/// <summary>
@@ -111,11 +138,23 @@ public class ItemConcussionBombHeroBuff : MonoBehaviour {
 	/// </summary>
 	public void ActivatePassive(int index)
 	{
+		if(isPassiveActive[index]) return;
+		isPassiveActive[index] = true;
+		((NetSkill)skill).ApplyEffectBuff();
 	}
 	
 	private void DeactivatePassive(int index)
 	{
+		if(!isPassiveActive[index]) return;
+		isPassiveActive[index] = false;
+		((NetSkill)skill).RemoveBuff(hero);
 	}
 
 	#endregion
+
+	public void ChangeItemState(int index, Item.Outtell state)
+	{
+		if(state == Item.Outtell.enable) ActivatePassive(index);
+		else DeactivatePassive(index);
+	}
 }

@@ -8,6 +8,8 @@ public class ItemEarthquake : MonoBehaviour
 {
 	
 	private const string PLAY = "Play";
+	private const string BLUE_SIDE = "BlueSide";
+	private const string RED_SIDE = "RedSide";
 	private const string ACTIVATE = "Activate";
 	private const string DEACTIVATE = "Deactivate";
 	private const string SKILL_PASS_1 = "SkillPass1";
@@ -84,30 +86,52 @@ public class ItemEarthquake : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
+		skill = GetComponent<Skill>();
+		skillPosition = GetComponent<SkillPosition>();
+		skillTargets = GetComponent<SkillTargets>();
+		ResetScript();
 	}
 	
 	public void SetUserTeam(int userTeam)
 	{
+		team = userTeam;
+		bool blue = userTeam == LayerMask.NameToLayer(BLUE_SIDE);
+		allyLayer = userTeam;
+		enemyLayer = LayerMask.NameToLayer(blue ? RED_SIDE : BLUE_SIDE);
+		allyStructures = LayerMask.NameToLayer(blue ? "BlueStructures" : "RedStructures");
+		enemyStructures = LayerMask.NameToLayer(blue ? "RedStructures" : "BlueStructures");
 	}
 	
 	public void SetUserHero(GameObject userHero)
 	{
+		hero = userHero;
 	}
 	
 	public void ActivateSkill(int indexSkill)
 	{
+		skillIndex = indexSkill;
+		isUsed = true;
+		effectedTimes = 0;
+		SkillPass1();
 	}
 	
 	public void SkillPass1()
 	{
+		InvokeRepeating(SKILL_PASS_2, 0, effectInterval);
 	}
 	
 	private void SkillPass2()
 	{
+		// One pulse: the chosen enemy units and structures inside the area take the skill's effect.
+		int mask = (affectUnits ? 1 << enemyLayer : 0) | (affectStructures ? 1 << enemyStructures : 0);
+		foreach(RaycastHit hit in Physics.SphereCastAll(transform.position, GetComponent<SphereCollider>().radius, Vector3.up, 0, mask))
+			((NetSkill)skill).ApplyEffectCurrentAgent(hit.transform.gameObject);
+		if(++effectedTimes >= effectTimes) SkillPass3();
 	}
 	
 	private void SkillPass3()
 	{
+		ResetScript();
 	}
 	
 	private void ShakePosition()
@@ -116,5 +140,7 @@ public class ItemEarthquake : MonoBehaviour
 	
 	private void ResetScript()
 	{
+		CancelInvoke();
+		isUsed = false;
 	}
 }

@@ -48,10 +48,16 @@ public class ItemHealth : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
+		myTransform = transform;
+		skill = GetComponent<Skill>();
+		skillPosition = GetComponent<SkillPosition>();
+		skillTargets = GetComponent<SkillTargets>();
+		ResetScript();
 	}
 	
 	public void SetUserTeam(int userTeam)
 	{
+		team = userTeam;
 	}
 	
 	public void SetUserHero(GameObject userHero)
@@ -60,23 +66,37 @@ public class ItemHealth : MonoBehaviour
 	
 	public void ActivateSkill(int indexSkill)
 	{
+		skillIndex = indexSkill;
+		isUsed = true;
+		foreach(Renderer fx in FX) fx.enabled = true;
+		iTween.ValueTo(gameObject, iTween.Hash(FROM, Vector3.zero, TO, Vector3.one, TIME, areaFXScalingTime, EASE_TYPE, iTween.EaseType.easeOutQuad, ON_UPDATE, UPDATE_VALUE));
+		Invoke(SKILL_PASS_1, areaFXScalingTime);
 	}
 	
 	
 	//play the skill when activated
 	private void UpdateValue(Vector3 newValue)
 	{
+		areaFX.localScale = newValue;
 	}
 	
 	public void SkillPass1()
 	{
+		// The heal lands on everyone the skill's effects reach inside the full-size area.
+		((NetSkill)skill).ApplyEffectCurrent();
+		Invoke(SKILL_PASS_2, timeToFinish);
 	}
 	
 	private void SkillPass2()
 	{
+		ResetScript();
 	}
 	
 	private void ResetScript()
 	{
+		CancelInvoke();
+		isUsed = false;
+		foreach(Renderer fx in FX) fx.enabled = false;
+		areaFX.localScale = Vector3.zero;
 	}
 }

@@ -45,10 +45,16 @@ public class ItemHealthOverTime : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
+		myTransform = transform;
+		skill = GetComponent<Skill>();
+		skillPosition = GetComponent<SkillPosition>();
+		skillTargets = GetComponent<SkillTargets>();
+		ResetScript();
 	}
 	
 	public void SetUserTeam(int userTeam)
 	{
+		team = userTeam;
 	}
 	
 	public void SetUserHero(GameObject userHero)
@@ -57,23 +63,36 @@ public class ItemHealthOverTime : MonoBehaviour
 	
 	public void ActivateSkill(int indexSkill)
 	{
+		skillIndex = indexSkill;
+		isUsed = true;
+		FX1.enabled = FX2.enabled = true;
+		iTween.ValueTo(gameObject, iTween.Hash(FROM, Vector3.zero, TO, Vector3.one, TIME, areaFXScalingTime, EASE_TYPE, iTween.EaseType.easeOutQuad, ON_UPDATE, UPDATE_VALUE));
+		Invoke(SKILL_PASS_1, areaFXScalingTime);
 	}
 	
 	//play the skill when activated
 	private void UpdateValue(Vector3 newValue)
 	{
+		areaFX.localScale = newValue;
 	}
 
 	
 	public void SkillPass1()
 	{
+		((NetSkill)skill).ApplyHealthOverTime();
+		Invoke(SKILL_PASS_2, timeToFinish);
 	}
 	
 	private void SkillPass2()
 	{
+		ResetScript();
 	}
 	
 	private void ResetScript()
 	{
+		CancelInvoke();
+		isUsed = false;
+		FX1.enabled = FX2.enabled = false;
+		areaFX.localScale = Vector3.zero;
 	}
 }

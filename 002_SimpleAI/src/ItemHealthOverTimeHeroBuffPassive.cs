@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Passive heal-over-time buff switched on by slot index.
 /// </summary>
-public class ItemHealthOverTimeHeroBuffPassive : MonoBehaviour {
+public class ItemHealthOverTimeHeroBuffPassive : MonoBehaviour, IPassiveItem {
 	
 	#region Constants
 	
@@ -18,12 +18,20 @@ public class ItemHealthOverTimeHeroBuffPassive : MonoBehaviour {
 	// Use this for initialization
 	private void StartMe()
 	{
+		if(bStarted) return;
+		bStarted = true;
+		skill = GetComponent<Skill>();
+		skillPosition = GetComponent<SkillPosition>();
+		isPassiveActive = new bool[((NetSkill)skill).itemMaxLevel];
 	}
 	
 	#region Passive
 	//Used to activate the passive, only by the spell object
 	public void ActivatePassive(int index)
 	{
+		if(isPassiveActive[index]) return;
+		isPassiveActive[index] = true;
+		ApplyEffectCurrent();
 	}
 
 	/// <summary>
@@ -31,10 +39,21 @@ public class ItemHealthOverTimeHeroBuffPassive : MonoBehaviour {
 	/// </summary>
 	void ApplyEffectCurrent()
 	{
+		foreach(bool active in isPassiveActive)
+			if(active) ((NetSkill)skill).ApplyHealthOverTime();
 	}
 	#endregion
 	
 	private void DeactivatePassive(int index)
 	{
+		if(!isPassiveActive[index]) return;
+		isPassiveActive[index] = false;
+		((NetSkill)skill).RemoveBuff(((NetSkill)skill).hero);
+	}
+
+	public void ChangeItemState(int index, Item.Outtell state)
+	{
+		if(state == Item.Outtell.enable) ActivatePassive(index);
+		else DeactivatePassive(index);
 	}
 }

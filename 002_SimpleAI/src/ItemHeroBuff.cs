@@ -32,29 +32,46 @@ public class ItemHeroBuff : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
+		myTransform = transform;
+		skill = GetComponent<Skill>();
+		skillPosition = GetComponent<SkillPosition>();
+		skillTargets = GetComponent<SkillTargets>();
+		ResetScript();
 	}
 	
 	public void SetUserTeam(int userTeam)
 	{
+		team = userTeam;
 	}
 	
 	public void SetUserHero(GameObject userHero)
 	{
+		hero = userHero;
 	}
 	
 	public void ActivateSkill(int indexSkill)
 	{
+		skillIndex = indexSkill;
+		isUsed = true;
+		foreach(Renderer fx in FX) fx.enabled = true;
+		SkillPass1();
 	}
 	
 	public void SkillPass1()
 	{
+		((NetSkill)skill).ApplyEffectBuff();
+		Invoke(SKILL_PASS_2, timeToFinish);
 	}
 	
 	private void SkillPass2()
 	{
+		ResetScript();
 	}
 	
 	private void ResetScript()
 	{
+		CancelInvoke();
+		isUsed = false;
+		foreach(Renderer fx in FX) fx.enabled = false;
 	}
 }

@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Passive hero buff; isUsed holds one flag per passive slot index.
 /// </summary>
-public class ItemHeroBuffPassive : MonoBehaviour {
+public class ItemHeroBuffPassive : MonoBehaviour, IPassiveItem {
 	
 	private const string PLAY = "Play";
 	private const string ACTIVATE = "Activate";
@@ -25,12 +25,21 @@ public class ItemHeroBuffPassive : MonoBehaviour {
 	// Use this for initialization
 	private void StartMe()
 	{
+		myTransform = transform;
+		skill = GetComponent<Skill>();
+		skillPosition = GetComponent<SkillPosition>();
+		skillTargets = GetComponent<SkillTargets>();
+		if(isUsed == null) isUsed = new bool[((NetSkill)skill).itemMaxLevel];
 	}
 
 	#region Passive
 	//Used to activate the passive, only by the spell object
 	public void ActivatePassive(int index)
 	{
+		if(isUsed[index]) return;
+		isUsed[index] = true;
+		skillIndex = index;
+		((NetSkill)skill).ApplyEffectBuff();
 	}
 	
 	/// <summary>
@@ -38,7 +47,16 @@ public class ItemHeroBuffPassive : MonoBehaviour {
 	/// </summary>
 	private void DeactivatePassive(int index)
 	{
+		if(!isUsed[index]) return;
+		isUsed[index] = false;
+		((NetSkill)skill).RemoveBuff(((NetSkill)skill).hero);
 	}
 
 	#endregion
+
+	public void ChangeItemState(int index, Item.Outtell state)
+	{
+		if(state == Item.Outtell.enable) ActivatePassive(index);
+		else DeactivatePassive(index);
+	}
 }

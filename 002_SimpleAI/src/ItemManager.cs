@@ -69,12 +69,43 @@ public partial class ItemManager : MonoBehaviour {
 
 
 	public void StartMe(){
+		ItemSlot = new List<GameObject>();
+		cooldownBar = new List<UIProgressBar>();
+		cooldownLst = new List<float>();
+		isItemActive = new List<bool>();
+		cooldownComparer = new List<float>();
+		isIconChanged = new List<bool>();
+		for( int i=0; i<lstItens.Count; i++ ){
+			ItemSlot.Add(GameObject.Find("ItemSlot" + i));
+			cooldownBar.Add(GameObject.Find("ItemCooldownBar" + i).GetComponent<UIProgressBar>());
+			cooldownLst.Add(0);
+			isItemActive.Add(false);
+			cooldownComparer.Add(0);
+			isIconChanged.Add(false);
+		}
+		itensEnabled = true;
 	}
 
 	void FixedUpdate(){
 		if( globalCooldownComparer > 0 ){
 
 			globalCooldownComparer -= Time.deltaTime;
+		}
+		if( !bInitialized ) return;
+		// Each slot's cooldown runs down on its bar; a slot on cooldown, out of stock or disabled
+		// is unavailable and shows its grey icon.
+		for( int i=0; i<cooldownLst.Count; i++ ){
+			cooldownLst[i] = Mathf.Max(0, cooldownLst[i] - Time.deltaTime);
+			Item item = lstItens[i].GetComponent<Item>();
+			cooldownBar[i].Value = item.cooldown > 0 ? cooldownLst[i] / item.cooldown : 0;
+			Skill skill = lstItens[i].GetComponent<Skill>();
+			skill.isAvailable = cooldownLst[i] <= 0 && itemQuantity[i] > 0;
+			isGray = !skill.isAvailable || !itensEnabled;
+			if( isGray == isIconChanged[i] ) continue;
+			isIconChanged[i] = isGray;
+			Rect icon = isGray ? grayIcons[i] : normalIcons[i];
+			ItemSlot[i].renderer.material.mainTextureOffset = new Vector2(icon.x, icon.y);
+			ItemSlot[i].renderer.material.mainTextureScale = new Vector2(icon.width, icon.height);
 		}
 	}
 
@@ -164,6 +195,8 @@ public partial class ItemManager : MonoBehaviour {
 	
 	
 	public void ConfirmItemActivation(int team, int itemIndex){
+		SetGlobalCooldown(team, 0, itemIndex);
+		SetCooldown(team, itemIndex, lstItens[itemIndex].GetComponent<Item>().cooldown);
 
         // Users without Essentials have no InputManager yet and are skipped. The particle sync
         // goes only to users whose hero shares this player's hero name.

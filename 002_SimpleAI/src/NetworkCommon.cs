@@ -20,11 +20,14 @@ public static class NetworkCommon
 
 public class NetUser
 {
-	public object Essentials;
+	/// <summary>
+	/// The user's player object (the one holding its InputManager), null until it has joined.
+	/// </summary>
+	public GameObject Essentials;
 
 	public T EntityFor<T>() where T : Component
 	{
-		return null;
+		return Essentials.GetComponent<T>();
 	}
 }
 
@@ -35,8 +38,12 @@ public static class NetHandler
 
 public static class NetworkController
 {
+	/// <summary>
+	/// Shows the item's use on the user's copy of the hero, as NetSkillController.ProxyUseItem does.
+	/// </summary>
 	public static void SyncItemParticle(NetUser user, int itemIndex)
 	{
+		user.EntityFor<InputManager>().Hero.SendMessage("ProxyUseItem", itemIndex, SendMessageOptions.DontRequireReceiver);
 	}
 }
 

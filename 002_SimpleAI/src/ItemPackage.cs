@@ -17,10 +17,18 @@ public class ItemPackage : MonoBehaviour
 	
 	public void Awake()
 	{
+		setupMatch = (SetUpMatch)FindObjectOfType(typeof(SetUpMatch));
+		itemInPackTemplates = new List<ItemTemplate>(GetComponentsInChildren<ItemTemplate>());
 	}
 	
 	public void InitializePack(ItemInformation itemInfo, int index)
 	{
+		this.index = index;
+		totalCrystals = 0;
+		for(int i = 0; i < itemsInPack.Length; i++){
+			itemInPackTemplates[i].SetItem(itemsInPack[i], false);
+			totalCrystals += ((NetSkill)itemsInPack[i]).itemCrystal * packQuantity[i];
+		}
 	}
 	
 	//call this when your store data updates
@@ -28,13 +36,20 @@ public class ItemPackage : MonoBehaviour
 	//entire live price (including the currency symbol) of the package
 	public void UpdatePrice(float price, string currencySymbol)
 	{
+		guiText.text = currencySymbol + price.ToString("0.00");
 	}
 	
 	public void BuyPackage()
 	{
+		// Packs are paid with real money through the store; the items come only once it has paid.
+		Etcetera etcetera = (Etcetera)FindObjectOfType(typeof(Etcetera));
+		etcetera.Purchase(packKind.ToString().ToLower() + "_pack", gameObject, "PackagePurchased");
 	}
 	
 	public void PackagePurchased()
 	{
+		for(int i = 0; i < itemsInPack.Length; i++)
+			PlayerPrefs.SetInt(itemsInPack[i].name, ItemInformation.Quantity(itemsInPack[i]) + packQuantity[i]);
+		setupMatch.UpdateGold();
 	}
 }

@@ -15,10 +15,18 @@ public class ItemTemplateInGame : MonoBehaviour {
 	int quantity;
 
 	public void SetTemplate (GameObject item) {
+		instantiatedItem = item;
+		itemScript = item.GetComponent<Skill>();
+		NetSkill skill = (NetSkill)itemScript;
+		sName = skill.sName;
+		isGold = skill.itemCrystal == 0;
+		iPrice = isGold ? skill.itemGold : skill.itemCrystal;
+		UpdateButton();
 	}
 	
 	public void BuyProduct()
 	{
+		if(ItemInformation.Buy(itemScript, ((NetSkill)itemScript).itemQuantity, iPrice, !isGold)) UpdateButton();
 	}
 	
 	public void UpdatePassivePrice()
@@ -27,9 +35,14 @@ public class ItemTemplateInGame : MonoBehaviour {
 	
 	public void UpdateButton()
 	{
+		quantity = ItemInformation.Quantity(itemScript);
+		quantityBackground.guiText.text = quantity.ToString();
+		button.guiText.text = iPrice.ToString();
+		button.SetState((isGold ? ItemInformation.gold : ItemInformation.crystals) >= iPrice);
 	}
 	
 	public void ShowInfo()
 	{
+		((ItemInformationPopUp)FindObjectOfType(typeof(ItemInformationPopUp))).Show((NetSkill)itemScript);
 	}
 }

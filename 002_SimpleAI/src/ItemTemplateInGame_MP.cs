@@ -23,6 +23,8 @@ public class ItemTemplateInGame_MP : MonoBehaviour {
 
         // The price is copied once here, so iPrice holds the price of the template's item.
         iPrice = attributes.price;
+        sName = attributes.sName;
+        indexStoreItem = index;
 	}
 
     /// <summary>
@@ -35,13 +37,20 @@ public class ItemTemplateInGame_MP : MonoBehaviour {
 	
 	public void BuyProduct()
 	{
+		MultiPlayerStoreManager store = MultiPlayerStoreManager.instance;
+		store.PlayClickSound();
+		NetAttributesController hero = NetInputController.instance.hero.GetComponent<NetAttributesController>();
+		if(hero.currOrbs < iPrice) store.NotEnoughOrbsPopUp();
+		else hero.BuyItemClient(indexStoreItem, iPrice);
 	}
 	
 	public void ShowInfo()
 	{
+		MultiPlayerStoreManager.instance.ShowItemInfo(indexStoreItem);
 	}
 	
 	public void UpdateButton()
 	{
+		button.UpdateButton();
 	}
 }

@@ -52,18 +52,25 @@ public class MultiPlayerStoreManager : uLink.MonoBehaviour
 	
 	public void PlayClickSound()
 	{
+		if(AudioManager.instance) AudioManager.instance.Play(audioClick);
 	}
 	
 	public void PlayBackSound()
 	{
+		if(AudioManager.instance) AudioManager.instance.Play(audioBack);
 	}
 	
 	void Awake()
 	{
+		instance = this;
+		usedItems = new List<KeyValuePair<int, GameObject>>();
+		usedItemsQuantity = new List<KeyValuePair<int, int>>();
+		itemInformation = GetComponentInChildren<NetItemInformationInGame>();
 	}
 	
     
 	void Start () {
+		CloseImmediate();
 	}
 	
 	
@@ -73,64 +80,95 @@ public class MultiPlayerStoreManager : uLink.MonoBehaviour
 	
 	public void StartStore()
 	{
+		storeEnabled = true;
 	}
 	
 	public void OpenStore()
 	{
+		if(!storeEnabled || isOpened) return;
+		PlayClickSound();
+		isOpened = true;
+		background.gameObject.SetActive(true);
+		RefreshItemList();
 	}
 	
 	void RefreshItemList()
 	{
+		itemInformation.UpdateButtons();
+		UpdateItemSlots();
 	}
 	
 	public void CloseStore()
 	{
+		PlayBackSound();
+		CloseImmediate();
 	}
 	
 	public void CloseImmediate()
 	{
+		isOpened = false;
+		background.gameObject.SetActive(false);
 	}
 	
 	void UpdateItemSlots()
 	{
+		// Each slot shows how many uses the hero's item there holds; the mark sits on the chosen one.
+		NetSkillController controller = Hero().skillController;
+		for(int i = 0; i < itemSlots.Count; i++)
+			itemSlots[i].guiText.text = controller.items[i] ? controller.itemQuantity[i].ToString() : "";
+		selectedSlotMark.position = itemSlots[iSelectedSlot].position;
 	}
 	
 	public void UpdateStoreSlots()
 	{
+		if(isOpened) RefreshItemList();
 	}
 	
 	public void UpdateCash()
 	{
+		Hero().RefreshOrbLabel();
+		UpdateButtons();
 	}
 	
 	public void SelectStoredItem(int index)
 	{
-			
+		ShowItemInfo(index);
 	}
 	
 	public void ShowItemInfo(int index)
 	{
+		informationPopUp.Show(inGameStoreItems[index].GetComponent<NetSkill>());
 	}
 	
 	public void SetUsingItem (GameObject item)
 	{
+		usedItems.Add(new KeyValuePair<int, GameObject>(item.GetComponent<NetSkill>().ItemAutoID, item));
 	}
 	
 	void FixedUpdate()
 	{
-
+		// The local hero's used items come back once their cooldown has run out.
+		if(!storeEnabled) return;
+		NetAttributesController hero = Hero();
+		for(int i = 0; i < hero.skillController.items.Length; i++)
+			if(hero.skillController.itemState[i] == NetSkillController.state.InCooldown && hero.cooldownToUseItem[i] <= 0)
+				hero.skillController.SetItemReady(i);
 	}
 	
 	public void NotEnoughOrbsPopUp()
 	{
+		notEnoughCash.gameObject.SetActive(true);
 	}
 
 	public void UpdateButtons()
 	{
+		itemInformation.UpdateButtons();
 	}
 	
 	public void OnSelectItemSlot(int slot)
 	{
+		iSelectedSlot = slot;
+		UpdateStoreSlots();
 	}
 	
 	public void SaveItemQuantity (int index, int quantity)
@@ -141,7 +179,13 @@ public class MultiPlayerStoreManager : uLink.MonoBehaviour
 	{
 	}
 
+	NetAttributesController Hero()
+	{
+		return NetInputController.instance.hero.GetComponent<NetAttributesController>();
+	}
+
     void OnDestroy()
     {
+		if(instance == this) instance = null;
     }
 }

@@ -8,9 +8,14 @@ public class MultiplayerItemStoreButton : MonoBehaviour {
 	
     public void UpdateButton()
     {
+		// Blue: the hero can pay the orbs; orange: too few orbs.
+		bool canPay = NetInputController.instance.hero.GetComponent<NetAttributesController>().currOrbs >= template.iPrice;
+		buttonBlue.gameObject.SetActive(canPay);
+		buttonOrange.gameObject.SetActive(!canPay);
     }
 	
 	public void ButtonPress()
 	{
+		template.BuyProduct();
 	}
 }

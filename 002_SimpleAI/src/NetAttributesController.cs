@@ -468,6 +468,9 @@ public class NetAttributesController : uLink.MonoBehaviour
 	}
 	
 	public void SetOrbs(float Orbs, bool overwrite) {
+		currOrbs = overwrite ? Orbs : currOrbs + Orbs;
+		RefreshOrbLabel();
+		if(uLink.Network.isServer) nv.RPC("SetOrbsRPC", nv.owner, (int)currOrbs, true);
 	}
 	
 	//*************
@@ -478,18 +481,30 @@ public class NetAttributesController : uLink.MonoBehaviour
 	}
 	
 	public void BuyItemClient(int indexStoreItem, int price){
+		if(uLink.Network.isClient) nv.RPC("BuyItemServer", uLink.RPCMode.Server, indexStoreItem, price);
+		else BuyItemServer(indexStoreItem, price);
 	}
 	
 	[RPC]
 	void BuyItemServer(int indexStoreItem, int price){
+		// Only the server spends orbs, and only those the hero has.
+		bool buyed = currOrbs >= price;
+		if(buyed) SetOrbs(-price, false);
+		if(uLink.Network.isServer) nv.RPC("BuyItemResponse", nv.owner, buyed, indexStoreItem, price);
+		else BuyItemResponse(buyed, indexStoreItem, price);
 	}
 	
 	[RPC]
 	void BuyItemResponse(bool buyed, int indexStoreItem, int price){
+		MultiPlayerStoreManager store = MultiPlayerStoreManager.instance;
+		if(buyed) skillController.CreateItem(indexStoreItem, store.iSelectedSlot);
+		else store.NotEnoughOrbsPopUp();
+		store.UpdateCash();
 	}
 	
 	[RPC]
 	void SetOrbsRPC(int Orbs, bool overwrite){
+		SetOrbs(Orbs, overwrite);
 	}
 	
 	public void RefreshXPLabel()

@@ -116,55 +116,127 @@ public class NetSkillController : uLink.MonoBehaviour {
 
 	public void SetItemSlot(int i, GameObject go)
 	{
+		items[i] = go;
+		tmpSkill = go.GetComponent<NetSkill>();
+		tmpSkill.SetHero(gameObject);
+		tmpSkill.indexSkill = i;
+		itemMaxLevels[i] = tmpSkill.itemMaxLevel;
+		itemNormalIcons[i] = tmpSkill.picture;
+		itemGrayIcons[i] = tmpSkill.grayPicture;
+		go.SendMessage("StartMe", SendMessageOptions.DontRequireReceiver);
+		go.SendMessage("SetUserHero", gameObject, SendMessageOptions.DontRequireReceiver);
+		go.SendMessage("SetUserTeam", gameObject.layer, SendMessageOptions.DontRequireReceiver);
+		itemState[i] = state.Ready;
+		SetItemSlotActive(i, true);
 	}
 	
 	void SetItemSlotActive(int slot, bool active)
     {
+		if(itemSlots[slot]) itemSlots[slot].gameObject.SetActive(active);
 	}
 	
 	public void UpdateItemsHUD()
 	{
+		// The player's HUD slots Item0..Item2 show the slots that hold an item.
+		for(int i = 0; i < items.Length; i++){
+			if(!itemSlots[i]) itemSlots[i] = GameObject.Find(ITEM + i).transform;
+			SetItemSlotActive(i, items[i]);
+		}
 	}
 	
 	public void RemoveItem(int slot)
 	{
+		Destroy(items[slot]);
+		items[slot] = null;
+		itemLevels[slot] = itemQuantity[slot] = 0;
+		itemState[slot] = state.Empty;
+		SetItemSlotActive(slot, false);
 	}
 	
 	public void SyncLevelQuantity(int index, int level_quantity)
 	{
+		// The server's level and quantity of a slot go to the hero's owner.
+		itemQuantity[index] = level_quantity;
+		if(!uLink.Network.isServer) return;
+		networkView.RPC("SyncItemLevel", networkView.owner, index, itemLevels[index]);
+		networkView.RPC("SyncItemQuantity", networkView.owner, index, level_quantity);
 	}
 	
 	[RPC]
 	void SyncItemLevel(int index, int level)
 	{
+		itemLevels[index] = level;
+		items[index].GetComponent<NetSkill>().indexLevel = level - 1;
 	}
 
 	[RPC]
 	void SyncItemQuantity(int index, int quantity)
 	{
+		itemQuantity[index] = quantity;
+		if(MultiPlayerStoreManager.instance) MultiPlayerStoreManager.instance.UpdateStoreSlots();
 	}
 
 	[RPC]
 	void ReUseItemServer(int index, int i)
 	{
+		// The server checks the use against its own counts before it takes effect.
+		if(!items[index] || itemQuantity[index] <= 0 || attributes.cooldownToUseItem[index] > 0) return;
+		ConfirmItemActivation(index);
+		if(!uLink.Network.isServer) return;
+		networkView.RPC("ProxyUseItem", uLink.RPCMode.Others, index);
+		SyncLevelQuantity(index, itemQuantity[index]);
 	}
 	
 	public void CreateItem(int index, int slot)
     {
+		if(uLink.Network.isClient) networkView.RPC("InstantiateItem", uLink.RPCMode.Server, index, slot);
+		else InstantiateItem(index, slot);
     }
 	
 	
 	[RPC]
 	public void InstantiateItem(int index, int slot)
     {
+		// Store item index goes into slot: a new item replaces what the slot held, the same item
+		// rises a level and adds its quantity.
+		GameObject prefab = MultiPlayerStoreManager.instance.inGameStoreItems[index];
+		if(!items[slot] || items[slot].name != prefab.name){
+			if(items[slot]) RemoveItem(slot);
+			GameObject go = (GameObject)Instantiate(prefab, transform.position, transform.rotation);
+			go.name = prefab.name;
+			go.transform.parent = transform;
+			SetItemSlot(slot, go);
+			if(attributes.isPlayer) MultiPlayerStoreManager.instance.SetUsingItem(go);
+		}
+		tmpSkill = items[slot].GetComponent<NetSkill>();
+		if(itemLevels[slot] < itemMaxLevels[slot]){
+			if(tmpSkill.isPassive && itemLevels[slot] > 0) items[slot].SendMessage("DeactivatePassive", itemLevels[slot] - 1);
+			itemLevels[slot]++;
+		}
+		tmpSkill.indexLevel = itemLevels[slot] - 1;
+		itemQuantity[slot] += tmpSkill.itemQuantity;
+		if(tmpSkill.isPassive) items[slot].SendMessage("ActivatePassive", tmpSkill.indexLevel);
+		if(!uLink.Network.isServer) return;
+		networkView.RPC("InstantiateItem", uLink.RPCMode.Others, index, slot);
+		SyncLevelQuantity(slot, itemQuantity[slot]);
 	}
 	
 	public void SetItemReady(int slot)
     {
+		itemState[slot] = state.Ready;
+		ItemGrayscale(slot, false);
 	}
 	
 	public void ConfirmItemActivation(int index)
     {
+		// One use: the slot spends a unit, waits its cooldown greyed, and the item's scripts run.
+		tmpSkill = items[index].GetComponent<NetSkill>();
+		tmpSkill.indexLevel = itemLevels[index] - 1;
+		itemQuantity[index]--;
+		itemState[index] = state.InCooldown;
+		ItemGrayscale(index, true);
+		attributes.SetCooldownItem(index, items[index].GetComponent<Item>().cooldown);
+		items[index].SendMessage("ActivateSkill", tmpSkill.indexLevel, SendMessageOptions.DontRequireReceiver);
 	}
 	
 	
@@ -197,13 +269,17 @@ public class NetSkillController : uLink.MonoBehaviour {
 
 	public void UseItem (int index)
 	{
-	
+		if(!items[index] || itemState[index] != state.Ready || itemQuantity[index] <= 0 || attributes.cooldownToUseItem[index] > 0 || attributes.disableSkills)
+			return;
+		if(uLink.Network.isClient) networkView.RPC("ReUseItemServer", uLink.RPCMode.Server, index, itemLevels[index]);
+		else ReUseItemServer(index, itemLevels[index]);
 	}
 	
 	
 	[RPC]
 	public void ProxyUseItem (int index)
 	{
+		ConfirmItemActivation(index);
 	}
 	
 
@@ -213,6 +289,7 @@ public class NetSkillController : uLink.MonoBehaviour {
 	
 	public void ItemGrayscale(int index, bool setGray)
 	{
+		itemInGray[index] = setGray;
 	}
 	
 	public void ForceHideCancel()

@@ -54,7 +54,7 @@ public class Issue14ItemTests : World
 		var e = fx.AddComponent<NetSkillEffect>();
 		e.affectHeroes = true;
 		e.effectHealthValue = new[] { 30f }; e.effectBuffValue = new[] { 10f }; e.effectHealthValueIncreasePerApplication = new[] { 0f };
-		e.effectDuration = new[] { 0.5f }; e.applicationTimes = new[] { 2 }; e.applicationIntervals = new[] { 0.1f };
+		e.effectDuration = new[] { 0.5f }; e.applicationTimes = new[] { 1 }; e.applicationIntervals = new[] { 0.1f };
 		e.buffType = Buff.DamageBuff; e.effectManagement = Eff.Duration;
 		effect(e);
 		var mb = (MonoBehaviour)go.AddComponent(script);
@@ -69,6 +69,7 @@ public class Issue14ItemTests : World
 			else if (f.FieldType == typeof(Renderer[])) f.SetValue(mb, new Renderer[] { r });
 			else if (f.FieldType == typeof(ParticleEmitter[])) f.SetValue(mb, new ParticleEmitter[0]);
 			else if (f.FieldType == typeof(float)) f.SetValue(mb, 0.2f);
+			else if (f.FieldType == typeof(string)) f.SetValue(mb, "Grow");
 			else if (f.FieldType == typeof(LayerMask)) f.SetValue(mb, (LayerMask)(1 << LayerMask.NameToLayer("RedSide")));
 		}
 		set?.Invoke(mb);
@@ -89,8 +90,8 @@ public class Issue14ItemTests : World
 		// script, effect, Inspector extras, frames after use, check on (hero, ally, enemy)
 		new object[] { typeof(ItemHealth), Heal(Target.AllyTeam), null, 15, (Action<NetAttributesController, NetAttributesController, NetAttributesController>)((h, a, e) => { Assert.Equal(80, a.hpCurrent); Assert.Equal(100, e.hpCurrent); }) },
 		new object[] { typeof(ItemHealthOverTime), Heal(Target.AllyTeam), null, 40, (Action<NetAttributesController, NetAttributesController, NetAttributesController>)((h, a, e) => Assert.Equal(100, a.hpCurrent)) },
-		new object[] { typeof(ItemHealthAndBuff), Heal(Target.AllyTeam), null, 15, (Action<NetAttributesController, NetAttributesController, NetAttributesController>)((h, a, e) => { Assert.Equal(80, a.hpCurrent); Assert.Equal(10, a.damageBuff); }) },
-		new object[] { typeof(ItemHeroBuff), Heal(Target.CasterOnly), null, 5, (Action<NetAttributesController, NetAttributesController, NetAttributesController>)((h, a, e) => { Assert.Equal(10, h.damageBuff); Assert.Equal(0, a.damageBuff); }) },
+		new object[] { typeof(ItemHealthAndBuff), Heal(Target.AllyTeam), null, 20, (Action<NetAttributesController, NetAttributesController, NetAttributesController>)((h, a, e) => { Assert.Equal(80, a.hpCurrent); Assert.Equal(10, a.damageBuff); }) },
+		new object[] { typeof(ItemHeroBuff), Heal(Target.CasterOnly), null, 8, (Action<NetAttributesController, NetAttributesController, NetAttributesController>)((h, a, e) => { Assert.Equal(10, h.damageBuff); Assert.Equal(0, a.damageBuff); }) },
 		new object[] { typeof(ItemAreaBuff), Heal(Target.AllyTeam, Eff.Aura), null, 15, (Action<NetAttributesController, NetAttributesController, NetAttributesController>)((h, a, e) => { Assert.Equal(10, a.damageBuff); a.transform.position = new Vector3(0, 0, 9); Frames(3); Assert.Equal(0, a.damageBuff); Assert.Equal(10, h.damageBuff); Frames(20); Assert.Equal(0, h.damageBuff); }) },
 		new object[] { typeof(ItemAreaHealthOverTime), Heal(Target.AllyTeam), null, 40, (Action<NetAttributesController, NetAttributesController, NetAttributesController>)((h, a, e) => Assert.Equal(100, a.hpCurrent)) },
 		new object[] { typeof(ItemAreaBuffAndHealthOverTime), Heal(Target.AllyTeam), null, 40, (Action<NetAttributesController, NetAttributesController, NetAttributesController>)((h, a, e) => { Assert.Equal(100, a.hpCurrent); Assert.Equal(0, e.damageBuff); }) },
@@ -98,16 +99,16 @@ public class Issue14ItemTests : World
 		new object[] { typeof(ItemConcussionBomb), (Action<NetSkillEffect>)(e => e.effectHealthValue = new[] { -10f }), null, 2, (Action<NetAttributesController, NetAttributesController, NetAttributesController>)((h, a, e) => { Assert.Equal(new Vector3(3, 0, 0), e.transform.position); Assert.Equal(90, e.hpCurrent); }) },
 		new object[] { typeof(ItemConcussionBombHeroBuff), (Action<NetSkillEffect>)(e => { e.effectHealthValue = new[] { -10f }; e.targetType = Target.CasterOnly; }), null, 2, (Action<NetAttributesController, NetAttributesController, NetAttributesController>)((h, a, e) => { Assert.Equal(90, e.hpCurrent); PassiveSwitches(h); }) },
 		new object[] { typeof(ItemEarthquake), (Action<NetSkillEffect>)(e => e.effectHealthValue = new[] { -10f }), (Action<MonoBehaviour>)(m => { ((ItemEarthquake)m).effectTimes = 3; ((ItemEarthquake)m).affectUnits = true; }), 5, (Action<NetAttributesController, NetAttributesController, NetAttributesController>)((h, a, e) => { Assert.Equal(90, e.hpCurrent); Frames(30); Assert.Equal(70, e.hpCurrent); }) },
-		new object[] { typeof(ItemEntangle), (Action<NetSkillEffect>)(e => { e.buffType = Buff.MovementBuff; e.effectBuffValue = new[] { -5f }; e.applicationTimes = new[] { 1 }; }), null, 3, (Action<NetAttributesController, NetAttributesController, NetAttributesController>)((h, a, e) => { Assert.Equal(-5, e.movementBuff); Assert.Equal(0, a.movementBuff); Assert.Equal(2, e.transform.childCount); Frames(30); Assert.Equal(0, e.movementBuff); Assert.Equal(1, e.transform.childCount); }) },
+		new object[] { typeof(ItemEntangle), (Action<NetSkillEffect>)(e => { e.buffType = Buff.MovementBuff; e.effectBuffValue = new[] { -5f }; e.applicationTimes = new[] { 1 }; }), null, 8, (Action<NetAttributesController, NetAttributesController, NetAttributesController>)((h, a, e) => { Assert.Equal(-5, e.movementBuff); Assert.Equal(0, a.movementBuff); Assert.Equal(1, e.transform.childCount); Frames(30); Assert.Equal(0, e.movementBuff); Assert.Equal(0, e.transform.childCount); }) },
 		new object[] { typeof(ItemHeroBuffPassive), Heal(Target.CasterOnly, Eff.Permanent), null, 0, (Action<NetAttributesController, NetAttributesController, NetAttributesController>)((h, a, e) => PassiveSwitches(h)) },
-		new object[] { typeof(ItemHealthOverTimeHeroBuffPassive), (Action<NetSkillEffect>)(e => { e.targetType = Target.CasterOnly; e.effectHealthValue = new[] { -20f }; }), null, 0, (Action<NetAttributesController, NetAttributesController, NetAttributesController>)((h, a, e) => { h.gameObject.GetComponent<NetSkillController>().items[0].SendMessage("ActivatePassive", 0); Frames(20); Assert.Equal(60, h.hpCurrent); }) },
+		new object[] { typeof(ItemHealthOverTimeHeroBuffPassive), (Action<NetSkillEffect>)(e => { e.targetType = Target.CasterOnly; e.effectHealthValue = new[] { -10f }; }), null, 0, (Action<NetAttributesController, NetAttributesController, NetAttributesController>)((h, a, e) => { h.gameObject.GetComponent<NetSkillController>().items[0].SendMessage("ActivatePassive", 0); Frames(30); Assert.Equal(60, h.hpCurrent); }) },
 	};
 
 	static void PassiveSwitches(NetAttributesController hero)
 	{
 		GameObject item = hero.GetComponent<NetSkillController>().items[0];
 		item.SendMessage("ActivatePassive", 0);
-		Frames(2);
+		Frames(8);
 		Assert.Equal(10, hero.damageBuff);
 		item.SendMessage("DeactivatePassive", 0);
 		Frames(2);

@@ -130,6 +130,7 @@ public class ItemConcussionBombHeroBuff : MonoBehaviour, IPassiveItem {
 	
 	private void StartMe()
 	{
+		skill = GetComponent<Skill>();
 		if(isPassiveActive == null) isPassiveActive = new bool[((NetSkill)skill).itemMaxLevel];
 	}
 	#region Passive

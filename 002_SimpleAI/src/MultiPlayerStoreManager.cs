@@ -127,7 +127,7 @@ public class MultiPlayerStoreManager : uLink.MonoBehaviour
 	public void UpdateCash()
 	{
 		Hero().RefreshOrbLabel();
-		UpdateButtons();
+		UpdateStoreSlots();
 	}
 	
 	public void SelectStoredItem(int index)

@@ -152,4 +152,72 @@ public class Issue14ItemTests : World
 		Frames(frames);
 		check(hero, ally, enemy);
 	}
+
+	[Fact]
+	public void ItemBarKeepsCooldownsQuantityGoldGreysDeadTeamAndPassives()
+	{
+		new GameObject().AddComponent<GameplaySettings>();
+		new GameObject().AddComponent<InputManager>();
+		var heroes = new[] { 0, 1 }.Select(i => Make("Hero", "BlueSide", Vector3.zero, go => {
+			var a = go.AddComponent<AttributesController>();
+			a.healthManager = go.AddComponent<HealthManager>();
+			a.healthManager.healthBar = go.AddComponent<UIProgressBar>();
+			a.healthManager.barRenderer = new Renderer[0];
+			a.behavior = go.AddComponent<PlayMakerFSM>();
+			a.soundEffect = go.AddComponent<AudioSource>();
+			a.myStringLayer = "BlueSide"; a.characterType = AttributesController.CharacterType.Minion; a.hpMax = 10;
+			a.cooldownSkills = a.cooldownToCast = new float[0]; a.cooldownBar = new UIProgressBar[0]; a.heroRenderer = new List<Renderer>();
+			go.AddComponent<SkillController>().skills = new Skill[0];
+			a.normalAttack = a.cSpell = a.tSpell = go.AddComponent<Skill>();
+		}, typeof(HUDTexture), typeof(AvatarSetup), typeof(PassiveProbe)).GetComponent<AttributesController>()).ToArray();
+		new GameObject().AddComponent<AIStats>().blueHeros = heroes;
+		var team = new GameObject().AddComponent<TeamManager>();
+		team.teamLayer = "BlueSide";
+		new GameObject().AddComponent<GameManager>().TEAMLIST = new[] { team.gameObject };
+		var item = new GameObject("Potion");
+		item.transform.parent = heroes[0].transform;
+		item.AddComponent<Skill>().gold = 10;
+		item.AddComponent<Item>().cooldown = 1;
+		new GameObject("ItemSlot0").AddComponent<MeshRenderer>();
+		new GameObject("ItemCooldownBar0").AddComponent<UIProgressBar>();
+		var bar = new GameObject().AddComponent<ItemManager>();
+		bar.lstItens = new List<GameObject> { item };
+		bar.itemQuantity = new List<int> { 2 };
+		bar.normalIcons = new List<Rect> { new Rect(0, 0, 0.5f, 1) };
+		bar.grayIcons = new List<Rect> { new Rect(0.5f, 0, 0.5f, 1) };
+		bar.quantityBackground = bar.levelBackground = new List<Transform>();
+		Frames(1);
+		heroes[0].isPlayer = true;
+		bar.StartMe();
+		bar.Initialize();
+		Func<float> slot = () => GameObject.Find("ItemSlot0").renderer.material.mainTextureOffset.x;
+
+		bar.UseItem(0, heroes[0].gameObject);
+		Assert.Equal(2, bar.itemQuantity[0]);
+		heroes[0].gold = 10;
+		bar.UseItem(0, heroes[0].gameObject);
+		Frames(1);
+		bar.UseItem(0, heroes[0].gameObject);
+		Assert.Equal(1, bar.itemQuantity[0]);
+		Assert.Equal(0.5f, slot());
+		Frames(50);
+		Assert.Equal(0, slot());
+		bar.UseItem(0, heroes[0].gameObject);
+		Frames(60);
+		bar.UseItem(0, heroes[0].gameObject);
+		Assert.Equal(0, bar.itemQuantity[0]);
+		Assert.Equal(0.5f, slot());
+
+		bar.itemQuantity[0] = 1;
+		foreach (var hero in heroes) { hero.SetCurrentHealth(-99, true, true); bar.CheckDeadHeros(); }
+		Frames(1);
+		bar.UseItem(0, heroes[0].gameObject);
+		Assert.Equal(0.5f, slot());
+		Assert.Equal(1, bar.itemQuantity[0]);
+
+		bar.ActivateAllPassives(0);
+		Assert.Equal(Item.Outtell.enable, heroes[0].GetComponent<PassiveProbe>().state);
+		bar.DeactivateAllPassives(0);
+		Assert.Equal(Item.Outtell.disable, heroes[0].GetComponent<PassiveProbe>().state);
+	}
 }

@@ -191,14 +191,15 @@ public class Issue14ItemTests : World
 		bar.StartMe();
 		bar.Initialize();
 		Func<float> slot = () => GameObject.Find("ItemSlot0").renderer.material.mainTextureOffset.x;
+		Frames(1);
 
 		bar.UseItem(0, heroes[0].gameObject);
 		Assert.Equal(2, bar.itemQuantity[0]);
 		heroes[0].gold = 10;
 		bar.UseItem(0, heroes[0].gameObject);
-		Frames(1);
 		bar.UseItem(0, heroes[0].gameObject);
 		Assert.Equal(1, bar.itemQuantity[0]);
+		Frames(1);
 		Assert.Equal(0.5f, slot());
 		Frames(50);
 		Assert.Equal(0, slot());

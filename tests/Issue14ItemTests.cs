@@ -174,7 +174,7 @@ public class Issue14ItemTests : World
 		var team = new GameObject().AddComponent<TeamManager>();
 		team.teamLayer = "BlueSide";
 		new GameObject().AddComponent<GameManager>().TEAMLIST = new[] { team.gameObject };
-		var item = new GameObject("Potion");
+		var item = new GameObject("Bomb");
 		item.transform.parent = heroes[0].transform;
 		item.AddComponent<Skill>().gold = 10;
 		item.AddComponent<Item>().cooldown = 1;

@@ -210,7 +210,9 @@ public class Issue14ItemTests : World
 		Assert.Equal(0.5f, slot());
 
 		bar.itemQuantity[0] = 1;
+		heroes[0].isPlayer = false;
 		foreach (var hero in heroes) { hero.SetCurrentHealth(-99, true, true); bar.CheckDeadHeros(); }
+		heroes[0].isPlayer = true;
 		Frames(1);
 		bar.UseItem(0, heroes[0].gameObject);
 		Assert.Equal(0.5f, slot());

@@ -158,6 +158,7 @@ public class Issue14ItemTests : World
 	{
 		new GameObject().AddComponent<GameplaySettings>();
 		new GameObject().AddComponent<InputManager>();
+		var stats = new GameObject().AddComponent<AIStats>();
 		var heroes = new[] { 0, 1 }.Select(i => Make("Hero", "BlueSide", Vector3.zero, go => {
 			var a = go.AddComponent<AttributesController>();
 			a.healthManager = go.AddComponent<HealthManager>();
@@ -170,7 +171,7 @@ public class Issue14ItemTests : World
 			go.AddComponent<SkillController>().skills = new Skill[0];
 			a.normalAttack = a.cSpell = a.tSpell = go.AddComponent<Skill>();
 		}, typeof(HUDTexture), typeof(AvatarSetup), typeof(PassiveProbe)).GetComponent<AttributesController>()).ToArray();
-		new GameObject().AddComponent<AIStats>().blueHeros = heroes;
+		stats.blueHeros = heroes;
 		var team = new GameObject().AddComponent<TeamManager>();
 		team.teamLayer = "BlueSide";
 		new GameObject().AddComponent<GameManager>().TEAMLIST = new[] { team.gameObject };

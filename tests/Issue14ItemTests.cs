@@ -224,4 +224,108 @@ public class Issue14ItemTests : World
 		bar.DeactivateAllPassives(0);
 		Assert.Equal(Item.Outtell.disable, heroes[0].GetComponent<PassiveProbe>().state);
 	}
+
+
+	[Fact]
+	public void StoreListsItemsServerSellsForOrbsIntoSlotAndItIsUsed()
+	{
+		Unit hero = Hero("BlueSide", Vector3.zero), ally = Hero("BlueSide", new Vector3(0, 0, 2));
+		var c = hero.GetComponent<NetSkillController>();
+		NetInputController.instance = new GameObject().AddComponent<NetInputController>();
+		NetInputController.instance.enabled = false;
+		NetInputController.instance.hero = hero.gameObject;
+		GameObject prefab = ItemPrefab(typeof(ItemHealth), e => { e.targetType = Target.AllyTeam; e.effectHealthValue = new[] { 30f, 30f }; });
+		prefab.transform.position = new Vector3(50, 0, 0);
+		var template = Make("Template", "Default", Vector3.zero, go => { }, typeof(ItemTemplateInGame_MP), typeof(MultiplayerItemStoreButton));
+		var button = template.GetComponent<MultiplayerItemStoreButton>();
+		button.template = template.GetComponent<ItemTemplateInGame_MP>();
+		button.template.button = button;
+		var store = Make("Store", "Default", Vector3.zero, go => {
+			var list = new GameObject("List").AddComponent<NetItemInformationInGame>();
+			list.itemTemplate = template;
+			list.transform.parent = go.transform;
+		}, typeof(MultiPlayerStoreManager)).GetComponent<MultiPlayerStoreManager>();
+		store.itemSlots = new[] { 0, 1, 2 }.Select(i => new GameObject().AddComponent<GUIText>().transform).ToList();
+		store.notEnoughCash = new GameObject().AddComponent<PopUpFrame>();
+		store.notEnoughCash.gameObject.SetActive(false);
+		store.inGameStoreItems = new List<GameObject> { prefab };
+		Frames(2);
+		store.StartStore();
+		store.OpenStore();
+		var item = store.GetComponentInChildren<ItemTemplateInGame_MP>();
+		Assert.Equal("ItemHealth", item.sName);
+		Assert.Equal(30, item.iPrice);
+
+		hero.currOrbs = 20;
+		item.BuyProduct();
+		Assert.True(store.notEnoughCash.gameObject.activeSelf);
+		Assert.Equal(20, hero.currOrbs);
+		hero.currOrbs = 70;
+		store.OnSelectItemSlot(1);
+		item.BuyProduct();
+		item.BuyProduct();
+		Assert.Equal(10, hero.currOrbs);
+		Assert.Null(c.items[0]);
+		Assert.Equal(2, c.itemLevels[1]);
+		Assert.Equal("4", store.itemSlots[1].guiText.text);
+
+		Frames(2);
+		ally.hpCurrent = 50;
+		c.UseItem(1);
+		Frames(15);
+		Assert.Equal(80, ally.hpCurrent);
+		Assert.Equal(3, c.itemQuantity[1]);
+		Assert.True(c.itemInGray[1]);
+		Frames(50);
+		Assert.False(c.itemInGray[1]);
+	}
+
+	[Fact]
+	public void ShopBuysWithGoldOrCrystalsAndPackNeedsAPaidStore()
+	{
+		ItemInformation.gold = 100;
+		ItemInformation.crystals = 4;
+		new GameObject().AddComponent<SetUpMatch>();
+		new GameObject().AddComponent<Etcetera>();
+		var bomb = new GameObject("Bomb").AddComponent<NetSkill>();
+		var gem = new GameObject("Gem").AddComponent<NetSkill>();
+		bomb.itemGold = 30; bomb.itemQuantity = 2; gem.itemCrystal = 5; gem.itemQuantity = 1;
+		PlayerPrefs.SetInt("Bomb", 0); PlayerPrefs.SetInt("Gem", 0);
+		var shop = Make("Shop", "Default", Vector3.zero, go => { }, typeof(ItemTemplate)).GetComponent<ItemTemplate>();
+		shop.SetItem(bomb, true);
+		Assert.Equal("30", shop.buttonState.guiText.text);
+		Assert.Equal("0", shop.quantityBackground.guiText.text);
+		shop.buttonState.Press();
+		Assert.Equal(70, ItemInformation.gold);
+		Assert.Equal("2", shop.quantityBackground.guiText.text);
+		ItemInformation.gold = 20;
+		Object.FindObjectOfType<SetUpMatch>().UpdateGold();
+		shop.buttonState.Press();
+		Assert.Equal(20, ItemInformation.gold);
+		shop.SetItem(gem, false);
+		shop.buttonState.Press();
+		ItemInformation.crystals = 5;
+		shop.UpdateQuantity();
+		shop.buttonState.Press();
+		Assert.Equal(0, ItemInformation.crystals);
+		Assert.Equal(1, PlayerPrefs.GetInt("Gem"));
+
+		var inGame = Make("InGame", "Default", Vector3.zero, go => { }, typeof(ItemTemplateInGame), typeof(InGameItemStoreButton)).GetComponent<ItemTemplateInGame>();
+		inGame.button = inGame.GetComponent<InGameItemStoreButton>();
+		inGame.SetTemplate(bomb.gameObject);
+		Assert.False(inGame.button.buttonBuy.gameObject.activeSelf);
+		ItemInformation.gold = 40;
+		inGame.BuyProduct();
+		Assert.Equal(10, ItemInformation.gold);
+		Assert.Equal("4", inGame.quantityBackground.guiText.text);
+
+		var pack = Make("Pack", "Default", Vector3.zero, go => go.AddComponent<GUIText>().transform.parent = null, typeof(ItemPackage)).GetComponent<ItemPackage>();
+		pack.itemsInPack = new Skill[0];
+		pack.packQuantity = new[] { 5 };
+		pack.UpdatePrice(4.99f, "$");
+		Assert.Equal("$4.99", pack.guiText.text);
+		pack.itemsInPack = new Skill[] { bomb };
+		pack.BuyPackage();
+		Assert.Equal(4, PlayerPrefs.GetInt("Bomb"));
+	}
 }

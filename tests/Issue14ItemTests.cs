@@ -299,7 +299,7 @@ public class Issue14ItemTests : World
 		Assert.Equal(70, ItemInformation.gold);
 		Assert.Equal("2", shop.quantityBackground.guiText.text);
 		ItemInformation.gold = 20;
-		Object.FindObjectOfType<SetUpMatch>().UpdateGold();
+		UnityEngine.Object.FindObjectOfType<SetUpMatch>().UpdateGold();
 		shop.buttonState.Press();
 		Assert.Equal(20, ItemInformation.gold);
 		shop.SetItem(gem, false);

@@ -310,7 +310,7 @@ public class Issue14ItemTests : World
 		Assert.Equal(0, ItemInformation.crystals);
 		Assert.Equal(1, PlayerPrefs.GetInt("Gem"));
 
-		var inGame = Make("InGame", "Default", Vector3.zero, go => { }, typeof(ItemTemplateInGame), typeof(InGameItemStoreButton)).GetComponent<ItemTemplateInGame>();
+		var inGame = Make("InGame", "Default", Vector3.zero, go => go.AddComponent<GUIText>(), typeof(ItemTemplateInGame), typeof(InGameItemStoreButton)).GetComponent<ItemTemplateInGame>();
 		inGame.button = inGame.GetComponent<InGameItemStoreButton>();
 		inGame.SetTemplate(bomb.gameObject);
 		Assert.False(inGame.button.buttonBuy.gameObject.activeSelf);

@@ -11,8 +11,6 @@ public class ItemAreaBuff : MonoBehaviour
 	/// String keys used to drive effects and FSM states by name.
 	/// </summary>
 	private const string PLAY = "Play";
-	private const string BLUE_SIDE = "BlueSide";
-	private const string RED_SIDE = "RedSide";
 	private const string ACTIVATE = "Activate";
 	private const string DEACTIVATE = "Deactivate";
 	/// <summary>
@@ -86,8 +84,6 @@ public class ItemAreaBuff : MonoBehaviour
 	public void SetUserTeam(int userTeam)
 	{
 		team = userTeam;
-		allyLayer = userTeam;
-		enemyLayer = LayerMask.NameToLayer(userTeam == LayerMask.NameToLayer(BLUE_SIDE) ? RED_SIDE : BLUE_SIDE);
 	}
 	
 	public void SetUserHero(GameObject userHero)

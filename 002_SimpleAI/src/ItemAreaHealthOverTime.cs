@@ -8,8 +8,6 @@ using System.Linq;
 public class ItemAreaHealthOverTime : MonoBehaviour
 {
 	private const string PLAY = "Play";
-	private const string BLUE_SIDE = "BlueSide";
-	private const string RED_SIDE = "RedSide";
 	private const string ACTIVATE = "Activate";
 	private const string DEACTIVATE = "Deactivate";
 	/// <summary>
@@ -81,8 +79,6 @@ public class ItemAreaHealthOverTime : MonoBehaviour
 	public void SetUserTeam(int userTeam)
 	{
 		team = userTeam;
-		allyLayer = userTeam;
-		enemyLayer = LayerMask.NameToLayer(userTeam == LayerMask.NameToLayer(BLUE_SIDE) ? RED_SIDE : BLUE_SIDE);
 	}
 	
 	public void SetUserHero(GameObject userHero)

@@ -90,18 +90,46 @@ public class NetPaladinBlindingLight : MonoBehaviour
 
     private void StartMe()
     {
+        hero = transform.parent.gameObject;
+        skill = GetComponent<NetSkill>();
+        skillPosition = GetComponent<NetSkillPosition>();
+        skillTargets = GetComponentInChildren<NetSkillTargets>();
+        heroAttributesController = hero.GetComponent<NetAttributesController>();
+        myTransform = transform;
+        heroAnimation = hero.animation;
+        skyLight = GetComponentInChildren<Animation>();
+        FxTransform = skyLight.transform;
+        FX = FxTransform.GetComponentsInChildren<Renderer>();
+        blindingBall = skillTargets.transform;
+        scallingTime = skyLight[SKY_LIGHT_ANIM].length;
+        timeToPass1 = 0.2f;
+        timeToPass2 = timeToPass1 + scallingTime;
+        bStarted = true;
     }
 
     public void ActivateSkill(int indexSkill)
     {
+        if (!bStarted) StartMe();
+        heroAttributesController.SetCooldown(skill.indexSkill, cooldown[indexSkill]);
+        effectTimer = timeToFinish[indexSkill];
+        timer = timeToSkill = 0;
+        exitingSkill = false;
+        isUsed = true;
     }
 
     public void SkillPass1()
     {
+        didPass1 = true;
+        skyLight.Play(SKY_LIGHT_ANIM);
+        foreach (Renderer fx in FX) fx.enabled = true;
+        foreach (TrailRenderer trail in trails) trail.enabled = true;
+        PlaySound();
+        iTween.ValueTo(gameObject, iTween.Hash(FROM, Vector3.zero, TO, Vector3.one, TIME, scallingTime, ON_UPDATE, UPDATE_SCALE, EASY_TYPE, iTween.EaseType.easeOutQuad));
     }
 
     private void PlaySound()
     {
+        audio.Play();
     }
 
     /// <summary>
@@ -110,17 +138,33 @@ public class NetPaladinBlindingLight : MonoBehaviour
     /// </summary>
     private void UpdateScale(Vector3 newScale)
     {
+        blindingBall.localScale = newScale;
     }
 
     private void Update()
     {
+        if (!isUsed || exitingSkill) return;
+        timeToSkill += Time.deltaTime;
+        if (!didPass1 && timeToSkill >= timeToPass1) SkillPass1();
+        if (!didPass2 && timeToSkill >= timeToPass2) SkillPass2();
+        if (!didPass2) return;
+        timer += Time.deltaTime;
+        if (timer < effectTimer) return;
+        exitingSkill = true;
+        ResetScript();
     }
 
     private void SkillPass2()
     {
+        didPass2 = true;
+        if (!uLink.Network.isClient) skill.ApplyEffectCurrent();
     }
 
     private void ResetScript()
     {
+        foreach (Renderer fx in FX) fx.enabled = false;
+        foreach (TrailRenderer trail in trails) trail.enabled = false;
+        isUsed = didPass1 = didPass2 = false;
+        skill.SetFinishedSkill();
     }
 }

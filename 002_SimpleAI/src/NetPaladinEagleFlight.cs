@@ -126,14 +126,52 @@ public class NetPaladinEagleFlight : MonoBehaviour
 
     private void StartMe()
     {
+        hero = transform.parent.gameObject;
+        skill = GetComponent<NetSkill>();
+        skillPosition = GetComponentInChildren<NetSkillPosition>();
+        skillTargets = GetComponentInChildren<NetSkillTargets>();
+        heroTransform = hero.transform;
+        heroAttributes = hero.GetComponent<NetAttributesController>();
+        animator = hero.animation;
+        eagleEffect = transform.Find("EagleFlight").animation;
+        blindingBall = transform.Find("BlindingBall").gameObject;
+        target = transform.Find(TARGET);
+        brightAndMagicSwordOfHeavens = transform.Find("BrightAndMagicSwordOfHeavens");
+        sword = brightAndMagicSwordOfHeavens.Find("Sword");
+        cometa = brightAndMagicSwordOfHeavens.Find("Cometa");
+        explosion = brightAndMagicSwordOfHeavens.Find("Explosion");
+        fire = brightAndMagicSwordOfHeavens.Find("Fire");
+        graphics = heroAttributes.characterModel.transform;
+        lobHeight = 2;
+        flightTime = eagleEffect[FX_EAGLE_START].length;
+        timeToPass1 = animator[EAGLE_START].length;
+        timeToImpactFX = timeToPass1 + flightTime / 2;
+        timeToPass2 = timeToPass1 + flightTime;
+        timeToPass3 = timeToPass2 + animator[EAGLE_END].length;
+        timeToReset = timeToPass3 + fadeOutDelay + fadeOutTime;
+        bStarted = true;
     }
 
     private void Update()
     {
+        if (!isUsed) return;
+        timeToSkill += Time.deltaTime;
+        if (!didPass1 && timeToSkill >= timeToPass1) SkillPass1();
+        if (!didImpactFX && timeToSkill >= timeToImpactFX) ImpactFX();
+        if (!didPass3 && timeToSkill >= timeToPass3) SkillPass3();
+        if (!didReset && timeToSkill >= timeToReset) ResetScript();
     }
 
     public void ActivateSkill(int indexSkill)
     {
+        if (!bStarted) StartMe();
+        heroAttributes.SetCooldown(skill.indexSkill, cooldown[indexSkill]);
+        animator.Play(EAGLE_START);
+        eagleEffect.Play(FX_EAGLE_START);
+        if (uLink.Network.isServer) SyncProxys();
+        timeToSkill = 0;
+        isUsed = true;
+        didPass1 = didImpactFX = didPass2 = didPass3 = didReset = false;
     }
 
     /// <summary>
@@ -142,42 +180,71 @@ public class NetPaladinEagleFlight : MonoBehaviour
     /// </summary>
     private void UpdatePosition(Vector3 newPosition)
     {
+        lobTime += Time.deltaTime;
+        heroTransform.position = newPosition + Vector3.up * lobHeight * Mathf.Sin(Mathf.PI * Mathf.Clamp01(lobTime / flightTime));
     }
 
     public void SkillPass1()
     {
+        didPass1 = true;
+        lobTime = 0;
+        graphics.gameObject.SetActive(false);
+        PlaySound();
+        iTween.ValueTo(gameObject, iTween.Hash(FROM, heroTransform.position, TO, target.position, TIME, flightTime, ON_UPDATE, UPDATE_POSITION, EASE_TYPE, iTween.EaseType.linear));
+        Invoke(SKILL_PASS_2, flightTime);
     }
 
     public void SetTargetOnProxy(Vector3 proxyTargetPosition)
     {
+        target.position = proxyTargetPosition;
     }
 
     private void SyncProxys()
     {
+        uLink.NetworkView.Get(this).RPC("SetTarget", uLink.RPCMode.Others, target.position);
     }
 
     private void PlaySound()
     {
+        audio.Play();
     }
 
     private void ActivateSword()
     {
+        sword.animation.Play(ACTIVATE);
     }
 
     private void DeactivateSword()
     {
+        sword.animation.Play(DEACTIVATE);
     }
 
     public void SkillPass2()
     {
+        didPass2 = true;
+        heroTransform.position = target.position;
+        graphics.gameObject.SetActive(true);
+        animator.Play(EAGLE_END);
+        eagleEffect.Play(FX_EAGLE_END);
+        if (!uLink.Network.isClient) skill.ApplyEffectCurrent();
     }
 
     private void ImpactFX()
     {
+        didImpactFX = true;
+        brightAndMagicSwordOfHeavens.position = target.position;
+        ActivateSword();
+        cometa.gameObject.SetActive(true);
+        explosion.gameObject.SetActive(true);
+        fire.gameObject.SetActive(true);
+        blindingBall.SetActive(true);
     }
 
     private void SkillPass3()
     {
+        didPass3 = true;
+        DeactivateSword();
+        iTween.ValueTo(gameObject, iTween.Hash(FROM, 1f, TO, 0f, TIME, fadeOutTime, DELAY, fadeOutDelay, ON_UPDATE, "UpdateFXAlpha"));
     }
 
     /// <summary>
@@ -185,9 +252,23 @@ public class NetPaladinEagleFlight : MonoBehaviour
     /// </summary>
     private void UpdateFXAlpha(float newAlpha)
     {
+        foreach (Renderer fx in brightAndMagicSwordOfHeavens.GetComponentsInChildren<Renderer>())
+        {
+            Color color = fx.material.color;
+            color.a = newAlpha;
+            fx.material.color = color;
+        }
     }
 
     private void ResetScript()
     {
+        didReset = true;
+        UpdateFXAlpha(1);
+        cometa.gameObject.SetActive(false);
+        explosion.gameObject.SetActive(false);
+        fire.gameObject.SetActive(false);
+        blindingBall.SetActive(false);
+        isUsed = false;
+        skill.SetFinishedSkill();
     }
 }

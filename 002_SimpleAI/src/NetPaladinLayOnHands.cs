@@ -57,33 +57,74 @@ public class NetPaladinLayOnHands : MonoBehaviour
 
     private void StartMe()
     {
+        hero = transform.parent.gameObject;
+        skill = GetComponent<NetSkill>();
+        skillPosition = GetComponent<NetSkillPosition>();
+        skillTargets = GetComponentInChildren<NetSkillTargets>();
+        heroAttributesController = hero.GetComponent<NetAttributesController>();
+        myTransform = transform;
+        heroAnimator = hero.animation;
+        FX2 = renderer;
+        healingFX = new Transform[5];
+        for (int i = 0; i < healingFX.Length; i++)
+        {
+            healingFX[i] = (Transform)Instantiate(healingFXPrefab);
+            healingFX[i].gameObject.SetActive(false);
+        }
+        timeToPass1 = 0.1f;
+        timeToPass2 = 0.5f;
+        bStarted = true;
     }
 
     private void Update()
     {
+        if (!isUsed) return;
+        timeToSkill += Time.deltaTime;
+        if (!didPass1 && timeToSkill >= timeToPass1) SkillPass1();
+        if (!didPass2 && timeToSkill >= timeToPass2) SkillPass2();
     }
 
     public void ActivateSkill(int indexSkill)
     {
+        if (!bStarted) StartMe();
+        heroAttributesController.SetCooldown(skill.indexSkill, cooldown[indexSkill]);
+        timeToSkill = 0;
+        isUsed = true;
     }
 
     public void SkillPass1()
     {
+        didPass1 = true;
+        FX2.enabled = true;
+        PlaySound();
     }
 
     public void SetTargetClient(GameObject target)
     {
+        healingFX[fxIndex].position = target.transform.position;
+        healingFX[fxIndex].gameObject.SetActive(true);
+        fxIndex = (fxIndex + 1) % healingFX.Length;
+        countTarges++;
     }
 
     private void PlaySound()
     {
+        audio.Play();
     }
 
     private void SkillPass2()
     {
+        didPass2 = true;
+        if (!uLink.Network.isClient) skill.ApplyEffectCurrentAgent(skill.target);
+        SetTargetClient(skill.target);
+        ResetScript();
     }
 
     private void ResetScript()
     {
+        FX2.enabled = false;
+        countTarges = 0;
+        isUsed = didPass1 = didPass2 = false;
+        skill.SetFinishedSkill();
     }
 }

@@ -50,29 +50,61 @@ public class NetPaladinSweep : MonoBehaviour
 
 	private void StartMe()
 	{
+		hero = transform.parent.gameObject;
+		skill = GetComponent<NetSkill>();
+		skillPosition = GetComponent<NetSkillPosition>();
+		skillTargets = GetComponentInChildren<NetSkillTargets>();
+		heroAttributesController = hero.GetComponent<NetAttributesController>();
+		myTransform = transform;
+		heroAnimation = hero.animation;
+		FX = renderer;
+		trailRenderer = hero.GetComponentsInChildren<TrailRenderer>();
+		timeToPass1 = 0.1f;
+		timeToPass2 = 0.4f;
+		bStarted = true;
 	}
 
 	public void ActivateSkill(int indexSkill)
 	{
+		if(!bStarted) StartMe();
+		heroAttributesController.SetCooldown(skill.indexSkill, cooldown[indexSkill]);
+		timeToSkill = 0;
+		isUsed = true;
 	}
 
 	public void SkillPass1()
 	{
+		didPass1 = true;
+		foreach(TrailRenderer trail in trailRenderer) trail.enabled = true;
+		FX.enabled = true;
+		PlaySound();
 	}
 
 	private void PlaySound()
 	{
+		audio.Play();
 	}
 
 	private void SkillPass2()
 	{
+		didPass2 = true;
+		if(!uLink.Network.isClient) skill.ApplyEffectCurrent();
+		ResetScript();
 	}
 
 	private void Update()
 	{
+		if(!isUsed) return;
+		timeToSkill += Time.deltaTime;
+		if(!didPass1 && timeToSkill >= timeToPass1) SkillPass1();
+		if(!didPass2 && timeToSkill >= timeToPass2) SkillPass2();
 	}
 
 	private void ResetScript()
 	{
+		foreach(TrailRenderer trail in trailRenderer) trail.enabled = false;
+		FX.enabled = false;
+		isUsed = didPass1 = didPass2 = false;
+		skill.SetFinishedSkill();
 	}
 }

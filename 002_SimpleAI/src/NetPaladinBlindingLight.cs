@@ -90,13 +90,10 @@ public class NetPaladinBlindingLight : MonoBehaviour
 
     private void StartMe()
     {
-        hero = transform.parent.gameObject;
         skill = GetComponent<NetSkill>();
-        skillPosition = GetComponent<NetSkillPosition>();
-        skillTargets = GetComponentInChildren<NetSkillTargets>();
+        hero = skill.hero;
+        skillTargets = GetComponent<NetSkillTargets>();
         heroAttributesController = hero.GetComponent<NetAttributesController>();
-        myTransform = transform;
-        heroAnimation = hero.animation;
         skyLight = GetComponentInChildren<Animation>();
         FxTransform = skyLight.transform;
         FX = FxTransform.GetComponentsInChildren<Renderer>();
@@ -162,6 +159,7 @@ public class NetPaladinBlindingLight : MonoBehaviour
 
     private void ResetScript()
     {
+        if (!bStarted) return;
         foreach (Renderer fx in FX) fx.enabled = false;
         foreach (TrailRenderer trail in trails) trail.enabled = false;
         isUsed = didPass1 = didPass2 = false;

@@ -126,21 +126,17 @@ public class NetPaladinEagleFlight : MonoBehaviour
 
     private void StartMe()
     {
-        hero = transform.parent.gameObject;
         skill = GetComponent<NetSkill>();
-        skillPosition = GetComponentInChildren<NetSkillPosition>();
-        skillTargets = GetComponentInChildren<NetSkillTargets>();
+        hero = skill.hero;
+        skillPosition = GetComponent<NetSkillPosition>();
         heroTransform = hero.transform;
         heroAttributes = hero.GetComponent<NetAttributesController>();
         animator = hero.animation;
         eagleEffect = transform.Find("EagleFlight").animation;
         blindingBall = transform.Find("BlindingBall").gameObject;
-        target = transform.Find(TARGET);
+        target = skillPosition.transform;
         brightAndMagicSwordOfHeavens = transform.Find("BrightAndMagicSwordOfHeavens");
         sword = brightAndMagicSwordOfHeavens.Find("Sword");
-        cometa = brightAndMagicSwordOfHeavens.Find("Cometa");
-        explosion = brightAndMagicSwordOfHeavens.Find("Explosion");
-        fire = brightAndMagicSwordOfHeavens.Find("Fire");
         graphics = heroAttributes.characterModel.transform;
         lobHeight = 2;
         flightTime = eagleEffect[FX_EAGLE_START].length;
@@ -222,7 +218,6 @@ public class NetPaladinEagleFlight : MonoBehaviour
     public void SkillPass2()
     {
         didPass2 = true;
-        heroTransform.position = target.position;
         graphics.gameObject.SetActive(true);
         animator.Play(EAGLE_END);
         eagleEffect.Play(FX_EAGLE_END);
@@ -232,12 +227,9 @@ public class NetPaladinEagleFlight : MonoBehaviour
     private void ImpactFX()
     {
         didImpactFX = true;
-        brightAndMagicSwordOfHeavens.position = target.position;
-        ActivateSword();
-        cometa.gameObject.SetActive(true);
-        explosion.gameObject.SetActive(true);
-        fire.gameObject.SetActive(true);
+        brightAndMagicSwordOfHeavens.gameObject.SetActive(true);
         blindingBall.SetActive(true);
+        ActivateSword();
     }
 
     private void SkillPass3()
@@ -262,11 +254,10 @@ public class NetPaladinEagleFlight : MonoBehaviour
 
     private void ResetScript()
     {
+        if (!bStarted) return;
         didReset = true;
         UpdateFXAlpha(1);
-        cometa.gameObject.SetActive(false);
-        explosion.gameObject.SetActive(false);
-        fire.gameObject.SetActive(false);
+        brightAndMagicSwordOfHeavens.gameObject.SetActive(false);
         blindingBall.SetActive(false);
         isUsed = false;
         skill.SetFinishedSkill();

@@ -57,13 +57,9 @@ public class NetPaladinLayOnHands : MonoBehaviour
 
     private void StartMe()
     {
-        hero = transform.parent.gameObject;
         skill = GetComponent<NetSkill>();
-        skillPosition = GetComponent<NetSkillPosition>();
-        skillTargets = GetComponentInChildren<NetSkillTargets>();
+        hero = skill.hero;
         heroAttributesController = hero.GetComponent<NetAttributesController>();
-        myTransform = transform;
-        heroAnimator = hero.animation;
         FX2 = renderer;
         healingFX = new Transform[5];
         for (int i = 0; i < healingFX.Length; i++)
@@ -122,6 +118,7 @@ public class NetPaladinLayOnHands : MonoBehaviour
 
     private void ResetScript()
     {
+        if (!bStarted) return;
         FX2.enabled = false;
         countTarges = 0;
         isUsed = didPass1 = didPass2 = false;

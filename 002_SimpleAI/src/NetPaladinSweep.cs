@@ -50,13 +50,9 @@ public class NetPaladinSweep : MonoBehaviour
 
 	private void StartMe()
 	{
-		hero = transform.parent.gameObject;
 		skill = GetComponent<NetSkill>();
-		skillPosition = GetComponent<NetSkillPosition>();
-		skillTargets = GetComponentInChildren<NetSkillTargets>();
+		hero = skill.hero;
 		heroAttributesController = hero.GetComponent<NetAttributesController>();
-		myTransform = transform;
-		heroAnimation = hero.animation;
 		FX = renderer;
 		trailRenderer = hero.GetComponentsInChildren<TrailRenderer>();
 		timeToPass1 = 0.1f;
@@ -102,6 +98,7 @@ public class NetPaladinSweep : MonoBehaviour
 
 	private void ResetScript()
 	{
+		if(!bStarted) return;
 		foreach(TrailRenderer trail in trailRenderer) trail.enabled = false;
 		FX.enabled = false;
 		isUsed = didPass1 = didPass2 = false;

@@ -148,7 +148,7 @@ public class NetPaladinBlindingLight : MonoBehaviour
         timer += Time.deltaTime;
         if (timer < effectTimer) return;
         exitingSkill = true;
-        ResetScript();
+        skill.SetFinishedSkill();
     }
 
     private void SkillPass2()
@@ -159,10 +159,8 @@ public class NetPaladinBlindingLight : MonoBehaviour
 
     private void ResetScript()
     {
-        if (!bStarted) return;
         foreach (Renderer fx in FX) fx.enabled = false;
         foreach (TrailRenderer trail in trails) trail.enabled = false;
         isUsed = didPass1 = didPass2 = false;
-        skill.SetFinishedSkill();
     }
 }

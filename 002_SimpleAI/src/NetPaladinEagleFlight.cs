@@ -155,7 +155,7 @@ public class NetPaladinEagleFlight : MonoBehaviour
         if (!didPass1 && timeToSkill >= timeToPass1) SkillPass1();
         if (!didImpactFX && timeToSkill >= timeToImpactFX) ImpactFX();
         if (!didPass3 && timeToSkill >= timeToPass3) SkillPass3();
-        if (!didReset && timeToSkill >= timeToReset) ResetScript();
+        if (!didReset && timeToSkill >= timeToReset) skill.SetFinishedSkill();
     }
 
     public void ActivateSkill(int indexSkill)
@@ -254,12 +254,10 @@ public class NetPaladinEagleFlight : MonoBehaviour
 
     private void ResetScript()
     {
-        if (!bStarted) return;
         didReset = true;
         UpdateFXAlpha(1);
         brightAndMagicSwordOfHeavens.gameObject.SetActive(false);
         blindingBall.SetActive(false);
         isUsed = false;
-        skill.SetFinishedSkill();
     }
 }

@@ -113,15 +113,13 @@ public class NetPaladinLayOnHands : MonoBehaviour
         didPass2 = true;
         if (!uLink.Network.isClient) skill.ApplyEffectCurrentAgent(skill.target);
         SetTargetClient(skill.target);
-        ResetScript();
+        skill.SetFinishedSkill();
     }
 
     private void ResetScript()
     {
-        if (!bStarted) return;
         FX2.enabled = false;
         countTarges = 0;
         isUsed = didPass1 = didPass2 = false;
-        skill.SetFinishedSkill();
     }
 }

@@ -85,7 +85,7 @@ public class NetPaladinSweep : MonoBehaviour
 	{
 		didPass2 = true;
 		if(!uLink.Network.isClient) skill.ApplyEffectCurrent();
-		ResetScript();
+		skill.SetFinishedSkill();
 	}
 
 	private void Update()
@@ -98,10 +98,8 @@ public class NetPaladinSweep : MonoBehaviour
 
 	private void ResetScript()
 	{
-		if(!bStarted) return;
 		foreach(TrailRenderer trail in trailRenderer) trail.enabled = false;
 		FX.enabled = false;
 		isUsed = didPass1 = didPass2 = false;
-		skill.SetFinishedSkill();
 	}
 }

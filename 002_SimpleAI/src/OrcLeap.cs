@@ -70,36 +70,74 @@ public class OrcLeap : MonoBehaviour {
 
     #region Private Methods -> Process Skill
     private void StartMe() {
+        skill = GetComponent<Skill>();
+        hero = transform.parent.gameObject;
+        heroTransform = hero.transform;
+        skillPosition = GetComponent<SkillPosition>();
+        heroAttributes = hero.GetComponent<AttributesController>();
+        animator = hero.animation;
+        target = skillPosition.transform;
+        trails = hero.GetComponentsInChildren<TrailRenderer>();
+        lobHeight = 2;
+        bStarted = true;
     }
 
     public void ActivateSkill(int indexSkill) {
+        if (!bStarted) StartMe();
+        heroAttributes.SetCooldown(System.Array.IndexOf(heroAttributes.skillController.skills, skill), cooldown[indexSkill]);
+        animator.Play(SKILL_2_A);
+        timeToSkill = 0;
+        did = didEffect = isFinished = false;
+        isUsed = true;
     }
     #endregion
 
     #region Private Methods -> SkillPass
     private void UpdatePosition(Vector3 newPosition) {
+        lobTime += Time.deltaTime;
+        heroTransform.position = newPosition + Vector3.up * lobHeight * Mathf.Sin(Mathf.PI * Mathf.Clamp01(lobTime / jumpingTime));
     }
 
     private void ShakePosition() {
+        iTween.ShakePosition(Camera.main.gameObject, Vector3.one * 0.2f, 0.3f);
     }
 
     public void SkillPass1() {
+        did = true;
+        lobTime = 0;
+        foreach (TrailRenderer trail in trails) trail.enabled = true;
+        iTween.ValueTo(gameObject, iTween.Hash(FROM, heroTransform.position, TO, target.position, TIME, jumpingTime, ON_UPDATE, UPDATE_POSITION, ON_COMPLETE, SKILL_PASS_2, EASE_TYPE, iTween.EaseType.linear));
     }
 
     public void SkillPass2() {
+        didEffect = true;
+        animator.Play(SKILL_2_C);
+        foreach (TrailRenderer trail in trails) trail.enabled = false;
+        ShakePosition();
+        FX.transform.position = heroTransform.position;
+        FX.SetActive(true);
+        SendMessage("ApplyEffectCurrent", SendMessageOptions.DontRequireReceiver);
     }
 
     private void SkillPass3() {
+        isFinished = true;
+        FX.SetActive(false);
+        ResetScript();
     }
     #endregion
 
     #region Private Methods -> Update
     private void Update() {
+        if (!isUsed) return;
+        timeToSkill += Time.deltaTime;
+        if (!did && timeToSkill >= timeToEffect) SkillPass1();
+        if (didEffect && !isFinished && timeToSkill >= timeToFinish) SkillPass3();
     }
     #endregion
 
     #region Private Methods -> Animation
     private void ResetScript() {
+        isUsed = false;
     }
     #endregion
 }

@@ -68,34 +68,64 @@ public class OrcPossession : MonoBehaviour {
     #endregion
     #region Private Methods -> Process Skill
     private void StartMe() {
-
+        skill = GetComponent<Skill>();
+        hero = transform.parent.gameObject;
+        heroAttributes = hero.GetComponent<AttributesController>();
+        heroGraphics = heroAttributes.characterModel.transform;
+        standardTexture = new Material(heroGraphics.renderer.material);
+        animator = hero.animation;
+        bStarted = true;
 	}
 
     public void ActivateSkill(int indexSkill) {
+        if (!bStarted) StartMe();
+        heroAttributes.SetCooldown(System.Array.IndexOf(heroAttributes.skillController.skills, skill), cooldown[indexSkill]);
+        animator.Play(RAGE);
+        timeToSkill = 0;
+        did = reseted = false;
+        isUsed = true;
+        Invoke(FINISHED, timeToFinish[indexSkill]);
     }
     #endregion
 
     #region Private Methods -> SkillPass
     private void UpdateScale(Vector3 newScale) {
+        FX.transform.localScale = newScale;
 	}
 
 	public void SkillPass1() {
+        did = true;
+        heroGraphics.renderer.material.SetTexture(MAIN_TEX, effectTexture[heroAttributes.skinIndex].GetTexture(MAIN_TEX));
+        FX.SetActive(true);
+        iTween.ValueTo(gameObject, iTween.Hash(FROM, Vector3.one, TO, Vector3.one * effectScallingProportion, TIME, effectScallingTime, ON_UPDATE, UPDATE_SCALE, EASY_TYPE, iTween.EaseType.easeOutBack));
+        SkillPass2();
     }
 
     public void SkillPass2() {
+        SendMessage("ApplyEffectBuff", SendMessageOptions.DontRequireReceiver);
     }
 
     void Finished() {
+        heroGraphics.renderer.material.SetTexture(MAIN_TEX, standardTexture.GetTexture(MAIN_TEX));
+        FX.SetActive(false);
+        ResetScript();
     }
     #endregion
 
     #region Private Methods -> Update
     void Update() {
+        if (!isUsed) return;
+        timeToSkill += Time.deltaTime;
+        if (!did && timeToSkill >= timeToEffect) SkillPass1();
     }
     #endregion
 
     #region Private Methods -> Animation
     private void ResetScript() {
+        if (reseted) return;
+        reseted = true;
+        isUsed = false;
+        CancelInvoke(FINISHED);
     }
     #endregion
 }

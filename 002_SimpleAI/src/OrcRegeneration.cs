@@ -47,22 +47,39 @@ public class OrcRegeneration : MonoBehaviour {
 
     #region Private Methods -> Process Skill
     private void StartMe() {
-
+        skill = GetComponent<Skill>();
+        hero = transform.parent.gameObject;
+        heroAttributes = hero.GetComponent<AttributesController>();
+        animator = hero.animation;
+        bStarted = true;
     }
 
     public void ActivateSkill(int indexSkill) {
+        if (!bStarted) StartMe();
+        heroAttributes.SetCooldown(System.Array.IndexOf(heroAttributes.skillController.skills, skill), cooldown[indexSkill]);
+        animator.Play(RAGE);
+        timeToSkill = timeToFinish[indexSkill];
+        effectFrequencyTimer = timeToEffect;
+        isFinished = false;
+        isUsed = true;
+        SkillPass1();
     }
     #endregion
 
     #region Private Methods -> SkillPass
     public void SkillPass1() {
-
+        FX.SetActive(true);
     }
 
     public void SkillPass2() {
+        effectFrequencyTimer += effectFrequency;
+        SendMessage("ApplyEffectCurrent", SendMessageOptions.DontRequireReceiver);
     }
 
     private void SkillPass3() {
+        isFinished = true;
+        FX.SetActive(false);
+        ResetScript();
     }
     #endregion
 
@@ -71,11 +88,17 @@ public class OrcRegeneration : MonoBehaviour {
     /// Unity calls this by name every frame.
     /// </summary>
     void Update() {
+        if (!isUsed) return;
+        timeToSkill -= Time.deltaTime;
+        effectFrequencyTimer -= Time.deltaTime;
+        if (effectFrequencyTimer <= 0) SkillPass2();
+        if (!isFinished && timeToSkill <= 0) SkillPass3();
     }
     #endregion
 
     #region Private Methods -> Animation
     private void ResetScript() {
+        isUsed = false;
     }
     #endregion
 }

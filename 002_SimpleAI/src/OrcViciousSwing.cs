@@ -46,32 +46,63 @@ public class OrcViciousSwing : MonoBehaviour {
 
     #region Private Methods -> Process Skill
     private void StartMe() {
+        skill = GetComponent<Skill>();
+        hero = transform.parent.gameObject;
+        heroAttributesController = hero.GetComponent<AttributesController>();
+        trails = hero.GetComponentsInChildren<TrailRenderer>();
+        trailRenderer = GetComponentsInChildren<TrailRenderer>();
+        explosion = transform.Find("Explosion").gameObject;
+        timeToTrail = timeToEffect / 2;
+        timeToFX = timeToEffect;
+        bStarted = true;
     }
 
     public void ActivateSkill(int indexSkill) {
+        if (!bStarted) StartMe();
+        heroAttributesController.SetCooldown(System.Array.IndexOf(heroAttributesController.skillController.skills, skill), cooldown[indexSkill]);
+        timeToSkill = 0;
+        isUsed = true;
     }
     #endregion
 
     #region Private Methods -> SkillPass
     public void SkillPass1() {
+        didTrail = true;
+        foreach (TrailRenderer trail in trails) trail.enabled = true;
+        foreach (TrailRenderer trail in trailRenderer) trail.enabled = true;
     }
 
     public void SkillPass2() {
+        didEffect = true;
+        SendMessage("ApplyEffectCurrent", SendMessageOptions.DontRequireReceiver);
     }
     private void SkillPass3() {
+        didFX = true;
+        explosion.SetActive(true);
     }
 
     private void SkillPass4() {
+        foreach (TrailRenderer trail in trails) trail.enabled = false;
+        foreach (TrailRenderer trail in trailRenderer) trail.enabled = false;
+        explosion.SetActive(false);
+        ResetScript();
     }
     #endregion
 
     #region Private Methods -> Update
     void Update() {
+        if (!isUsed) return;
+        timeToSkill += Time.deltaTime;
+        if (!didTrail && timeToSkill >= timeToTrail) SkillPass1();
+        if (!didEffect && timeToSkill >= timeToEffect) SkillPass2();
+        if (!didFX && timeToSkill >= timeToFX) SkillPass3();
+        if (timeToSkill >= timeToFinish) SkillPass4();
     }
     #endregion
 
     #region Private Methods -> Animation
     private void ResetScript() {
+        isUsed = didTrail = didEffect = didFX = false;
     }
     #endregion
 }

@@ -67,34 +67,71 @@ public class PaladinBlindingLight : MonoBehaviour {
     #endregion
     #region Private Methods -> Process Skill
     private void StartMe() {
+        skill = GetComponent<Skill>();
+        hero = transform.parent.gameObject;
+        skillTargets = GetComponent<SkillTargets>();
+        heroAttributesController = hero.GetComponent<AttributesController>();
+        skyLight = GetComponentInChildren<Animation>();
+        FxTransform = skyLight.transform;
+        FX = FxTransform.GetComponentsInChildren<Renderer>();
+        blindingBall = skillTargets.transform;
+        scallingTime = skyLight[SKY_LIGHT_ANIM].length;
+        timeToPass1 = 0.2f;
+        timeToPass2 = timeToPass1 + scallingTime;
+        bStarted = true;
     }
 
     public void ActivateSkill(int indexSkill) {
-	    
+        if (!bStarted) StartMe();
+        heroAttributesController.SetCooldown(System.Array.IndexOf(heroAttributesController.skillController.skills, skill), cooldown[indexSkill]);
+        effectTimer = timeToFinish[indexSkill];
+        timer = timeToSkill = 0;
+        exitingSkill = false;
+        isUsed = true;
 	}
     #endregion
 
     #region Private Methods -> SkillPass
     public void SkillPass1() {
+        didPass1 = true;
+        skyLight.Play(SKY_LIGHT_ANIM);
+        foreach (Renderer fx in FX) fx.enabled = true;
+        foreach (TrailRenderer trail in trails) trail.enabled = true;
+        PlaySound();
+        iTween.ValueTo(gameObject, iTween.Hash(FROM, Vector3.zero, TO, Vector3.one, TIME, scallingTime, ON_UPDATE, UPDATE_SCALE, EASY_TYPE, iTween.EaseType.easeOutQuad));
     }
 
     private void PlaySound() {
-
+        audio.Play();
     }
 
     private void UpdateScale(Vector3 newScale) {
-
+        blindingBall.localScale = newScale;
 	}
 
     void Update() {
+        if (!isUsed || exitingSkill) return;
+        timeToSkill += Time.deltaTime;
+        if (!didPass1 && timeToSkill >= timeToPass1) SkillPass1();
+        if (!didPass2 && timeToSkill >= timeToPass2) SkillPass2();
+        if (!didPass2) return;
+        timer += Time.deltaTime;
+        if (timer < effectTimer) return;
+        exitingSkill = true;
+        ResetScript();
     }
 
     private void SkillPass2() {
+        didPass2 = true;
+        SendMessage("ApplyEffectCurrent", SendMessageOptions.DontRequireReceiver);
     }
     #endregion
 
     #region Private Methods -> Animation
     private void ResetScript() {
+        foreach (Renderer fx in FX) fx.enabled = false;
+        foreach (TrailRenderer trail in trails) trail.enabled = false;
+        isUsed = didPass1 = didPass2 = false;
     }
     #endregion
 }

@@ -91,46 +91,111 @@ public class PaladinEagleFlight : MonoBehaviour {
 
     #region Private Methods -> Process Skill
     private void StartMe() {
+        skill = GetComponent<Skill>();
+        hero = transform.parent.gameObject;
+        skillPosition = GetComponent<SkillPosition>();
+        heroTransform = hero.transform;
+        heroAttributes = hero.GetComponent<AttributesController>();
+        animator = hero.animation;
+        eagleEffect = transform.Find("EagleFlight").animation;
+        blindingBall = transform.Find("BlindingBall").gameObject;
+        target = skillPosition.transform;
+        brightAndMagicSwordOfHeavens = transform.Find("BrightAndMagicSwordOfHeavens");
+        sword = brightAndMagicSwordOfHeavens.Find("Sword");
+        graphics = heroAttributes.characterModel.transform;
+        lobHeight = 2;
+        flightTime = eagleEffect[FX_EAGLE_START].length;
+        timeToPass1 = animator[EAGLE_START].length;
+        timeToImpactFX = timeToPass1 + flightTime / 2;
+        timeToPass2 = timeToPass1 + flightTime;
+        timeToPass3 = timeToPass2 + animator[EAGLE_END].length;
+        timeToReset = timeToPass3 + fadeOutDelay + fadeOutTime;
+        bStarted = true;
     }
     #endregion
 
     #region Private Methods -> Update
     void Update() {
-
+        if (!isUsed) return;
+        timeToSkill += Time.deltaTime;
+        if (!didPass1 && timeToSkill >= timeToPass1) SkillPass1();
+        if (!didImpactFX && timeToSkill >= timeToImpactFX) ImpactFX();
+        if (!didPass3 && timeToSkill >= timeToPass3) SkillPass3();
+        if (!didReset && timeToSkill >= timeToReset) ResetScript();
 	}
     #endregion
     #region Public Methods
     public void ActivateSkill(int indexSkill) {
+        if (!bStarted) StartMe();
+        heroAttributes.SetCooldown(System.Array.IndexOf(heroAttributes.skillController.skills, skill), cooldown[indexSkill]);
+        animator.Play(EAGLE_START);
+        eagleEffect.Play(FX_EAGLE_START);
+        timeToSkill = 0;
+        isUsed = true;
+        didPass1 = didImpactFX = didPass2 = didPass3 = didReset = false;
     }
 
     private void UpdatePosition(Vector3 newPosition) {
+        lobTime += Time.deltaTime;
+        heroTransform.position = newPosition + Vector3.up * lobHeight * Mathf.Sin(Mathf.PI * Mathf.Clamp01(lobTime / flightTime));
     }
     #endregion
 
     #region Private Methods -> Skill Pass
     public void SkillPass1() {
+        didPass1 = true;
+        lobTime = 0;
+        graphics.gameObject.SetActive(false);
+        PlaySound();
+        iTween.ValueTo(gameObject, iTween.Hash(FROM, heroTransform.position, TO, target.position, TIME, flightTime, ON_UPDATE, UPDATE_POSITION, EASE_TYPE, iTween.EaseType.linear));
+        Invoke(SKILL_PASS_2, flightTime);
     }
     private void PlaySound() {
+        audio.Play();
     }
 
     private void ActivateSword() {
+        sword.animation.Play(ACTIVATE);
 	}
 
     private void DeactivateSword() {
+        sword.animation.Play(DEACTIVATE);
 	}
 
 	public void SkillPass2() {
+        didPass2 = true;
+        graphics.gameObject.SetActive(true);
+        animator.Play(EAGLE_END);
+        eagleEffect.Play(FX_EAGLE_END);
+        SendMessage("ApplyEffectCurrent", SendMessageOptions.DontRequireReceiver);
     }
     private void ImpactFX() {
+        didImpactFX = true;
+        brightAndMagicSwordOfHeavens.gameObject.SetActive(true);
+        blindingBall.SetActive(true);
+        ActivateSword();
     }
     private void SkillPass3() {
+        didPass3 = true;
+        DeactivateSword();
+        iTween.ValueTo(gameObject, iTween.Hash(FROM, 1f, TO, 0f, TIME, fadeOutTime, DELAY, fadeOutDelay, ON_UPDATE, "UpdateFXAlpha"));
     }
     private void UpdateFXAlpha(float newAlpha) {
+        foreach (Renderer fx in brightAndMagicSwordOfHeavens.GetComponentsInChildren<Renderer>()) {
+            Color color = fx.material.color;
+            color.a = newAlpha;
+            fx.material.color = color;
+        }
     }
     #endregion
 
     #region Private Methods -> Animation
     void ResetScript() {
+        didReset = true;
+        UpdateFXAlpha(1);
+        brightAndMagicSwordOfHeavens.gameObject.SetActive(false);
+        blindingBall.SetActive(false);
+        isUsed = false;
     }
     #endregion
 }

@@ -46,6 +46,18 @@ public class PaladinLayOnHands : MonoBehaviour {
 
     #region Private Methods -> Process Skill
     private void StartMe() {
+        skill = GetComponent<Skill>();
+        hero = transform.parent.gameObject;
+        heroAttributesController = hero.GetComponent<AttributesController>();
+        FX2 = renderer;
+        healingFX = new Transform[5];
+        for (int i = 0; i < healingFX.Length; i++) {
+            healingFX[i] = (Transform)Instantiate(healingFXPrefab);
+            healingFX[i].gameObject.SetActive(false);
+        }
+        timeToPass1 = 0.1f;
+        timeToPass2 = 0.5f;
+        bStarted = true;
 	}
     #endregion
 
@@ -54,27 +66,45 @@ public class PaladinLayOnHands : MonoBehaviour {
     /// Unity calls this by name every frame.
     /// </summary>
     void Update() {
+        if (!isUsed) return;
+        timeToSkill += Time.deltaTime;
+        if (!didPass1 && timeToSkill >= timeToPass1) SkillPass1();
+        if (!didPass2 && timeToSkill >= timeToPass2) SkillPass2();
     }
     #endregion
 
     #region Public Methods
     public void ActivateSkill(int indexSkill) {
-
+        if (!bStarted) StartMe();
+        heroAttributesController.SetCooldown(System.Array.IndexOf(heroAttributesController.skillController.skills, skill), cooldown[indexSkill]);
+        timeToSkill = 0;
+        isUsed = true;
 	}
     #endregion
     #region Private Methods -> Skill Pass
     public void SkillPass1() {
+        didPass1 = true;
+        FX2.enabled = true;
+        PlaySound();
     }
 
     private void PlaySound() {
-
+        audio.Play();
     }
     private void SkillPass2() {
+        didPass2 = true;
+        SendMessage("ApplyEffectCurrent", SendMessageOptions.DontRequireReceiver);
+        healingFX[fxIndex].position = hero.transform.position;
+        healingFX[fxIndex].gameObject.SetActive(true);
+        fxIndex = (fxIndex + 1) % healingFX.Length;
+        ResetScript();
     }
     #endregion
 
     #region Private Methods -> Animation
     private void ResetScript() {
+        FX2.enabled = false;
+        isUsed = didPass1 = didPass2 = false;
     }
     #endregion
 }

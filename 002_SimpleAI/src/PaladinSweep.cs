@@ -40,30 +40,55 @@ public class PaladinSweep : MonoBehaviour {
     #endregion
     #region Private Methods -> Process Skill
     private void StartMe() {
+        skill = GetComponent<Skill>();
+        hero = transform.parent.gameObject;
+        heroAttributesController = hero.GetComponent<AttributesController>();
+        FX = renderer;
+        timeToPass1 = 0.1f;
+        timeToPass2 = 0.4f;
+        bStarted = true;
 	}
 
     public void ActivateSkill(int indexSkill) {
+        if (!bStarted) StartMe();
+        heroAttributesController.SetCooldown(System.Array.IndexOf(heroAttributesController.skillController.skills, skill), cooldown[indexSkill]);
+        timeToSkill = 0;
+        isUsed = true;
 	}
     #endregion
 
     #region Private Methods -> SkillPass
     public void SkillPass1() {
+        didPass1 = true;
+        foreach (TrailRenderer trail in trails) trail.enabled = true;
+        FX.enabled = true;
+        PlaySound();
     }
 
     private void PlaySound() {
-
+        audio.Play();
     }
     private void SkillPass2() {
+        didPass2 = true;
+        SendMessage("ApplyEffectCurrent", SendMessageOptions.DontRequireReceiver);
+        ResetScript();
     }
     #endregion
 
     #region Private Methods -> Update
     void Update() {
+        if (!isUsed) return;
+        timeToSkill += Time.deltaTime;
+        if (!didPass1 && timeToSkill >= timeToPass1) SkillPass1();
+        if (!didPass2 && timeToSkill >= timeToPass2) SkillPass2();
     }
     #endregion
 
     #region Private Methods -> Animation
     private void ResetScript() {
+        foreach (TrailRenderer trail in trails) trail.enabled = false;
+        FX.enabled = false;
+        isUsed = didPass1 = didPass2 = false;
     }
     #endregion
 }

@@ -18,7 +18,6 @@ public class Issue11OrcPaladinTests : World
 	{
 		var go = new GameObject(name, types);
 		go.transform.parent = parent.transform;
-		go.transform.localPosition = Vector3.zero;
 		return go;
 	}
 
@@ -32,8 +31,7 @@ public class Issue11OrcPaladinTests : World
 		dynamic a = net ? go.AddComponent<NetAttributesController>() : go.AddComponent<AttributesController>();
 		a.behavior = go.GetComponent<PlayMakerFSM>(); a.soundEffect = go.GetComponent<AudioSource>(); a.heroStats = go.GetComponent<HeroStats>();
 		a.myStringLayer = layer; a.characterModel = Child(go.transform, "Model", typeof(MeshRenderer));
-		a.cooldownSkills = new float[1]; a.cooldownToCast = new float[1]; a.cooldownBar = new UIProgressBar[1];
-		a.heroRenderer = new List<Renderer>();
+		a.cooldownSkills = new float[1]; a.cooldownToCast = new float[1]; a.cooldownBar = new UIProgressBar[1]; a.heroRenderer = new List<Renderer>();
 		dynamic h = net ? a.NetHealthManager = go.AddComponent<NetHealthManager>() : a.healthManager = go.AddComponent<HealthManager>();
 		h.barRenderer = new Renderer[0]; h.healthBar = go.GetComponent<UIProgressBar>();
 		if (net) go.AddComponent<NetSkillController>().cancelIcon = new List<GameObject>();
@@ -47,7 +45,7 @@ public class Issue11OrcPaladinTests : World
 	EffectProbe probe;
 
 	// The hero's skill child as its prefab holds it; Net: an ally and an enemy in its area, one effect.
-	T SkillOf<T>(Action<dynamic> set, Pos pos = Pos.HeroStay) where T : MonoBehaviour
+	dynamic SkillOf<T>(Action<dynamic> set, Pos pos = Pos.HeroStay) where T : MonoBehaviour
 	{
 		bool net = typeof(T).Name.StartsWith("Net");
 		hero = Hero(net, "BlueSide", 0); ally = Hero(true, "BlueSide", 2); enemy = Hero(true, "RedSide", -2);
@@ -60,8 +58,8 @@ public class Issue11OrcPaladinTests : World
 		probe = go.GetComponent<EffectProbe>();
 		if (net)
 		{
-			var area = go.GetComponent<SphereCollider>();
-			area.isTrigger = true; area.radius = 3;
+			go.GetComponent<SphereCollider>().radius = 3;
+			go.GetComponent<SphereCollider>().isTrigger = true;
 			go.GetComponent<NetSkill>().positionType = pos;
 			var e = go.GetComponent<NetSkillEffect>();
 			e.affectHeroes = true; e.targetType = NetSkillEffect.typeTarget.EnemyTeam; e.effectHealthValue = new[] { -30f };
@@ -107,7 +105,7 @@ public class Issue11OrcPaladinTests : World
 	public void NetSweep() => Sweeps(SkillOf<NetPaladinSweep>(s => { }));
 
 	[Fact]
-	public void Sweep() => Sweeps(SkillOf<PaladinSweep>(s => { s.trails = new TrailRenderer[0]; }));
+	public void Sweep() => Sweeps(SkillOf<PaladinSweep>(s => s.trails = new TrailRenderer[0]));
 
 	// Lay On Hands heals its target (Net: the ally) and shows a pooled effect there.
 	void Heals(Component lay)
@@ -174,10 +172,10 @@ public class Issue11OrcPaladinTests : World
 	}
 
 	[Fact]
-	public void NetEagleFlight() => Flies(SkillOf<NetPaladinEagleFlight>(s => { s.fadeOutDelay = s.fadeOutTime = 0.5f; }, Pos.Local), Vector3.left * 2);
+	public void NetEagleFlight() => Flies(SkillOf<NetPaladinEagleFlight>(s => s.fadeOutDelay = s.fadeOutTime = 0.5f, Pos.Local), Vector3.left * 2);
 
 	[Fact]
-	public void EagleFlight() => Flies(SkillOf<PaladinEagleFlight>(s => { s.fadeOutDelay = s.fadeOutTime = 0.5f; }), Vector3.right * 5);
+	public void EagleFlight() => Flies(SkillOf<PaladinEagleFlight>(s => s.fadeOutDelay = s.fadeOutTime = 0.5f), Vector3.right * 5);
 
 	[Fact]
 	public void Leap()

@@ -278,6 +278,7 @@ public class Issue14ItemTests : World
 		Assert.Equal(80, ally.hpCurrent);
 		Assert.Equal(3, c.itemQuantity[1]);
 		Assert.True(c.itemInGray[1]);
+		Assert.Equal(NetSkillController.state.Ready, c.skillState[1]);
 		Frames(50);
 		Assert.False(c.itemInGray[1]);
 	}

@@ -1,8 +1,5 @@
 using UnityEngine;
 
-/// <summary>
-/// The item slots chosen for the match; ITEMLIST[i] is the Item in slot i.
-/// </summary>
 public class GameplaySettings : MonoBehaviour
 {
 	public static GameplaySettings instance;

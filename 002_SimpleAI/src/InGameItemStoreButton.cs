@@ -1,8 +1,5 @@
 using UnityEngine;
 
-/// <summary>
-/// An item's buy button: the buy face when the purse can pay, the disabled face otherwise.
-/// </summary>
 public class InGameItemStoreButton : MonoBehaviour
 {
 	public Transform buttonBuy;

@@ -109,7 +109,6 @@ public class ItemAreaBuff : MonoBehaviour
 	
 	public void SkillPass1()
 	{
-		// Units in the area now get the effect; those walking in later get it through SetTarget.
 		((NetSkill)skill).ApplyEffectBuff();
 		Invoke(SKILL_PASS_2, timeToFinish);
 	}

@@ -103,7 +103,6 @@ public class ItemAreaHealthOverTime : MonoBehaviour
 	
 	public void SkillPass1()
 	{
-		// Units in the area now get the effect; those walking in later get it through SetTarget.
 		((NetSkill)skill).ApplyHealthOverTime();
 		Invoke(SKILL_PASS_2, timeToFinish);
 	}

@@ -1,8 +1,5 @@
 using UnityEngine;
 
-/// <summary>
-/// Tints an item slot red for a moment when its use fails.
-/// </summary>
 public class ItemColorModifier : MonoBehaviour
 {
 	public void ItemFailModifier()

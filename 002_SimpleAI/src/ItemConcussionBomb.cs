@@ -102,7 +102,6 @@ public class ItemConcussionBomb : MonoBehaviour
 	
 	public void SkillPass1()
 	{
-		// Enemies inside the radius are thrown out to its rim and take the blast.
 		foreach(RaycastHit found in Physics.SphereCastAll(myTransform.position, radius, Vector3.up, 0, collisionDetectionLayer)){
 			hit = found;
 			if(hit.transform.gameObject.layer != enemyLayer) continue;

@@ -99,7 +99,6 @@ public class ItemConcussionBombHeroBuff : MonoBehaviour, IPassiveItem {
 	
 	public void SkillPass1()
 	{
-		// Enemies inside the radius are thrown out to its rim and take the blast.
 		foreach(RaycastHit found in Physics.SphereCastAll(myTransform.position, radius, Vector3.up, 0, collisionDetectionLayer)){
 			hit = found;
 			if(hit.transform.gameObject.layer != enemyLayer) continue;

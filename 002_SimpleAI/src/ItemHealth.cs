@@ -82,7 +82,6 @@ public class ItemHealth : MonoBehaviour
 	
 	public void SkillPass1()
 	{
-		// The heal lands on everyone the skill's effects reach inside the full-size area.
 		((NetSkill)skill).ApplyEffectCurrent();
 		Invoke(SKILL_PASS_2, timeToFinish);
 	}

@@ -17,9 +17,6 @@ public class ItemInformation : MonoBehaviour
 		return PlayerPrefs.GetInt(item.name);
 	}
 
-	/// <summary>
-	/// Pays price in crystals or gold when the purse holds enough, and adds quantity of the item.
-	/// </summary>
 	public static bool Buy(Skill item, int quantity, int price, bool inCrystals)
 	{
 		if((inCrystals ? crystals : gold) < price) return false;

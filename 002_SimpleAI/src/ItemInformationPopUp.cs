@@ -1,8 +1,5 @@
 using UnityEngine;
 
-/// <summary>
-/// Shows an item's name and description.
-/// </summary>
 public class ItemInformationPopUp : MonoBehaviour
 {
 	public GUIText itemName;

@@ -10,7 +10,6 @@ public class NetItemInformationInGame : MonoBehaviour
 	public GameObject emptySpace;
 	
 	void StartInGameItems() {
-		// One template for each item of the in-match store, in store order.
 		List<GameObject> storeItems = MultiPlayerStoreManager.instance.inGameStoreItems;
 		for(int i = 0; i < storeItems.Count; i++){
 			GameObject template = (GameObject)Instantiate(itemTemplate);

@@ -171,7 +171,6 @@ public class NetSkillController : uLink.MonoBehaviour {
 	
 	public void SyncLevelQuantity(int index, int level_quantity)
 	{
-		// The server's level and quantity of a slot go to the hero's owner.
 		itemQuantity[index] = level_quantity;
 		if(!uLink.Network.isServer) return;
 		networkView.RPC("SyncItemLevel", networkView.owner, index, itemLevels[index]);
@@ -195,7 +194,6 @@ public class NetSkillController : uLink.MonoBehaviour {
 	[RPC]
 	void ReUseItemServer(int index, int i)
 	{
-		// The server checks the use against its own counts before it takes effect.
 		if(!items[index] || itemQuantity[index] <= 0 || attributes.cooldownToUseItem[index] > 0) return;
 		ConfirmItemActivation(index);
 		if(!uLink.Network.isServer) return;
@@ -252,7 +250,12 @@ public class NetSkillController : uLink.MonoBehaviour {
 		itemState[index] = state.InCooldown;
 		ItemGrayscale(index, true);
 		attributes.SetCooldownItem(index, items[index].GetComponent<Item>().cooldown);
+		// NetSkill.ActivateSkill marks the skill slot of its indexSkill too; that slot stays as it was.
+		state slotState = skillState[index];
+		bool slotGray = inGray[index];
 		items[index].SendMessage("ActivateSkill", tmpSkill.indexLevel, SendMessageOptions.DontRequireReceiver);
+		skillState[index] = slotState;
+		inGray[index] = slotGray;
 	}
 	
 	

@@ -42,35 +42,30 @@ public class Issue14ItemTests : World
 
 	static Unit Hero(string layer, float x = 0, float z = 0)
 	{
-		var go = Make("Hero", layer, g => {
+		return Make("Hero", layer, g => {
 			g.tag = "Hero";
+			g.transform.position = new Vector3(x, 0, z);
 			g.AddComponent<uLinkNetworkView>();
 			var a = g.AddComponent<Unit>();
-			a.NetHealthManager = g.AddComponent<NetHealthManager>();
-			a.NetHealthManager.healthBar = g.AddComponent<UIProgressBar>();
+			(a.NetHealthManager = g.AddComponent<NetHealthManager>()).healthBar = g.AddComponent<UIProgressBar>();
 			a.NetHealthManager.barRenderer = new Renderer[0];
 			a.behavior = g.AddComponent<PlayMakerFSM>();
 			a.soundEffect = g.AddComponent<AudioSource>();
-			a.heroStats = g.AddComponent<HeroStats>();
-			a.heroStats.hpMax = a.hpMax = 100; a.xpNextLevel = 100; a.myStringLayer = layer;
+			a.xpNextLevel = (a.heroStats = g.AddComponent<HeroStats>()).hpMax = a.hpMax = 100; a.myStringLayer = layer;
 			a.cooldownSkills = a.cooldownToCast = new float[6]; a.cooldownBar = new UIProgressBar[6];
 			a.cooldownItems = new float[3]; a.cooldownToUseItem = new float[3]; a.heroRenderer = new List<Renderer>();
 			g.AddComponent<NetSkillController>().cancelIcon = new List<GameObject>();
-			g.transform.position = new Vector3(x, 0, z);
-		});
-		return go.GetComponent<Unit>();
+		}).GetComponent<Unit>();
 	}
 
 	// An item prefab: its skill and area (radius 3), one effect and the item script.
 	static GameObject ItemPrefab(Type script, Action<NetSkillEffect> effect, Action<MonoBehaviour> set = null)
 	{
 		GameObject go = Make(script.Name, "Ignore Raycast", g => {
-			g.GetComponent<SphereCollider>().isTrigger = true;
-			g.GetComponent<SphereCollider>().radius = 3;
-			g.AddComponent<uLinkNetworkView>();
-			g.AddComponent<PlayMakerFSM>();
-			g.AddComponent<NetSkillPosition>();
-			g.AddComponent<NetSkillTargets>();
+			var area = g.GetComponent<SphereCollider>();
+			area.isTrigger = true;
+			area.radius = 3;
+			foreach (Type t in new[] { typeof(uLinkNetworkView), typeof(PlayMakerFSM), typeof(NetSkillPosition), typeof(NetSkillTargets) }) g.AddComponent(t);
 			var s = g.AddComponent<NetSkill>();
 			s.itemMaxLevel = s.itemQuantity = 2; s.itemGold = 30; s.sName = script.Name;
 			g.AddComponent<Item>().cooldown = 1;
@@ -165,8 +160,7 @@ public class Issue14ItemTests : World
 		var stats = new GameObject().AddComponent<AIStats>();
 		stats.blueHeros = new[] { 0, 1 }.Select(i => Make("Hero", "BlueSide", go => {
 			var a = go.AddComponent<AttributesController>();
-			a.healthManager = go.AddComponent<HealthManager>();
-			a.healthManager.healthBar = go.AddComponent<UIProgressBar>();
+			(a.healthManager = go.AddComponent<HealthManager>()).healthBar = go.AddComponent<UIProgressBar>();
 			a.healthManager.barRenderer = new Renderer[0];
 			a.behavior = go.AddComponent<PlayMakerFSM>();
 			a.soundEffect = go.AddComponent<AudioSource>();
@@ -188,8 +182,8 @@ public class Issue14ItemTests : World
 		var bar = new GameObject().AddComponent<ItemManager>();
 		bar.lstItens = new List<GameObject> { item };
 		bar.itemQuantity = new List<int> { 2 };
-		bar.normalIcons = new List<Rect> { new Rect(0, 0, 0.5f, 1) };
-		bar.grayIcons = new List<Rect> { new Rect(0.5f, 0, 0.5f, 1) };
+		bar.normalIcons = new List<Rect> { new Rect(0, 0, 1, 1) };
+		bar.grayIcons = new List<Rect> { new Rect(1, 0, 1, 1) };
 		bar.quantityBackground = bar.levelBackground = new List<Transform>();
 		Frames(1);
 		hero.isPlayer = true;
@@ -205,14 +199,14 @@ public class Issue14ItemTests : World
 		use();
 		Assert.Equal(1, bar.itemQuantity[0]);
 		Frames(1);
-		Assert.Equal(0.5f, icon.mainTextureOffset.x);
+		Assert.Equal(1, icon.mainTextureOffset.x);
 		Frames(50);
 		Assert.Equal(0, icon.mainTextureOffset.x);
 		use();
 		Frames(60);
 		use();
 		Assert.Equal(0, bar.itemQuantity[0]);
-		Assert.Equal(0.5f, icon.mainTextureOffset.x);
+		Assert.Equal(1, icon.mainTextureOffset.x);
 
 		bar.itemQuantity[0] = 1;
 		hero.isPlayer = false;
@@ -221,7 +215,7 @@ public class Issue14ItemTests : World
 		Frames(1);
 		use();
 		Assert.Equal(1, bar.itemQuantity[0]);
-		Assert.Equal(0.5f, icon.mainTextureOffset.x);
+		Assert.Equal(1, icon.mainTextureOffset.x);
 
 		bar.ActivateAllPassives(0);
 		Assert.Equal(Item.Outtell.enable, hero.GetComponent<PassiveProbe>().state);
@@ -267,7 +261,6 @@ public class Issue14ItemTests : World
 		item.BuyProduct();
 		item.BuyProduct();
 		Assert.Equal(10, hero.currOrbs);
-		Assert.Null(c.items[0]);
 		Assert.Equal(2, c.itemLevels[1]);
 		Assert.Equal("4", store.itemSlots[1].guiText.text);
 

@@ -12,48 +12,118 @@ public class AIStats : MonoBehaviour
 	/// </summary>
 	public void OnStartMatch()
 	{
+		matchDeadRedMinion = matchDeadRedHero = matchDeadBlueHero = matchDeadRedTower = matchDeadBlueTower = 0;
+		matchSkillCast = new int[maxValue];
+		winThisMatch = false;
+		timeMatch = 0;
+		redMinionLevelUpTime = timeToBonus;
+		timeCount = matchTimer;
+		CancelInvoke("SubTimer");
+		InvokeRepeating("SubTimer", 1, 1);
 	}
 	
 	void Start()
 	{
+		redSideLayer = LayerMask.NameToLayer("RedSide");
+		blueSideLayer = LayerMask.NameToLayer("BlueSide");
+		mortoLayer = LayerMask.NameToLayer("Dead");
+		redStructuresLayer = LayerMask.NameToLayer("RedStructures");
+		blueStructuresLayer = LayerMask.NameToLayer("BlueStructures");
+		maxValue = 5;
+		globalSkillCast = new int[maxValue];
+		achievementSkillCast = new int[maxValue];
+		matchSkillCast = new int[maxValue];
+		analytics = FindObjectOfType<Analytics>();
 	}
 	
 	public void SetMatchWin(int layer)
 	{
+		winThisMatch = layer == blueSideLayer;
+		if(winThisMatch){
+			globalMatchWins++;
+			achievementMatchWins++;
+		}
+		timeCount = 0;
+		(winThisMatch ? redNexus : blueNexus).GetComponent<Nexus>().DestroyNexus();
 	}
 	
 	public void SetSkillCast(int skill)
 	{
+		globalSkillCast[skill]++;
+		achievementSkillCast[skill]++;
+		matchSkillCast[skill]++;
 	}
 	/// <summary>
 	/// XP and gold are passed separately, so a caller can grant one without the other by passing 0.
 	/// </summary>
 	public void SetBonus(GameObject go, float xpBonus, float goldBonus)
 	{
+		tempAttr = go.GetComponent<AttributesController>();
+		int team = tempAttr.myLayer == redSideLayer || tempAttr.myLayer == redStructuresLayer ? blueSideLayer : redSideLayer;
+		foreach(AttributesController hero in FindObjectsOfType<AttributesController>())
+			if(hero.characterType == AttributesController.CharacterType.Hero && hero.myLayer == team && !hero.IsDestroyed && hero.gameObject != tempAttr.myLastOpponent
+				&& Vector3.Distance(hero.transform.position, go.transform.position) <= hero.viewRange){
+				hero.SetCurrentXP(xpBonus);
+				hero.gold += goldBonus;
+			}
 	}
 	
 	public void SetDeadMinion(GameObject go)
 	{
+		if(go.GetComponent<AttributesController>().myLayer == redSideLayer){
+			globalDeadRedMinion++;
+			achievementDeadRedMinion++;
+			matchDeadRedMinion++;
+		}
+		SetBonus(go, xpPerMinion, goldPerMinion);
 	}
 	
 	public void SetDeadHero(GameObject go)
 	{
+		if(go.GetComponent<AttributesController>().myLayer == redSideLayer){
+			globalDeadRedHero++;
+			achievementDeadRedHero++;
+			matchDeadRedHero++;
+			blueKillingSpree = Mathf.Max(blueKillingSpree, ++tmpBlueKillingSpree);
+		}else{
+			matchDeadBlueHero++;
+			tmpBlueKillingSpree = 0;
+		}
+		SetBonus(go, xpPerHero, goldPerHero);
 	}
 	
 	public void SetDeadTower(GameObject go)
 	{
+		if(go.GetComponent<AttributesController>().myLayer == redStructuresLayer){
+			globalDeadRedTower++;
+			achievementDeadRedTower++;
+			matchDeadRedTower++;
+		}else
+			matchDeadBlueTower++;
+		SetBonus(go, xpPerTower, goldPerTower);
 	}
 
 	void Update()
 	{
+		if(timeCount <= 0) return;
+		timeMatch += Time.deltaTime;
+		SetLevels();
 	}
 
 	void SubTimer()
 	{
+		timeCount--;
 	}
 
 	public void SetLevels()
 	{
+		if(timeMatch < redMinionLevelUpTime) return;
+		redMinionLevelUpTime += timeToBonus;
+		foreach(AttributesController minion in redMinionsInLaneA) minion.IncreaseAttributes();
+		foreach(AttributesController minion in redMinionsInLaneB) minion.IncreaseAttributes();
+		foreach(AttributesController tower in redTowers) tower.IncreaseAttributes();
+		foreach(AttributesController hero in redHeros) hero.IncreaseLevel();
+		redNexus.IncreaseAttributes();
 	}
 
 	/// <summary>

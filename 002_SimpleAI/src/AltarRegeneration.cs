@@ -12,6 +12,8 @@ public class AltarRegeneration : MonoBehaviour {
 	}
 
 	void Start () {
+		layer = altarTeam == AltarSide.Blue ? "BlueSide" : "RedSide";
+		team = new List<GameObject>();
 	}
 
 	private string				layer;
@@ -32,6 +34,12 @@ public class AltarRegeneration : MonoBehaviour {
 
 	public void SkillPass1()
 	{
+		foreach(GameObject unit in team){
+			if(unit.layer != LayerMask.NameToLayer(layer)) toRemove = unit;
+			else unit.GetComponent<AttributesController>().SetCurrentHealth(effectHP, true);
+		}
+		team.Remove(toRemove);
+		toRemove = null;
 	}
 
 	/// <summary>
@@ -40,14 +48,17 @@ public class AltarRegeneration : MonoBehaviour {
 	/// </summary>
 	void OnTriggerEnter (Collider col)
 	{
+		if(col.gameObject.layer == LayerMask.NameToLayer(layer) && col.GetComponent<AttributesController>() && !team.Contains(col.gameObject)) team.Add(col.gameObject);
 	}
 
 	void OnTriggerExit (Collider col)
 	{
+		team.Remove(col.gameObject);
 	}
 
 	void Update ()
 	{
+		doFixedUpdate = team.Count > 0;
 	}
 
 	/// <summary>
@@ -56,5 +67,10 @@ public class AltarRegeneration : MonoBehaviour {
 	/// </summary>
 	void FixedUpdate ()
 	{
+		if(!doFixedUpdate) return;
+		effectFrequencyTimer += Time.deltaTime;
+		if(effectFrequencyTimer < effectFrequency) return;
+		effectFrequencyTimer = 0;
+		SkillPass1();
 	}
 }

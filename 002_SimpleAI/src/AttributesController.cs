@@ -412,6 +412,9 @@ public class AttributesController : MonoBehaviour
 
 	public void StartLane(GameObject lane)
 	{
+		LaneWaypointController waypoints = lane.GetComponent<LaneWaypointController>();
+		laneWayPoint = 0;
+		behavior.FsmVariables.GetFsmGameObject("target").Value = (myLayer == blueLayer ? waypoints.blueWaypoints : waypoints.redWaypoints)[0];
 	}
 	
 	void StartCharacterModel()

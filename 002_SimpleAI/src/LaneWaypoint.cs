@@ -45,10 +45,29 @@ public class LaneWaypoint : MonoBehaviour
 
 	void Start()
 	{
-
+		blueLayer = LayerMask.NameToLayer("BlueSide");
+		redLayer = LayerMask.NameToLayer("RedSide");
+		LaneWaypointController lane = transform.parent.GetComponent<LaneWaypointController>();
+		blueWaypoints = lane.blueWaypoints;
+		redWaypoints = lane.redWaypoints;
+		aiStats = FindObjectOfType<AIStats>();
+		nexusBlue = aiStats.blueNexus.gameObject;
+		nexusRed = aiStats.redNexus.gameObject;
 	}
 	
 	void OnTriggerStay(Collider other)
 	{
+		if(other.tag != TAG_MINION && other.tag != TAG_HERO) return;
+		attributesController = other.GetComponent<AttributesController>();
+		otherLayer = other.gameObject.layer;
+		if(attributesController.isPlayer || attributesController.LaneNumber != laneNumber || (otherLayer != blueLayer && otherLayer != redLayer)) return;
+		int index = otherLayer == blueLayer ? indexBlue : indexRed;
+		behavior = attributesController.behavior;
+		string state = behavior.ActiveStateName;
+		if(attributesController.laneWayPoint != index || state == ATTACK || state == DEAD || state == CHASE || state == FLEE) return;
+		GameObject[] waypoints = otherLayer == blueLayer ? blueWaypoints : redWaypoints;
+		attributesController.laneWayPoint++;
+		behavior.FsmVariables.GetFsmGameObject(TARGET).Value = index + 1 < waypoints.Length ? waypoints[index + 1] : (otherLayer == blueLayer ? nexusRed : nexusBlue);
+		behavior.SendEvent(FIND_MINIONS);
 	}
 }

@@ -130,9 +130,25 @@ public class NetAIStats : MonoBehaviour
 	Analytics analytics;
 	
 	public void SetHero(NetAttributesController hero){
+		int index = hero.myLayer == blueSideLayer ? indexBlue++ : matchPlayers.Length / 2 + indexRed++;
+		matchPlayers[index] = hero;
+		hero.SetMatchIndex(index);
 	}
 
 	void Update() {
+		if(!matchStarted) return;
+		timeMatch += Time.deltaTime;
+		if(timeMatch >= redMinionLevelUpTime){
+			redMinionLevelUpTime += timeToBonus;
+			foreach(NetAttributesController minion in redMinionsInLaneA) minion.IncreaseAttributes();
+			foreach(NetAttributesController minion in redMinionsInLaneB) minion.IncreaseAttributes();
+			foreach(NetAttributesController tower in redTowers) tower.IncreaseAttributes();
+			redNexus.IncreaseAttributes();
+		}
+		if(timeCount > 0) return;
+		matchStarted = false;
+		CancelInvoke();
+		NetSceneInitializer.instance.OnTimeOver();
 	}
 	
 	void SubTimer(){
@@ -144,9 +160,15 @@ public class NetAIStats : MonoBehaviour
 	}
 	
 	public void StartXpOrbOvertime(){
+		InvokeRepeating("XpOrbOverTime", 1, 1);
 	}
 	
 	public void XpOrbOverTime(){
+		foreach(NetAttributesController player in matchPlayers)
+			if(player){
+				player.SetCurrentXP(xpPerSecond);
+				player.SetOrbs(orbPerSecond, false);
+			}
 	}
 
 	//*******************
@@ -154,12 +176,34 @@ public class NetAIStats : MonoBehaviour
 	//******************
 	
 	public void OnStartMatch(){
+		matchDeadRedMinion = matchDeadRedHero = matchDeadBlueHero = matchDeadRedTower = matchDeadBlueTower = 0;
+		matchSkillCast = new int[maxValue];
+		winThisMatch = false;
+		timeMatch = 0;
+		redMinionLevelUpTime = timeToBonus;
+		timeCount = matchTimer;
+		matchStarted = true;
+		InvokeRepeating("SubTimer", 1, 1);
+		StartXpOrbOvertime();
+		DecreaseFreeMatchOrCrystals();
 	}
 	
 	void DecreaseFreeMatchOrCrystals() {
+		foreach(NetAttributesController player in matchPlayers)
+			if(player) player.DecreaseFreeMatchOrCrystal();
 	}
 	
 	void Start () {
+		redSideLayer = LayerMask.NameToLayer("RedSide");
+		blueSideLayer = LayerMask.NameToLayer("BlueSide");
+		mortoLayer = LayerMask.NameToLayer("Dead");
+		redStructuresLayer = LayerMask.NameToLayer("RedStructures");
+		blueStructuresLayer = LayerMask.NameToLayer("BlueStructures");
+		maxValue = 5;
+		globalSkillCast = new int[maxValue];
+		achievementSkillCast = new int[maxValue];
+		matchSkillCast = new int[maxValue];
+		analytics = FindObjectOfType<Analytics>();
 	}
 	
 	/// <summary>
@@ -167,21 +211,63 @@ public class NetAIStats : MonoBehaviour
 	/// </summary>
 	NetAttributesController tempAttr;
 	public void SetMatchWin(int layer){	
+		winThisMatch = layer == blueSideLayer;
+		if(winThisMatch){
+			globalMatchWins++;
+			achievementMatchWins++;
+		}
+		matchStarted = false;
+		CancelInvoke();
 	}
 	
 	public void SetSkillCast(int skill){
+		globalSkillCast[skill]++;
+		achievementSkillCast[skill]++;
+		matchSkillCast[skill]++;
 	}
 	
 	public void SetBonus(GameObject go, float xpBonus, float goldBonus, float orbBonus){
+		tempAttr = go.GetComponent<NetAttributesController>();
+		int team = tempAttr.myLayer == redSideLayer || tempAttr.myLayer == redStructuresLayer ? blueSideLayer : redSideLayer;
+		foreach(NetAttributesController hero in matchPlayers)
+			if(hero && hero.myLayer == team && !hero.isDead && hero.target != go
+				&& Vector3.Distance(hero.transform.position, go.transform.position) < maxDistanceToEarnXP){
+				hero.SetCurrentXP(xpBonus);
+				hero.gold += goldBonus;
+				hero.SetOrbs(orbBonus, false);
+			}
 	}
 	
 	public void SetDeadMinion(GameObject go){
+		if(go.GetComponent<NetAttributesController>().myLayer == redSideLayer){
+			globalDeadRedMinion++;
+			achievementDeadRedMinion++;
+			matchDeadRedMinion++;
+		}
+		SetBonus(go, xpPerMinion, goldPerMinion, orbPerMinion);
 	}
 	
 	public void SetDeadHero(GameObject go){
+		if(go.GetComponent<NetAttributesController>().myLayer == redSideLayer){
+			globalDeadRedHero++;
+			achievementDeadRedHero++;
+			matchDeadRedHero++;
+			blueKillingSpree = Mathf.Max(blueKillingSpree, ++tmpBlueKillingSpree);
+		}else{
+			matchDeadBlueHero++;
+			tmpBlueKillingSpree = 0;
+		}
+		SetBonus(go, xpPerHero, goldPerHero, orbPerHero);
 	}
 	
 	public void SetDeadTower(GameObject go){
+		if(go.GetComponent<NetAttributesController>().myLayer == redStructuresLayer){
+			globalDeadRedTower++;
+			achievementDeadRedTower++;
+			matchDeadRedTower++;
+		}else
+			matchDeadBlueTower++;
+		SetBonus(go, xpPerTower, goldPerTower, orbPerTower);
 	}
 	
 	void OnDestroy(){

@@ -35,24 +35,39 @@ public class NetAltarRegeneration : MonoBehaviour
 	
 	void Start()
 	{
+		layer = altarTeam == AltarSide.Blue ? "BlueSide" : "RedSide";
 	}
 	
 	public void SkillPass1(){
+		foreach(GameObject unit in team){
+			if(unit.layer != LayerMask.NameToLayer(layer)) toRemove = unit;
+			else unit.GetComponent<NetAttributesController>().SetCurrentHealth(effectHP, -1, true, false);
+		}
+		team.Remove(toRemove);
+		toRemove = null;
 	}
 	
 	void OnTriggerEnter(Collider col)
 	{
+		if(col.gameObject.layer == LayerMask.NameToLayer(layer) && col.GetComponent<NetAttributesController>() && !team.Contains(col.gameObject)) team.Add(col.gameObject);
 	}
 	
 	void OnTriggerExit(Collider col)
 	{
+		team.Remove(col.gameObject);
 	}
 	
 	void Update () 
 	{
+		doFixedUpdate = !uLink.Network.isClient && team.Count > 0;
 	}
 	
 	void FixedUpdate()
 	{
+		if(!doFixedUpdate) return;
+		effectFrequencyTimer += Time.deltaTime;
+		if(effectFrequencyTimer < effectFrequency) return;
+		effectFrequencyTimer = 0;
+		SkillPass1();
 	}
 }

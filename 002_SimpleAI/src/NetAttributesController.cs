@@ -468,6 +468,9 @@ public class NetAttributesController : uLink.MonoBehaviour
 	}
 	
 	public void SetOrbs(float Orbs, bool overwrite) {
+		currOrbs = overwrite ? Orbs : currOrbs + Orbs;
+		RefreshOrbLabel();
+		if(uLink.Network.isServer) nv.RPC("SetOrbsRPC", nv.owner, (int)currOrbs, true);
 	}
 	
 	//*************
@@ -490,6 +493,7 @@ public class NetAttributesController : uLink.MonoBehaviour
 	
 	[RPC]
 	void SetOrbsRPC(int Orbs, bool overwrite){
+		SetOrbs(Orbs, overwrite);
 	}
 	
 	public void RefreshXPLabel()
@@ -682,6 +686,9 @@ public class NetAttributesController : uLink.MonoBehaviour
 	
 	public void StartLane(GameObject lane)
 	{
+		NetLaneWaypointController waypoints = lane.GetComponent<NetLaneWaypointController>();
+		laneWayPoint = 0;
+		behavior.FsmVariables.GetFsmGameObject("target").Value = (myLayer == blueLayer ? waypoints.blueWaypoints : waypoints.redWaypoints)[0];
 	}
 	
 	public void StartCharacterModel()

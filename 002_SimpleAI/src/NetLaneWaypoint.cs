@@ -46,8 +46,27 @@ public class NetLaneWaypoint : MonoBehaviour
 	GameObject altarBlue;
 	
 	void Start() {
+		blueLayer = LayerMask.NameToLayer("BlueSide");
+		redLayer = LayerMask.NameToLayer("RedSide");
+		NetLaneWaypointController lane = transform.parent.GetComponent<NetLaneWaypointController>();
+		blueWaypoints = lane.blueWaypoints;
+		redWaypoints = lane.redWaypoints;
+		nexusBlue = NetSceneInitializer.instance.blueNexus.gameObject;
+		nexusRed = NetSceneInitializer.instance.redNexus.gameObject;
 	}
 	
 	void OnTriggerStay(Collider other) {
+		if(uLink.Network.isClient || (other.tag != TAG_MINION && other.tag != TAG_HERO)) return;
+		attributesController = other.GetComponent<NetAttributesController>();
+		otherLayer = other.gameObject.layer;
+		if(attributesController.isNetworkPlayer || attributesController.LaneNumber != laneNumber || (otherLayer != blueLayer && otherLayer != redLayer)) return;
+		int index = otherLayer == blueLayer ? indexBlue : indexRed;
+		behavior = attributesController.behavior;
+		string state = behavior.ActiveStateName;
+		if(attributesController.laneWayPoint != index || state == ATTACK || state == DEAD || state == CHASE || state == FLEE) return;
+		GameObject[] waypoints = otherLayer == blueLayer ? blueWaypoints : redWaypoints;
+		attributesController.laneWayPoint++;
+		behavior.FsmVariables.GetFsmGameObject(TARGET).Value = index + 1 < waypoints.Length ? waypoints[index + 1] : (otherLayer == blueLayer ? nexusRed : nexusBlue);
+		behavior.SendEvent(FIND_MINIONS);
 	}
 }

@@ -9,5 +9,7 @@ public class NetLaneWaypointController : MonoBehaviour
 	public GameObject[] redWaypoints;
 	
 	void Awake() {
+		for(int i = 0; i < blueWaypoints.Length; i++) blueWaypoints[i].GetComponent<NetLaneWaypoint>().indexBlue = i;
+		for(int i = 0; i < redWaypoints.Length; i++) redWaypoints[i].GetComponent<NetLaneWaypoint>().indexRed = i;
 	}
 }

@@ -16,11 +16,18 @@ public class NetNexus : MonoBehaviour
 	string win;
 	
 	void Start() {
+		sourceAnim.SetActive(false);
+		NetSceneInitializer.instance.SetNexus(this, gameObject.layer);
 	}
 	
 	public void DestroyNexus() {
+		nexusDestroyedAudio.Play();
+		sourceStatic.SetActive(false);
+		sourceAnim.SetActive(true);
+		Invoke("Finish", nexusDestroyedAudio.clip.length);
 	}
 	
 	public void Finish() {
+		NetSceneInitializer.instance.OnDestroyNexus(GetComponent<NetAttributesController>().myLayer);
 	}
 }

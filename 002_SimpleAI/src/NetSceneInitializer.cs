@@ -46,6 +46,8 @@ public class NetSceneInitializer : MonoBehaviour
 	private NetAIStats aiStats;	
 	
 	void Awake(){
+		instance = this;
+		bInstance = true;
 	}
 	
 	public bool isClient;
@@ -61,65 +63,121 @@ public class NetSceneInitializer : MonoBehaviour
 	
 	void Start () 
 	{
+		InitializeScene();
 	}
 	
 	public void InitializeScene()
 	{
+		aiStats = FindObjectOfType<NetAIStats>();
+		analytics = FindObjectOfType<Analytics>();
+		blueSideLayer = LayerMask.NameToLayer("BlueSide");
+		isClient = uLink.Network.isClient;
+		matchOver = false;
 	}
 
 	void Update () {
+		if(hideMessage){
+			messageAlpha = Mathf.Max(0, messageAlpha - Time.deltaTime);
+			GUIText label = hudCamera.GetComponentInChildren<GUIText>();
+			Color color = label.material.color;
+			label.material.color = new Color(color.r, color.g, color.b, messageAlpha);
+		}
+		if(matchOver) return;
+		NetNexus destroyed = blueNexus.GetComponent<NetAttributesController>().isDead ? blueNexus : redNexus.GetComponent<NetAttributesController>().isDead ? redNexus : null;
+		if(!destroyed) return;
+		matchOver = true;
+		destroyed.DestroyNexus();
 	}
 	
 	public void OnTimeOver()
 	{
+		if(isClient) OnMatchOver(false);
+		else OnMatchOver();
 	}
 	
 	public void OnSurvive()
 	{
-
+		if(isClient) OnMatchOver(true);
+		else OnMatchOver();
 	}
 
     public void OnDestroyNexus(int layer){
+        matchOver = true;
+        if(isClient) OnMatchOver(layer != LayerMask.NameToLayer(LocalHero().myLayer == blueSideLayer ? "BlueStructures" : "RedStructures"));
+        else OnMatchOver();
+    }
+
+    NetAttributesController LocalHero()
+    {
+        foreach(NetAttributesController hero in aiStats.matchPlayers)
+            if(hero && hero.isPlayer) return hero;
+        return null;
     }
 
     void PopulateObjectives()
     {
+        bool blue = LocalHero().myLayer == blueSideLayer;
+        NetAttributesController nexus = blue ? aiStats.blueNexus : aiStats.redNexus;
+        deadTowers = (blue ? aiStats.redTowers : aiStats.blueTowers).FindAll(tower => tower.isDead).Count;
+        dominance = deadTowers == (blue ? aiStats.redTowers : aiStats.blueTowers).Count;
+        intactNexus = nexus.hpCurrent == nexus.hpMax + nexus.hpMaxBuff;
+        intactAllTowers = (blue ? aiStats.blueTowers : aiStats.redTowers).TrueForAll(tower => !tower.isDead);
+        intactTower = (blue ? aiStats.blueTowers : aiStats.redTowers).Exists(tower => !tower.isDead);
     }
 
 	void SetGoldBonus()
 	{
+		cash = LocalHero().gold;
 	}
 	
 	void SetSecundaryObjectivesBonus()
     {
+        if(dominance) cash += aiStats.goldDominance;
+        if(intactNexus) cash += aiStats.goldInvincibility;
     }
 	
 	public void OnMatchOver()
 	{
+		matchOver = true;
+		UpdateScene();
 	}
 	
 	public void OnMatchOver(bool Victorious)
 	{
+		matchOver = true;
+		PopulateObjectives();
+		SetGoldBonus();
+		SetSecundaryObjectivesBonus();
+		ShowMessage(Victorious ? "Victory" : "Defeat", Victorious ? Color.green : Color.red);
+		UpdateScene();
 	}
 
     private void UpdateScene()
     {
+        FindObjectOfType<NetSpawnMinion>().EnableSpawn(false);
+        aiStats.CancelInvoke();
     }
 
 	public void StartXPOrbPerSecond()
 	{
+		aiStats.StartXpOrbOvertime();
 	}
 	
 	public void CleanScene()
 	{
-
+		foreach(NetAttributesController unit in FindObjectsOfType<NetAttributesController>())
+			if(unit.tag == "Minion" || unit.tag == "Hero") Destroy(unit.gameObject);
+		Time.timeScale = 1;
 	}
 	
 	public void QuitMatch()
     {
+        CleanScene();
+        LoadingManager.instance.SetLoadingLevel(LoadingManager.MAIN_MENU);
     }
 	
 	void OnDestroy() {
+        if(bInstance) instance = null;
     }
 	
 	public void ShowMessage(string Message)
@@ -130,15 +188,25 @@ public class NetSceneInitializer : MonoBehaviour
 	
 	public void ShowMessage(string Message, Color MessageColor)
     {
+        GUIText label = hudCamera.GetComponentInChildren<GUIText>();
+        label.text = Message;
+        label.material.color = MessageColor;
+        messageAlpha = 1;
+        hideMessage = false;
     }
 	
 	public void HideMessage(){
+		HideMessage(false);
 	}
 	
 	public void HideMessage(bool HideImmediatly){
+		hideMessage = true;
+		if(HideImmediatly) messageAlpha = 0;
 	}
 	
     public void SetNexus(NetNexus nexus, int layer)
     {
+        if(layer == LayerMask.NameToLayer("BlueStructures")) blueNexus = nexus;
+        else redNexus = nexus;
     }
 }

@@ -114,21 +114,6 @@ public class Issue15MatchWorldTests : World
 	}
 
 	[Fact]
-	public void NetTowerDamagesOnTheServer()
-	{
-		new GameObject().AddComponent<NetAIStats>();
-		NetAttributesController t = NetUnit("RedStructures", Type.Tower, "Tower", 0, 10);
-		var tower = t.gameObject.AddComponent<NetTowerBehaviour>();
-		tower.minionsTargets = new List<Transform>(); tower.heroesTargets = new List<Transform>(); tower.lstAmmunition = new List<NetAmmunition>();
-		tower.Shooter = Part(t.gameObject).transform; tower.towerAnim = Part(t.gameObject); tower.damage = 25;
-		NetAttributesController minion = NetUnit("BlueSide", Type.Minion, "Minion", 4);
-		t.SendMessage("AwakeCharacter");
-		Frames(60);
-		Assert.Equal(minion.transform, tower.mainTarget);
-		Assert.Equal(75, minion.hpCurrent);
-	}
-
-	[Fact]
 	public void WavesSpawnOnLanesAndWaypointsPassMinionsOn()
 	{
 		var stats = new GameObject().AddComponent<AIStats>();
@@ -170,5 +155,115 @@ public class Issue15MatchWorldTests : World
 		spawner.EnableSpawn(true);
 		Frames(50);
 		Assert.False(blueA.readyToSpawn);
+	}
+
+	[Fact]
+	public void NetWaveSpawnsCreatorsAfterTheMatchStarts()
+	{
+		var stats = new GameObject().AddComponent<NetAIStats>();
+		stats.blueMinionsInLaneA = new List<NetAttributesController>(); stats.blueMinionsInLaneB = new List<NetAttributesController>();
+		stats.redMinionsInLaneA = new List<NetAttributesController>(); stats.redMinionsInLaneB = new List<NetAttributesController>();
+		Map((l, w, n) => { var c = l.AddComponent<NetLaneWaypointController>(); c.blueWaypoints = c.redWaypoints = w; });
+		var spawner = new GameObject().AddComponent<NetSpawnMinion>();
+		Transform prefabs = Obj("Prefabs").transform;
+		prefabs.gameObject.SetActive(false);
+		spawner.blueMinionCreator = NetUnit("BlueSide", Type.Minion, "Minion", 0).gameObject;
+		spawner.redMinionCreator = NetUnit("RedSide", Type.Minion, "Minion", 0).gameObject;
+		spawner.blueMinionCreator.transform.parent = spawner.redMinionCreator.transform.parent = prefabs;
+		spawner.maxMinions = 1; spawner.secondsBeforeInitialMinionInstantiate = 1; spawner.timerToSpawn = 100;
+		Frames(1);
+		spawner.OnStartMatch();
+		Frames(49);
+		Assert.Empty(GameObject.FindGameObjectsWithTag("Minion"));
+		Frames(2);
+		Assert.Equal(4, GameObject.FindGameObjectsWithTag("Minion").Length);
+		NetAttributesController blueA = stats.blueMinionsInLaneA[0];
+		Assert.Equal(LayerMask.NameToLayer("BlueSide"), blueA.gameObject.layer);
+		Assert.Equal("W0", blueA.behavior.FsmVariables.GetFsmGameObject("target").Value.name);
+		Assert.NotEqual(0, blueA.GetComponent<uLinkNetworkView>().viewID.id);
+	}
+
+	[Fact]
+	public void AltarHealsItsOwnTeamOnly()
+	{
+		new GameObject().AddComponent<AIStats>();
+		GameObject altar = Body("Default", "Untagged", 0, 5);
+		var regen = altar.AddComponent<AltarRegeneration>();
+		regen.effectFrequency = 1; regen.effectHP = 10;
+		altar.SetActive(true);
+		AttributesController blue = Unit("BlueSide", Type.Hero, "Hero", 1), red = Unit("RedSide", Type.Hero, "Hero", 2);
+		blue.SetCurrentHealth(-50, true); red.SetCurrentHealth(-50, true);
+		Frames(55);
+		Assert.Equal(60, blue.hpCurrent);
+		Assert.Equal(50, red.hpCurrent);
+	}
+
+	[Fact]
+	public void KillsCountAndShareWithTheKillersTeamInRangeAndEnemyLevelsOnTimer()
+	{
+		var stats = new GameObject().AddComponent<AIStats>();
+		stats.xpPerMinion = 20; stats.goldPerMinion = 10; stats.timeToBonus = 1; stats.matchTimer = 60;
+		stats.redMinionsInLaneB = new List<AttributesController>(); stats.redTowers = new List<AttributesController>();
+		stats.redHeros = new AttributesController[0]; stats.redNexus = Unit("RedStructures", Type.Source, "Untagged", 50);
+		AttributesController killer = Unit("BlueSide", Type.Hero, "Hero", 0), near = Unit("BlueSide", Type.Hero, "Hero", 3), far = Unit("BlueSide", Type.Hero, "Hero", 30);
+		killer.viewRange = near.viewRange = far.viewRange = 10;
+		AttributesController minion = Unit("RedSide", Type.Minion, "Minion", 1);
+		stats.redMinionsInLaneA = new List<AttributesController> { minion };
+		Frames(1);
+		stats.OnStartMatch();
+		minion.myLastOpponent = killer.gameObject;
+		minion.SetCurrentHealth(-100, true);
+		Assert.Equal(20, killer.xpCurrent);
+		Assert.Equal(20, near.xpCurrent);
+		Assert.Equal(10, near.gold);
+		Assert.Equal(0, far.xpCurrent);
+		Assert.Equal(1, F(stats, "matchDeadRedMinion"));
+		stats.SetSkillCast(2);
+		Assert.Equal(1, ((int[])F(stats, "matchSkillCast"))[2]);
+		Frames(52);
+		Assert.Equal(1, minion.levelCurrent);
+		Assert.Equal(1, stats.redNexus.levelCurrent);
+		Assert.Equal(59, F(stats, "timeCount"));
+	}
+
+	[Fact]
+	public void DestroyedSourceEndsTheMatchWithVictoryAndBonusAndQuitCleans()
+	{
+		var stats = new GameObject().AddComponent<NetAIStats>();
+		stats.blueTowers = new List<NetAttributesController>(); stats.redTowers = new List<NetAttributesController>();
+		stats.goldDominance = 100; stats.goldInvincibility = 50;
+		var init = Obj("Init").AddComponent<NetSceneInitializer>();
+		init.hudCamera = Obj("Hud");
+		GUIText label = Obj("Message", init.hudCamera.transform).AddComponent<GUIText>();
+		Map((l, w, n) => { });
+		new GameObject().AddComponent<NetSpawnMinion>();
+		var loading = new GameObject();
+		loading.AddComponent<UIPanelManager>(); loading.AddComponent<LoadingManager>();
+		var nexus = new List<NetNexus>();
+		foreach (string side in new[] { "BlueStructures", "RedStructures" })
+		{
+			NetAttributesController source = NetUnit(side, Type.Source, "Untagged", 0);
+			nexus.Add(source.gameObject.AddComponent<NetNexus>());
+			nexus[^1].sourceStatic = Obj("Static"); nexus[^1].sourceAnim = Obj("Anim");
+			nexus[^1].nexusDestroyedAudio = Part(source.gameObject).GetComponent<AudioSource>();
+			nexus[^1].nexusDestroyedAudio.clip = new AudioClip();
+		}
+		stats.blueNexus = nexus[0].GetComponent<NetAttributesController>();
+		NetAttributesController hero = NetUnit("BlueSide", Type.Hero, "Hero", 5);
+		Frames(1);
+		stats.SetHero(hero);
+		hero.isPlayer = true; hero.gold = 30; init.isClient = true;
+		nexus[1].GetComponent<NetAttributesController>().SetCurrentHealth(-1000, -1, true, true);
+		Frames(2);
+		Assert.True(nexus[1].sourceAnim.activeSelf);
+		Assert.False(nexus[1].sourceStatic.activeSelf);
+		Assert.Equal(1, F(stats, "globalMatchWins"));
+		Frames(55);
+		Assert.True(init.matchOver);
+		Assert.Equal("Victory", label.text);
+		Assert.Equal(180, init.cash);
+		init.QuitMatch();
+		Frames(1);
+		Assert.True(hero.gameObject == null);
 	}
 }

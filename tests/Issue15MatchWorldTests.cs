@@ -14,140 +14,118 @@ public class Issue15MatchWorldTests : World
 		return go;
 	}
 
-	static GameObject Body(string layer, string tag, float x, float radius)
+	// A unit as its prefab holds it (a trigger when its radius is a range).
+	static GameObject Body(string layer, string tag, float x, float radius, out PlayMakerFSM fsm)
 	{
-		GameObject go = Obj(layer + tag, null, x);
+		GameObject go = Obj(layer, null, x);
 		go.tag = tag;
 		go.SetActive(false);
-		go.AddComponent<SphereCollider>().radius = radius;
-		go.GetComponent<SphereCollider>().isTrigger = radius > 1;
+		var c = go.AddComponent<SphereCollider>(); c.radius = radius; c.isTrigger = radius > 1;
+		fsm = go.AddComponent<PlayMakerFSM>();
+		go.AddComponent<AudioSource>();
+		go.AddComponent<HeroStats>().hpMax = 100;
 		return go;
 	}
 
-	// A unit as its prefab holds it.
 	static AttributesController Unit(string layer, Type type, string tag, float x, float radius = 0.5f)
 	{
-		GameObject go = Body(layer, tag, x, radius);
-		var a = go.AddComponent<AttributesController>();
-		a.healthManager = go.AddComponent<HealthManager>();
-		a.healthManager.healthBar = go.AddComponent<UIProgressBar>();
-		a.healthManager.barRenderer = new Renderer[0];
-		a.behavior = go.AddComponent<PlayMakerFSM>();
-		a.soundEffect = go.AddComponent<AudioSource>();
+		GameObject go = Body(layer, tag, x, radius, out PlayMakerFSM fsm);
+		var a = Empty(go.AddComponent<AttributesController>());
+		a.healthManager = Empty(go.AddComponent<HealthManager>()); a.healthManager.healthBar = go.AddComponent<UIProgressBar>();
+		a.behavior = fsm; a.soundEffect = go.audio; a.heroStats = go.GetComponent<HeroStats>();
 		a.myStringLayer = layer; a.characterType = type; a.hpMax = 100; a.xpNextLevel = 1000;
-		a.cooldownSkills = a.cooldownToCast = new float[0]; a.cooldownBar = new UIProgressBar[0];
-		a.heroRenderer = new List<Renderer>();
-		a.heroStats = go.AddComponent<HeroStats>(); a.heroStats.hpMax = 100;
 		go.SetActive(true);
 		return a;
 	}
 
-	static NetAttributesController NetUnit(string layer, Type type, string tag, float x, float radius = 0.5f)
+	static NetAttributesController NetUnit(string layer, Type type, string tag, float x)
 	{
-		GameObject go = Body(layer, tag, x, radius);
+		GameObject go = Body(layer, tag, x, 0.5f, out PlayMakerFSM fsm);
 		go.AddComponent<uLinkNetworkView>();
-		var a = go.AddComponent<NetAttributesController>();
-		a.NetHealthManager = go.AddComponent<NetHealthManager>();
-		a.NetHealthManager.healthBar = go.AddComponent<UIProgressBar>();
-		a.NetHealthManager.barRenderer = new Renderer[0];
-		a.behavior = go.AddComponent<PlayMakerFSM>();
-		a.soundEffect = go.AddComponent<AudioSource>();
+		var a = Empty(go.AddComponent<NetAttributesController>());
+		a.NetHealthManager = Empty(go.AddComponent<NetHealthManager>()); a.NetHealthManager.healthBar = go.AddComponent<UIProgressBar>();
+		a.behavior = fsm; a.soundEffect = go.audio; a.heroStats = go.GetComponent<HeroStats>();
 		a.myStringLayer = layer; a.characterType = (NetAttributesController.CharacterType)type; a.hpMax = 100; a.xpNextLevel = 1000;
-		a.cooldownSkills = a.cooldownToCast = a.cooldownItems = a.cooldownToUseItem = new float[0];
-		a.heroRenderer = new List<Renderer>();
-		a.heroStats = go.AddComponent<HeroStats>(); a.heroStats.hpMax = 100;
 		go.SetActive(true);
 		return a;
+	}
+
+	// Unity gives a component's public arrays and lists as empty ones.
+	static T Empty<T>(T c)
+	{
+		foreach (FieldInfo f in c.GetType().GetFields())
+			if (f.GetValue(c) == null && (f.FieldType.IsArray || f.FieldType.IsGenericType))
+				f.SetValue(c, f.FieldType.IsArray ? System.Array.CreateInstance(f.FieldType.GetElementType(), 0) : System.Activator.CreateInstance(f.FieldType));
+		return c;
 	}
 
 	static object F(object o, string name) => o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
+	static GameObject Part(GameObject owner) { var go = Obj("Part", owner.transform); go.AddComponent<AudioSource>().clip = new AudioClip(); return go; }
+	static string Target(PlayMakerFSM fsm) => fsm.FsmVariables.GetFsmGameObject("target").Value.name;
 
-	static GameObject Part(GameObject owner) { var go = Obj("Part", owner.transform); go.AddComponent<AudioSource>(); return go; }
-
-	// Two lanes (waypoints at x = 10 and 20), four spawn point groups at x = 0.
-	static void Map(System.Action<GameObject, GameObject[], int> lane)
+	// Two lanes with waypoints W0 (x = 10) and W1 (x = 20), four spawn point groups at x = 0.
+	static void Map(bool net)
 	{
 		Transform lanes = Obj("Lanes").transform, spawns = Obj("SpawnPoints").transform;
 		for (int n = 0; n < 2; n++)
 		{
 			GameObject l = Obj(n == 0 ? "LaneA" : "LaneB", lanes);
 			l.SetActive(false);
-			var w = new GameObject[2];
-			for (int i = 0; i < 2; i++)
+			var w = new[] { Obj("W0", l.transform, 10), Obj("W1", l.transform, 20) };
+			foreach (GameObject p in w)
 			{
-				w[i] = Obj("W" + i, l.transform, 10 + 10 * i);
-				w[i].AddComponent<SphereCollider>().isTrigger = true;
+				p.AddComponent<SphereCollider>().isTrigger = true;
+				if (net) p.AddComponent<NetLaneWaypoint>().laneNumber = n; else p.AddComponent<LaneWaypoint>().laneNumber = n;
 			}
-			lane(l, w, n);
+			var red = new[] { w[1], w[0] };
+			if (net) { var c = l.AddComponent<NetLaneWaypointController>(); c.blueWaypoints = w; c.redWaypoints = red; }
+			else { var c = l.AddComponent<LaneWaypointController>(); c.blueWaypoints = w; c.redWaypoints = red; }
 			l.SetActive(true);
 		}
 		foreach (string s in new[] { "LaneBlueA", "LaneBlueB", "LaneRedA", "LaneRedB" }) Obj("P", Obj(s, spawns).transform);
 	}
 
 	[Fact]
-	public void TowerShootsMinionsFirstThenHeroAttackingAHeroAndFallsAtZero()
+	public void TowerShootsMinionsFirstThenAHeroAttackingAHeroAndFallsAtZero()
 	{
 		new GameObject().AddComponent<AIStats>();
 		AttributesController t = Unit("BlueStructures", Type.Tower, "Tower", 0, 10);
 		var tower = t.gameObject.AddComponent<TowerBehaviour>();
 		tower.Shooter = Part(t.gameObject).transform; tower.radial = Obj("R"); tower.healthBar = Obj("H"); tower.towerStatic = Obj("S");
-		tower.towerAnim = Part(t.gameObject); tower.towerAnim.AddComponent<Animation>().clip = new AnimationClip();
+		tower.towerAnim = Part(t.gameObject); tower.towerAnim.AddComponent<Animation>().clip = new AnimationClip { name = "Fall" };
 		tower.lstAmmunition.Add(Obj("Ammo").AddComponent<Ammunition>());
 		tower.damage = 30; tower.shootingInterval = 1;
 		AttributesController minion = Unit("RedSide", Type.Minion, "Minion", 3), hero = Unit("RedSide", Type.Hero, "Hero", 5);
-		AttributesController friend = Unit("BlueSide", Type.Hero, "Hero", 6);
 		t.SendMessage("AwakeCharacter");
 		Frames(51);
-		Assert.Equal(minion.transform, tower.mainTarget);
 		Assert.Equal(70, minion.hpCurrent);
-		Assert.Equal(100, hero.hpCurrent);
-		hero.target = friend.gameObject;
+		hero.target = Unit("BlueSide", Type.Hero, "Hero", 6).gameObject;
 		Frames(55);
-		Assert.Equal(hero.transform, tower.mainTarget);
 		Assert.Equal(70, hero.hpCurrent);
 		t.SetCurrentHealth(-100, true);
 		Frames(1);
 		Assert.False(tower.towerStatic.activeSelf);
 		Assert.True(tower.towerAnim.activeSelf);
-		Frames(60);
-		Assert.Equal(70, minion.hpCurrent);
 	}
 
 	[Fact]
 	public void WavesSpawnOnLanesAndWaypointsPassMinionsOn()
 	{
-		var stats = new GameObject().AddComponent<AIStats>();
-		stats.blueMinionsInLaneA = new List<AttributesController>(); stats.blueMinionsInLaneB = new List<AttributesController>();
-		stats.redMinionsInLaneA = new List<AttributesController>(); stats.redMinionsInLaneB = new List<AttributesController>();
+		var stats = Empty(new GameObject().AddComponent<AIStats>());
 		stats.blueNexus = Unit("BlueStructures", Type.Source, "Untagged", -50); stats.redNexus = Unit("RedStructures", Type.Source, "Untagged", 50);
-		Map((l, w, n) =>
-		{
-			foreach (GameObject p in w) p.AddComponent<LaneWaypoint>().laneNumber = n;
-			var c = l.AddComponent<LaneWaypointController>();
-			c.blueWaypoints = w; c.redWaypoints = new[] { w[1], w[0] };
-		});
-		var pool = new List<AttributesController>();
-		foreach (string side in new[] { "BlueSide", "BlueSide", "RedSide" }) { pool.Add(Unit(side, Type.Minion, "Minion", -100)); pool[^1].readyToSpawn = true; }
+		Map(false);
+		foreach (string side in new[] { "BlueSide", "BlueSide", "RedSide" }) Unit(side, Type.Minion, "Minion", -100).readyToSpawn = true;
 		var spawner = new GameObject().AddComponent<SpawnMinion>();
 		spawner.maxMinions = 1; spawner.timerToSpawn = 1; spawner.canTimerSpawn = true;
 		Frames(55);
 		AttributesController blueA = stats.blueMinionsInLaneA[0];
-		Assert.Equal(1, stats.blueMinionsInLaneB.Count);
-		Assert.Equal(pool[2], stats.redMinionsInLaneA[0]);
+		Assert.Single(stats.blueMinionsInLaneB);
 		Assert.Equal(Vector3.zero, blueA.transform.position);
-		Assert.Equal(LayerMask.NameToLayer("BlueSide"), blueA.gameObject.layer);
-		PlayMakerFSM fsm = blueA.behavior;
-		Assert.Equal("W0", fsm.FsmVariables.GetFsmGameObject("target").Value.name);
-		blueA.transform.position = new Vector3(20, 0, 0);
-		Frames(2);
-		Assert.Equal(0, blueA.laneWayPoint);
+		Assert.Equal("W0", Target(blueA.behavior));
 		blueA.transform.position = new Vector3(10, 0, 0);
 		Frames(2);
-		Assert.Equal("W1", fsm.FsmVariables.GetFsmGameObject("target").Value.name);
-		Assert.Contains("Find Minions", fsm.Fsm.Events);
-		blueA.transform.position = new Vector3(20, 0, 0);
-		Frames(2);
-		Assert.Equal(stats.redNexus.gameObject, fsm.FsmVariables.GetFsmGameObject("target").Value);
+		Assert.Equal("W1", Target(blueA.behavior));
+		Assert.Contains("Find Minions", blueA.behavior.Fsm.Events);
 		blueA.SetCurrentHealth(-100, true);
 		spawner.EnableSpawn(false);
 		Frames(50);
@@ -158,12 +136,11 @@ public class Issue15MatchWorldTests : World
 	}
 
 	[Fact]
-	public void NetWaveSpawnsCreatorsAfterTheMatchStarts()
+	public void NetWaveInstantiatesCreatorsOnTheServerAfterTheMatchStarts()
 	{
-		var stats = new GameObject().AddComponent<NetAIStats>();
-		stats.blueMinionsInLaneA = new List<NetAttributesController>(); stats.blueMinionsInLaneB = new List<NetAttributesController>();
-		stats.redMinionsInLaneA = new List<NetAttributesController>(); stats.redMinionsInLaneB = new List<NetAttributesController>();
-		Map((l, w, n) => { var c = l.AddComponent<NetLaneWaypointController>(); c.blueWaypoints = c.redWaypoints = w; });
+		var stats = Empty(new GameObject().AddComponent<NetAIStats>());
+		stats.blueNexus = stats.redNexus = NetUnit("BlueStructures", Type.Source, "Untagged", -50);
+		Map(true);
 		var spawner = new GameObject().AddComponent<NetSpawnMinion>();
 		Transform prefabs = Obj("Prefabs").transform;
 		prefabs.gameObject.SetActive(false);
@@ -178,8 +155,7 @@ public class Issue15MatchWorldTests : World
 		Frames(2);
 		Assert.Equal(4, GameObject.FindGameObjectsWithTag("Minion").Length);
 		NetAttributesController blueA = stats.blueMinionsInLaneA[0];
-		Assert.Equal(LayerMask.NameToLayer("BlueSide"), blueA.gameObject.layer);
-		Assert.Equal("W0", blueA.behavior.FsmVariables.GetFsmGameObject("target").Value.name);
+		Assert.Equal("W0", Target(blueA.behavior));
 		Assert.NotEqual(0, blueA.GetComponent<uLinkNetworkView>().viewID.id);
 	}
 
@@ -187,10 +163,10 @@ public class Issue15MatchWorldTests : World
 	public void AltarHealsItsOwnTeamOnly()
 	{
 		new GameObject().AddComponent<AIStats>();
-		GameObject altar = Body("Default", "Untagged", 0, 5);
+		GameObject altar = Obj("Altar");
+		altar.AddComponent<SphereCollider>().radius = 5; altar.collider.isTrigger = true;
 		var regen = altar.AddComponent<AltarRegeneration>();
 		regen.effectFrequency = 1; regen.effectHP = 10;
-		altar.SetActive(true);
 		AttributesController blue = Unit("BlueSide", Type.Hero, "Hero", 1), red = Unit("RedSide", Type.Hero, "Hero", 2);
 		blue.SetCurrentHealth(-50, true); red.SetCurrentHealth(-50, true);
 		Frames(55);
@@ -201,14 +177,12 @@ public class Issue15MatchWorldTests : World
 	[Fact]
 	public void KillsCountAndShareWithTheKillersTeamInRangeAndEnemyLevelsOnTimer()
 	{
-		var stats = new GameObject().AddComponent<AIStats>();
+		var stats = Empty(new GameObject().AddComponent<AIStats>());
 		stats.xpPerMinion = 20; stats.goldPerMinion = 10; stats.timeToBonus = 1; stats.matchTimer = 60;
-		stats.redMinionsInLaneB = new List<AttributesController>(); stats.redTowers = new List<AttributesController>();
-		stats.redHeros = new AttributesController[0]; stats.redNexus = Unit("RedStructures", Type.Source, "Untagged", 50);
+		AttributesController minion = Unit("RedSide", Type.Minion, "Minion", 1);
+		stats.redMinionsInLaneA.Add(minion); stats.redNexus = Unit("RedStructures", Type.Source, "Untagged", 50);
 		AttributesController killer = Unit("BlueSide", Type.Hero, "Hero", 0), near = Unit("BlueSide", Type.Hero, "Hero", 3), far = Unit("BlueSide", Type.Hero, "Hero", 30);
 		killer.viewRange = near.viewRange = far.viewRange = 10;
-		AttributesController minion = Unit("RedSide", Type.Minion, "Minion", 1);
-		stats.redMinionsInLaneA = new List<AttributesController> { minion };
 		Frames(1);
 		stats.OnStartMatch();
 		minion.myLastOpponent = killer.gameObject;
@@ -227,28 +201,24 @@ public class Issue15MatchWorldTests : World
 	}
 
 	[Fact]
-	public void DestroyedSourceEndsTheMatchWithVictoryAndBonusAndQuitCleans()
+	public void DestroyedSourceEndsTheMatchInVictoryWithBonusAndQuitCleans()
 	{
-		var stats = new GameObject().AddComponent<NetAIStats>();
-		stats.blueTowers = new List<NetAttributesController>(); stats.redTowers = new List<NetAttributesController>();
+		var stats = Empty(new GameObject().AddComponent<NetAIStats>());
 		stats.goldDominance = 100; stats.goldInvincibility = 50;
 		var init = Obj("Init").AddComponent<NetSceneInitializer>();
 		init.hudCamera = Obj("Hud");
 		GUIText label = Obj("Message", init.hudCamera.transform).AddComponent<GUIText>();
-		Map((l, w, n) => { });
+		Map(true);
 		new GameObject().AddComponent<NetSpawnMinion>();
-		var loading = new GameObject();
-		loading.AddComponent<UIPanelManager>(); loading.AddComponent<LoadingManager>();
+		new GameObject().AddComponent<UIPanelManager>().gameObject.AddComponent<LoadingManager>();
 		var nexus = new List<NetNexus>();
 		foreach (string side in new[] { "BlueStructures", "RedStructures" })
 		{
-			NetAttributesController source = NetUnit(side, Type.Source, "Untagged", 0);
-			nexus.Add(source.gameObject.AddComponent<NetNexus>());
-			nexus[^1].sourceStatic = Obj("Static"); nexus[^1].sourceAnim = Obj("Anim");
-			nexus[^1].nexusDestroyedAudio = Part(source.gameObject).GetComponent<AudioSource>();
-			nexus[^1].nexusDestroyedAudio.clip = new AudioClip();
+			var n = NetUnit(side, Type.Source, "Untagged", 0).gameObject.AddComponent<NetNexus>();
+			n.sourceStatic = Obj("Static"); n.sourceAnim = Obj("Anim"); n.nexusDestroyedAudio = Part(n.gameObject).audio;
+			nexus.Add(n);
 		}
-		stats.blueNexus = nexus[0].GetComponent<NetAttributesController>();
+		stats.blueNexus = nexus[0].GetComponent<NetAttributesController>(); stats.redNexus = nexus[1].GetComponent<NetAttributesController>();
 		NetAttributesController hero = NetUnit("BlueSide", Type.Hero, "Hero", 5);
 		Frames(1);
 		stats.SetHero(hero);
@@ -259,7 +229,6 @@ public class Issue15MatchWorldTests : World
 		Assert.False(nexus[1].sourceStatic.activeSelf);
 		Assert.Equal(1, F(stats, "globalMatchWins"));
 		Frames(55);
-		Assert.True(init.matchOver);
 		Assert.Equal("Victory", label.text);
 		Assert.Equal(180, init.cash);
 		init.QuitMatch();

@@ -51,8 +51,9 @@ public class NetLaneWaypoint : MonoBehaviour
 		NetLaneWaypointController lane = transform.parent.GetComponent<NetLaneWaypointController>();
 		blueWaypoints = lane.blueWaypoints;
 		redWaypoints = lane.redWaypoints;
-		nexusBlue = NetSceneInitializer.instance.blueNexus.gameObject;
-		nexusRed = NetSceneInitializer.instance.redNexus.gameObject;
+		NetAIStats aiStats = FindObjectOfType<NetAIStats>();
+		nexusBlue = aiStats.blueNexus.gameObject;
+		nexusRed = aiStats.redNexus.gameObject;
 	}
 	
 	void OnTriggerStay(Collider other) {

@@ -184,7 +184,6 @@ public class Issue15MatchWorldTests : World
 		AttributesController killer = Unit("BlueSide", Type.Hero, "Hero", 0), near = Unit("BlueSide", Type.Hero, "Hero", 3), far = Unit("BlueSide", Type.Hero, "Hero", 30);
 		killer.viewRange = near.viewRange = far.viewRange = 10;
 		Frames(1);
-		stats.OnStartMatch();
 		minion.myLastOpponent = killer.gameObject;
 		minion.SetCurrentHealth(-100, true);
 		Assert.Equal(20, killer.xpCurrent);

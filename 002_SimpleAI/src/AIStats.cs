@@ -34,6 +34,7 @@ public class AIStats : MonoBehaviour
 		achievementSkillCast = new int[maxValue];
 		matchSkillCast = new int[maxValue];
 		analytics = FindObjectOfType<Analytics>();
+		OnStartMatch();
 	}
 	
 	public void SetMatchWin(int layer)

@@ -109,8 +109,8 @@ public class NetSceneInitializer : MonoBehaviour
 
     NetAttributesController LocalHero()
     {
-        foreach(NetAttributesController hero in aiStats.matchPlayers)
-            if(hero && hero.isPlayer) return hero;
+        foreach(NetAttributesController hero in FindObjectsOfType<NetAttributesController>())
+            if(hero.isPlayer) return hero;
         return null;
     }
 

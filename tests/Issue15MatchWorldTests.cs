@@ -15,10 +15,10 @@ public class Issue15MatchWorldTests : World
 	}
 
 	// A unit as its prefab holds it (a trigger when its radius is a range).
-	static GameObject Body(string layer, string tag, float x, float radius, out PlayMakerFSM fsm)
+	static GameObject Body(string layer, Type type, float x, float radius, out PlayMakerFSM fsm)
 	{
 		GameObject go = Obj(layer, null, x);
-		go.tag = tag;
+		go.tag = type == Type.Source ? "Untagged" : type.ToString();
 		go.SetActive(false);
 		var c = go.AddComponent<SphereCollider>(); c.radius = radius; c.isTrigger = radius > 1;
 		fsm = go.AddComponent<PlayMakerFSM>();
@@ -27,9 +27,9 @@ public class Issue15MatchWorldTests : World
 		return go;
 	}
 
-	static AttributesController Unit(string layer, Type type, string tag, float x, float radius = 0.5f)
+	static AttributesController Unit(string layer, Type type, float x, float radius = 0.5f)
 	{
-		GameObject go = Body(layer, tag, x, radius, out PlayMakerFSM fsm);
+		GameObject go = Body(layer, type, x, radius, out PlayMakerFSM fsm);
 		var a = Empty(go.AddComponent<AttributesController>());
 		a.healthManager = Empty(go.AddComponent<HealthManager>()); a.healthManager.healthBar = go.AddComponent<UIProgressBar>();
 		a.behavior = fsm; a.soundEffect = go.audio; a.heroStats = go.GetComponent<HeroStats>();
@@ -38,9 +38,9 @@ public class Issue15MatchWorldTests : World
 		return a;
 	}
 
-	static NetAttributesController NetUnit(string layer, Type type, string tag, float x)
+	static NetAttributesController NetUnit(string layer, Type type, float x)
 	{
-		GameObject go = Body(layer, tag, x, 0.5f, out PlayMakerFSM fsm);
+		GameObject go = Body(layer, type, x, 0.5f, out PlayMakerFSM fsm);
 		go.AddComponent<uLinkNetworkView>();
 		var a = Empty(go.AddComponent<NetAttributesController>());
 		a.NetHealthManager = Empty(go.AddComponent<NetHealthManager>()); a.NetHealthManager.healthBar = go.AddComponent<UIProgressBar>();
@@ -89,17 +89,17 @@ public class Issue15MatchWorldTests : World
 	public void TowerShootsMinionsFirstThenAHeroAttackingAHeroAndFallsAtZero()
 	{
 		new GameObject().AddComponent<AIStats>();
-		AttributesController t = Unit("BlueStructures", Type.Tower, "Tower", 0, 10);
+		AttributesController t = Unit("BlueStructures", Type.Tower, 0, 10);
 		var tower = t.gameObject.AddComponent<TowerBehaviour>();
 		tower.Shooter = Part(t.gameObject).transform; tower.radial = Obj("R"); tower.healthBar = Obj("H"); tower.towerStatic = Obj("S");
 		tower.towerAnim = Part(t.gameObject); tower.towerAnim.AddComponent<Animation>().clip = new AnimationClip { name = "Fall" };
 		tower.lstAmmunition.Add(Obj("Ammo").AddComponent<Ammunition>());
 		tower.damage = 30; tower.shootingInterval = 1;
-		AttributesController minion = Unit("RedSide", Type.Minion, "Minion", 3), hero = Unit("RedSide", Type.Hero, "Hero", 5);
+		AttributesController minion = Unit("RedSide", Type.Minion, 3), hero = Unit("RedSide", Type.Hero, 5);
 		t.SendMessage("AwakeCharacter");
 		Frames(51);
 		Assert.Equal(70, minion.hpCurrent);
-		hero.target = Unit("BlueSide", Type.Hero, "Hero", 6).gameObject;
+		hero.target = Unit("BlueSide", Type.Hero, 6).gameObject;
 		Frames(55);
 		Assert.Equal(70, hero.hpCurrent);
 		t.SetCurrentHealth(-100, true);
@@ -112,9 +112,9 @@ public class Issue15MatchWorldTests : World
 	public void WavesSpawnOnLanesAndWaypointsPassMinionsOn()
 	{
 		var stats = Empty(new GameObject().AddComponent<AIStats>());
-		stats.blueNexus = Unit("BlueStructures", Type.Source, "Untagged", -50); stats.redNexus = Unit("RedStructures", Type.Source, "Untagged", 50);
+		stats.blueNexus = Unit("BlueStructures", Type.Source, -50); stats.redNexus = Unit("RedStructures", Type.Source, 50);
 		Map(false);
-		foreach (string side in new[] { "BlueSide", "BlueSide", "RedSide" }) Unit(side, Type.Minion, "Minion", -100).readyToSpawn = true;
+		foreach (string side in new[] { "BlueSide", "BlueSide", "RedSide" }) Unit(side, Type.Minion, -100).readyToSpawn = true;
 		var spawner = new GameObject().AddComponent<SpawnMinion>();
 		spawner.maxMinions = 1; spawner.timerToSpawn = 1; spawner.canTimerSpawn = true;
 		Frames(55);
@@ -139,13 +139,13 @@ public class Issue15MatchWorldTests : World
 	public void NetWaveInstantiatesCreatorsOnTheServerAfterTheMatchStarts()
 	{
 		var stats = Empty(new GameObject().AddComponent<NetAIStats>());
-		stats.blueNexus = stats.redNexus = NetUnit("BlueStructures", Type.Source, "Untagged", -50);
+		stats.blueNexus = stats.redNexus = NetUnit("BlueStructures", Type.Source, -50);
 		Map(true);
 		var spawner = new GameObject().AddComponent<NetSpawnMinion>();
 		Transform prefabs = Obj("Prefabs").transform;
 		prefabs.gameObject.SetActive(false);
-		spawner.blueMinionCreator = NetUnit("BlueSide", Type.Minion, "Minion", 0).gameObject;
-		spawner.redMinionCreator = NetUnit("RedSide", Type.Minion, "Minion", 0).gameObject;
+		spawner.blueMinionCreator = NetUnit("BlueSide", Type.Minion, 0).gameObject;
+		spawner.redMinionCreator = NetUnit("RedSide", Type.Minion, 0).gameObject;
 		spawner.blueMinionCreator.transform.parent = spawner.redMinionCreator.transform.parent = prefabs;
 		spawner.maxMinions = 1; spawner.secondsBeforeInitialMinionInstantiate = 1; spawner.timerToSpawn = 100;
 		Frames(1);
@@ -167,7 +167,7 @@ public class Issue15MatchWorldTests : World
 		altar.AddComponent<SphereCollider>().radius = 5; altar.collider.isTrigger = true;
 		var regen = altar.AddComponent<AltarRegeneration>();
 		regen.effectFrequency = 1; regen.effectHP = 10;
-		AttributesController blue = Unit("BlueSide", Type.Hero, "Hero", 1), red = Unit("RedSide", Type.Hero, "Hero", 2);
+		AttributesController blue = Unit("BlueSide", Type.Hero, 1), red = Unit("RedSide", Type.Hero, 2);
 		blue.SetCurrentHealth(-50, true); red.SetCurrentHealth(-50, true);
 		Frames(55);
 		Assert.Equal(60, blue.hpCurrent);
@@ -179,9 +179,9 @@ public class Issue15MatchWorldTests : World
 	{
 		var stats = Empty(new GameObject().AddComponent<AIStats>());
 		stats.xpPerMinion = 20; stats.goldPerMinion = 10; stats.timeToBonus = 1; stats.matchTimer = 60;
-		AttributesController minion = Unit("RedSide", Type.Minion, "Minion", 1);
-		stats.redMinionsInLaneA.Add(minion); stats.redNexus = Unit("RedStructures", Type.Source, "Untagged", 50);
-		AttributesController killer = Unit("BlueSide", Type.Hero, "Hero", 0), near = Unit("BlueSide", Type.Hero, "Hero", 3), far = Unit("BlueSide", Type.Hero, "Hero", 30);
+		AttributesController minion = Unit("RedSide", Type.Minion, 1);
+		stats.redMinionsInLaneA.Add(minion); stats.redNexus = Unit("RedStructures", Type.Source, 50);
+		AttributesController killer = Unit("BlueSide", Type.Hero, 0), near = Unit("BlueSide", Type.Hero, 3), far = Unit("BlueSide", Type.Hero, 30);
 		killer.viewRange = near.viewRange = far.viewRange = 10;
 		Frames(1);
 		minion.myLastOpponent = killer.gameObject;
@@ -213,12 +213,12 @@ public class Issue15MatchWorldTests : World
 		var nexus = new List<NetNexus>();
 		foreach (string side in new[] { "BlueStructures", "RedStructures" })
 		{
-			var n = NetUnit(side, Type.Source, "Untagged", 0).gameObject.AddComponent<NetNexus>();
+			var n = NetUnit(side, Type.Source, 0).gameObject.AddComponent<NetNexus>();
 			n.sourceStatic = Obj("Static"); n.sourceAnim = Obj("Anim"); n.nexusDestroyedAudio = Part(n.gameObject).audio;
 			nexus.Add(n);
 		}
 		stats.blueNexus = nexus[0].GetComponent<NetAttributesController>(); stats.redNexus = nexus[1].GetComponent<NetAttributesController>();
-		NetAttributesController hero = NetUnit("BlueSide", Type.Hero, "Hero", 5);
+		NetAttributesController hero = NetUnit("BlueSide", Type.Hero, 5);
 		Frames(1);
 		stats.SetHero(hero);
 		hero.isPlayer = true; hero.gold = 30; init.isClient = true;

@@ -2,6 +2,7 @@
 // state's name. The graphs themselves are scene data and are not written here.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using HutongGames.PlayMaker;
 using UnityEngine;
 
@@ -14,6 +15,7 @@ namespace HutongGames.PlayMaker
 	[Serializable] public class FsmString : NamedVariable { public string Value = ""; }
 	[Serializable] public class FsmVector3 : NamedVariable { public Vector3 Value; }
 	[Serializable] public class FsmGameObject : NamedVariable { public GameObject Value; }
+	public class FsmEvent { public string Name; public FsmEvent(string name) { Name = name; } }
 
 	[Serializable]
 	public class FsmVariables
@@ -30,6 +32,9 @@ namespace HutongGames.PlayMaker
 		public FsmString GetFsmString(string name) => Get<FsmString>(name);
 		public FsmVector3 GetFsmVector3(string name) => Get<FsmVector3>(name);
 		public FsmGameObject GetFsmGameObject(string name) => Get<FsmGameObject>(name);
+		/// <summary>The variables of each kind in the order the graph declares them (first use here).</summary>
+		public FsmBool[] BoolVariables => vars.Values.OfType<FsmBool>().ToArray();
+		public FsmInt[] IntVariables => vars.Values.OfType<FsmInt>().ToArray();
 	}
 
 	[Serializable]
@@ -47,6 +52,8 @@ namespace HutongGames.PlayMaker
 public class PlayMakerFSM : MonoBehaviour
 {
 	public string FsmName = "FSM";
+	/// <summary>The events the graph declares, in order (scene data a host sets).</summary>
+	public FsmEvent[] FsmEvents = new FsmEvent[0];
 	readonly Fsm fsm = new Fsm();
 	public Fsm Fsm => fsm;
 	public FsmVariables FsmVariables => fsm.Variables;

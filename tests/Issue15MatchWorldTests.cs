@@ -142,18 +142,21 @@ public class Issue15MatchWorldTests : World
 		stats.blueNexus = stats.redNexus = NetUnit("BlueStructures", Type.Source, -50);
 		Map(true);
 		var spawner = new GameObject().AddComponent<NetSpawnMinion>();
-		Transform prefabs = Obj("Prefabs").transform;
-		prefabs.gameObject.SetActive(false);
-		spawner.blueMinionCreator = NetUnit("BlueSide", Type.Minion, 0).gameObject;
-		spawner.redMinionCreator = NetUnit("RedSide", Type.Minion, 0).gameObject;
-		spawner.blueMinionCreator.transform.parent = spawner.redMinionCreator.transform.parent = prefabs;
+		foreach (string side in new[] { "BlueSide", "RedSide" })
+		{
+			GameObject prefab = NetUnit(side, Type.Minion, 0).gameObject;
+			prefab.SetActive(false);
+			Resources.Register(side, prefab);
+		}
+		spawner.blueMinionCreator = spawner.blueMinionProxy = Resources.Load("BlueSide") as GameObject;
+		spawner.redMinionCreator = spawner.redMinionProxy = Resources.Load("RedSide") as GameObject;
 		spawner.maxMinions = 1; spawner.secondsBeforeInitialMinionInstantiate = 1; spawner.timerToSpawn = 100;
+		uLink.Network.InitializeServer(4, FreePort());
 		Frames(1);
 		spawner.OnStartMatch();
-		Frames(49);
+		Frames(1);
 		Assert.Empty(GameObject.FindGameObjectsWithTag("Minion"));
-		Frames(2);
-		Assert.Equal(4, GameObject.FindGameObjectsWithTag("Minion").Length);
+		Assert.True(Until(() => GameObject.FindGameObjectsWithTag("Minion").Length == 4));
 		NetAttributesController blueA = stats.blueMinionsInLaneA[0];
 		Assert.Equal("W0", Target(blueA.behavior));
 		Assert.NotEqual(0, blueA.GetComponent<uLinkNetworkView>().viewID.id);

@@ -16,18 +16,36 @@ public class ChatClient : uLink.MonoBehaviour
 
 	void Awake()
 	{
+		InvokeRepeating("BlinkCursor", 0.5f, 0.5f);
 	}
 
 	void BlinkCursor()
 	{
+		showCursor = !showCursor;
 	}	
 	
 	void Update()
 	{
+		foreach (char c in Input.inputString)
+		{
+			if (c == '\n' || c == '\r')
+			{
+				if (isEnabled && input.Length > 0)
+					networkView.RPC("Chat", uLink.RPCMode.Server, input, LobbyClient.team == LobbyClient.TeamMember.Blue ? Color.blue : Color.red);
+				input = "";
+				isEnabled = !isEnabled;
+			}
+			else if (c == '\b')
+				input = input.Substring(0, Mathf.Max(0, input.Length - 1));
+			else if (isEnabled)
+				input += c;
+		}
+		guiText.text = isEnabled ? prefix + input + (showCursor ? cursor : "") : "";
 	}
 
 	[RPC]
 	void Chat(string message, Color color)
 	{
+		messageList.AddMessage(message, color);
 	}
 }

@@ -16,14 +16,31 @@ public class ChatServer : uLink.MonoBehaviour
 
 	void Awake()
 	{
+		InvokeRepeating("BlinkCursor", 0.5f, 0.5f);
 	}
 
 	void BlinkCursor()
 	{
+		showCursor = !showCursor;
 	}	
 	
 	void Update()
 	{
+		foreach (char c in Input.inputString)
+		{
+			if (c == '\n' || c == '\r')
+			{
+				if (isEnabled && input.Length > 0)
+					Chat(input, Color.white);
+				input = "";
+				isEnabled = !isEnabled;
+			}
+			else if (c == '\b')
+				input = input.Substring(0, Mathf.Max(0, input.Length - 1));
+			else if (isEnabled)
+				input += c;
+		}
+		guiText.text = isEnabled ? prefix + input + (showCursor ? cursor : "") : "";
 	}
 
 	/// <summary>
@@ -32,5 +49,7 @@ public class ChatServer : uLink.MonoBehaviour
 	[RPC]
 	public void Chat(string message, Color color)
 	{
+		messageList.AddMessage(message, color);
+		networkView.RPC("Chat", uLink.RPCMode.Others, message, color);
 	}
 }

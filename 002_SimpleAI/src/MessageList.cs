@@ -14,9 +14,18 @@ public class MessageList : MonoBehaviour
 	
 	void Awake()
 	{
+		messages = new List<GUIText>();
 	}
 
 	public void AddMessage(string text, Color color)
 	{
+		foreach (GUIText message in messages)
+			message.pixelOffset += new Vector2(0, lineSize);
+		GUIText line = (GUIText)Instantiate(messagePrefab);
+		line.gameObject.layer = layerTag;
+		line.text = text;
+		line.material = new Material(line.material);
+		line.material.color = color;
+		messages.Add(line);
 	}	
 }

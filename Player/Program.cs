@@ -3,7 +3,7 @@
 // What scenes and prefabs would hold: "--prefab Name=A,B" registers an inactive template with those
 // components for Resources.Load(Name); "--set Type.field=value" sets a field as the Inspector would
 // (on every such component made here, or a static field; a component-typed field takes that
-// component of the same object) before the objects wake.
+// component of the prefab of that name, else of the same object) before the objects wake.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -49,7 +49,7 @@ static class Program
 			if (f.IsStatic) f.SetValue(null, Parse(text, f.FieldType));
 			foreach (GameObject go in made.Concat(Resources.LoadAll("").OfType<GameObject>()))
 				foreach (Component c in go.GetComponents(t))
-					f.SetValue(c, typeof(Component).IsAssignableFrom(f.FieldType) ? go.GetComponent(Engine.FindType(text)) : Parse(text, f.FieldType));
+					f.SetValue(c, typeof(Component).IsAssignableFrom(f.FieldType) ? (Resources.Load(text) is GameObject p ? p.GetComponent(f.FieldType) : go.GetComponent(Engine.FindType(text))) : Parse(text, f.FieldType));
 		}
 		foreach (GameObject go in made) go.SetActive(true);
 		var clock = Stopwatch.StartNew();
@@ -68,6 +68,7 @@ static class Program
 		if (t.IsArray) { string[] parts = s.Split(','); var a = Array.CreateInstance(t.GetElementType(), parts.Length); for (int i = 0; i < parts.Length; i++) a.SetValue(Parse(parts[i], t.GetElementType()), i); return a; }
 		if (t == typeof(string)) return s;
 		if (t.IsEnum) return Enum.Parse(t, s);
+		if (t == typeof(uLink.NetworkViewID)) return new uLink.NetworkViewID(int.Parse(s));
 		if (typeof(UnityEngine.Object).IsAssignableFrom(t)) return Resources.Load(s);
 		if (typeof(IConvertible).IsAssignableFrom(t)) return Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
 		return Activator.CreateInstance(t, s);

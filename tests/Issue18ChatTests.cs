@@ -1,0 +1,107 @@
+using System.Linq;
+using HutongGames.PlayMaker;
+using UnityEngine;
+using Xunit;
+
+/// <summary>A game server with the match's chat and ping object (view 1) in another process; this process is a player.</summary>
+public class Issue18ChatTests : World
+{
+	const string Owner = "uLinkNetworkView,NetAttributesController,NetSkillController,PlayerOwner,NetFSMWrapper,NetSmoothRigidbody";
+	const string Proxy = "uLinkNetworkView,NetAttributesController,PlayerProxy,PlayMakerFSM,NetSmoothRigidbody";
+
+	GameObject Join()
+	{
+		int port = FreePort();
+		Spawn("Player.dll", "--prefab", "HeroC=uLinkNetworkView,NetAttributesController,NetSkillController,PlayerCreator,NetFSMWrapper,NetSmoothRigidbody,SphereCollider",
+			"--prefab", "HeroO=" + Owner, "--prefab", "HeroP=" + Proxy, "--prefab", "Line=GUIText", "GameServer", "uLinkNetworkView,GUIText,ChatServer,MessageList,PingManager",
+			"--set", "GameServer.port=" + port, "--set", "GameServer.creatorPrefab=HeroC", "--set", "GameServer.ownerPrefab=HeroO", "--set", "GameServer.proxyPrefab=HeroP",
+			"--set", "NetAttributesController.Wrapper=NetFSMWrapper", "--set", "NetAttributesController.skillController=NetSkillController", "--set", "PlayerCreator.Fsm=PlayMakerFSM",
+			"--set", "uLinkNetworkView.viewID=1", "--set", "ChatServer.messageList=MessageList", "--set", "MessageList.messagePrefab=Line");
+		Assert.True(Until(() => PeerSaid("initialized on port " + port), 60));
+		foreach (string name in new[] { "HeroO", "HeroP" })
+		{
+			var prefab = new GameObject(name);
+			prefab.SetActive(false);
+			foreach (string c in (name == "HeroO" ? Owner : Proxy).Split(',')) prefab.AddComponent(Engine.FindType(c));
+			prefab.GetComponent<PlayMakerFSM>().FsmVariables.GetFsmBool("isValid");
+			prefab.GetComponent<NetAttributesController>().Wrapper = prefab.GetComponent<NetFSMWrapper>();
+			if (prefab.GetComponent<PlayerOwner>()) prefab.GetComponent<PlayerOwner>().Fsm = prefab.GetComponent<PlayMakerFSM>();
+			else prefab.GetComponent<PlayerProxy>().Fsm = prefab.GetComponent<PlayMakerFSM>();
+			Resources.Register(name, prefab);
+		}
+		new GameObject("Client").AddComponent<GameClient>().Connect("localhost", port, "Ann", "Blue");
+		Assert.True(Until(() => Object.FindObjectOfType<PlayerOwner>() != null, 60));
+		return Object.FindObjectOfType<PlayerOwner>().gameObject;
+	}
+
+	/// <summary>The scene's chat and ping object, with the same view as the server's.</summary>
+	static GameObject Board()
+	{
+		var go = new GameObject("Chat");
+		go.SetActive(false);
+		go.AddComponent<uLinkNetworkView>().viewID = new uLink.NetworkViewID(1);
+		go.AddComponent<GUIText>();
+		var chat = go.AddComponent<ChatClient>();
+		chat.messageList = go.AddComponent<MessageList>();
+		chat.messageList.messagePrefab = new GameObject("Line").AddComponent<GUIText>();
+		go.AddComponent<PingManager>();
+		go.SetActive(true);
+		return go;
+	}
+
+	static void Type(string keys) { Input.inputString = keys; Frames(1); }
+
+	static GUIText[] Lines() => Object.FindObjectsOfType<GUIText>().Where(t => t.name.StartsWith("Line") && t.text != "").OrderBy(t => t.text).ToArray();
+
+	[Fact]
+	public void ALineTypedGoesThroughTheServerAndShowsInItsColour()
+	{
+		Join();
+		GameObject board = Board();
+		LobbyClient.team = LobbyClient.TeamMember.Blue;
+		Type("\n");
+		Type("hj\bi");
+		Assert.StartsWith("Chat> hi", board.guiText.text);
+		string shown = board.guiText.text;
+		Frames(25);
+		Assert.NotEqual(shown, board.guiText.text);
+		Assert.StartsWith("Chat> hi", board.guiText.text);
+		Type("\n");
+		Assert.Equal("", board.guiText.text);
+		Type("\n\n");
+		Type("\nyo\n");
+		Assert.True(Until(() => Lines().Length == 2, 30));
+		Until(() => false, 1);
+		GUIText[] lines = Lines();
+		Assert.Equal(new[] { "hi", "yo" }, lines.Select(l => l.text));
+		Assert.Equal(new[] { 20f, 0f }, lines.Select(l => l.pixelOffset.y));
+		Assert.All(lines, l => Assert.Equal(Color.blue, l.material.color));
+	}
+
+	[Fact]
+	public void APingReachesTheTeamAndShowsScalingInUntilItHides()
+	{
+		GameObject hero = Join();
+		var ping = new GameObject("Ping").AddComponent<PingObject>();
+		ping.target_3D = new GameObject("3D").AddComponent<MeshRenderer>().transform;
+		ping.target_mini_map = new GameObject("Minimap").AddComponent<MeshRenderer>().transform;
+		Board().GetComponent<PingManager>().pingObjects = new[] { ping };
+		Frames(1);
+		Renderer shown = ping.target_3D.GetComponent<Renderer>(), mini = ping.target_mini_map.GetComponent<Renderer>();
+		Assert.False(shown.enabled);
+
+		Object.FindObjectOfType<PingManager>().ShowPing(new Vector3(10, 0, 0), 0);
+		Assert.True(Until(() => shown.enabled && mini.enabled, 30));
+		Assert.Equal(new Vector3(10, 0, 0), ping.transform.position);
+		Frames(100);
+		Assert.True(shown.enabled && ping.transform.localScale.x < 0.6f);
+		Frames(60);
+		Assert.False(shown.enabled || mini.enabled);
+
+		Object.FindObjectOfType<PingManager>().ShowPing(Vector3.zero, 0);
+		Assert.True(Until(() => shown.enabled, 30));
+		hero.transform.position = new Vector3(2, 0, 0);
+		Frames(1);
+		Assert.True(ping.transform.position.x > 1);
+	}
+}

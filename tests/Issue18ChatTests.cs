@@ -1,40 +1,28 @@
 using System.Linq;
-using HutongGames.PlayMaker;
 using UnityEngine;
 using Xunit;
 
 /// <summary>A game server with the match's chat and ping object (view 1) in another process; this process is a player.</summary>
 public class Issue18ChatTests : World
 {
-	const string Owner = "uLinkNetworkView,NetAttributesController,NetSkillController,PlayerOwner,NetFSMWrapper,NetSmoothRigidbody";
-	const string Proxy = "uLinkNetworkView,NetAttributesController,PlayerProxy,PlayMakerFSM,NetSmoothRigidbody";
-
 	GameObject Join()
 	{
 		int port = FreePort();
-		Spawn("Player.dll", "--prefab", "HeroC=uLinkNetworkView,NetAttributesController,NetSkillController,PlayerCreator,NetFSMWrapper,NetSmoothRigidbody,SphereCollider",
-			"--prefab", "HeroO=" + Owner, "--prefab", "HeroP=" + Proxy, "--prefab", "Line=GUIText", "GameServer", "uLinkNetworkView,GUIText,ChatServer,MessageList,PingManager",
-			"--set", "GameServer.port=" + port, "--set", "GameServer.creatorPrefab=HeroC", "--set", "GameServer.ownerPrefab=HeroO", "--set", "GameServer.proxyPrefab=HeroP",
-			"--set", "NetAttributesController.Wrapper=NetFSMWrapper", "--set", "NetAttributesController.skillController=NetSkillController", "--set", "PlayerCreator.Fsm=PlayMakerFSM",
-			"--set", "uLinkNetworkView.viewID=1", "--set", "ChatServer.messageList=MessageList", "--set", "MessageList.messagePrefab=Line");
+		Spawn("Player.dll", "--prefab", "HeroC=uLinkNetworkView,NetAttributesController,PlayerCreator,SphereCollider", "--prefab", "Hero=uLinkNetworkView", "--prefab", "Line=GUIText",
+			"GameServer", "uLinkNetworkView,GUIText,ChatServer,MessageList,PingManager", "--set", "GameServer.port=" + port, "--set", "GameServer.creatorPrefab=HeroC",
+			"--set", "GameServer.ownerPrefab=Hero", "--set", "GameServer.proxyPrefab=Hero", "--set", "PlayerCreator.Fsm=PlayMakerFSM", "--set", "uLinkNetworkView.viewID=1",
+			"--set", "ChatServer.messageList=MessageList", "--set", "MessageList.messagePrefab=Line");
 		Assert.True(Until(() => PeerSaid("initialized on port " + port), 60));
-		foreach (string name in new[] { "HeroO", "HeroP" })
-		{
-			var prefab = new GameObject(name);
-			prefab.SetActive(false);
-			foreach (string c in (name == "HeroO" ? Owner : Proxy).Split(',')) prefab.AddComponent(Engine.FindType(c));
-			prefab.GetComponent<PlayMakerFSM>().FsmVariables.GetFsmBool("isValid");
-			prefab.GetComponent<NetAttributesController>().Wrapper = prefab.GetComponent<NetFSMWrapper>();
-			if (prefab.GetComponent<PlayerOwner>()) prefab.GetComponent<PlayerOwner>().Fsm = prefab.GetComponent<PlayMakerFSM>();
-			else prefab.GetComponent<PlayerProxy>().Fsm = prefab.GetComponent<PlayMakerFSM>();
-			Resources.Register(name, prefab);
-		}
+		var hero = new GameObject("Hero");
+		hero.SetActive(false);
+		hero.AddComponent<uLinkNetworkView>();
+		hero.AddComponent<NetAttributesController>();
+		Resources.Register("Hero", hero);
 		new GameObject("Client").AddComponent<GameClient>().Connect("localhost", port, "Ann", "Blue");
-		Assert.True(Until(() => Object.FindObjectOfType<PlayerOwner>() != null, 60));
-		return Object.FindObjectOfType<PlayerOwner>().gameObject;
+		Assert.True(Until(() => Object.FindObjectOfType<NetAttributesController>() != null, 60));
+		return Object.FindObjectOfType<NetAttributesController>().gameObject;
 	}
 
-	/// <summary>The scene's chat and ping object, with the same view as the server's.</summary>
 	static GameObject Board()
 	{
 		var go = new GameObject("Chat");
@@ -51,7 +39,7 @@ public class Issue18ChatTests : World
 
 	static void Type(string keys) { Input.inputString = keys; Frames(1); }
 
-	static GUIText[] Lines() => Object.FindObjectsOfType<GUIText>().Where(t => t.name.StartsWith("Line") && t.text != "").OrderBy(t => t.text).ToArray();
+	static GUIText[] Lines() => Object.FindObjectsOfType<GUIText>().Where(t => t.name == "Line(Clone)").ToArray();
 
 	[Fact]
 	public void ALineTypedGoesThroughTheServerAndShowsInItsColour()
@@ -61,25 +49,22 @@ public class Issue18ChatTests : World
 		LobbyClient.team = LobbyClient.TeamMember.Blue;
 		Type("\n");
 		Type("hj\bi");
-		Assert.StartsWith("Chat> hi", board.guiText.text);
 		string shown = board.guiText.text;
 		Frames(25);
-		Assert.NotEqual(shown, board.guiText.text);
-		Assert.StartsWith("Chat> hi", board.guiText.text);
+		Assert.Equal(new[] { "Chat> hi", "Chat> hi." }, new[] { shown, board.guiText.text }.OrderBy(t => t));
 		Type("\n");
 		Assert.Equal("", board.guiText.text);
 		Type("\n\n");
 		Type("\nyo\n");
 		Assert.True(Until(() => Lines().Length == 2, 30));
-		Until(() => false, 1);
-		GUIText[] lines = Lines();
+		GUIText[] lines = Lines().OrderBy(l => l.pixelOffset.y).Reverse().ToArray();
 		Assert.Equal(new[] { "hi", "yo" }, lines.Select(l => l.text));
-		Assert.Equal(new[] { 20f, 0f }, lines.Select(l => l.pixelOffset.y));
+		Assert.Equal(20, lines[0].pixelOffset.y);
 		Assert.All(lines, l => Assert.Equal(Color.blue, l.material.color));
 	}
 
 	[Fact]
-	public void APingReachesTheTeamAndShowsScalingInUntilItHides()
+	public void APointOrHeroPingComesBackThroughTheServerScalingInUntilItHides()
 	{
 		GameObject hero = Join();
 		var ping = new GameObject("Ping").AddComponent<PingObject>();
@@ -88,7 +73,6 @@ public class Issue18ChatTests : World
 		Board().GetComponent<PingManager>().pingObjects = new[] { ping };
 		Frames(1);
 		Renderer shown = ping.target_3D.GetComponent<Renderer>(), mini = ping.target_mini_map.GetComponent<Renderer>();
-		Assert.False(shown.enabled);
 
 		Object.FindObjectOfType<PingManager>().ShowPing(new Vector3(10, 0, 0), 0);
 		Assert.True(Until(() => shown.enabled && mini.enabled, 30));

@@ -12,16 +12,16 @@ public class PingManager : uLink.MonoBehaviour {
 	[RPC]
 	private void ShowPingServer(Vector3 newPosition, short playerIndex)
     {
+		Object[] units = FindObjectsOfType(typeof(NetAttributesController));
 		NetAttributesController sender = null, pinged = null;
-		foreach (NetAttributesController hero in FindObjectsOfType(typeof(NetAttributesController)))
-			if (hero.isNetworkPlayer && hero.matchIndex == playerIndex) sender = hero;
+		foreach (NetAttributesController unit in units)
+			if (unit.isNetworkPlayer && unit.matchIndex == playerIndex) sender = unit;
 		foreach (Collider hit in Physics.OverlapSphere(newPosition, 1))
 			if (hit.GetComponent<NetAttributesController>() && hit.GetComponent<NetAttributesController>().characterType != NetAttributesController.CharacterType.Minion)
 				pinged = hit.GetComponent<NetAttributesController>();
-		if (sender == null) return;
-		foreach (NetAttributesController ally in FindObjectsOfType(typeof(NetAttributesController)))
+		foreach (NetAttributesController ally in units)
 		{
-			if (!ally.isNetworkPlayer || ally.myLayer != sender.myLayer) continue;
+			if (sender == null || !ally.isNetworkPlayer || ally.myLayer != sender.myLayer) continue;
 			if (pinged == null)
 				networkView.RPC("ShowPingClient", ally.networkView.owner, newPosition, playerIndex);
 			else if (pinged.characterType == NetAttributesController.CharacterType.Hero)

@@ -104,6 +104,7 @@ public class Issue9AttributesTests : World
 		a.myStringLayer = layer; a.xpNextLevel = 100;
 		a.cooldownSkills = a.cooldownToCast = a.cooldownItems = a.cooldownToUseItem = new float[0];
 		a.spawnPoint = go.transform; a.heroRenderer = new List<Renderer>();
+		go.AddComponent<SteeringAgentComponent>();
 		go.SetActive(true);
 		return a;
 	}
@@ -209,5 +210,62 @@ public class Issue9AttributesTests : World
 		p.IncreaseSkillLevel();
 		Assert.Equal(0, hero.skillPoints);
 		Assert.True(hero.resetSkill[0]);
+	}
+
+	[Fact]
+	public void StunHoldsAWalkingUnitAtOnceAndShowsTheStun()
+	{
+		NetAttributesController u = NetUnit("RedSide");
+		var stars = new GameObject("StunEffect");
+		stars.transform.parent = u.transform;
+		var emitter = stars.AddComponent<ParticleEmitter>();
+		var path = new SimpleAI.Steering.PolylinePathway();
+		path.ReInitialize(2, new[] { Vector3.zero, new Vector3(100, 0, 0) });
+		u.GetComponent<SteeringAgentComponent>().SteerAlongPath(path);
+		Frames(5);
+		Vector3 at = u.transform.position;
+		Assert.True(at.x > 0);
+		u.SendMessage("StunEffect");
+		Frames(5);
+		Assert.Equal(at, u.transform.position);
+		Assert.Equal(1, emitter.particleCount);
+	}
+
+	[Fact]
+	public void NearDeathScreenShowsBelowAQuarterOnlyWhileAlive()
+	{
+		foreach (string n in new[] { "HPBar", "XPBar", "SkillLevelBar0" }) new GameObject(n).AddComponent<UIProgressBar>();
+		foreach (string n in new[] { "HPLabel", "XPLabel", "LevelLabel" }) new GameObject(n).AddComponent<GUIText>();
+		new GameObject("LevelUpButton0");
+		new GameObject().AddComponent<AIStats>();
+		var screen = new GameObject("FeedbackNearDeath").AddComponent<MeshRenderer>();
+		AttributesController hero = Unit("BlueSide", Type.Hero, a => a.isPlayer = true);
+		Assert.False(screen.enabled);
+		hero.SetCurrentHealth(-75, true);
+		Assert.False(screen.enabled);
+		hero.SetCurrentHealth(-1, true);
+		Assert.True(screen.enabled);
+		hero.SetCurrentHealth(-24, true);
+		Assert.True(hero.IsDestroyed);
+		Assert.False(screen.enabled);
+	}
+
+	[Fact]
+	public void ServerKeepsHowEachPlayerLeft()
+	{
+		NetAttributesController ann = NetUnit("BlueSide"), bob = NetUnit("RedSide");
+		ann.SendMessage("BackgroundedApplication", true);
+		Assert.Equal(NetAttributesController.Connection_Status.BACKGROUNDED, ann.connection_status);
+		ann.SendMessage("BackgroundedApplication", false);
+		bob.SendMessage("QuitMatch");
+		ann.SendMessage("ConfirmPing");
+		bob.SendMessage("ConfirmPing");
+		Frames(450);
+		ann.SendMessage("ConfirmPing");
+		Frames(450);
+		Assert.Equal(NetAttributesController.Connection_Status.CONNECTED, ann.connection_status);
+		Frames(60);
+		Assert.Equal(NetAttributesController.Connection_Status.LOST_CONNECTION, ann.connection_status);
+		Assert.Equal(NetAttributesController.Connection_Status.QUIT, bob.connection_status);
 	}
 }

@@ -252,6 +252,7 @@ public class AttributesController : MonoBehaviour
 		healthManager.BuffHealth = hpMaxBuff;
 		healthManager.SetHp(hpMax, hpCurrent);
 		if(!isPlayer) return;
+		CheckNearDeath();
 		hpBar.Value = (float)hpCurrent / (hpMax + hpMaxBuff);
 		GameObject.Find("HPLabel").guiText.text = hpCurrent + "/" + (hpMax + hpMaxBuff);
 	}
@@ -378,6 +379,7 @@ public class AttributesController : MonoBehaviour
 		if(hpValue < 0 && !ignoreArmor) hpValue = Mathf.Min(0, hpValue + (int)(armor + armorBuff));
 		hpCurrent = Mathf.Clamp(hpCurrent + hpValue, 0, hpMax + hpMaxBuff);
 		RefreshHPLabel();
+		if(hpValue < 0) CheckDamagedMessages();
 		if(hpCurrent > 0) return;
 		IsDestroyed = true;
 		totalDead++;
@@ -531,10 +533,27 @@ public class AttributesController : MonoBehaviour
 	
 	public		void 	SetOpponentFeedback(Transform opponent)
 	{
+		if(!isPlayer || !ancora1) return;
+		DisableOpponentFeedback();
+		if(!enemyFeedback){
+			enemyFeedback = ancora1.Find("EnemyFeedback");
+			sourceFeedback = ancora1.Find("SourceFeedback");
+			towerFeedback = ancora1.Find("TowerFeedback");
+		}
+		CharacterType type = opponent.GetComponent<AttributesController>().characterType;
+		feedbackTransform = type == CharacterType.Tower ? towerFeedback : type == CharacterType.Source ? sourceFeedback : enemyFeedback;
+		feedbackTransform.parent = opponent;
+		feedbackTransform.localPosition = Vector3.zero;
+		feedbackTransform.gameObject.SetActive(true);
+		targetOpponent = opponent.gameObject;
 	}
 	
 	public		void 	DisableOpponentFeedback()
 	{
+		targetOpponent = null;
+		if(!feedbackTransform) return;
+		feedbackTransform.gameObject.SetActive(false);
+		feedbackTransform.parent = ancora1;
 	}
 
 	/// <summary>
@@ -553,6 +572,10 @@ public class AttributesController : MonoBehaviour
 	
 	void CheckNearDeath()
 	{
+		GameObject feedback = GameObject.Find("FeedbackNearDeath");
+		if(!feedback) return;
+		foreach(Renderer r in feedback.GetComponentsInChildren<Renderer>())
+			r.enabled = hpCurrent > 0 && hpCurrent < (hpMax + hpMaxBuff) / 4;
 	}
 	
 	#region Attacks
@@ -603,10 +626,21 @@ public class AttributesController : MonoBehaviour
 	
 	void MinimapAttackedFeedback()
 	{
+		foreach(Renderer r in GetComponentsInChildren<Renderer>()){
+			if(r.gameObject.layer != LayerMask.NameToLayer("Minimap")) continue;
+			if(!minimapOriginalMaterial) minimapOriginalMaterial = r.material;
+			r.material = minimapFeedbackTimes % 2 == 0 ? minimapAlertMaterial : minimapOriginalMaterial;
+		}
+		if(++minimapFeedbackTimes < 6) Invoke("MinimapAttackedFeedback", 0.5f);
+		else minimapFeedbackTimes = 0;
 	}
 	
 	void CheckDamagedMessages()
 	{
+		if(characterType != CharacterType.Tower && characterType != CharacterType.Source) return;
+		if(lastTowerSourceAttackedTime > 0 && Time.time - lastTowerSourceAttackedTime < feedbackTowerSourceAttackedInterval) return;
+		lastTowerSourceAttackedTime = Time.time;
+		if(minimapFeedbackTimes == 0) MinimapAttackedFeedback();
 	}
 	
 	void CheckLevelUpMessages()

@@ -443,6 +443,7 @@ public class NetAttributesController : uLink.MonoBehaviour
 	}
 	
 	public void DisableNet(){
+		nv.enabled = false;
 	}
 	
 	public void SetReadyToSpawn()
@@ -451,6 +452,7 @@ public class NetAttributesController : uLink.MonoBehaviour
 	}
 	
 	void RefreshLevelLabel(){
+		NetHealthManager.UpdateLevel(levelCurrent);
 		if(!isPlayer) return;
 		GameObject.Find("LevelLabel").guiText.text = levelCurrent.ToString();
 		foreach(GameObject button in levelUpButton) button.SetActive(skillPoints > 0);
@@ -475,6 +477,9 @@ public class NetAttributesController : uLink.MonoBehaviour
 	//*************
 	[RPC]
 	void StunEffect(){
+		if(steeringAgent) steeringAgent.m_speed = 0;
+		if(!stunEffect) stunEffect = myTransform.Find("StunEffect");
+		if(stunEffect) stunEffect.particleEmitter.Emit();
 	}
 	
 	public void BuyItemClient(int indexStoreItem, int price){
@@ -607,6 +612,7 @@ public class NetAttributesController : uLink.MonoBehaviour
 	void Update()
 	{
 		if(isDead) spawnContClient = Mathf.Max(0, nextTimeContClient - Time.time);
+		CheckLevelUpMessages();
 	}
 	
 	//*************
@@ -641,6 +647,7 @@ public class NetAttributesController : uLink.MonoBehaviour
 		if(hpValue < 0 && !ignoreArmor) hpValue = Mathf.Min(0, hpValue + (int)(armor + armorBuff));
 		hpCurrent = Mathf.Clamp(hpCurrent + hpValue, 0, hpMax + hpMaxBuff);
 		RefreshHPLabel();
+		if(hpValue < 0) CheckDamagedMessages();
 		if(hpCurrent > 0) return;
 		isDead = true;
 		totalDead++;
@@ -722,6 +729,7 @@ public class NetAttributesController : uLink.MonoBehaviour
 		RefreshMovement();
 		RefreshAttackRange();
 		RefreshViewAndChaseRange();
+		if(isPlayer) InvokeRepeating("PingToServer", 1, 1);
 	}
 	
 	void RespawnHero()
@@ -805,10 +813,28 @@ public class NetAttributesController : uLink.MonoBehaviour
 	
 	[RPC]
 	public void SetOpponentFeedback(){
+		if(!isPlayer || !ancora1 || !netOpponent) return;
+		DisableOpponentFeedback();
+		if(!enemyFeedback){
+			string side = myLayer == blueLayer ? "Blue" : "Red";
+			enemyFeedback = ancora1.Find(side + "EnemyFeedback");
+			sourceFeedback = ancora1.Find(side + "SourceFeedback");
+			towerFeedback = ancora1.Find(side + "TowerFeedback");
+		}
+		CharacterType type = netOpponent.GetComponent<NetAttributesController>().characterType;
+		feedbackTransform = type == CharacterType.Tower ? towerFeedback : type == CharacterType.Source ? sourceFeedback : enemyFeedback;
+		feedbackTransform.parent = netOpponent.transform;
+		feedbackTransform.localPosition = Vector3.zero;
+		feedbackTransform.gameObject.SetActive(true);
+		targetOpponent = netOpponent;
 	}
 	
 	public void DisableOpponentFeedback()
 	{
+		targetOpponent = null;
+		if(!feedbackTransform) return;
+		feedbackTransform.gameObject.SetActive(false);
+		feedbackTransform.parent = ancora1;
 	}
 	
 	[RPC]
@@ -872,6 +898,8 @@ public class NetAttributesController : uLink.MonoBehaviour
 	
 	void CheckDeathMessages()
 	{
+		if(playable && uLink.Network.isClient)
+			NetSceneInitializer.instance.ShowMessage(sName + " was killed", myLayer == blueLayer ? Color.blue : Color.red);
 	}
 	
 	
@@ -879,6 +907,13 @@ public class NetAttributesController : uLink.MonoBehaviour
 	
 	void MinimapAttackedFeedback()
 	{
+		foreach(Renderer r in GetComponentsInChildren<Renderer>()){
+			if(r.gameObject.layer != LayerMask.NameToLayer("Minimap")) continue;
+			if(!minimapOriginalMaterial) minimapOriginalMaterial = r.material;
+			r.material = minimapFeedbackTimes % 2 == 0 ? minimapAlertMaterial : minimapOriginalMaterial;
+		}
+		if(++minimapFeedbackTimes < 6) Invoke("MinimapAttackedFeedback", 0.5f);
+		else minimapFeedbackTimes = 0;
 	}
 	
 	
@@ -886,12 +921,19 @@ public class NetAttributesController : uLink.MonoBehaviour
 	
 	void CheckDamagedMessages()
 	{
+		if(characterType != CharacterType.Tower && characterType != CharacterType.Source) return;
+		if(lastTowerSourceAttackedTime > 0 && Time.time - lastTowerSourceAttackedTime < feedbackTowerSourceAttackedInterval) return;
+		lastTowerSourceAttackedTime = Time.time;
+		nv.RPC("Eventz", uLink.RPCMode.Others, (byte)characterType);
 	}
 	
 	//Level up Calculations
 	
 	void CheckLevelUpMessages()
 	{
+		if(!bLeveledUp) return;
+		bLeveledUp = false;
+		if(isPlayer) NetSceneInitializer.instance.ShowMessage("Level " + levelCurrent, Color.yellow);
 	}
 	
 	void DeathFX()
@@ -945,6 +987,10 @@ public class NetAttributesController : uLink.MonoBehaviour
 	[RPC]
 	void Eventz(byte eventIdx, uLink.NetworkMessageInfo info)
 	{
+		if(minimapFeedbackTimes == 0) MinimapAttackedFeedback();
+		NetAttributesController hero = NetInputController.instance ? NetInputController.instance.heroInfo : null;
+		if(hero && hero.myLayer == (myLayer == blueStructureLayer ? blueLayer : redLayer))
+			NetSceneInitializer.instance.ShowMessage("Your " + ((CharacterType)eventIdx).ToString().ToLower() + " is under attack", Color.red);
 	}
 	
 	
@@ -991,6 +1037,7 @@ public class NetAttributesController : uLink.MonoBehaviour
 		gameObject.layer = mortoLayer;
 		NetHealthManager.HideHealthBar();
 		SetClientDeadTime();
+		CheckDeathMessages();
 	}
 	
 	//**************************
@@ -998,10 +1045,14 @@ public class NetAttributesController : uLink.MonoBehaviour
 	//**************************
 	[RPC]
 	void StartRegenerationAnimation(){
+		Transform regeneration = myTransform.Find("Regeneration");
+		if(regeneration) regeneration.particleEmitter.emit = true;
 	}
 	
 	[RPC]
 	void StopRegenerationAnimation(){
+		Transform regeneration = myTransform.Find("Regeneration");
+		if(regeneration) regeneration.particleEmitter.emit = false;
 	}
 	
 	//*************************
@@ -1035,6 +1086,8 @@ public class NetAttributesController : uLink.MonoBehaviour
 	}
 	
 	public void DecreaseFreeMatchOrCrystal(){
+		LobbyGameServer lobby = FindObjectOfType<LobbyGameServer>();
+		if(lobby) lobby.ConfirmMatchSpend(accountID);
 	}
 	
 	[RPC]
@@ -1043,27 +1096,37 @@ public class NetAttributesController : uLink.MonoBehaviour
 	
 	[RPC]
 	void QuitMatch(){
+		connection_status = Connection_Status.QUIT;
 	}
 	
 	[RPC]
 	void BackgroundedApplication(bool paused){
+		connection_status = paused ? Connection_Status.BACKGROUNDED : Connection_Status.CONNECTED;
 	}
 	
 	void PingToServer() {
+		nv.RPC("ConfirmPing", uLink.RPCMode.Server);
 	}
 	
 	[RPC]
 	void ConfirmPing() {
+		CancelInvoke("Disconnection");
+		Invoke("Disconnection", 10);
 	}
 	
 	void Disconnection() {
+		disconnected = true;
+		if(connection_status == Connection_Status.CONNECTED) connection_status = Connection_Status.LOST_CONNECTION;
+		nv.RPC("ForceDisconnect", nv.owner);
 	}
 	
 	[RPC]
 	void ForceDisconnect() {
+		uLink.Network.Disconnect();
 	}
 	
 	public void OnApplicationPause(bool paused){
+		if(isPlayer) nv.RPC("BackgroundedApplication", uLink.RPCMode.Server, paused);
 	}
 	
 	// Structures //

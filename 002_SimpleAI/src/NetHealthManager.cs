@@ -38,6 +38,8 @@ public class NetHealthManager : uLink.MonoBehaviour
 	
 	public void UpdateLevel(int level)
 	{
+		GUIText label = healthBar.GetComponentInChildren<GUIText>();
+		if(label) label.text = level.ToString();
 	}
 	
 	//set the currentHealth

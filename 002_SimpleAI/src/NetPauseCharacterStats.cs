@@ -75,9 +75,13 @@ public class NetPauseCharacterStats : MonoBehaviour {
 	}
 	
 	void QuitMatch() {
+		options.AskToMainMenu();
 	}
 	
 	void ConfirmQuit() {
+		FindObjectOfType<NetInputController>().heroInfo.networkView.RPC("QuitMatch", uLink.RPCMode.Server);
+		GameClient.isQuitingMatch = true;
+		options.CallMainMenu();
 	}
 	
 	public void RefreshCharacterStatus(){

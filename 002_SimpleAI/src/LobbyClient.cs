@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System;
 using System.Collections.Generic;
+using uLobby;
 
 #if (UNITY_IPHONE)
 using GameCenter;
@@ -44,6 +45,7 @@ public class LobbyClient : MonoBehaviour
 	}
 	
 	private const int MAX_SELECTABLE_HEROES = 8;
+	private const int VERSION = 1;
 	public bool started = false;
 	
 	public static int gameServerPort = 7777;
@@ -92,10 +94,17 @@ public class LobbyClient : MonoBehaviour
 	// Use this for initialization
 	void Start() 
 	{
+		started = true;
+		databaseScript = GetComponent<DatabaseGUI>();
+		if (multiplayerSetupMatch == null)
+			multiplayerSetupMatch = (MultiplayerSetupMatch)FindObjectOfType(typeof(MultiplayerSetupMatch));
+		Lobby.AddListener(this);
 	}
 	
 	void UpdateLobbyStatus()
 	{
+		if (connected)
+			Lobby.RPC("UpdateLobbyStatus", Lobby.lobby);
 	}
 	
 	//----------------------------RPCs----------------------------------
@@ -103,195 +112,350 @@ public class LobbyClient : MonoBehaviour
 	[RPC]
 	void SyncLobbyStatus(int clients_lobby, int clients_match, int availableServers, int activeServers)
 	{
+		multiplayerSetupMatch.UpdateClientsServers(clients_lobby, clients_match, availableServers, activeServers);
 	}
 	
 	public void StartClient(string accountID, bool connectSilently)
 	{
+		this.accountID = accountID;
+		playerName = accountID;
+		this.connectSilently = connectSilently;
+		forceDisconnect = false;
+		state = LobbyClientState.Connecting;
+		connectionStatus = "Status: Connecting";
+		Lobby.ConnectAsClient(lobbyServerHost, lobbyServerPort);
     }
 	
 	public void QueuePlayNow()
 	{
+		if (MultiplayerSetupMatch.DateTimeExpire <= MultiplayerSetupMatch.ServerTime && freeMatchesRemaining <= 0)
+		{
+			displayHudMessage = "Your subscription has expired and you have no free matches left";
+			multiplayerSetupMatch.ShowMessage(displayHudMessage);
+			multiplayerSetupMatch.BringMultiplayerSetupMatch();
+			return;
+		}
+		PlayNow();
 	}
 
 	public void PlayNow()
 	{
+		state = LobbyClientState.QueuedToMatch;
+		Lobby.RPC("PlayNow", Lobby.lobby);
 	}
 	
 	public void TryToFindMatchServer()
 	{
+		Lobby.RPC("TryToFindMatchServer", Lobby.lobby);
 	}
 	
 	[RPC]
 	public void InvitedMatchServerFound()
 	{
+		multiplayerSetupMatch.foundInvitedMatchServer = true;
+		multiplayerSetupMatch.PlayNowInvited();
 	}
 	
 	public void InviteGroup(string sendInvites)
 	{
+		invites = sendInvites;
+		Lobby.RPC("InviteGroup", Lobby.lobby, sendInvites);
 	}
 		
 	public void SetReady()
 	{
+		state = LobbyClientState.Ready;
+		Lobby.RPC("SetReady", Lobby.lobby);
 	}
 	
 	public void QuitServer()
 	{
+		state = LobbyClientState.CancelingQueue;
+		Lobby.RPC("CancelQueue", Lobby.lobby);
 	}
 		
 	[RPC]
 	public void LostConnection()
 	{
+		errorFromServer = "Lost connection to the lobby";
+		ForceDisconnect();
+		multiplayerSetupMatch.ShowMessage(errorFromServer);
 	}
 
 	void uLobby_OnConnected()
-	{		
+	{
+		connected = true;
+		state = LobbyClientState.Validating;
+		connectionStatus = "Status: Connected";
+		Lobby.RPC("ValidateClient", Lobby.lobby, accountID);
 	}
 	
 	void uLobby_OnFailedToConnect()
-	{			
+	{
+		state = LobbyClientState.ConnectionFailed;
+		connectionStatus = "Status: Connection failed";
+		if (!connectSilently)
+			multiplayerSetupMatch.ShowMessage(connectionStatus);
 	}
 
 	void uLobby_OnDisconnected()
 	{
+		connected = false;
+		CancelInvoke("UpdateLobbyStatus");
+		connectionStatus = "Status: Not Connected";
+		if (forceDisconnect)
+			return;
+		state = LobbyClientState.ConnectionFailed;
+		displayHudMessage = "Connection to the lobby lost";
+		multiplayerSetupMatch.ShowMessage(displayHudMessage);
+		multiplayerSetupMatch.ResetMultiplayer();
 	}
 
 	void ResetToMainMenuState()
 	{
+		state = LobbyClientState.MainMenu;
+		playerAccounts.Clear();
+		redplayers.Clear();
+		blueplayers.Clear();
+		team = TeamMember.None;
+		selectedHero = HeroType.Unassigned;
+		matchServerID = 0;
+		multiplayerSetupMatch.ResetMultiplayer();
 	}
 
 	void RemoveOtherClient(IList<InternalPlayer> team, string playerAccountID)
 	{
+		for (int i = team.Count - 1; i >= 0; i--)
+			if (team[i].accountID == playerAccountID)
+				team.RemoveAt(i);
 	}
 	
 	public void JoinBlueTeam()
 	{
+		Lobby.RPC("JoinTeam", Lobby.lobby, (int)TeamMember.Blue);
 	}
 
 	public void JoinRedTeam()
 	{
+		Lobby.RPC("JoinTeam", Lobby.lobby, (int)TeamMember.Red);
 	}
 	
 	public void SwichToBlueTeam()
 	{
+		selectedHero = HeroType.Unassigned;
+		JoinBlueTeam();
 	}
 	
 	public void SwitchToRedTeam()
 	{
+		selectedHero = HeroType.Unassigned;
+		JoinRedTeam();
     }
 	
 	public void SetCharacterSelection()
 	{
+		state = LobbyClientState.CharacterSelection;
+		multiplayerSetupMatch.PickUpTeam(team == TeamMember.Blue ? PlayerData.TEAM_COLOR.BLUE : PlayerData.TEAM_COLOR.RED);
 	}
 	
 	public void SelectHero(HeroType hero)
 	{
+		Lobby.RPC("SelectHero", Lobby.lobby, (int)hero);
 	}
   	
 	public void SelectSkin(int index)
 	{
+		SkinIndex = index;
 	}
 	
 	[RPC]
 	private void NewClientAddedToMatch(string playerAccountID, float currentTimeout, float finalTimeout, float teamTimeout, string serverIP, int serverPort)
     {
+		playerAccounts.Add(playerAccountID);
+		gameServerHostName = serverIP;
+		gameServerPort = serverPort;
+		multiplayerSetupMatch.AddToTeam(playerAccountID, PlayerData.TEAM_COLOR.NONE, currentTimeout, finalTimeout, teamTimeout);
     }
     
     [RPC]
 	private void ClientRemovedFromMatch(string playerAccountID)
     {
+		playerAccounts.Remove(playerAccountID);
+		RemoveOtherClient(redplayers, playerAccountID);
+		RemoveOtherClient(blueplayers, playerAccountID);
+		multiplayerSetupMatch.RemoveFromTeam(playerAccountID);
     }
     
     [RPC]
 	private void AutoPickUpTeam(string playerAccountID)
     {
+		if (playerAccountID == accountID)
+			multiplayerSetupMatch.multiplayerSelectTeam.CheckRandomTeam();
     }
     
     [RPC]
 	private void BlueTeamMember(string playerAccountID)
     {
+		RemoveOtherClient(redplayers, playerAccountID);
+		RemoveOtherClient(blueplayers, playerAccountID);
+		blueplayers.Add(new InternalPlayer { accountID = playerAccountID, selectedHero = HeroType.Unassigned });
+		multiplayerSetupMatch.AddToTeam(playerAccountID, PlayerData.TEAM_COLOR.BLUE, 0, 0, 0);
+		if (playerAccountID != accountID)
+			return;
+		team = TeamMember.Blue;
+		SetCharacterSelection();
     }
     
     [RPC]
 	private void RedTeamMember(string playerAccountID)
 	{
+		RemoveOtherClient(redplayers, playerAccountID);
+		RemoveOtherClient(blueplayers, playerAccountID);
+		redplayers.Add(new InternalPlayer { accountID = playerAccountID, selectedHero = HeroType.Unassigned });
+		multiplayerSetupMatch.AddToTeam(playerAccountID, PlayerData.TEAM_COLOR.RED, 0, 0, 0);
+		if (playerAccountID != accountID)
+			return;
+		team = TeamMember.Red;
+		SetCharacterSelection();
 	}
     
     [RPC]
 	private void HeroSelected(string playerAccountID, int heroType)
 	{
+		ClientHeroSelected(playerAccountID, heroType);
+		if (playerAccountID == accountID)
+			selectedHero = (HeroType)heroType;
+		multiplayerSetupMatch.HeroSelected(playerAccountID, heroType);
 	}
 	
 	private void ClientHeroSelected(string playerAccountID, int heroType)
 	{
+		ClientHeroSelected(blueplayers, playerAccountID, heroType);
+		ClientHeroSelected(redplayers, playerAccountID, heroType);
 	}
 	
 	private void ClientHeroSelected(IList<InternalPlayer> team, string playerAccountID, int heroType)
 	{
+		foreach (InternalPlayer player in team)
+			if (player.accountID == playerAccountID)
+				player.selectedHero = (HeroType)heroType;
 	}
 	
 	public void ForceDisconnect()
 	{
+		forceDisconnect = true;
+		Lobby.Disconnect();
 	}
     
 	[RPC]
 	private void NoFreeServerAvailable()
 	{
+		displayHudMessage = "No free server available";
+		multiplayerSetupMatch.ShowMessage(displayHudMessage);
+		ResetToMainMenuState();
 	}
 	
 	[RPC]
 	private void EnteringMatchAccessSequence(long matchServerID)
 	{
+		this.matchServerID = matchServerID;
+		state = LobbyClientState.MatchAccessSequence;
+		multiplayerSetupMatch.BringSelectScreen();
 	}
 
 	[RPC]
 	private void TeamFull()
 	{
+		displayHudMessage = "Team is full";
+		multiplayerSetupMatch.ShowMessage(displayHudMessage);
 	}
 	
 	[RPC]
 	private void ServerIsFull()
 	{
+		displayHudMessage = "Server is full";
+		multiplayerSetupMatch.ShowMessage(displayHudMessage);
+		ResetToMainMenuState();
 	}
 	
 	
 	[RPC]
 	private void GameServerWasDisconnected()
 	{
+		displayHudMessage = "The game server was disconnected";
+		multiplayerSetupMatch.ShowMessage(displayHudMessage);
+		ResetToMainMenuState();
 	}
 	
 	[RPC]
 	private void ConnectToGameServer(string hostName, int port, string matchPassword)
 	{
+		state = LobbyClientState.ConnectingToGameServer;
+		gameServerHostName = hostName;
+		gameServerPort = port;
+		GameClient gameClient = (GameClient)FindObjectOfType(typeof(GameClient));
+		if (gameClient == null)
+			return;
+		gameClient.heroIndex = selectedHero;
+		gameClient.skinIndex = SkinIndex;
+		gameClient.Connect(hostName, port, playerName, team.ToString());
 	}
 	
 	[RPC]
 	private void HeroNotAvailableInTeam(int heroType)
 	{
+		displayHudMessage = (HeroType)heroType + " is already taken in your team";
+		multiplayerSetupMatch.HeroNotAvailable();
 	}
 
 	[RPC]
 	private void LoginOK()
 	{
+		state = LobbyClientState.MainMenu;
+		InvokeRepeating("UpdateLobbyStatus", 5, 5);
 	}
 	
 	[RPC]
 	private void FormGroupMatchStarted()
 	{
+		state = LobbyClientState.FormGroup;
+		multiplayerSetupMatch.StartedInvitedServer(invites);
 	}
 	
 	[RPC]
 	private void ConfirmQueueCancel()
 	{
+		ResetToMainMenuState();
 	}
 	
 	[RPC]
 	private void AskForResponse()
 	{
+		Lobby.RPC("ClientResponse", Lobby.lobby);
 	}
 
 	[RPC]
 	private void ValidationInfo(string accountID, int minimalVersion, DateTime timeLobbyNow, DateTime expireDate, int freeHero, int crystalPrice, int freeMatches, int eloRating, int connectedClients, int clientsInMatch, int availableServers, int activeServers)
 	{
+		this.accountID = accountID;
+		playerName = accountID;
+		multiplayerSetupMatch.ChangeAccountID(accountID);
+		if (VERSION < minimalVersion)
+		{
+			displayHudMessage = "A new version of the game is available, please update";
+			ForceDisconnect();
+			multiplayerSetupMatch.AsfkForUpdateGame();
+			return;
+		}
+		this.eloRating = eloRating;
+		freeMatchesRemaining = freeMatches;
+		MultiplayerSetupMatch.ServerTime = timeLobbyNow;
+		multiplayerSetupMatch.LoadExpireData(expireDate);
+		multiplayerSetupMatch.SetFreeHero(freeHero);
+		multiplayerSetupMatch.BringMultiplayerSetupMatch(crystalPrice, freeMatches);
+		SyncLobbyStatus(connectedClients, clientsInMatch, availableServers, activeServers);
+		state = LobbyClientState.WaitingForLoginOK;
+		Lobby.RPC("Login", Lobby.lobby, accountID);
  	}	
 	
 	/// <summary>
@@ -302,21 +466,29 @@ public class LobbyClient : MonoBehaviour
 	/// </param>
 	public void UpdateExpireDate(TimeSpan days)
 	{
+		multiplayerSetupMatch.UpdateSubscriptionTime(days.Days);
 	}
 	
 	[RPC]
 	private void PingClient()
 	{
+		Lobby.RPC("ClientResponse", Lobby.lobby);
 	}
 	
 	#region Destroy
 	
 	void OnDestroy()
 	{
+		if (connected)
+			ForceDisconnect();
 	}
 	
 	public void OnApplicationPause(bool paused)
-	{	
+	{
+		if (paused && connected)
+			ForceDisconnect();
+		else if (!paused && !connected && state != LobbyClientState.Connecting)
+			StartClient(accountID, true);
 	}
 
 	#endregion

@@ -31,29 +31,52 @@ public class MultiplayerLobbyState : MonoBehaviour
 	
 	void Start()
 	{
+		multiplayerSetupMatch = (MultiplayerSetupMatch)FindObjectOfType(typeof(MultiplayerSetupMatch));
     }
 
 	public void AddHeroCard(HeroStats heroSats, HeroStats singlePlayer)
 	{
+		if (heroCardTemplate)
+			((GameObject)Instantiate(heroCardTemplate)).GetComponent<MultiplayerPurchaseTemplate>().SetHeroStats(heroSats, singlePlayer);
 	}
 	
 	public void UpdateLobby()
 	{
+		if (MultiplayerSetupMatch.DateTimeExpire > MultiplayerSetupMatch.ServerTime)
+			matchState = STATE.SUBSCRIPTION;
+		else
+			matchState = multiplayerSetupMatch.matchesAvailable > 0 ? STATE.FREE_MATCHES : STATE.NO_MATCHES;
+		bool canPlay = matchState != STATE.NO_MATCHES;
+		if (playNowBtn)
+			playNowBtn.gameObject.SetActive(canPlay);
+		if (inviteBtn)
+			inviteBtn.gameObject.SetActive(canPlay);
+		if (oneMonth)
+			oneMonth.SetActive(matchState != STATE.SUBSCRIPTION);
+		if (oneMatch)
+			oneMatch.SetActive(!canPlay);
+		UpdateMatchPrice();
 	}
 	
 	public void BringBackInvite()
 	{
+		if (inviteBtn)
+			inviteBtn.gameObject.SetActive(true);
 	}
 	
 	public void RemovePillBugCard()
 	{
+		Destroy(unlockPillbug);
 	}
 
     public void RemoveUnlockAllHeroes()
     {
+        Destroy(unlockAllHeroes);
     }
 	
 	public void UpdateMatchPrice()
 	{
+		if (oneMatch)
+			oneMatch.SendMessage("UpdateMatchPrice", SendMessageOptions.DontRequireReceiver);
 	}
 }

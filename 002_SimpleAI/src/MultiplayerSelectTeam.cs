@@ -22,45 +22,90 @@ public class MultiplayerSelectTeam : MonoBehaviour
 
 	void Start()
 	{
+		multiplayerSetupMatch = (MultiplayerSetupMatch)FindObjectOfType(typeof(MultiplayerSetupMatch));
+		ResetRoom();
 	}
 	
 	public void ResetRoom()
 	{
+		filledPlayers = new bool[10];
+		filledBlueTeam = new bool[5];
+		filledRedTeam = new bool[5];
+		teamPicked = randomPicked = false;
+		bluePlayersCount = redPlayersCount = 0;
 	}
 	
 	public void AddToTeam(string accountID, PlayerData.TEAM_COLOR teamColor)
 	{
+		UpdatePlayers();
 	}
 	
 	public void RemoveFromInterface(KeyValuePair<int,PlayerData> player)
 	{
+		if (player.Value.TeamColor == PlayerData.TEAM_COLOR.BLUE)
+			filledBlueTeam[player.Value.MyIndexTeam] = false;
+		else if (player.Value.TeamColor == PlayerData.TEAM_COLOR.RED)
+			filledRedTeam[player.Value.MyIndexTeam] = false;
+		else
+			filledPlayers[player.Value.MyIndexTeam] = false;
 	}
 	
 	public void RemoveFromTeam(string accountID)
 	{
+		UpdatePlayers();
 	}
 	
 	public void UpdatePlayers()
 	{
+		ResetRoom();
+		teamPicked = multiplayerSetupMatch.myTeamColor != PlayerData.TEAM_COLOR.NONE;
+		int waiting = 0;
+		foreach (PlayerData player in multiplayerSetupMatch.playersDataDict.Values)
+		{
+			if (player.TeamColor == PlayerData.TEAM_COLOR.BLUE)
+				filledBlueTeam[bluePlayersCount++] = true;
+			else if (player.TeamColor == PlayerData.TEAM_COLOR.RED)
+				filledRedTeam[redPlayersCount++] = true;
+			else
+				filledPlayers[waiting++] = true;
+		}
 	}
 	
 	public void PickUpBlueTeam()
 	{
+		ChangeTeam(PlayerData.TEAM_COLOR.BLUE);
 	}
 	
 	public void PickUpRedTeam()
 	{
+		ChangeTeam(PlayerData.TEAM_COLOR.RED);
 	}
 	
 	void ChangeTeam( PlayerData.TEAM_COLOR newTeamColor )
 	{
+		if (newTeamColor == multiplayerSetupMatch.myTeamColor)
+			return;
+		teamPicked = true;
+		if (newTeamColor == PlayerData.TEAM_COLOR.BLUE)
+			multiplayerSetupMatch.SwichToBlueTeam();
+		else
+			multiplayerSetupMatch.SwitchToRedTeam();
 	}
 	
 	public void CheckRandomTeam()
 	{
+		if (teamPicked)
+			return;
+		randomPicked = true;
+		if (bluePlayersCount == redPlayersCount)
+			ChangeTeam(Random.Range(0, 2) == 0 ? PlayerData.TEAM_COLOR.BLUE : PlayerData.TEAM_COLOR.RED);
+		else
+			ChangeTeam(bluePlayersCount < redPlayersCount ? PlayerData.TEAM_COLOR.BLUE : PlayerData.TEAM_COLOR.RED);
 	}
 	
 	public void RepickTeam()
 	{
+		teamPicked = randomPicked = false;
+		multiplayerSetupMatch.RepickTeam();
 	}
 }

@@ -23,5 +23,7 @@ public class SkinTemplate : MonoBehaviour {
 	/// </summary>
 	public void SetSkin()
 	{
+		isSelected = true;
+		((LobbyClient)FindObjectOfType(typeof(LobbyClient))).SelectSkin(intIndex);
 	}
 }

@@ -10,9 +10,13 @@ public class UnlockHeroesTemplate : MonoBehaviour {
 	// Use this for initialization
 	void Start ()
 	{
+		UpdatePrice();
 	}
 	
 	public void UpdatePrice ()
 	{
+		MultiplayerSetupMatch multiplayerSetupMatch = (MultiplayerSetupMatch)FindObjectOfType(typeof(MultiplayerSetupMatch));
+		if (guiText)
+			guiText.text = multiplayerSetupMatch.crystalsPrice * (singleHero ? 1 : multiplayerSetupMatch.heroStatList.Count) + " crystals";
 	}
 }

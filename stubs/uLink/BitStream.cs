@@ -64,6 +64,7 @@ namespace uLink
 				case float f: writer.Write(f); return;
 				case double d: writer.Write(d); return;
 				case char c: writer.Write(c); return;
+				case DateTime d: writer.Write(d.ToBinary()); return;
 				case Vector3 p: writer.Write(p.x); writer.Write(p.y); writer.Write(p.z); return;
 				case Vector2 p: writer.Write(p.x); writer.Write(p.y); return;
 				case Quaternion q: writer.Write(q.x); writer.Write(q.y); writer.Write(q.z); writer.Write(q.w); return;
@@ -101,6 +102,7 @@ namespace uLink
 			if (t == typeof(float)) return reader.ReadSingle();
 			if (t == typeof(double)) return reader.ReadDouble();
 			if (t == typeof(char)) return reader.ReadChar();
+			if (t == typeof(DateTime)) return DateTime.FromBinary(reader.ReadInt64());
 			if (t == typeof(Vector3)) return new Vector3(reader.ReadSingle(), reader.ReadSingle(), reader.ReadSingle());
 			if (t == typeof(Vector2)) return new Vector2(reader.ReadSingle(), reader.ReadSingle());
 			if (t == typeof(Quaternion)) return new Quaternion(reader.ReadSingle(), reader.ReadSingle(), reader.ReadSingle(), reader.ReadSingle());

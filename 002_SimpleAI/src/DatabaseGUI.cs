@@ -1,4 +1,5 @@
 using UnityEngine;
+using uLobby;
 
 public class DatabaseGUI : MonoBehaviour
 {
@@ -20,11 +21,34 @@ public class DatabaseGUI : MonoBehaviour
 	//---------------------------------------Connection--------------------------------
 	private void Start()
 	{
+		enableRefreshListButton = true;
+		Lobby.AddListener(this);
     }
 	
 	//------------------------------------------Database--------------------------------------
 	public void OnGUI_Database()
 	{
+		GUILayout.Label(displayHudMessage);
+		GUI.enabled = enableRefreshListButton;
+		if (GUILayout.Button("Refresh list"))
+			RefreshAccountList();
+		GUI.enabled = true;
+		if (internalAccountIDs != null)
+			foreach (string id in internalAccountIDs)
+				if (GUILayout.Button(id))
+					Lobby.RPC("GetAccountData", Lobby.lobby, id);
+		internalAccountID = GUILayout.TextField(internalAccountID);
+		if (GUILayout.Button("New GUID"))
+			generateNewGUID();
+		accountID = GUILayout.TextField(accountID);
+		for (int i = 0; i < accountTypeStrings.Length; i++)
+			if (GUILayout.Button(accountTypeStrings[i]))
+				selectedAccountType = i;
+		int.TryParse(GUILayout.TextField(eloRating.ToString()), out eloRating);
+		if (GUILayout.Button("Write account"))
+			Lobby.RPC("WriteAccount", Lobby.lobby, internalAccountID, accountID, selectedAccountType, eloRating);
+		if (GUILayout.Button("Delete account"))
+			Lobby.RPC("DeleteAccount", Lobby.lobby, internalAccountID);
     }
 	
 //-----------------------------------RPCs-------------------------
@@ -32,6 +56,8 @@ public class DatabaseGUI : MonoBehaviour
 	[RPC]
 	private void WroteAccount()
 	{
+		displayHudMessage = "Wrote account " + internalAccountID;
+		RefreshAccountList();
 	}
 	
 	/// <summary>
@@ -42,6 +68,8 @@ public class DatabaseGUI : MonoBehaviour
 	[RPC]
 	private void AccountList(string[] internalAccountIDs, int workAroundForKnowBugDummyInt)
 	{
+		this.internalAccountIDs = internalAccountIDs;
+		enableRefreshListButton = true;
 	}
 	
 	/// <summary>
@@ -51,20 +79,29 @@ public class DatabaseGUI : MonoBehaviour
 	[RPC]
 	private void AccountData(string internalAccountID, string accountID, int selectedAccountType, int eloRating)
 	{
+		this.internalAccountID = internalAccountID;
+		this.accountID = accountID;
+		this.selectedAccountType = selectedAccountType;
+		this.eloRating = eloRating;
 	}
 	
 	[RPC]
 	private void AccountDeleted(string internalAccountID)
 	{
+		displayHudMessage = "Deleted account " + internalAccountID;
+		RefreshAccountList();
 	}
 	
 	// Local functions to keep the GUI code above clean
 	
 	private void RefreshAccountList()
 	{
+		enableRefreshListButton = false;
+		Lobby.RPC("GetAccountList", Lobby.lobby);
 	}
 	
 	private void generateNewGUID()
 	{
+		internalAccountID = System.Guid.NewGuid().ToString();
 	}
 }

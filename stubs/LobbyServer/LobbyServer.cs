@@ -14,6 +14,7 @@ public class LobbyServer : MonoBehaviour
 	public int playersPerMatch = 10;
 	public int freeHero = 0;
 	public int crystalPrice = 10;
+	public int maxPlayersPerTeam = 5;
 
 	int clients, servers;
 	long lastMatch;
@@ -149,7 +150,7 @@ public class LobbyServer : MonoBehaviour
 	{
 		Match match = MatchOf(info.sender);
 		if (match == null) return;
-		if (match.team.Count(t => t.Key != info.sender && t.Value == team) >= (playersPerMatch + 1) / 2) { Lobby.RPC("TeamFull", info.sender); return; }
+		if (match.team.Count(t => t.Key != info.sender && t.Value == team) >= maxPlayersPerTeam) { Lobby.RPC("TeamFull", info.sender); return; }
 		match.team[info.sender] = team;
 		match.hero.Remove(info.sender);
 		match.ready.Remove(info.sender);

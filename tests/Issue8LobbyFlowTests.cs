@@ -1,0 +1,165 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+public class Issue8LobbyFlowTests : LobbyWorld
+{
+	const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
+	static object Get(object o, string field) => o.GetType().GetField(field, Any).GetValue(o);
+	static string State(dynamic c) => Get(c.lobby, "state").ToString();
+
+	/// <summary>A client as the menu scene holds it, in this process or another peer's copy of the assembly.</summary>
+	static dynamic Client(Assembly a, int port)
+	{
+		PlayerPrefs.DeleteKey("Accounts");
+		dynamic go = Activator.CreateInstance(a.GetType("UnityEngine.GameObject"), "client");
+		Func<string, dynamic> add = t => go.AddComponent(a.GetType(t));
+		dynamic panels = add("UIPanelManager"), lobby = add("LobbyClient"), match = add("MultiplayerSetupMatch");
+		lobby.lobbyServerPort = port;
+		lobby.multiplayerSetupMatch = match;
+		match.multiplayerSelectTeam = add("MultiplayerSelectTeam");
+		match.multiplayerSelectHero = add("MultiplayerSelectHero");
+		match.lobbyState = add("MultiplayerLobbyState");
+		match.lobbyState.oneMatch = (dynamic)Activator.CreateInstance(a.GetType("UnityEngine.GameObject"), "one match");
+		match.menuPanelManager = match.multiplayerPanelManager = match.pickUpPanelManager = match.setupHeroPanelManager = panels;
+		return new { lobby, match, db = add("DatabaseGUI") };
+	}
+
+	int StartLobby(params string[] args) => StartLobby(out Process p, args);
+	int StartLobby(out Process lobby, params string[] args)
+	{
+		int port = FreePort();
+		lobby = Spawn("LobbyServer.dll", new[] { "--port", port.ToString() }.Concat(args).ToArray());
+		Assert.True(Until(() => PeerSaid("Lobby initialized on " + at + port)));
+		return port;
+	}
+
+	[Fact]
+	public void ValidationReachesTheMenuAndRefusesExpiredOutdatedAndLostLobby()
+	{
+		int port = StartLobby(out Process lobby);
+		dynamic c = Client(typeof(LobbyClient).Assembly, port);
+		Assert.True(Until(() => State(c) == "MainMenu"));
+		c.lobby.QueuePlayNow();
+		Assert.Contains("expired", (string)Get(c.lobby, "displayHudMessage"));
+		Assert.True(c.match.lobbyState.oneMatch.activeSelf);
+		Assert.Equal("MainMenu", State(c));
+
+		lobby.Kill();
+		Assert.True(Until(() => State(c) == "ConnectionFailed"));
+		Assert.Equal("Connection to the lobby lost", Get(c.lobby, "displayHudMessage"));
+
+		c.lobby.lobbyServerPort = StartLobby("--minimalVersion", "2");
+		c.lobby.StartClient("", true);
+		Assert.True(Until(() => ((string)Get(c.lobby, "displayHudMessage")).Contains("new version")));
+		Assert.True(Until(() => !uLobby.Lobby.isConnected));
+	}
+
+	[Fact]
+	public void TwoClientsQueuePickTeamsHeroesSkinsAndAreSentToTheGameServer()
+	{
+		int port = StartLobby("--playersPerMatch", "2"), serverPort = FreePort();
+		Spawn("Player.dll", "LobbyGameServer,GameServer", "--", "-lobbyPort", port.ToString(), "-serverPort", serverPort.ToString());
+		Assert.True(Until(() => PeerSaid("Game server available at " + IPAddress.Loopback + ":" + serverPort)));
+		dynamic a = Client(typeof(LobbyClient).Assembly, port);
+		var other = new OtherPeer();
+		dynamic b = Client((Assembly)Get(other, "assembly"), port);
+		Func<Func<bool>, bool> both = cond => Until(() => { other.Step(); return cond(); });
+		Assert.True(both(() => State(a) == "MainMenu" && State(b) == "MainMenu"));
+
+		a.lobby.PlayNow();
+		Assert.True(both(() => State(a) == "MatchAccessSequence"));
+		a.lobby.QuitServer();
+		Assert.True(both(() => State(a) == "MainMenu"));
+
+		a.lobby.PlayNow();
+		b.lobby.PlayNow();
+		Assert.True(both(() => a.match.playersDataDict.Count == 2 && b.match.playersDataDict.Count == 2));
+		a.match.multiplayerSelectTeam.PickUpBlueTeam();
+		Assert.True(both(() => LobbyClient.team == LobbyClient.TeamMember.Blue && (int)Get(b.match.multiplayerSelectTeam, "bluePlayersCount") == 1));
+		b.match.multiplayerSelectTeam.CheckRandomTeam();
+		Assert.True(both(() => State(b) == "CharacterSelection"));
+		Assert.Equal("Red", Get(b.lobby, "team").ToString());
+		b.match.SwichToBlueTeam();
+		Assert.True(both(() => Get(b.lobby, "team").ToString() == "Blue"));
+
+		a.lobby.SelectHero(HeroType.Orc);
+		Assert.True(both(() => LobbyClient.selectedHero == HeroType.Orc));
+		b.lobby.SelectHero((dynamic)Enum.ToObject(b.lobby.GetType().Assembly.GetType("HeroType"), (int)HeroType.Orc));
+		Assert.True(both(() => ("" + Get(b.lobby, "displayHudMessage")).Contains("already taken")));
+		b.match.multiplayerSelectTeam.RepickTeam();
+		b.match.multiplayerSelectTeam.PickUpRedTeam();
+		Assert.True(both(() => Get(b.lobby, "team").ToString() == "Red"));
+		b.lobby.SelectHero((dynamic)Enum.ToObject(b.lobby.GetType().Assembly.GetType("HeroType"), (int)HeroType.Orc));
+		Assert.True(both(() => Get(b.lobby, "selectedHero").ToString() == "Orc"));
+
+		a.lobby.SelectSkin(2);
+		a.lobby.SetReady();
+		b.lobby.SetReady();
+		Assert.True(both(() => State(a) == "ConnectingToGameServer" && State(b) == "ConnectingToGameServer"));
+		Assert.Equal(serverPort, LobbyClient.gameServerPort);
+		Assert.Equal(2, LobbyClient.SkinIndex);
+		Assert.True(Until(() => PeerSaid("2 players connecting, elo blue 1000, red 1000")));
+	}
+
+	[Fact]
+	public void DedicatedServerGetsTheMatchConfirmsSpendSavesResultAndRestarts()
+	{
+		int port = StartLobby("--playersPerMatch", "1");
+		var output = new StringWriter();
+		Console.SetOut(output);
+		var go = new GameObject("server");
+		go.AddComponent<GameServer>();
+		var server = go.AddComponent<LobbyGameServer>();
+		server.lobbyServerPort = port;
+		server.serverPort = 7001;
+		typeof(LobbyGameServer).GetField("restartTime", Any).SetValue(server, 0.5f);
+		Assert.True(Until(() => PeerSaid("Game server available at " + IPAddress.Loopback + ":7001")));
+
+		var other = new OtherPeer();
+		dynamic c = Client((Assembly)Get(other, "assembly"), port);
+		Assert.True(Until(() => { other.Step(); return State(c) == "MainMenu"; }));
+		c.lobby.PlayNow();
+		Assert.True(Until(() => { other.Step(); return State(c) == "MatchAccessSequence"; }));
+		c.lobby.JoinBlueTeam();
+		Assert.True(Until(() => { other.Step(); return State(c) == "CharacterSelection"; }));
+		c.lobby.SelectHero((dynamic)Enum.ToObject(c.lobby.GetType().Assembly.GetType("HeroType"), 2));
+		Assert.True(Until(() => { other.Step(); return Get(c.lobby, "selectedHero").ToString() == "Phoenix"; }));
+		c.lobby.SetReady();
+		Assert.True(Until(() => output.ToString().Contains("1 players connecting, elo blue 1000, red 0")));
+		Assert.Contains("Match 1 starting", output.ToString());
+
+		server.ConfirmMatchSpend((string)Get(c.lobby, "accountID"));
+		Assert.True(Until(() => PeerSaid("Match spend confirmed for " + Get(c.lobby, "accountID"))));
+		server.SaveMatchResult("Blue won", 1010, 990);
+		Assert.True(Until(() => PeerSaid("Match 1 result saved: Blue won")));
+		Assert.True(Until(() => Application.quitting));
+		Assert.True(Until(() => PeerSaid("Peer disconnected: Server")));
+		Console.SetOut(new StreamWriter(Console.OpenStandardOutput()) { AutoFlush = true });
+	}
+
+	[Fact]
+	public void DatabaseGUIListsReadsWritesAndDeletesAccounts()
+	{
+		dynamic c = Client(typeof(LobbyClient).Assembly, StartLobby());
+		DatabaseGUI db = c.db;
+		Assert.True(Until(() => State(c) == "MainMenu"));
+		Func<string, Func<bool>, bool> press = (button, cond) => { GUI.Press(button); return Until(() => { db.OnGUI_Database(); return cond(); }); };
+		Func<string[]> ids = () => (string[])Get(db, "internalAccountIDs");
+		Assert.True(press("Refresh list", () => ids() != null && ids().Length == 1));
+		Assert.True(press(ids()[0], () => (string)Get(db, "accountID") == (string)Get(c.lobby, "accountID")));
+
+		press("New GUID", () => true);
+		string id = (string)Get(db, "internalAccountID");
+		typeof(DatabaseGUI).GetField("accountID", Any).SetValue(db, "gc_admin");
+		press("GameCenter", () => true);
+		Assert.True(press("Write account", () => ids().Length == 2));
+		Assert.True(press(id, () => (string)Get(db, "accountID") == "gc_admin" && (int)Get(db, "selectedAccountType") == 2));
+		Assert.True(press("Delete account", () => ids().Length == 1 && ids()[0] != id));
+	}
+}

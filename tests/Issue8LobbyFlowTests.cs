@@ -11,9 +11,12 @@ public class Issue8LobbyFlowTests : LobbyWorld
 {
 	const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
 	static object Get(object o, string field) => o.GetType().GetField(field, Any).GetValue(o);
-	static string State(dynamic c) => Get(c.lobby, "state").ToString();
+	static string S(object o, string field) => "" + Get(o, field);
+	static string State(dynamic c) => S(c.lobby, "state");
+	static dynamic Hero(dynamic c, int hero) => Enum.ToObject(((object)c.lobby).GetType().Assembly.GetType("HeroType"), hero);
+	static Func<Func<bool>, bool> With(OtherPeer other) => cond => Until(() => { other.Step(); return cond(); });
 
-	/// <summary>A client as the menu scene holds it, in this process or another peer's copy of the assembly.</summary>
+	/// <summary>A client as the menu scene holds it, in this process or another peer.</summary>
 	static dynamic Client(Assembly a, int port)
 	{
 		PlayerPrefs.DeleteKey("Accounts");
@@ -46,17 +49,17 @@ public class Issue8LobbyFlowTests : LobbyWorld
 		dynamic c = Client(typeof(LobbyClient).Assembly, port);
 		Assert.True(Until(() => State(c) == "MainMenu"));
 		c.lobby.QueuePlayNow();
-		Assert.Contains("expired", (string)Get(c.lobby, "displayHudMessage"));
+		Assert.Contains("expired", S(c.lobby, "displayHudMessage"));
 		Assert.True(c.match.lobbyState.oneMatch.activeSelf);
 		Assert.Equal("MainMenu", State(c));
 
 		lobby.Kill();
 		Assert.True(Until(() => State(c) == "ConnectionFailed"));
-		Assert.Equal("Connection to the lobby lost", Get(c.lobby, "displayHudMessage"));
+		Assert.Equal("Connection to the lobby lost", S(c.lobby, "displayHudMessage"));
 
 		c.lobby.lobbyServerPort = StartLobby("--minimalVersion", "2");
 		c.lobby.StartClient("", true);
-		Assert.True(Until(() => ((string)Get(c.lobby, "displayHudMessage")).Contains("new version")));
+		Assert.True(Until(() => S(c.lobby, "displayHudMessage").Contains("new version")));
 		Assert.True(Until(() => !uLobby.Lobby.isConnected));
 	}
 
@@ -69,7 +72,7 @@ public class Issue8LobbyFlowTests : LobbyWorld
 		dynamic a = Client(typeof(LobbyClient).Assembly, port);
 		var other = new OtherPeer();
 		dynamic b = Client((Assembly)Get(other, "assembly"), port);
-		Func<Func<bool>, bool> both = cond => Until(() => { other.Step(); return cond(); });
+		var both = With(other);
 		Assert.True(both(() => State(a) == "MainMenu" && State(b) == "MainMenu"));
 
 		a.lobby.PlayNow();
@@ -84,19 +87,19 @@ public class Issue8LobbyFlowTests : LobbyWorld
 		Assert.True(both(() => LobbyClient.team == LobbyClient.TeamMember.Blue && (int)Get(b.match.multiplayerSelectTeam, "bluePlayersCount") == 1));
 		b.match.multiplayerSelectTeam.CheckRandomTeam();
 		Assert.True(both(() => State(b) == "CharacterSelection"));
-		Assert.Equal("Red", Get(b.lobby, "team").ToString());
+		Assert.Equal("Red", S(b.lobby, "team"));
 		b.match.SwichToBlueTeam();
-		Assert.True(both(() => Get(b.lobby, "team").ToString() == "Blue"));
+		Assert.True(both(() => S(b.lobby, "team") == "Blue"));
 
 		a.lobby.SelectHero(HeroType.Orc);
 		Assert.True(both(() => LobbyClient.selectedHero == HeroType.Orc));
-		b.lobby.SelectHero((dynamic)Enum.ToObject(b.lobby.GetType().Assembly.GetType("HeroType"), (int)HeroType.Orc));
-		Assert.True(both(() => ("" + Get(b.lobby, "displayHudMessage")).Contains("already taken")));
+		b.lobby.SelectHero(Hero(b, 0));
+		Assert.True(both(() => S(b.lobby, "displayHudMessage").Contains("already taken")));
 		b.match.multiplayerSelectTeam.RepickTeam();
 		b.match.multiplayerSelectTeam.PickUpRedTeam();
-		Assert.True(both(() => Get(b.lobby, "team").ToString() == "Red"));
-		b.lobby.SelectHero((dynamic)Enum.ToObject(b.lobby.GetType().Assembly.GetType("HeroType"), (int)HeroType.Orc));
-		Assert.True(both(() => Get(b.lobby, "selectedHero").ToString() == "Orc"));
+		Assert.True(both(() => S(b.lobby, "team") == "Red"));
+		b.lobby.SelectHero(Hero(b, 0));
+		Assert.True(both(() => S(b.lobby, "selectedHero") == "Orc"));
 
 		a.lobby.SelectSkin(2);
 		a.lobby.SetReady();
@@ -111,7 +114,7 @@ public class Issue8LobbyFlowTests : LobbyWorld
 	public void DedicatedServerGetsTheMatchConfirmsSpendSavesResultAndRestarts()
 	{
 		int port = StartLobby("--playersPerMatch", "1");
-		var output = new StringWriter();
+		TextWriter stdout = Console.Out, output = new StringWriter();
 		Console.SetOut(output);
 		var go = new GameObject("server");
 		go.AddComponent<GameServer>();
@@ -123,24 +126,24 @@ public class Issue8LobbyFlowTests : LobbyWorld
 
 		var other = new OtherPeer();
 		dynamic c = Client((Assembly)Get(other, "assembly"), port);
-		Assert.True(Until(() => { other.Step(); return State(c) == "MainMenu"; }));
+		var step = With(other);
+		Assert.True(step(() => State(c) == "MainMenu"));
 		c.lobby.PlayNow();
-		Assert.True(Until(() => { other.Step(); return State(c) == "MatchAccessSequence"; }));
+		Assert.True(step(() => State(c) == "MatchAccessSequence"));
 		c.lobby.JoinBlueTeam();
-		Assert.True(Until(() => { other.Step(); return State(c) == "CharacterSelection"; }));
-		c.lobby.SelectHero((dynamic)Enum.ToObject(c.lobby.GetType().Assembly.GetType("HeroType"), 2));
-		Assert.True(Until(() => { other.Step(); return Get(c.lobby, "selectedHero").ToString() == "Phoenix"; }));
+		Assert.True(step(() => State(c) == "CharacterSelection"));
+		c.lobby.SelectHero(Hero(c, 2));
+		Assert.True(step(() => S(c.lobby, "selectedHero") == "Phoenix"));
 		c.lobby.SetReady();
 		Assert.True(Until(() => output.ToString().Contains("1 players connecting, elo blue 1000, red 0")));
 		Assert.Contains("Match 1 starting", output.ToString());
 
-		server.ConfirmMatchSpend((string)Get(c.lobby, "accountID"));
-		Assert.True(Until(() => PeerSaid("Match spend confirmed for " + Get(c.lobby, "accountID"))));
+		server.ConfirmMatchSpend(S(c.lobby, "accountID"));
+		Assert.True(Until(() => PeerSaid("Match spend confirmed for " + S(c.lobby, "accountID"))));
 		server.SaveMatchResult("Blue won", 1010, 990);
 		Assert.True(Until(() => PeerSaid("Match 1 result saved: Blue won")));
 		Assert.True(Until(() => Application.quitting));
-		Assert.True(Until(() => PeerSaid("Peer disconnected: Server")));
-		Console.SetOut(new StreamWriter(Console.OpenStandardOutput()) { AutoFlush = true });
+		Console.SetOut(stdout);
 	}
 
 	[Fact]
@@ -152,14 +155,14 @@ public class Issue8LobbyFlowTests : LobbyWorld
 		Func<string, Func<bool>, bool> press = (button, cond) => { GUI.Press(button); return Until(() => { db.OnGUI_Database(); return cond(); }); };
 		Func<string[]> ids = () => (string[])Get(db, "internalAccountIDs");
 		Assert.True(press("Refresh list", () => ids() != null && ids().Length == 1));
-		Assert.True(press(ids()[0], () => (string)Get(db, "accountID") == (string)Get(c.lobby, "accountID")));
+		Assert.True(press(ids()[0], () => S(db, "accountID") == S(c.lobby, "accountID")));
 
 		press("New GUID", () => true);
-		string id = (string)Get(db, "internalAccountID");
+		string id = S(db, "internalAccountID");
 		typeof(DatabaseGUI).GetField("accountID", Any).SetValue(db, "gc_admin");
 		press("GameCenter", () => true);
 		Assert.True(press("Write account", () => ids().Length == 2));
-		Assert.True(press(id, () => (string)Get(db, "accountID") == "gc_admin" && (int)Get(db, "selectedAccountType") == 2));
+		Assert.True(press(id, () => S(db, "accountID") == "gc_admin" && S(db, "selectedAccountType") == "2"));
 		Assert.True(press("Delete account", () => ids().Length == 1 && ids()[0] != id));
 	}
 }

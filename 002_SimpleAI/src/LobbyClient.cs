@@ -242,13 +242,11 @@ public class LobbyClient : MonoBehaviour
 	
 	public void SwichToBlueTeam()
 	{
-		selectedHero = HeroType.Unassigned;
 		JoinBlueTeam();
 	}
 	
 	public void SwitchToRedTeam()
 	{
-		selectedHero = HeroType.Unassigned;
 		JoinRedTeam();
     }
 	

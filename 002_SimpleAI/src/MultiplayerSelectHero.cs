@@ -35,18 +35,14 @@ public class MultiplayerSelectHero : MonoBehaviour {
 	
 	public void UpdateSelectedHero()
 	{
-		if (multiplayerSetupMatch == null || bluePlayers == null)
+		if (bluePlayerFilled == null)
 			return;
-		foreach (Transform[] slots in new[] { bluePlayerFilled, redPlayerFilled, bluePlayerEmpty, redPlayerEmpty })
-			foreach (Transform slot in slots)
-				slot.gameObject.SetActive(slots == bluePlayerEmpty || slots == redPlayerEmpty);
 		foreach (PlayerData player in multiplayerSetupMatch.playersDataDict.Values)
-		{
-			bool blue = player.TeamColor == PlayerData.TEAM_COLOR.BLUE;
-			if (player.MyHeroStats == null || player.TeamColor == PlayerData.TEAM_COLOR.NONE)
-				continue;
-			(blue ? bluePlayerFilled : redPlayerFilled)[player.MyIndexTeam].gameObject.SetActive(true);
-			(blue ? bluePlayerEmpty : redPlayerEmpty)[player.MyIndexTeam].gameObject.SetActive(false);
-		}
+			if (player.TeamColor != PlayerData.TEAM_COLOR.NONE)
+			{
+				bool blue = player.TeamColor == PlayerData.TEAM_COLOR.BLUE;
+				(blue ? bluePlayerFilled : redPlayerFilled)[player.MyIndexTeam].gameObject.SetActive(player.MyHeroStats != null);
+				(blue ? bluePlayerEmpty : redPlayerEmpty)[player.MyIndexTeam].gameObject.SetActive(player.MyHeroStats == null);
+			}
 	}
 }

@@ -551,18 +551,16 @@ public class MultiplayerSetupMatch : MonoBehaviour
 	
 	public void UpdateClientsServers(int clients_lobby, int clients_match, int servers, int activeServers)
 	{
-		ShowMessage(clients_lobby + " players online, " + clients_match + " in a match, " + activeServers + " of " + servers + " servers playing");
+		ShowMessage(clients_lobby + " online, " + clients_match + " in a match, servers " + activeServers + "/" + servers);
 	}
 	
 	public void SwichToBlueTeam()
 	{
-		heroSelected = false;
 		lobbyClient.SwichToBlueTeam();
 	}
 	
 	public void SwitchToRedTeam()
 	{
-		heroSelected = false;
 		lobbyClient.SwitchToRedTeam();
 	}
 	

@@ -19,7 +19,7 @@ public class LobbyServer : MonoBehaviour
 	int clients, servers;
 	long lastMatch;
 
-	/// <summary>An account as the database admin sees it; a new one has an expired subscription and no free matches.</summary>
+	// A new account: expired subscription, no free matches.
 	class GameAccount { public string internalID, accountID; public int type, elo = 1000, freeMatches; public DateTime expire = DateTime.UtcNow.Date.AddDays(-1); }
 	class Match { public long id; public List<LobbyPeer> players = new List<LobbyPeer>(); public Dictionary<LobbyPeer, int> team = new Dictionary<LobbyPeer, int>(), hero = new Dictionary<LobbyPeer, int>(); public HashSet<LobbyPeer> ready = new HashSet<LobbyPeer>(); public List<string> invited; public MatchServer server; }
 	class MatchServer { public LobbyPeer peer; public string host; public int port; public Match match; }
@@ -65,6 +65,7 @@ public class LobbyServer : MonoBehaviour
 	string Name(LobbyPeer peer) { return loggedIn[peer].accountID; }
 	Match MatchOf(LobbyPeer peer) { return matches.Find(m => m.players.Contains(peer)); }
 	void ToMatch(Match match, string rpc, params object[] args) { Lobby.RPC(rpc, match.players, args); }
+	object[] Status() { return new object[] { clients, matches.Sum(m => m.players.Count), gameServers.Count(s => s.match == null), gameServers.Count(s => s.match != null) }; }
 	int Elo(Match match, int team) { return (int)match.players.Where(p => match.team[p] == team).Select(p => loggedIn[p].elo).DefaultIfEmpty(0).Average(); }
 
 	/// <summary>
@@ -73,10 +74,9 @@ public class LobbyServer : MonoBehaviour
 	[RPC]
 	void UpdateLobbyStatus(LobbyMessageInfo info)
 	{
-		Lobby.RPC("SyncLobbyStatus", info.sender, clients, matches.Sum(m => m.players.Count), gameServers.Count(s => s.match == null), gameServers.Count(s => s.match != null));
+		Lobby.RPC("SyncLobbyStatus", info.sender, Status());
 	}
 
-	// A new account ID (empty: a guest) gets an account: type from its prefix, expired, no free matches.
 	[RPC]
 	void ValidateClient(string accountID, LobbyMessageInfo info)
 	{
@@ -87,8 +87,7 @@ public class LobbyServer : MonoBehaviour
 			account.accountID = accountID == "" ? account.internalID : accountID;
 			accounts[account.internalID] = account;
 		}
-		Lobby.RPC("ValidationInfo", info.sender, account.accountID, minimalVersion, DateTime.UtcNow, account.expire, freeHero, crystalPrice, account.freeMatches, account.elo,
-			clients, matches.Sum(m => m.players.Count), gameServers.Count(s => s.match == null), gameServers.Count(s => s.match != null));
+		Lobby.RPC("ValidationInfo", info.sender, new object[] { account.accountID, minimalVersion, DateTime.UtcNow, account.expire, freeHero, crystalPrice, account.freeMatches, account.elo }.Concat(Status()).ToArray());
 	}
 
 	[RPC]
@@ -188,7 +187,6 @@ public class LobbyServer : MonoBehaviour
 	[RPC]
 	void InviteGroup(string invites, LobbyMessageInfo info)
 	{
-		if (MatchOf(info.sender) != null) return;
 		var match = new Match { id = ++lastMatch, invited = invites.Split(',').ToList() };
 		matches.Add(match);
 		Join(match, info.sender);
@@ -203,7 +201,7 @@ public class LobbyServer : MonoBehaviour
 		if (matches.Any(m => m.server == null && m.invited != null && m.invited.Contains(Name(info.sender)))) Lobby.RPC("InvitedMatchServerFound", info.sender);
 	}
 
-	// A game server that accepts connections (again): free for the next match. An empty address is the peer's own.
+	// A game server accepting connections (again) is free for the next match.
 	[RPC]
 	void DeregisterActiveMatchserver(string ip, int port, LobbyMessageInfo info)
 	{
@@ -216,7 +214,6 @@ public class LobbyServer : MonoBehaviour
 		Debug.Log("Game server available at " + server.host + ":" + port);
 	}
 
-	// A free match is spent only when the subscription has expired.
 	[RPC]
 	void ConfirmMatchSpend(string accountID, LobbyMessageInfo info)
 	{
@@ -225,7 +222,6 @@ public class LobbyServer : MonoBehaviour
 		Debug.Log("Match spend confirmed for " + accountID);
 	}
 
-	// The match's players take their team's new rating; the result is kept in the store.
 	[RPC]
 	void SaveMatchResult(string result, int eloBlue, int eloRed, LobbyMessageInfo info)
 	{

@@ -1,19 +1,23 @@
 // Stand-in for PlayMaker, the visual state-machine plugin: named variables, events and the active
 // state's name. The graphs themselves are scene data and are not written here.
+using System;
 using System.Collections.Generic;
+using System.Linq;
 using HutongGames.PlayMaker;
 using UnityEngine;
 
 namespace HutongGames.PlayMaker
 {
-	public abstract class NamedVariable { public string Name; }
-	public class FsmBool : NamedVariable { public bool Value; }
-	public class FsmInt : NamedVariable { public int Value; }
-	public class FsmFloat : NamedVariable { public float Value; }
-	public class FsmString : NamedVariable { public string Value = ""; }
-	public class FsmVector3 : NamedVariable { public Vector3 Value; }
-	public class FsmGameObject : NamedVariable { public GameObject Value; }
+	[Serializable] public abstract class NamedVariable { public string Name; }
+	[Serializable] public class FsmBool : NamedVariable { public bool Value; }
+	[Serializable] public class FsmInt : NamedVariable { public int Value; }
+	[Serializable] public class FsmFloat : NamedVariable { public float Value; }
+	[Serializable] public class FsmString : NamedVariable { public string Value = ""; }
+	[Serializable] public class FsmVector3 : NamedVariable { public Vector3 Value; }
+	[Serializable] public class FsmGameObject : NamedVariable { public GameObject Value; }
+	public class FsmEvent { public string Name; public FsmEvent(string name) { Name = name; } }
 
+	[Serializable]
 	public class FsmVariables
 	{
 		readonly Dictionary<string, NamedVariable> vars = new Dictionary<string, NamedVariable>();
@@ -28,8 +32,12 @@ namespace HutongGames.PlayMaker
 		public FsmString GetFsmString(string name) => Get<FsmString>(name);
 		public FsmVector3 GetFsmVector3(string name) => Get<FsmVector3>(name);
 		public FsmGameObject GetFsmGameObject(string name) => Get<FsmGameObject>(name);
+		/// <summary>The variables of each kind in the order the graph declares them (first use here).</summary>
+		public FsmBool[] BoolVariables => vars.Values.OfType<FsmBool>().ToArray();
+		public FsmInt[] IntVariables => vars.Values.OfType<FsmInt>().ToArray();
 	}
 
+	[Serializable]
 	public class Fsm
 	{
 		public string Name = "FSM";
@@ -44,6 +52,8 @@ namespace HutongGames.PlayMaker
 public class PlayMakerFSM : MonoBehaviour
 {
 	public string FsmName = "FSM";
+	/// <summary>The events the graph declares, in order (scene data a host sets).</summary>
+	public FsmEvent[] FsmEvents = new FsmEvent[0];
 	readonly Fsm fsm = new Fsm();
 	public Fsm Fsm => fsm;
 	public FsmVariables FsmVariables => fsm.Variables;

@@ -67,7 +67,7 @@ public class Issue8LobbyFlowTests : LobbyWorld
 	public void TwoClientsQueuePickTeamsHeroesSkinsAndAreSentToTheGameServer()
 	{
 		int port = StartLobby("--playersPerMatch", "2"), serverPort = FreePort();
-		Spawn("Player.dll", "LobbyGameServer,GameServer", "--", "-lobbyPort", port.ToString(), "-serverPort", serverPort.ToString());
+		Spawn("Player.dll", "LobbyGameServer,GameServer", "--set", "GameServer.port=" + serverPort, "--", "-lobbyPort", port.ToString(), "-serverPort", serverPort.ToString());
 		Assert.True(Until(() => PeerSaid("Game server available at " + IPAddress.Loopback + ":" + serverPort)));
 		dynamic a = Client(typeof(LobbyClient).Assembly, port);
 		var other = new OtherPeer();
@@ -107,22 +107,24 @@ public class Issue8LobbyFlowTests : LobbyWorld
 		Assert.True(both(() => State(a) == "ConnectingToGameServer" && State(b) == "ConnectingToGameServer"));
 		Assert.Equal(serverPort, LobbyClient.gameServerPort);
 		Assert.Equal(2, LobbyClient.SkinIndex);
-		Assert.True(Until(() => PeerSaid("2 players connecting, elo blue 1000, red 1000")));
+		Assert.True(Until(() => PeerSaid("GameServer: Waiting for 2 players (elo blue 1000, red 1000)")));
 	}
 
 	[Fact]
 	public void DedicatedServerGetsTheMatchConfirmsSpendSavesResultAndRestarts()
 	{
-		int port = StartLobby("--playersPerMatch", "1");
+		int port = StartLobby("--playersPerMatch", "1"), gamePort = FreePort();
 		TextWriter stdout = Console.Out, output = new StringWriter();
 		Console.SetOut(output);
 		var go = new GameObject("server");
-		go.AddComponent<GameServer>();
+		go.SetActive(false);
+		go.AddComponent<GameServer>().port = gamePort;
 		var server = go.AddComponent<LobbyGameServer>();
 		server.lobbyServerPort = port;
-		server.serverPort = 7001;
+		server.serverPort = gamePort;
+		go.SetActive(true);
 		typeof(LobbyGameServer).GetField("restartTime", Any).SetValue(server, 0.5f);
-		Assert.True(Until(() => PeerSaid("Game server available at " + IPAddress.Loopback + ":7001")));
+		Assert.True(Until(() => PeerSaid("Game server available at " + IPAddress.Loopback + ":" + gamePort)));
 
 		var other = new OtherPeer();
 		dynamic c = Client((Assembly)Get(other, "assembly"), port);
@@ -135,8 +137,8 @@ public class Issue8LobbyFlowTests : LobbyWorld
 		c.lobby.SelectHero(Hero(c, 2));
 		Assert.True(step(() => S(c.lobby, "selectedHero") == "Phoenix"));
 		c.lobby.SetReady();
-		Assert.True(Until(() => output.ToString().Contains("1 players connecting, elo blue 1000, red 0")));
-		Assert.Contains("Match 1 starting", output.ToString());
+		Assert.True(Until(() => output.ToString().Contains("GameServer: Waiting for 1 players (elo blue 1000, red 0)")));
+		Assert.Contains("GameServer: Match 1 starting", output.ToString());
 
 		server.ConfirmMatchSpend(S(c.lobby, "accountID"));
 		Assert.True(Until(() => PeerSaid("Match spend confirmed for " + S(c.lobby, "accountID"))));

@@ -91,7 +91,6 @@ public class LobbyGameServer : MonoBehaviour
     private void MatchMakingStarted(long serverID, string matchPassword)
     {
 		connectionStatus = "Match " + serverID + " starting";
-		Debug.Log(connectionStatus);
 		GetComponent<GameServer>().SetMatchStart(connectionStatus);
  	}
 	
@@ -121,7 +120,6 @@ public class LobbyGameServer : MonoBehaviour
 	[RPC]
 	private void TotalPlayersConnecting(int total, int blueElo, int redElo)
 	{
-		Debug.Log(total + " players connecting, elo blue " + blueElo + ", red " + redElo);
 		GetComponent<GameServer>().SetTotalPlayers(total, blueElo, redElo);
 	}	
 		

@@ -20,7 +20,8 @@ public class Issue8LobbyFlowTests : LobbyWorld
 	static dynamic Client(Assembly a, int port)
 	{
 		PlayerPrefs.DeleteKey("Accounts");
-		dynamic go = Activator.CreateInstance(a.GetType("UnityEngine.GameObject"), "client");
+		Func<string, dynamic> make = n => Activator.CreateInstance(a.GetType("UnityEngine.GameObject"), n);
+		dynamic go = make("client");
 		Func<string, dynamic> add = t => go.AddComponent(a.GetType(t));
 		dynamic panels = add("UIPanelManager"), lobby = add("LobbyClient"), match = add("MultiplayerSetupMatch");
 		lobby.lobbyServerPort = port;
@@ -28,7 +29,7 @@ public class Issue8LobbyFlowTests : LobbyWorld
 		match.multiplayerSelectTeam = add("MultiplayerSelectTeam");
 		match.multiplayerSelectHero = add("MultiplayerSelectHero");
 		match.lobbyState = add("MultiplayerLobbyState");
-		match.lobbyState.oneMatch = (dynamic)Activator.CreateInstance(a.GetType("UnityEngine.GameObject"), "one match");
+		match.lobbyState.oneMatch = make("one match");
 		match.menuPanelManager = match.multiplayerPanelManager = match.pickUpPanelManager = match.setupHeroPanelManager = panels;
 		return new { lobby, match, db = add("DatabaseGUI") };
 	}

@@ -130,7 +130,7 @@ public class LobbyClient : MonoBehaviour
 	{
 		if (MultiplayerSetupMatch.DateTimeExpire <= MultiplayerSetupMatch.ServerTime && freeMatchesRemaining <= 0)
 		{
-			displayHudMessage = "Your subscription has expired and you have no free matches left";
+			displayHudMessage = "Subscription expired and no free matches left";
 			multiplayerSetupMatch.ShowMessage(displayHudMessage);
 			multiplayerSetupMatch.BringMultiplayerSetupMatch();
 			return;
@@ -440,7 +440,7 @@ public class LobbyClient : MonoBehaviour
 		multiplayerSetupMatch.ChangeAccountID(accountID);
 		if (VERSION < minimalVersion)
 		{
-			displayHudMessage = "A new version of the game is available, please update";
+			displayHudMessage = "A new version is available, please update";
 			ForceDisconnect();
 			multiplayerSetupMatch.AsfkForUpdateGame();
 			return;

@@ -530,7 +530,7 @@ public class MultiplayerSetupMatch : MonoBehaviour
 	
 	public void AsfkForUpdateGame()
 	{
-		ShowMessage("A new version of the game is available, please update");
+		ShowMessage("A new version is available, please update");
 	}
 
 	void OpenLinkUpdateGame()

@@ -178,7 +178,6 @@ public class LobbyServer : MonoBehaviour
 		server.match = match;
 		match.server = server;
 		string password = Guid.NewGuid().ToString("N");
-		Debug.Log("Match " + match.id + " on game server " + server.host + ":" + server.port);
 		Lobby.RPC("MatchMakingStarted", server.peer, match.id, password);
 		Lobby.RPC("TotalPlayersConnecting", server.peer, match.players.Count, Elo(match, 2), Elo(match, 1));
 		ToMatch(match, "ConnectToGameServer", server.host, server.port, password);

@@ -15,21 +15,34 @@ public class MultiplayerSelectHero : MonoBehaviour {
     
 	void Start()
 	{
+		multiplayerSetupMatch = (MultiplayerSetupMatch)FindObjectOfType(typeof(MultiplayerSetupMatch));
 	}
 
 	public void ResetHeroes()
 	{
+		UpdateSelectedHero();
 	}
 	
 	public void RemoveFromHeroSelection(string accountID)
 	{
+		UpdateSelectedHero();
 	}
 	
 	public void AddToHeroSelection(string accountID)
 	{
+		UpdateSelectedHero();
 	}
 	
 	public void UpdateSelectedHero()
 	{
+		if (bluePlayerFilled == null)
+			return;
+		foreach (PlayerData player in multiplayerSetupMatch.playersDataDict.Values)
+			if (player.TeamColor != PlayerData.TEAM_COLOR.NONE)
+			{
+				bool blue = player.TeamColor == PlayerData.TEAM_COLOR.BLUE;
+				(blue ? bluePlayerFilled : redPlayerFilled)[player.MyIndexTeam].gameObject.SetActive(player.MyHeroStats != null);
+				(blue ? bluePlayerEmpty : redPlayerEmpty)[player.MyIndexTeam].gameObject.SetActive(player.MyHeroStats == null);
+			}
 	}
 }

@@ -3,8 +3,8 @@
 // What scenes and prefabs would hold: "--prefab Name=A,B" registers an inactive template with those
 // components for Resources.Load(Name) ("Name=A,B/Child=C" gives it a child with C); "--set
 // Type.field=value" sets a field as the Inspector would (on every such component made here or in
-// their children, or a static field; a component-typed field takes that component of the same
-// object, an object-typed one a child of that name) before the objects wake.
+// their children, or a static field; a component-typed field takes that component of the prefab of
+// that name, else of the same object; an object-typed one a child of that name) before the objects wake.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -55,7 +55,7 @@ static class Program
 			if (f.IsStatic) f.SetValue(null, Parse(text, f.FieldType));
 			foreach (GameObject go in made.Concat(Resources.LoadAll("").OfType<GameObject>()))
 				foreach (Component c in go.GetComponentsInChildren(t, true))
-					f.SetValue(c, typeof(Component).IsAssignableFrom(f.FieldType) ? c.GetComponent(Engine.FindType(text)) : Parse(text, f.FieldType, c.transform));
+					f.SetValue(c, typeof(Component).IsAssignableFrom(f.FieldType) ? (Resources.Load(text) is GameObject p ? p.GetComponent(f.FieldType) : c.GetComponent(Engine.FindType(text))) : Parse(text, f.FieldType, c.transform));
 		}
 		foreach (GameObject go in made) go.SetActive(true);
 		var clock = Stopwatch.StartNew();
@@ -75,6 +75,7 @@ static class Program
 		if (typeof(System.Collections.IList).IsAssignableFrom(t)) { var l = (System.Collections.IList)Activator.CreateInstance(t); foreach (string part in s.Split(',', StringSplitOptions.RemoveEmptyEntries)) l.Add(Parse(part, t.GetGenericArguments()[0], within)); return l; }
 		if (t == typeof(string)) return s;
 		if (t.IsEnum) return Enum.Parse(t, s);
+		if (t == typeof(uLink.NetworkViewID)) return new uLink.NetworkViewID(int.Parse(s));
 		if (typeof(UnityEngine.Object).IsAssignableFrom(t)) { Transform child = within?.Find(s); return child == null ? Resources.Load(s) : t == typeof(GameObject) ? child.gameObject : child.GetComponent(t); }
 		if (typeof(IConvertible).IsAssignableFrom(t)) return Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
 		return Activator.CreateInstance(t, s);

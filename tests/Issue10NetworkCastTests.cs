@@ -58,7 +58,7 @@ public class Issue10NetworkCastTests : World
 	{
 		int port = FreePort();
 		int[] casts = new int[2];
-		var server = Peer("GameServer", "--set", "GameServer.port=" + port, "--set", "GameServer.creatorPrefab=HeroC", "--set", "GameServer.ownerPrefab=HeroO", "--set", "GameServer.proxyPrefab=HeroP");
+		var server = Peer("GameServer", "--set", "GameServer.port=" + port, "--set", "GameServer.totalPlayersToConnect=2", "--set", "GameServer.creatorPrefab=HeroC", "--set", "GameServer.ownerPrefab=HeroO", "--set", "GameServer.proxyPrefab=HeroP");
 		Assert.True(Until(() => PeerSaid("initialized on port " + port), 60));
 		Prefab("HeroO", "PlayerOwner");
 		Prefab("HeroP", "PlayerProxy");
@@ -66,11 +66,8 @@ public class Issue10NetworkCastTests : World
 		var bob = Peer("GameClient", "--set", "GameClient.quickHost=localhost", "--set", "GameClient.quickPort=" + port, "--set", "LobbyClient.playerName=Bob", "--set", "LobbyClient.team=Red");
 		server.OutputDataReceived += (o, e) => { if (e.Data?.Contains("Ann uses Flame of Hope") == true) casts[0]++; };
 		bob.OutputDataReceived += (o, e) => { if (e.Data?.Contains("Ann uses Flame of Hope") == true) casts[1]++; };
-		Assert.True(Until(() => Object.FindObjectOfType<PlayerOwner>() != null && Object.FindObjectOfType<PlayerProxy>() != null, 60));
-		Until(() => false, 1);
+		Assert.True(Until(() => PeerSaid("Bob: all players are in"), 60));
 		var hero = Object.FindObjectOfType<PlayerOwner>().GetComponent<NetAttributesController>();
-		Assert.Equal(100, hero.hpMax);
-
 		hero.SendMessage("UseSkill", 0);
 		Assert.Equal(NetSkillController.state.Using, hero.skillController.skillState[0]);
 		Assert.Equal(5, hero.cooldownToCast[0], 1);

@@ -70,6 +70,7 @@ public class Issue5LobbyTests : LobbyWorld
 		Lobby.Disconnect();
 		Assert.Equal(new[] { "connected", "disconnected", "connected", "status 1 0", "disconnected" }, listener.said);
 		Assert.True(Until(() => PeerSaid("Peer disconnected: Client")));
+		Assert.False(PeerSaid("Bad message"));
 	}
 
 	[Fact]

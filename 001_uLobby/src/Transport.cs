@@ -120,11 +120,12 @@ namespace uLobby
 			}) { IsBackground = true }.Start();
 		}
 
-		protected void Accepted(TcpClient client, MessageType type)
+		protected void Accepted(TcpClient client, MessageType? type)
 		{
 			var connection = new Connection(client);
 			lock (connections) connections.Add(connection);
-			inbox.Enqueue(new IncomingMessage(connection, type));
+			if (type != null)
+				inbox.Enqueue(new IncomingMessage(connection, type.Value));
 			connection.Start(inbox);
 		}
 
@@ -148,7 +149,7 @@ namespace uLobby
 			listener.Start();
 			new Thread(() =>
 			{
-				try { while (true) Accepted(listener.AcceptTcpClient(), MessageType.Connect); }
+				try { while (true) Accepted(listener.AcceptTcpClient(), null); }
 				catch (Exception) { }
 			}) { IsBackground = true }.Start();
 		}

@@ -67,10 +67,7 @@ public class Issue18ChatTests : World
 	public void APointOrHeroPingComesBackThroughTheServerScalingInUntilItHides()
 	{
 		GameObject hero = Join();
-		var ping = new GameObject("Ping").AddComponent<PingObject>();
-		ping.target_3D = new GameObject("3D").AddComponent<MeshRenderer>().transform;
-		ping.target_mini_map = new GameObject("Minimap").AddComponent<MeshRenderer>().transform;
-		Board().GetComponent<PingManager>().pingObjects = new[] { ping };
+		PingObject ping = Pings();
 		Frames(1);
 		Renderer shown = ping.target_3D.GetComponent<Renderer>(), mini = ping.target_mini_map.GetComponent<Renderer>();
 
@@ -87,5 +84,33 @@ public class Issue18ChatTests : World
 		hero.transform.position = new Vector3(2, 0, 0);
 		Frames(1);
 		Assert.True(ping.transform.position.x > 1);
+	}
+
+	static PingObject Pings()
+	{
+		var ping = new GameObject("Ping").AddComponent<PingObject>();
+		ping.target_3D = new GameObject("3D").AddComponent<MeshRenderer>().transform;
+		ping.target_mini_map = new GameObject("Minimap").AddComponent<MeshRenderer>().transform;
+		Board().GetComponent<PingManager>().pingObjects = new[] { ping };
+		return ping;
+	}
+
+	[Fact]
+	public void ATapInPingModePingsThePoint()
+	{
+		GameObject hero = Join();
+		PingObject ping = Pings();
+		var cam = new GameObject("Camera") { tag = "MainCamera" }.AddComponent<Camera>();
+		cam.transform.position = new Vector3(0, 20, 0);
+		cam.transform.rotation = Quaternion.Euler(90, 0, 0);
+		new GameObject("Ground").AddComponent<BoxCollider>().size = new Vector3(50, 1, 50);
+		var input = new GameObject("Input").AddComponent<NetInputController>();
+		input.all = ~0;
+		input.SetObject(hero, null);
+		input.SendMessage("SelectPing");
+		Input.mousePosition = cam.WorldToScreenPoint(new Vector3(10, 0, 0));
+		foreach (bool down in new[] { true, false }) { Input.SetMouseButton(0, down); Frames(1); }
+		Assert.True(Until(() => ping.target_3D.GetComponent<Renderer>().enabled, 30));
+		Assert.Equal(10, ping.transform.position.x, 0);
 	}
 }

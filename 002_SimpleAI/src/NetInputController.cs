@@ -209,6 +209,7 @@ public class NetInputController : uLink.MonoBehaviour {
 			feedbackNearDeathScreen = nearDeath.GetComponent<Renderer>();
 			feedbackNearDeath = nearDeath.GetComponentsInChildren<Renderer>();
 		}
+		pingManager = (PingManager)FindObjectOfType(typeof(PingManager));
 	}
 	
 	public void SetObject(GameObject go, NetFSMWrapper wrapper){
@@ -242,15 +243,22 @@ public class NetInputController : uLink.MonoBehaviour {
 			return;
 		// Taps on the GUI are the buttons'; while a skill waits for its target the tap is the skill's.
 		if(cameraGUI && Physics.Raycast(cameraGUI.ScreenPointToRay(touch), 1000, 1 << guiLayer)) return;
+		if(pingSelected){
+			if(Physics.Raycast(Camera.main.ScreenPointToRay(touch), out hit, 1000, all)) ShowPing(hit.point);
+			return;
+		}
 		if(System.Array.IndexOf(heroInfo.skillController.skillState, NetSkillController.state.Anticipation) >= 0) return;
 		ray = Camera.main.ScreenPointToRay(touch);
 		CheckOpponentTap();
 	}
 
 	void ShowPing(Vector3 position){
+		pingManager.ShowPing(position, heroInfo.matchIndex);
+		pingSelected = false;
 	}
 
 	void SelectPing(){
+		pingSelected = !pingSelected;
 	}
 	
 	void ZoomControl() {

@@ -4,14 +4,6 @@ using UnityEngine;
 using Xunit;
 using Pos = NetSkill.typePosition;
 
-// Stands for the single-player effects: they get their calls by message on the skill object.
-public class EffectProbe : MonoBehaviour
-{
-	public int calls;
-	void ApplyEffectCurrent() { calls++; }
-	void ApplyEffectBuff() { calls++; }
-}
-
 public class Issue11OrcPaladinTests : World
 {
 	static GameObject Child(Component parent, string name, params Type[] types)
@@ -35,40 +27,35 @@ public class Issue11OrcPaladinTests : World
 		dynamic h = net ? a.NetHealthManager = go.AddComponent<NetHealthManager>() : a.healthManager = go.AddComponent<HealthManager>();
 		h.barRenderer = new Renderer[0]; h.healthBar = go.GetComponent<UIProgressBar>();
 		if (net) go.AddComponent<NetSkillController>().cancelIcon = new List<GameObject>();
-		else go.AddComponent<SkillController>().skills = new Skill[1];
+		else go.AddComponent<SkillController>().skills = new Skill[0];
 		go.SetActive(true);
 		return a;
 	}
 
-	dynamic hero;
-	NetAttributesController ally, enemy;
-	EffectProbe probe;
+	dynamic hero, ally, enemy;
+	bool net;
 
-	// The hero's skill child as its prefab holds it; Net: an ally and an enemy in its area, one effect.
+	// The hero's skill child as its prefab holds it, an ally and an enemy in its area, one effect.
 	dynamic SkillOf<T>(Action<dynamic> set, Pos pos = Pos.HeroStay) where T : MonoBehaviour
 	{
-		bool net = typeof(T).Name.StartsWith("Net");
-		hero = Hero(net, "BlueSide", 0); ally = Hero(true, "BlueSide", 2); enemy = Hero(true, "RedSide", -2);
+		net = typeof(T).Name.StartsWith("Net");
+		hero = Hero(net, "BlueSide", 0); ally = Hero(net, "BlueSide", 2); enemy = Hero(net, "RedSide", -2);
 		var go = Child(hero, "Skill", typeof(AudioSource), typeof(MeshRenderer), typeof(SphereCollider));
 		go.SetActive(false);
 		foreach (Type t in net ? new[] { typeof(uLinkNetworkView), typeof(PlayMakerFSM), typeof(NetSkill), typeof(NetSkillPosition), typeof(NetSkillTargets), typeof(NetSkillEffect) }
-			: new[] { typeof(Skill), typeof(SkillPosition), typeof(SkillTargets), typeof(EffectProbe) }) go.AddComponent(t);
+			: new[] { typeof(Skill), typeof(SkillPosition), typeof(SkillTargets), typeof(NetSkillEffect) }) go.AddComponent(t);
 		dynamic s = go.AddComponent<T>();
 		s.cooldown = new[] { 5f };
-		probe = go.GetComponent<EffectProbe>();
-		if (net)
-		{
-			go.GetComponent<SphereCollider>().radius = 3;
-			go.GetComponent<SphereCollider>().isTrigger = true;
-			go.GetComponent<NetSkill>().positionType = pos;
-			var e = go.GetComponent<NetSkillEffect>();
-			e.affectHeroes = true; e.targetType = NetSkillEffect.typeTarget.EnemyTeam; e.effectHealthValue = new[] { -30f };
-		}
+		go.GetComponent<SphereCollider>().radius = 3;
+		go.GetComponent<SphereCollider>().isTrigger = true;
+		if (net) go.GetComponent<NetSkill>().positionType = pos;
+		var e = go.GetComponent<NetSkillEffect>();
+		e.affectHeroes = true; e.targetType = NetSkillEffect.typeTarget.EnemyTeam; e.effectHealthValue = new[] { -30f };
+		e.buffType = NetAttributesController.BuffType.DamageBuff; e.effectBuffValue = new[] { 10f }; e.effectDuration = new[] { 9f }; e.applicationTimes = new[] { 1 }; e.applicationIntervals = new[] { 0f };
 		set(s);
 		go.SetActive(true);
-		if (!net) { hero.skillController.skills[0] = go.GetComponent<Skill>(); return s; }
-		hero.skillController.skillLevels[0] = 1;
-		hero.skillController.SetSkillSlot(0, go);
+		if (net) { hero.skillController.skillLevels[0] = 1; hero.skillController.SetSkillSlot(0, go); }
+		else hero.skillController.skills = new Skill[] { go.GetComponent<Skill>() };
 		Frames(2);
 		return s;
 	}
@@ -76,19 +63,26 @@ public class Issue11OrcPaladinTests : World
 	// Net casts through the hero's skill slot; single player sends ActivateSkill as Skill.Trigger does.
 	void Cast(Component s, int frames)
 	{
-		if (probe) s.SendMessage("ActivateSkill", 0); else hero.skillController.UseSkill(0);
+		if (!net) s.SendMessage("ActivateSkill", 0); else hero.skillController.UseSkill(0);
 		Frames(frames);
 	}
 
-	// The effect reached the enemy (Net) or was called once on the skill (single player).
-	bool Hit() => probe ? probe.calls == 1 : enemy.hpCurrent == 70 && ally.hpCurrent == 100;
+	// The effect reached the enemy in the area, not the ally.
+	bool Hit() => enemy.hpCurrent == 70 && ally.hpCurrent == 100;
+
+	// The skill's effect on its caster alone: a heal or the damage buff.
+	static void OnCaster(Component s, float hp)
+	{
+		var e = s.GetComponent<NetSkillEffect>();
+		e.targetType = NetSkillEffect.typeTarget.CasterOnly; e.effectHealthValue = new[] { hp };
+	}
 
 	// Over: the cooldown runs and a second cast is refused.
 	void CooledDown(Component s)
 	{
 		Frames(1);
 		Assert.True(hero.cooldownToCast[0] > 0);
-		if (probe) Assert.False(s.GetComponent<Skill>().CheckUseConditions());
+		if (!net) Assert.False(s.GetComponent<Skill>().CheckUseConditions());
 		else { Cast(s, 0); Assert.Equal(NetSkillController.state.Ready, hero.skillController.skillState[0]); }
 	}
 
@@ -107,19 +101,16 @@ public class Issue11OrcPaladinTests : World
 	[Fact]
 	public void Sweep() => Sweeps(SkillOf<PaladinSweep>(s => s.trails = new TrailRenderer[0]));
 
-	// Lay On Hands heals its target (Net: the ally) and shows a pooled effect there.
+	// Lay On Hands heals its target, the ally, and shows a pooled effect there (single player: on the hero).
 	void Heals(Component lay)
 	{
 		var e = lay.GetComponent<NetSkillEffect>();
-		if (e)
-		{
-			e.targetType = NetSkillEffect.typeTarget.AllyTeam; e.effectHealthValue = new[] { 40f };
-			lay.GetComponent<NetSkill>().target = ally.gameObject;
-			ally.SetCurrentHealth(-50, -1, true, true);
-		}
+		e.targetType = NetSkillEffect.typeTarget.AllyTeam; e.effectHealthValue = new[] { 40f };
+		((dynamic)lay.GetComponent<Skill>()).target = ally.gameObject;
+		ally.hpCurrent = 50;
 		Cast(lay, 30);
-		Assert.True(probe ? probe.calls == 1 : ally.hpCurrent == 90 && enemy.hpCurrent == 100);
-		Vector3 at = e ? ally.transform.position : hero.transform.position;
+		Assert.True(ally.hpCurrent == 90 && enemy.hpCurrent == 100);
+		Vector3 at = net ? ally.transform.position : hero.transform.position;
 		Assert.Contains(UnityEngine.Object.FindObjectsOfType<Transform>(), t => t.name == "HealFX(Clone)" && t.position == at);
 		CooledDown(lay);
 	}
@@ -149,8 +140,9 @@ public class Issue11OrcPaladinTests : World
 	public void BlindingLight() => Blinds(SkillOf<PaladinBlindingLight>(s => { s.timeToFinish = new[] { 2f }; s.trails = new TrailRenderer[0]; }));
 
 	// Eagle Flight: takes off, the sword's fire strikes, lands on the target, fades.
-	void Flies(Component eagle, Vector3 to)
+	void Flies(Component eagle)
 	{
+		Vector3 to = Vector3.left * 2;
 		Child(eagle, "EagleFlight", typeof(Animation));
 		Child(eagle, "BlindingBall");
 		var sword = Child(eagle, "BrightAndMagicSwordOfHeavens").transform;
@@ -158,7 +150,7 @@ public class Issue11OrcPaladinTests : World
 		var fire = Child(sword, "Fire");
 		eagle.transform.position = to;
 		Cast(eagle, 0);
-		if (!probe) eagle.SendMessage("FinishAnticipation");
+		if (net) eagle.SendMessage("FinishAnticipation");
 		Frames(55);
 		Assert.False(hero.characterModel.activeSelf);
 		Frames(30);
@@ -172,10 +164,10 @@ public class Issue11OrcPaladinTests : World
 	}
 
 	[Fact]
-	public void NetEagleFlight() => Flies(SkillOf<NetPaladinEagleFlight>(s => s.fadeOutDelay = s.fadeOutTime = 0.5f, Pos.Local), Vector3.left * 2);
+	public void NetEagleFlight() => Flies(SkillOf<NetPaladinEagleFlight>(s => s.fadeOutDelay = s.fadeOutTime = 0.5f, Pos.Local));
 
 	[Fact]
-	public void EagleFlight() => Flies(SkillOf<PaladinEagleFlight>(s => s.fadeOutDelay = s.fadeOutTime = 0.5f), Vector3.right * 5);
+	public void EagleFlight() => Flies(SkillOf<PaladinEagleFlight>(s => s.fadeOutDelay = s.fadeOutTime = 0.5f));
 
 	[Fact]
 	public void Leap()
@@ -183,12 +175,12 @@ public class Issue11OrcPaladinTests : World
 		new GameObject("Camera", typeof(Camera)).tag = "MainCamera";
 		var fx = new GameObject();
 		var leap = SkillOf<OrcLeap>(s => { s.FX = fx; s.jumpingTime = 0.5f; s.timeToEffect = 0.2f; s.timeToFinish = 1.5f; });
-		leap.transform.position = Vector3.right * 4;
+		leap.transform.position = Vector3.left * 2;
 		Cast(leap, 20);
 		Assert.True(hero.transform.position.y > 1);
 		Frames(20);
-		Assert.Equal(Vector3.right * 4, hero.transform.position);
-		Assert.True(hero.animation.IsPlaying("skill2c") && fx.activeSelf && probe.calls == 1);
+		Assert.Equal(Vector3.left * 2, hero.transform.position);
+		Assert.True(hero.animation.IsPlaying("skill2c") && fx.activeSelf && Hit());
 		Frames(40);
 		Assert.False(fx.activeSelf);
 		CooledDown(leap);
@@ -199,10 +191,10 @@ public class Issue11OrcPaladinTests : World
 	{
 		var rage = new Material { mainTexture = new Texture2D() };
 		var fx = new GameObject();
-		var possession = SkillOf<OrcPossession>(s => { s.timeToFinish = new[] { 1f }; s.timeToEffect = 0.1f; s.FX = fx; s.effectTexture = new[] { rage }; s.effectScallingTime = 0.2f; s.effectScallingProportion = 2; });
+		var possession = SkillOf<OrcPossession>(s => { s.timeToFinish = new[] { 1f }; s.timeToEffect = 0.1f; s.FX = fx; s.effectTexture = new[] { rage }; s.effectScallingTime = 0.2f; s.effectScallingProportion = 2; OnCaster(s, 0); });
 		Material model = hero.characterModel.renderer.material;
 		Cast(possession, 20);
-		Assert.True(model.mainTexture == rage.mainTexture && fx.transform.localScale == Vector3.one * 2 && probe.calls == 1);
+		Assert.True(model.mainTexture == rage.mainTexture && fx.transform.localScale == Vector3.one * 2 && hero.damageBuff == 10);
 		Frames(40);
 		Assert.False(model.mainTexture || fx.activeSelf);
 		CooledDown(possession);
@@ -212,11 +204,12 @@ public class Issue11OrcPaladinTests : World
 	public void Regeneration()
 	{
 		var fx = new GameObject();
-		var regen = SkillOf<OrcRegeneration>(s => { s.timeToFinish = new[] { 0.9f }; s.timeToEffect = 0.1f; s.effectFrequency = 0.3f; s.FX = fx; });
+		var regen = SkillOf<OrcRegeneration>(s => { s.timeToFinish = new[] { 0.9f }; s.timeToEffect = 0.1f; s.effectFrequency = 0.3f; s.FX = fx; OnCaster(s, 10); });
+		hero.hpCurrent = 50;
 		Cast(regen, 25);
-		Assert.True(fx.activeSelf && probe.calls == 2);
+		Assert.True(fx.activeSelf && hero.hpCurrent == 70);
 		Frames(30);
-		Assert.False(fx.activeSelf || probe.calls != 3);
+		Assert.False(fx.activeSelf || hero.hpCurrent != 80);
 		CooledDown(regen);
 	}
 
@@ -228,9 +221,9 @@ public class Issue11OrcPaladinTests : World
 		var explosion = Child(swing, "Explosion");
 		explosion.SetActive(false);
 		Cast(swing, 7);
-		Assert.True(trail.enabled && probe.calls == 0);
+		Assert.True(trail.enabled && !Hit());
 		Frames(5);
-		Assert.True(explosion.activeSelf && probe.calls == 1);
+		Assert.True(explosion.activeSelf && Hit());
 		Frames(15);
 		Assert.False(trail.enabled || explosion.activeSelf);
 		CooledDown(swing);

@@ -116,7 +116,7 @@ public class OrcLeap : MonoBehaviour {
         ShakePosition();
         FX.transform.position = heroTransform.position;
         FX.SetActive(true);
-        SendMessage("ApplyEffectCurrent", SendMessageOptions.DontRequireReceiver);
+        skill.ApplyEffectCurrent();
     }
 
     private void SkillPass3() {

@@ -102,7 +102,7 @@ public class OrcPossession : MonoBehaviour {
     }
 
     public void SkillPass2() {
-        SendMessage("ApplyEffectBuff", SendMessageOptions.DontRequireReceiver);
+        skill.ApplyEffectBuff();
     }
 
     void Finished() {

@@ -73,7 +73,7 @@ public class OrcRegeneration : MonoBehaviour {
 
     public void SkillPass2() {
         effectFrequencyTimer += effectFrequency;
-        SendMessage("ApplyEffectCurrent", SendMessageOptions.DontRequireReceiver);
+        skill.ApplyEffectCurrent();
     }
 
     private void SkillPass3() {

@@ -74,7 +74,7 @@ public class OrcViciousSwing : MonoBehaviour {
 
     public void SkillPass2() {
         didEffect = true;
-        SendMessage("ApplyEffectCurrent", SendMessageOptions.DontRequireReceiver);
+        skill.ApplyEffectCurrent();
     }
     private void SkillPass3() {
         didFX = true;

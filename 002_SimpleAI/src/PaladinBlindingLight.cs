@@ -123,7 +123,7 @@ public class PaladinBlindingLight : MonoBehaviour {
 
     private void SkillPass2() {
         didPass2 = true;
-        SendMessage("ApplyEffectCurrent", SendMessageOptions.DontRequireReceiver);
+        skill.ApplyEffectCurrent();
     }
     #endregion
 

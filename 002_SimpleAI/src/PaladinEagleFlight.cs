@@ -167,7 +167,7 @@ public class PaladinEagleFlight : MonoBehaviour {
         graphics.gameObject.SetActive(true);
         animator.Play(EAGLE_END);
         eagleEffect.Play(FX_EAGLE_END);
-        SendMessage("ApplyEffectCurrent", SendMessageOptions.DontRequireReceiver);
+        skill.ApplyEffectCurrent();
     }
     private void ImpactFX() {
         didImpactFX = true;

@@ -93,7 +93,7 @@ public class PaladinLayOnHands : MonoBehaviour {
     }
     private void SkillPass2() {
         didPass2 = true;
-        SendMessage("ApplyEffectCurrent", SendMessageOptions.DontRequireReceiver);
+        skill.ApplyEffectCurrentAgent(skill.target);
         healingFX[fxIndex].position = hero.transform.position;
         healingFX[fxIndex].gameObject.SetActive(true);
         fxIndex = (fxIndex + 1) % healingFX.Length;

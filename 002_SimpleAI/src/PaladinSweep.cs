@@ -70,7 +70,7 @@ public class PaladinSweep : MonoBehaviour {
     }
     private void SkillPass2() {
         didPass2 = true;
-        SendMessage("ApplyEffectCurrent", SendMessageOptions.DontRequireReceiver);
+        skill.ApplyEffectCurrent();
         ResetScript();
     }
     #endregion

@@ -79,6 +79,7 @@ public class PhoenixEnflame : MonoBehaviour {
         heroAnimation = hero.GetComponentInChildren<Animation>();
         heroAttributesController = hero.GetComponent<AttributesController>();
         timeToPass1 = heroAnimation[ACTIVATE].length;
+        effectFrequency = 1;
     }
     #endregion
 
@@ -111,6 +112,7 @@ public class PhoenixEnflame : MonoBehaviour {
         fireEffect.gameObject.SetActive(true);
         spinningFire.gameObject.SetActive(true);
         timerOvertimeDuration = overtimeDuration;
+        effectFrequencyTimer = effectFrequency;
         doingDamage = true;
     }
 
@@ -148,6 +150,12 @@ public class PhoenixEnflame : MonoBehaviour {
         if (!doingDamage) return;
         fireEffect.position = spinningFire.position = target.position;
         timerOvertimeDuration -= Time.deltaTime;
+        effectFrequencyTimer += Time.deltaTime;
+        if (effectFrequencyTimer >= effectFrequency && timerOvertimeDuration > 0)
+        {
+            effectFrequencyTimer = 0;
+            skill.ApplyEffectCurrentAgent(targetAttributes.gameObject);
+        }
         if (timerOvertimeDuration <= 0) FinishSkill();
     }
     #endregion

@@ -75,6 +75,7 @@ public class PhoenixFirewall : MonoBehaviour {
         heroAnimation = hero.GetComponentInChildren<Animation>();
         heroAttributesController = hero.GetComponent<AttributesController>();
         timeToPass1 = heroAnimation[ACTIVATE].length;
+        effectFrequency = 1;
     }
     #endregion
 
@@ -140,6 +141,11 @@ public class PhoenixFirewall : MonoBehaviour {
             if (didShots[i]) continue;
             shots[i].position = Vector3.MoveTowards(shots[i].position, targets[i].position, speed * Time.deltaTime);
             if (Vector3.Distance(shots[i].position, targets[i].position) <= minDistance) DeactiveShot(i);
+        }
+        if (burning && (effectFrequencyTimer += Time.deltaTime) >= effectFrequency)
+        {
+            effectFrequencyTimer = 0;
+            skill.ApplyEffectCurrent();
         }
         if (burning && !didFinish && timeToSkill >= timeToFinish) FinishSkill();
     }

@@ -114,6 +114,7 @@ public class PhoenixFlameOfHope : MonoBehaviour {
     private void SkillPass2() {
         didPass2 = true;
         affectedAtt = heroAttributesController.target.GetComponent<AttributesController>();
+        skill.ApplyEffectBuffAgent(affectedAtt.gameObject);
         for (int i = 0; i < lstHeroes.Count && i < FXTargets.Count; i++) FXTargets[i].gameObject.SetActive(true);
         Invoke(DEBUFF, buffDuration[skillIndex]);
     }
@@ -133,6 +134,7 @@ public class PhoenixFlameOfHope : MonoBehaviour {
         fxIndex = 1;
         effect.renderer.material = effectTexture[fxIndex];
         explosion.Play(DEACTIVATE);
+        skill.RemoveBuff(affectedAtt.gameObject);
         DeactiveBirds();
         heroAnimation.CrossFade(DEACTIVATE);
         ResetScript();

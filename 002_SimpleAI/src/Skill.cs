@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Collections.Generic;
 
 /// <summary>
 /// A skill or item of a hero in single player; NetSkill is its networked twin.
@@ -9,6 +10,21 @@ public class Skill : MonoBehaviour
 	public int gold;
 	public bool needTarget;
 	public bool isAvailable;
+	public GameObject hero;
+	public GameObject target;
+	public int indexLevel;
+	public List<GameObject> redTeam = new List<GameObject>();
+	public List<GameObject> blueTeam = new List<GameObject>();
+
+	NetSkillEffect[] effects;
+
+	void Start()
+	{
+		hero = transform.parent.gameObject;
+		target = hero;
+		Transform effectsParent = transform.Find("Effects");
+		effects = effectsParent ? effectsParent.GetComponents<NetSkillEffect>() : GetComponents<NetSkillEffect>();
+	}
 
 	public bool CheckUseConditions()
 	{
@@ -22,5 +38,85 @@ public class Skill : MonoBehaviour
 		isAvailable = false;
 		SendMessage("ActivateSkill", 0, SendMessageOptions.DontRequireReceiver);
 		onConfirm(transform.parent.gameObject.layer, ItemManager.instance.lstItens.IndexOf(gameObject));
+	}
+
+	public void ActivateSkill(int index)
+	{
+		// Every script on the skill gets ActivateSkill(level index) by message; the effects use this level.
+		indexLevel = index;
+	}
+
+	/* EFFECT CODE: the NetSkillEffect data applied to the units' AttributesController */
+
+	public void ApplyEffectCurrent()
+	{
+		Apply(null, Current);
+	}
+
+	public void ApplyEffectBuff()
+	{
+		Apply(null, Buff);
+	}
+
+	public void ApplyHealthOverTime()
+	{
+		Apply(null, HealthOverTime);
+	}
+
+	public void ApplyEffectCurrentAgent(GameObject go)
+	{
+		Apply(go, Current);
+	}
+
+	public void ApplyEffectBuffAgent(GameObject go)
+	{
+		Apply(go, Buff);
+	}
+
+	public void ApplyHealthOverTimeAgent(GameObject go)
+	{
+		Apply(go, HealthOverTime);
+	}
+
+	public void RemoveBuff(GameObject go)
+	{
+		AttributesController agent = go.GetComponent<AttributesController>();
+		foreach(NetSkillEffect effect in effects)
+			if(effect.isHealthOverTime) agent.RemoveHealthOverTime(effect.effectID); else agent.RemoveBuff(effect.effectID);
+	}
+
+	void Current(NetSkillEffect e, AttributesController agent)
+	{
+		agent.SetCurrentHealth((int)e.effectHealthValue[indexLevel], e.ignoreArmor, e.ignoreInvincibility);
+	}
+
+	void Buff(NetSkillEffect e, AttributesController agent)
+	{
+		agent.SetBuff(e.effectID, hero, (AttributesController.BuffType)e.buffType, e.effectBuffValue[indexLevel], (AttributesController.EffectManagement)e.effectManagement, e.effectDuration[indexLevel],
+			e.applicationTimes[indexLevel], e.applicationIntervals[indexLevel], e.applyBeforeFirstInterval, e.isStackable);
+	}
+
+	void HealthOverTime(NetSkillEffect e, AttributesController agent)
+	{
+		agent.SetHealthOverTime(e.effectID, hero, (AttributesController.EffectManagement)e.effectManagement, e.effectHealthValue[indexLevel], e.effectHealthValueIncreasePerApplication[indexLevel],
+			e.applicationTimes[indexLevel], e.applicationIntervals[indexLevel], e.effectDuration[indexLevel], e.ignoreArmor, e.ignoreInvincibility, e.applyBeforeFirstInterval, e.isStackable);
+	}
+
+	/// <summary>
+	/// Each effect reaches the agent, or else its team (the caster alone, or the caster's or the enemy's
+	/// units inside the skill's area), filtered as NetSkillEffect does; the enums match member for member.
+	/// </summary>
+	void Apply(GameObject agent, Action<NetSkillEffect, AttributesController> apply)
+	{
+		foreach(NetSkillEffect e in effects){
+			List<GameObject> team = e.targetType == NetSkillEffect.typeTarget.CasterOnly ? new List<GameObject> { hero }
+				: (e.targetType == NetSkillEffect.typeTarget.AllyTeam) == (hero.layer == LayerMask.NameToLayer("BlueSide")) ? blueTeam : redTeam;
+			foreach(GameObject go in agent ? new List<GameObject> { agent } : team){
+				AttributesController a = go.GetComponent<AttributesController>();
+				if((e.ignoreCaster && go == hero) || !(go.CompareTag("Hero") ? e.affectHeroes : a.characterType == AttributesController.CharacterType.Minion ? e.affectMinions : e.affectStructures)) continue;
+				apply(e, a);
+				if(e.StunTarget) a.SetBuff(-e.effectID, hero, AttributesController.BuffType.MovementBuff, -(a.movement + a.movementBuff), AttributesController.EffectManagement.Duration, e.stunDuration[indexLevel], 1, 0, true, false);
+			}
+		}
 	}
 }

@@ -1,0 +1,323 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using Target = NetSkillEffect.typeTarget;
+using Unit = NetAttributesController;
+using Check = System.Action<NetAttributesController, NetAttributesController, NetAttributesController>;
+
+/// <summary>Stands for a passive item script on the hero.</summary>
+public class PassiveProbe : MonoBehaviour, IPassiveItem
+{
+	public Item.Outtell state = Item.Outtell.disable;
+	public void ChangeItemState(int index, Item.Outtell s) { state = s; }
+}
+
+public class Issue14ItemTests : World
+{
+	// Built inactive and woken once set, as a prefab's Inspector values precede Awake; the parts'
+	// unset Transform/Renderer/text fields get a child of their own, as the prefab holds them.
+	static GameObject Make(string name, string layer, Action<GameObject> set, params Type[] parts)
+	{
+		var go = new GameObject(name) { layer = LayerMask.NameToLayer(layer) };
+		go.SetActive(false);
+		go.AddComponent<SphereCollider>();
+		set(go);
+		foreach (Component c in parts.Select(go.AddComponent))
+			foreach (var f in c.GetType().GetFields().Where(f => f.GetValue(c) == null))
+			{
+				var p = new GameObject(f.Name);
+				p.transform.parent = go.transform;
+				var r = p.AddComponent<MeshRenderer>();
+				p.AddComponent<Animation>();
+				p.AddComponent<GUIText>();
+				Type t = f.FieldType;
+				f.SetValue(c, t == typeof(Renderer) ? r : t == typeof(Renderer[]) ? new Renderer[] { r } : t == typeof(ParticleEmitter[]) ? new ParticleEmitter[0]
+					: t == typeof(string) ? "Grow" : t == typeof(GUIButtonState) ? p.AddComponent<GUIButtonState>() : t == typeof(Transform) ? p.transform : null);
+			}
+		go.SetActive(true);
+		return go;
+	}
+
+	static Unit Hero(string layer, float x = 0, float z = 0)
+	{
+		return Make("Hero", layer, g => {
+			g.tag = "Hero";
+			g.transform.position = new Vector3(x, 0, z);
+			g.AddComponent<uLinkNetworkView>();
+			var a = g.AddComponent<Unit>();
+			(a.NetHealthManager = g.AddComponent<NetHealthManager>()).healthBar = g.AddComponent<UIProgressBar>();
+			a.NetHealthManager.barRenderer = new Renderer[0];
+			a.behavior = g.AddComponent<PlayMakerFSM>();
+			a.soundEffect = g.AddComponent<AudioSource>();
+			a.xpNextLevel = (a.heroStats = g.AddComponent<HeroStats>()).hpMax = a.hpMax = 100; a.myStringLayer = layer;
+			a.cooldownSkills = a.cooldownToCast = new float[6]; a.cooldownBar = new UIProgressBar[6];
+			a.cooldownItems = new float[3]; a.cooldownToUseItem = new float[3]; a.heroRenderer = new List<Renderer>();
+			g.AddComponent<NetSkillController>().cancelIcon = new List<GameObject>();
+		}).GetComponent<Unit>();
+	}
+
+	// An item prefab: its skill and area (radius 3), one effect and the item script.
+	static GameObject ItemPrefab(Type script, Action<NetSkillEffect> effect, Action<MonoBehaviour> set = null)
+	{
+		GameObject go = Make(script.Name, "Ignore Raycast", g => {
+			var area = g.GetComponent<SphereCollider>();
+			area.isTrigger = true;
+			area.radius = 3;
+			foreach (Type t in new[] { typeof(uLinkNetworkView), typeof(PlayMakerFSM), typeof(NetSkillPosition), typeof(NetSkillTargets) }) g.AddComponent(t);
+			var s = g.AddComponent<NetSkill>();
+			s.itemMaxLevel = s.itemQuantity = 2; s.itemGold = 30; s.sName = script.Name;
+			g.AddComponent<Item>().cooldown = 1;
+			var e = new GameObject("Effects").AddComponent<NetSkillEffect>();
+			e.transform.parent = g.transform;
+			e.affectHeroes = true;
+			e.effectHealthValue = new[] { -10f, -10f }; e.effectBuffValue = new[] { 10f }; e.effectHealthValueIncreasePerApplication = new[] { 0f };
+			e.effectDuration = new[] { 0.5f }; e.applicationTimes = new[] { 1 }; e.applicationIntervals = new[] { 0.1f };
+			e.buffType = Unit.BuffType.DamageBuff; e.effectManagement = Unit.EffectManagement.Duration;
+			effect(e);
+		}, script);
+		var mb = (MonoBehaviour)go.GetComponent(script);
+		foreach (var f in script.GetFields())
+			if (f.FieldType == typeof(float)) f.SetValue(mb, 0.2f);
+			else if (f.FieldType == typeof(LayerMask)) f.SetValue(mb, (LayerMask)(1 << LayerMask.NameToLayer("RedSide")));
+		set?.Invoke(mb);
+		return go;
+	}
+
+	static object[] Row(Type t, Target target, int frames, Check check, Action<NetSkillEffect> e = null, Action<MonoBehaviour> set = null) =>
+		new object[] { t, (Action<NetSkillEffect>)(x => { x.targetType = target; e?.Invoke(x); }), set, frames, check };
+
+	static Action<NetSkillEffect> Heal = e => e.effectHealthValue = new[] { 30f, 30f };
+
+	public static IEnumerable<object[]> Items() => new[] {
+		Row(typeof(ItemHealth), Target.AllyTeam, 15, (h, a, e) => { Assert.Equal(80, a.hpCurrent); Assert.Equal(100, e.hpCurrent); }, Heal),
+		Row(typeof(ItemHealthOverTime), Target.AllyTeam, 40, (h, a, e) => Assert.Equal(100, a.hpCurrent), Heal),
+		Row(typeof(ItemHealthAndBuff), Target.AllyTeam, 20, (h, a, e) => { Assert.Equal(80, a.hpCurrent); Assert.Equal(10, a.damageBuff); }, Heal),
+		Row(typeof(ItemHeroBuff), Target.CasterOnly, 8, (h, a, e) => { Assert.Equal(10, h.damageBuff); Assert.Equal(0, a.damageBuff); }),
+		Row(typeof(ItemAreaBuff), Target.AllyTeam, 15, (h, a, e) => {
+			Assert.Equal(10, a.damageBuff);
+			a.transform.position = new Vector3(0, 0, 9);
+			Frames(3);
+			Assert.Equal(0, a.damageBuff);
+			Assert.Equal(10, h.damageBuff);
+			Frames(20);
+			Assert.Equal(0, h.damageBuff);
+		}, e => e.effectManagement = Unit.EffectManagement.Aura),
+		Row(typeof(ItemAreaHealthOverTime), Target.AllyTeam, 40, (h, a, e) => Assert.Equal(100, a.hpCurrent), Heal),
+		Row(typeof(ItemAreaBuffAndHealthOverTime), Target.AllyTeam, 40, (h, a, e) => { Assert.Equal(100, a.hpCurrent); Assert.Equal(0, a.damageBuff); }, Heal),
+		Row(typeof(ItemBlackHole), Target.EnemyTeam, 25, (h, a, e) => { Assert.Equal(Vector3.zero, e.transform.position); Assert.Equal(70, e.hpCurrent); }, null, m => ((ItemBlackHole)m).timesToApplyEffect = 3),
+		Row(typeof(ItemConcussionBomb), Target.EnemyTeam, 2, (h, a, e) => { Assert.Equal(new Vector3(3, 0, 0), e.transform.position); Assert.Equal(90, e.hpCurrent); }),
+		Row(typeof(ItemConcussionBombHeroBuff), Target.CasterOnly, 2, (h, a, e) => { Assert.Equal(90, e.hpCurrent); PassiveSwitches(h); }),
+		Row(typeof(ItemEarthquake), Target.EnemyTeam, 5, (h, a, e) => { Assert.Equal(90, e.hpCurrent); Frames(30); Assert.Equal(70, e.hpCurrent); }, null, m => { ((ItemEarthquake)m).effectTimes = 3; ((ItemEarthquake)m).affectUnits = true; }),
+		Row(typeof(ItemEntangle), Target.EnemyTeam, 8, (h, a, e) => {
+			Assert.Equal(-5, e.movementBuff);
+			Assert.Equal(1, e.transform.childCount);
+			Frames(30);
+			Assert.Equal(0, e.movementBuff);
+			Assert.Equal(0, e.transform.childCount);
+		}, e => { e.buffType = Unit.BuffType.MovementBuff; e.effectBuffValue = new[] { -5f }; }),
+		Row(typeof(ItemHeroBuffPassive), Target.CasterOnly, 0, (h, a, e) => PassiveSwitches(h)),
+		Row(typeof(ItemHealthOverTimeHeroBuffPassive), Target.CasterOnly, 0, (h, a, e) => {
+			h.GetComponent<NetSkillController>().items[0].SendMessage("ActivatePassive", 0);
+			Frames(30);
+			Assert.Equal(60, h.hpCurrent);
+		}),
+	};
+
+	static void PassiveSwitches(Unit hero)
+	{
+		GameObject item = hero.GetComponent<NetSkillController>().items[0];
+		item.SendMessage("ActivatePassive", 0);
+		Frames(8);
+		Assert.Equal(10, hero.damageBuff);
+		item.SendMessage("DeactivatePassive", 0);
+		Frames(2);
+		Assert.Equal(0, hero.damageBuff);
+	}
+
+	[Theory, MemberData(nameof(Items))]
+	public void ItemDoesItsEffectAndResets(Type script, Action<NetSkillEffect> effect, Action<MonoBehaviour> set, int frames, Check check)
+	{
+		Unit hero = Hero("BlueSide"), ally = Hero("BlueSide", 0, 2), enemy = Hero("RedSide", 2);
+		var c = hero.GetComponent<NetSkillController>();
+		GameObject item = ItemPrefab(script, effect, set);
+		item.transform.parent = hero.transform;
+		c.SetItemSlot(0, item);
+		c.itemLevels[0] = c.itemQuantity[0] = 1;
+		Frames(2);
+		ally.hpCurrent = 50;
+		c.UseItem(0);
+		Frames(frames);
+		check(hero, ally, enemy);
+	}
+
+	[Fact]
+	public void ItemBarKeepsCooldownsQuantityGoldGreysDeadTeamAndPassives()
+	{
+		new GameObject().AddComponent<GameplaySettings>();
+		new GameObject().AddComponent<InputManager>();
+		var stats = new GameObject().AddComponent<AIStats>();
+		stats.blueHeros = new[] { 0, 1 }.Select(i => Make("Hero", "BlueSide", go => {
+			var a = go.AddComponent<AttributesController>();
+			(a.healthManager = go.AddComponent<HealthManager>()).healthBar = go.AddComponent<UIProgressBar>();
+			a.healthManager.barRenderer = new Renderer[0];
+			a.behavior = go.AddComponent<PlayMakerFSM>();
+			a.soundEffect = go.AddComponent<AudioSource>();
+			a.myStringLayer = "BlueSide"; a.characterType = AttributesController.CharacterType.Minion; a.hpMax = 10;
+			a.cooldownSkills = a.cooldownToCast = new float[0]; a.cooldownBar = new UIProgressBar[0]; a.heroRenderer = new List<Renderer>();
+			go.AddComponent<SkillController>().skills = new Skill[0];
+			a.normalAttack = a.cSpell = a.tSpell = go.AddComponent<Skill>();
+		}, typeof(HUDTexture), typeof(AvatarSetup), typeof(PassiveProbe)).GetComponent<AttributesController>()).ToArray();
+		AttributesController hero = stats.blueHeros[0];
+		var team = new GameObject().AddComponent<TeamManager>();
+		team.teamLayer = "BlueSide";
+		new GameObject().AddComponent<GameManager>().TEAMLIST = new[] { team.gameObject };
+		var item = new GameObject("Bomb");
+		item.transform.parent = hero.transform;
+		item.AddComponent<Skill>().gold = 10;
+		item.AddComponent<Item>().cooldown = 1;
+		var icon = new GameObject("ItemSlot0").AddComponent<MeshRenderer>().material;
+		new GameObject("ItemCooldownBar0").AddComponent<UIProgressBar>();
+		var bar = new GameObject().AddComponent<ItemManager>();
+		bar.lstItens = new List<GameObject> { item };
+		bar.itemQuantity = new List<int> { 2 };
+		bar.normalIcons = new List<Rect> { new Rect(0, 0, 1, 1) };
+		bar.grayIcons = new List<Rect> { new Rect(1, 0, 1, 1) };
+		bar.quantityBackground = bar.levelBackground = new List<Transform>();
+		Frames(1);
+		hero.isPlayer = true;
+		bar.StartMe();
+		bar.Initialize();
+		Frames(1);
+		Action use = () => bar.UseItem(0, hero.gameObject);
+
+		use();
+		Assert.Equal(2, bar.itemQuantity[0]);
+		hero.gold = 10;
+		use();
+		use();
+		Assert.Equal(1, bar.itemQuantity[0]);
+		Frames(1);
+		Assert.Equal(1, icon.mainTextureOffset.x);
+		Frames(50);
+		Assert.Equal(0, icon.mainTextureOffset.x);
+		use();
+		Frames(60);
+		use();
+		Assert.Equal(0, bar.itemQuantity[0]);
+		Assert.Equal(1, icon.mainTextureOffset.x);
+
+		bar.itemQuantity[0] = 1;
+		hero.isPlayer = false;
+		foreach (var unit in stats.blueHeros) { unit.SetCurrentHealth(-99, true, true); bar.CheckDeadHeros(); }
+		hero.isPlayer = true;
+		Frames(1);
+		use();
+		Assert.Equal(1, bar.itemQuantity[0]);
+		Assert.Equal(1, icon.mainTextureOffset.x);
+
+		bar.ActivateAllPassives(0);
+		Assert.Equal(Item.Outtell.enable, hero.GetComponent<PassiveProbe>().state);
+		bar.DeactivateAllPassives(0);
+		Assert.Equal(Item.Outtell.disable, hero.GetComponent<PassiveProbe>().state);
+	}
+
+	[Fact]
+	public void StoreListsItemsServerSellsForOrbsIntoSlotAndItIsUsed()
+	{
+		Unit hero = Hero("BlueSide"), ally = Hero("BlueSide", 0, 2);
+		var c = hero.GetComponent<NetSkillController>();
+		NetInputController.instance = new GameObject().AddComponent<NetInputController>();
+		NetInputController.instance.enabled = false;
+		NetInputController.instance.hero = hero.gameObject;
+		GameObject prefab = ItemPrefab(typeof(ItemHealth), e => { e.targetType = Target.AllyTeam; Heal(e); });
+		prefab.transform.position = new Vector3(50, 0, 0);
+		var button = Make("Template", "Default", g => { }, typeof(ItemTemplateInGame_MP), typeof(MultiplayerItemStoreButton)).GetComponent<MultiplayerItemStoreButton>();
+		button.template = button.GetComponent<ItemTemplateInGame_MP>();
+		button.template.button = button;
+		var store = Make("Store", "Default", go => {
+			var list = new GameObject("List").AddComponent<NetItemInformationInGame>();
+			list.itemTemplate = button.gameObject;
+			list.transform.parent = go.transform;
+		}, typeof(MultiPlayerStoreManager)).GetComponent<MultiPlayerStoreManager>();
+		store.itemSlots = new[] { 0, 1, 2 }.Select(i => new GameObject().AddComponent<GUIText>().transform).ToList();
+		store.notEnoughCash = new GameObject().AddComponent<PopUpFrame>();
+		store.notEnoughCash.gameObject.SetActive(false);
+		store.inGameStoreItems = new List<GameObject> { prefab };
+		Frames(2);
+		store.StartStore();
+		store.OpenStore();
+		var item = store.GetComponentInChildren<ItemTemplateInGame_MP>();
+		Assert.Equal("ItemHealth", item.sName);
+		Assert.Equal(30, item.iPrice);
+
+		hero.currOrbs = 20;
+		item.BuyProduct();
+		Assert.True(store.notEnoughCash.gameObject.activeSelf);
+		Assert.Equal(20, hero.currOrbs);
+		hero.currOrbs = 70;
+		store.OnSelectItemSlot(1);
+		item.BuyProduct();
+		item.BuyProduct();
+		Assert.Equal(10, hero.currOrbs);
+		Assert.Equal(2, c.itemLevels[1]);
+		Assert.Equal("4", store.itemSlots[1].guiText.text);
+
+		Frames(2);
+		ally.hpCurrent = 50;
+		c.UseItem(1);
+		Frames(15);
+		Assert.Equal(80, ally.hpCurrent);
+		Assert.Equal(3, c.itemQuantity[1]);
+		Assert.True(c.itemInGray[1]);
+		Assert.Equal(NetSkillController.state.Ready, c.skillState[1]);
+		Frames(50);
+		Assert.False(c.itemInGray[1]);
+	}
+
+	[Fact]
+	public void ShopBuysWithGoldOrCrystalsAndPackNeedsAPaidStore()
+	{
+		ItemInformation.gold = 100;
+		ItemInformation.crystals = 5;
+		new GameObject().AddComponent<SetUpMatch>();
+		new GameObject().AddComponent<Etcetera>();
+		var bomb = new GameObject("Bomb").AddComponent<NetSkill>();
+		var gem = new GameObject("Gem").AddComponent<NetSkill>();
+		bomb.itemGold = 30; bomb.itemQuantity = 2; gem.itemCrystal = 5; gem.itemQuantity = 1;
+		PlayerPrefs.SetInt("Bomb", 0);
+		PlayerPrefs.SetInt("Gem", 0);
+		var shop = Make("Shop", "Default", g => { }, typeof(ItemTemplate)).GetComponent<ItemTemplate>();
+		shop.SetItem(bomb, true);
+		Assert.Equal("30", shop.buttonState.guiText.text);
+		shop.buttonState.Press();
+		Assert.Equal(70, ItemInformation.gold);
+		Assert.Equal("2", shop.quantityBackground.guiText.text);
+		ItemInformation.gold = 20;
+		UnityEngine.Object.FindObjectOfType<SetUpMatch>().UpdateGold();
+		shop.buttonState.Press();
+		Assert.Equal(20, ItemInformation.gold);
+		shop.SetItem(gem, false);
+		shop.buttonState.Press();
+		Assert.Equal(0, ItemInformation.crystals);
+		Assert.Equal(1, PlayerPrefs.GetInt("Gem"));
+
+		var inGame = Make("InGame", "Default", g => g.AddComponent<GUIText>(), typeof(ItemTemplateInGame), typeof(InGameItemStoreButton)).GetComponent<ItemTemplateInGame>();
+		inGame.button = inGame.GetComponent<InGameItemStoreButton>();
+		inGame.SetTemplate(bomb.gameObject);
+		Assert.False(inGame.button.buttonBuy.gameObject.activeSelf);
+		ItemInformation.gold = 40;
+		inGame.BuyProduct();
+		Assert.Equal(10, ItemInformation.gold);
+		Assert.Equal("4", inGame.quantityBackground.guiText.text);
+
+		var pack = Make("Pack", "Default", g => g.AddComponent<GUIText>(), typeof(ItemPackage)).GetComponent<ItemPackage>();
+		pack.itemsInPack = new Skill[] { bomb };
+		pack.packQuantity = new[] { 5 };
+		pack.UpdatePrice(4.99f, "$");
+		Assert.Equal("$4.99", pack.guiText.text);
+		pack.BuyPackage();
+		Assert.Equal(4, PlayerPrefs.GetInt("Bomb"));
+	}
+}

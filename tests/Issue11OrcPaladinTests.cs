@@ -14,7 +14,7 @@ public class Issue11OrcPaladinTests : World
 	}
 
 	// A hero (single player or Net) as its prefab holds it.
-	static dynamic Hero(bool net, string layer, float x)
+	internal static dynamic Hero(bool net, string layer, float x)
 	{
 		var go = new GameObject(layer, typeof(uLinkNetworkView), typeof(Animation), typeof(SphereCollider), typeof(PlayMakerFSM), typeof(AudioSource), typeof(HeroStats), typeof(UIProgressBar)) { tag = "Hero" };
 		go.SetActive(false);

@@ -231,4 +231,62 @@ public class Issue12PhoenixPillbugTests : World
 		Assert.Equal(-2, enemy.attackRangeBuff);
 		Assert.Equal(0, ally.movementBuff + ally.attackRangeBuff);
 	}
+
+	// Single player: the hero and its skill child as the prefab holds them, an enemy hero in its area as its target.
+	dynamic foe;
+
+	T SingleSkill<T>(float hp, System.Action<T> set) where T : MonoBehaviour
+	{
+		dynamic a = Issue11OrcPaladinTests.Hero(false, "BlueSide", 0);
+		foe = Issue11OrcPaladinTests.Hero(false, "RedSide", 2);
+		a.target = foe.gameObject;
+		var go = new GameObject("Skill", typeof(Skill), typeof(SkillTargets));
+		go.transform.parent = a.transform;
+		var area = go.AddComponent<SphereCollider>();
+		area.isTrigger = true; area.radius = 3;
+		a.skillController.skills = new[] { go.GetComponent<Skill>() };
+		Effect(go, Target.EnemyTeam, hp).buffType = Buff.DamageBuff;
+		T script = go.AddComponent<T>();
+		script.GetType().GetField("cooldown").SetValue(script, new float[] { 5 });
+		set(script);
+		Frames(2);
+		script.SendMessage("ActivateSkill", 0);
+		return script;
+	}
+
+	[Fact]
+	public void SinglePlayerEnflameBurnsTheTarget()
+	{
+		List<Transform> fx = Objects("Shot", "Trail", "Fire", "Spin", "Hit");
+		var s = SingleSkill<PhoenixEnflame>(-10, s => {
+			s.shot = fx[0]; s.trail = fx[1]; s.fireEffect = fx[2]; s.spinningFire = fx[3]; s.enflameHit = fx[4];
+			s.speed = 20; s.minDistance = 0.2f; s.overtimeDuration = 2.5f; });
+		Frames(56);
+		Assert.Equal(90, foe.hpCurrent);
+		Frames(125);
+		Assert.True(foe.hpCurrent == 70 && !Active(s.fireEffect));
+	}
+
+	[Fact]
+	public void SinglePlayerFirewallBurnsEnemiesInside()
+	{
+		var s = SingleSkill<PhoenixFirewall>(-5, s => {
+			s.shots = Objects("S1", "S2"); s.fireplace = Objects("F1", "F2"); s.burnFloor = Objects("B1", "B2"); s.targets = Objects("T1", "T2");
+			s.duration = new[] { 2.5f }; s.speed = 20; s.minDistance = 0.2f; });
+		Frames(185);
+		Assert.True(foe.hpCurrent == 90 && !Active(s.burnFloor[1]));
+	}
+
+	[Fact]
+	public void SinglePlayerFlameOfHopeBuffsThenDebuffs()
+	{
+		SingleSkill<PhoenixFlameOfHope>(0, s => {
+			s.explosion = new GameObject("Explosion", typeof(MeshRenderer)).AddComponent<Animation>();
+			s.effectTexture = new[] { new Material(), new Material() };
+			s.FXTargets = Objects("Bird"); s.buffDuration = new[] { 1f }; });
+		Frames(105);
+		Assert.Equal(10, foe.damageBuff);
+		Frames(50);
+		Assert.Equal(0, foe.damageBuff);
+	}
 }

@@ -18,14 +18,6 @@ public class Skill : MonoBehaviour
 
 	NetSkillEffect[] effects;
 
-	void Start()
-	{
-		hero = transform.parent.gameObject;
-		target = hero;
-		Transform effectsParent = transform.Find("Effects");
-		effects = effectsParent ? effectsParent.GetComponents<NetSkillEffect>() : GetComponents<NetSkillEffect>();
-	}
-
 	public bool CheckUseConditions()
 	{
 		return isAvailable;
@@ -42,11 +34,16 @@ public class Skill : MonoBehaviour
 
 	public void ActivateSkill(int index)
 	{
-		// Every script on the skill gets ActivateSkill(level index) by message; the effects use this level.
+		// Every script on the skill gets ActivateSkill(level index) by message; the effects use this
+		// level, the hero (the skill's parent) and the target, the hero unless one was set.
 		indexLevel = index;
+		hero = transform.parent.gameObject;
+		if(!target) target = hero;
+		Transform effectsParent = transform.Find("Effects");
+		effects = effectsParent ? effectsParent.GetComponents<NetSkillEffect>() : GetComponents<NetSkillEffect>();
 	}
 
-	/* EFFECT CODE: the NetSkillEffect data applied to the units' AttributesController */
+	/* EFFECT CODE: the NetSkillEffect data applied to AttributesController */
 
 	public void ApplyEffectCurrent()
 	{

@@ -28,8 +28,6 @@ namespace HutongGames.PlayMaker
 		}
 		public FsmBool GetFsmBool(string name) => Get<FsmBool>(name);
 		public FsmInt GetFsmInt(string name) => Get<FsmInt>(name);
-		public FsmFloat GetFsmFloat(string name) => Get<FsmFloat>(name);
-		public FsmString GetFsmString(string name) => Get<FsmString>(name);
 		public FsmVector3 GetFsmVector3(string name) => Get<FsmVector3>(name);
 		public FsmGameObject GetFsmGameObject(string name) => Get<FsmGameObject>(name);
 		/// <summary>The variables of each kind in the order the graph declares them (first use here).</summary>
@@ -51,7 +49,6 @@ namespace HutongGames.PlayMaker
 
 public class PlayMakerFSM : MonoBehaviour
 {
-	public string FsmName = "FSM";
 	/// <summary>The events the graph declares, in order (scene data a host sets).</summary>
 	public FsmEvent[] FsmEvents = new FsmEvent[0];
 	readonly Fsm fsm = new Fsm();

@@ -27,10 +27,8 @@ public class iTween : MonoBehaviour
 	public static void MoveTo(GameObject target, Vector3 position, float time) => MoveTo(target, Hash("position", position, "time", time));
 	public static void ScaleTo(GameObject target, Hashtable args) => Launch(target, "scale", args);
 	public static void ScaleTo(GameObject target, Vector3 scale, float time) => ScaleTo(target, Hash("scale", scale, "time", time));
-	public static void RotateTo(GameObject target, Hashtable args) => Launch(target, "rotate", args);
 	public static void ShakePosition(GameObject target, Hashtable args) => Launch(target, "shake", args);
 	public static void ShakePosition(GameObject target, Vector3 amount, float time) => ShakePosition(target, Hash("amount", amount, "time", time));
-	public static void PunchPosition(GameObject target, Hashtable args) => Launch(target, "punchposition", args);
 	public static void PunchScale(GameObject target, Hashtable args) => Launch(target, "punchscale", args);
 	public static void PunchScale(GameObject target, Vector3 amount, float time) => PunchScale(target, Hash("amount", amount, "time", time));
 

@@ -55,15 +55,12 @@ namespace UnityEngine
 		public void SetTextureScale(string n, Vector2 v) => scales[n] = v;
 		public void SetFloat(string n, float f) => colors[n] = new Color(f, 0, 0, 0);
 		public float GetFloat(string n) => colors.TryGetValue(n, out Color c) ? c.r : 0;
-		public bool HasProperty(string n) => true;
 	}
 
 	public class Renderer : Component
 	{
 		Material[] m_materials = { new Material() };
 		public bool enabled = true;
-		public bool castShadows, receiveShadows;
-		public bool isVisible => enabled && gameObject.activeInHierarchy;
 		/// <summary>This renderer's own first material: the one given to it here, else a copy made on first use (sharedMaterial is the one shared).</summary>
 		public Material material
 		{
@@ -75,8 +72,6 @@ namespace UnityEngine
 			set { sharedMaterial = value; if (value != null) value.owner = this; }
 		}
 		public Material sharedMaterial { get => m_materials.Length > 0 ? m_materials[0] : null; set { if (m_materials.Length == 0) m_materials = new Material[1]; m_materials[0] = value; } }
-		public Material[] materials { get => m_materials; set => m_materials = value; }
-		public Material[] sharedMaterials { get => m_materials; set => m_materials = value; }
 		public Bounds bounds => new Bounds(transform.position, transform.lossyScale);
 	}
 	public class MeshRenderer : Renderer { }
@@ -84,10 +79,6 @@ namespace UnityEngine
 	public class LineRenderer : Renderer
 	{
 		public Vector3[] points = new Vector3[2];
-		public void SetVertexCount(int n) => Array.Resize(ref points, n);
-		public void SetPosition(int i, Vector3 p) => points[i] = p;
-		public void SetWidth(float start, float end) { }
-		public void SetColors(Color start, Color end) { }
 	}
 	public class TrailRenderer : Renderer { public float time = 5, startWidth = 1, endWidth; public bool autodestruct; }
 	public class MeshFilter : Component { public Mesh mesh = new Mesh(); public Mesh sharedMesh { get => mesh; set => mesh = value; } }
@@ -95,12 +86,9 @@ namespace UnityEngine
 	public class ParticleEmitter : Component
 	{
 		public bool emit = true, enabled = true, useWorldSpace;
-		public float minSize, maxSize, minEnergy, maxEnergy, minEmission, maxEmission;
-		public Vector3 worldVelocity, localVelocity;
 		public int particleCount;
 		public void Emit() => particleCount++;
 		public void Emit(int count) => particleCount += count;
-		public void ClearParticles() => particleCount = 0;
 	}
 	public class ParticleAnimator : Component { public bool autodestruct; }
 	public class ParticleRenderer : Renderer { }
@@ -109,7 +97,6 @@ namespace UnityEngine
 		public bool isPlaying { get; private set; }
 		public bool loop = true, playOnAwake = true;
 		public float duration = 5;
-		public bool enableEmission = true;
 		public void Play() => isPlaying = true;
 		public void Stop() => isPlaying = false;
 		public void Clear() { }
@@ -133,8 +120,6 @@ namespace UnityEngine
 		public int layer;
 		public WrapMode wrapMode;
 		public float length => clip != null ? clip.length : 1;
-		public float normalizedTime { get => time / length; set => time = value * length; }
-		public void AddMixingTransform(Transform mix, bool recursive = true) { }
 	}
 
 	/// <summary>Plays clips by name: the playing state's time advances each frame and stops at its length unless it loops.</summary>
@@ -142,15 +127,11 @@ namespace UnityEngine
 	{
 		readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
 		public AnimationClip clip;
-		public bool playAutomatically = true;
 		public WrapMode wrapMode;
-		public bool animatePhysics;
 		public AnimationState this[string name] { get { if (!states.ContainsKey(name)) AddClip(new AnimationClip { name = name }, name); return states[name]; } }
 		public void AddClip(AnimationClip c, string name) { states[name] = new AnimationState { name = name, clip = c, wrapMode = c.wrapMode }; Hook(); }
 		void Hook() { Engine.BeforeUpdate -= Tick; Engine.BeforeUpdate += Tick; }
 		public AnimationClip GetClip(string name) => states.TryGetValue(name, out AnimationState s) ? s.clip : null;
-		public void RemoveClip(string name) => states.Remove(name);
-		public int GetClipCount() => states.Count;
 		public bool isPlaying => states.Values.Any(s => s.enabled);
 		public bool IsPlaying(string name) => states.TryGetValue(name, out AnimationState s) && s.enabled;
 		public bool Play() => clip != null && Play(clip.name);
@@ -165,13 +146,9 @@ namespace UnityEngine
 			return true;
 		}
 		public void CrossFade(string name, float fade = 0.3f, PlayMode mode = PlayMode.StopSameLayer) => Play(name, mode);
-		public void Blend(string name, float weight = 1, float fade = 0.3f) { this[name].enabled = true; this[name].weight = weight; Hook(); }
 		public AnimationState PlayQueued(string name, QueueMode q = QueueMode.CompleteOthers, PlayMode m = PlayMode.StopSameLayer) { Play(name, m); return this[name]; }
-		public AnimationState CrossFadeQueued(string name, float fade = 0.3f, QueueMode q = QueueMode.CompleteOthers, PlayMode m = PlayMode.StopSameLayer) => PlayQueued(name, q, m);
 		public void Stop() { foreach (AnimationState s in states.Values) { s.enabled = false; s.time = 0; } }
 		public void Stop(string name) { if (states.TryGetValue(name, out AnimationState s)) { s.enabled = false; s.time = 0; } }
-		public void Rewind(string name) => this[name].time = 0;
-		public void Sample() { }
 		public IEnumerator GetEnumerator() => states.Values.ToList().GetEnumerator();
 		void Tick()
 		{
@@ -187,14 +164,11 @@ namespace UnityEngine
 	}
 
 	public class AudioClip : Object { public float length = 1; public int samples, frequency = 44100, channels = 1; }
-	public enum AudioRolloffMode { Logarithmic, Linear, Custom }
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
 		public float volume = 1, pitch = 1, time, minDistance = 1, maxDistance = 500, panLevel = 1, dopplerLevel = 1;
 		public bool loop, mute, playOnAwake = true, ignoreListenerVolume, ignoreListenerPause, bypassEffects;
-		public AudioRolloffMode rolloffMode;
-		public int priority = 128;
 		float startedAt = -1;
 		public bool isPlaying => startedAt >= 0 && clip != null && (loop || Time.time - startedAt < clip.length);
 		public AudioClip lastOneShot;
@@ -203,11 +177,9 @@ namespace UnityEngine
 		public void Stop() => startedAt = -1;
 		public void Pause() => startedAt = -1;
 		public void PlayOneShot(AudioClip c, float volumeScale = 1) => lastOneShot = c;
-		public static void PlayClipAtPoint(AudioClip c, Vector3 position, float volume = 1) { }
 	}
 	public class AudioListener : Behaviour { public static float volume = 1; public static bool pause; }
 
-	public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
 	/// <summary>A perspective (or orthographic) camera: projection math only.</summary>
 	public class Camera : Behaviour
 	{
@@ -215,7 +187,6 @@ namespace UnityEngine
 		public bool orthographic;
 		public int cullingMask = -1;
 		public Color backgroundColor;
-		public CameraClearFlags clearFlags;
 		public Rect rect = new Rect(0, 0, 1, 1);
 		public static Camera main => Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled && c.CompareTag("MainCamera"));
 		public static Camera current => main;
@@ -245,7 +216,6 @@ namespace UnityEngine
 		}
 		public Vector3 ScreenToWorldPoint(Vector3 s) => ViewportToWorldPoint(ScreenToViewportPoint(s));
 		public Vector3 ScreenToViewportPoint(Vector3 s) => new Vector3((s.x - pixelRect.x) / pixelWidth, (s.y - pixelRect.y) / pixelHeight, s.z);
-		public Vector3 ViewportToScreenPoint(Vector3 v) => new Vector3(pixelRect.x + v.x * pixelWidth, pixelRect.y + v.y * pixelHeight, v.z);
 		public Ray ViewportPointToRay(Vector3 v)
 		{
 			if (orthographic) return new Ray(ViewportToWorldPoint(new Vector3(v.x, v.y, 0)), transform.forward);
@@ -263,7 +233,6 @@ namespace UnityEngine
 		public Material material = new Material();
 		public Font font;
 		public int fontSize;
-		public TextAnchor anchor;
 		public TextAlignment alignment;
 		public Vector2 pixelOffset;
 		public Color color { get => material.color; set => material.color = value; }

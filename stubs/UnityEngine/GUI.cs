@@ -10,11 +10,9 @@ namespace UnityEngine
 		public int fontSize;
 		public Font font;
 		public TextAnchor alignment;
-		public bool wordWrap;
 		public GUIStyleState normal = new GUIStyleState();
 		public GUIStyle() { }
 		public GUIStyle(GUIStyle other) { fontSize = other.fontSize; font = other.font; alignment = other.alignment; }
-		public Vector2 CalcSize(GUIContent c) => new Vector2((c.text ?? "").Length * 8, 16);
 	}
 	public class GUIStyleState { public Color textColor = Color.white; public Texture2D background; }
 	public class GUISkin : Object { public GUIStyle label = new GUIStyle(), button = new GUIStyle(), box = new GUIStyle(), textField = new GUIStyle(); }
@@ -46,17 +44,9 @@ namespace UnityEngine
 		public static bool Button(Rect r, Texture t) => Clicked(t?.name);
 		public static string TextField(Rect r, string text) { drawn.Add(text); return text; }
 		public static string TextField(Rect r, string text, GUIStyle s) { drawn.Add(text); return text; }
-		public static string TextArea(Rect r, string text) { drawn.Add(text); return text; }
-		public static string PasswordField(Rect r, string text, char mask) => text;
 		public static bool Toggle(Rect r, bool value, string text) => Clicked(text) ? !value : value;
-		public static float HorizontalSlider(Rect r, float v, float min, float max) => v;
-		public static void BeginGroup(Rect r) { }
-		public static void EndGroup() { }
 		public static Vector2 BeginScrollView(Rect r, Vector2 scroll, Rect view) => scroll;
 		public static void EndScrollView() { }
-		public static Rect Window(int id, Rect r, GUI.WindowFunction f, string title) { f(id); return r; }
-		public static void DragWindow() { }
-		public delegate void WindowFunction(int id);
 	}
 	public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
 
@@ -66,18 +56,9 @@ namespace UnityEngine
 		public static void Label(string text, params GUILayoutOption[] o) => GUI.Label(default, text);
 		public static bool Button(string text, params GUILayoutOption[] o) => GUI.Button(default, text);
 		public static string TextField(string text, params GUILayoutOption[] o) => GUI.TextField(default, text);
-		public static void BeginHorizontal(params GUILayoutOption[] o) { }
-		public static void EndHorizontal() { }
-		public static void BeginVertical(params GUILayoutOption[] o) { }
-		public static void EndVertical() { }
-		public static void BeginArea(Rect r) { }
-		public static void EndArea() { }
 		public static Vector2 BeginScrollView(Vector2 scroll, params GUILayoutOption[] o) => scroll;
 		public static void EndScrollView() { }
 		public static void Space(float pixels) { }
-		public static void FlexibleSpace() { }
-		public static GUILayoutOption Width(float w) => new GUILayoutOption();
-		public static GUILayoutOption Height(float h) => new GUILayoutOption();
 	}
 
 	public enum iPhoneKeyboardType { Default, ASCIICapable, NumbersAndPunctuation, URL, NumberPad, PhonePad, NamePhonePad, EmailAddress }
@@ -102,13 +83,4 @@ namespace UnityEngine
 		public static TouchScreenKeyboard last;
 	}
 
-	public static class Gizmos
-	{
-		public static Color color;
-		public static void DrawLine(Vector3 a, Vector3 b) { }
-		public static void DrawWireSphere(Vector3 c, float r) { }
-		public static void DrawSphere(Vector3 c, float r) { }
-		public static void DrawWireCube(Vector3 c, Vector3 s) { }
-		public static void DrawCube(Vector3 c, Vector3 s) { }
-	}
 }

@@ -32,7 +32,6 @@ namespace UnityEngine
 
 		public static void Destroy(Object obj) => Destroy(obj, 0);
 		public static void Destroy(Object obj, float t) { if (obj != null) Engine.ScheduleDestroy(obj, Time.time + t); }
-		public static void DestroyImmediate(Object obj) { if (obj != null) Engine.DestroyNow(obj); }
 		public static void DontDestroyOnLoad(Object obj)
 		{
 			GameObject go = obj as GameObject ?? (obj as Component)?.gameObject;
@@ -259,7 +258,6 @@ namespace UnityEngine
 					Engine.Call(mb, value ? "OnEnable" : "OnDisable");
 			}
 		}
-		public bool isActiveAndEnabled => m_enabled && gameObject.activeInHierarchy;
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -267,7 +265,6 @@ namespace UnityEngine
 		internal bool awoken, started;
 		internal readonly List<Engine.Routine> routines = new List<Engine.Routine>();
 		internal readonly List<Engine.Invocation> invokes = new List<Engine.Invocation>();
-		public bool useGUILayout = true;
 
 		public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartRoutine(this, routine, null);
 		public Coroutine StartCoroutine(string method, object value = null)
@@ -278,14 +275,12 @@ namespace UnityEngine
 		public void StopCoroutine(string method) { foreach (var r in routines.Where(r => r.method == method)) r.stopped = true; }
 		public void StopCoroutine(IEnumerator routine) { foreach (var r in routines.Where(r => r.stack.Contains(routine))) r.stopped = true; }
 		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.routine.stopped = true; }
-		public void StopAllCoroutines() { foreach (var r in routines) r.stopped = true; }
 		public void Invoke(string method, float time) => invokes.Add(new Engine.Invocation { method = method, time = Time.time + time, repeat = -1 });
 		public void InvokeRepeating(string method, float time, float repeat) => invokes.Add(new Engine.Invocation { method = method, time = Time.time + time, repeat = repeat });
 		public void CancelInvoke() { foreach (var i in invokes) i.cancelled = true; }
 		public void CancelInvoke(string method) { foreach (var i in invokes.Where(i => i.method == method)) i.cancelled = true; }
 		public bool IsInvoking() => invokes.Any(i => !i.cancelled);
 		public bool IsInvoking(string method) => invokes.Any(i => !i.cancelled && i.method == method);
-		public static void print(object message) => Debug.Log(message);
 	}
 
 	public class Transform : Component, IEnumerable
@@ -312,8 +307,6 @@ namespace UnityEngine
 		public Transform root { get { Transform t = this; while (t.m_parent != null) t = t.m_parent; return t; } }
 		public int childCount => children.Count;
 		public Transform GetChild(int i) => children[i];
-		public void DetachChildren() { foreach (var c in children.ToList()) c.parent = null; }
-		public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.m_parent) if (t == p) return true; return false; }
 		public IEnumerator GetEnumerator() => children.Where(c => !c.destroyed).ToList().GetEnumerator();
 		public Transform Find(string path)
 		{
@@ -325,7 +318,6 @@ namespace UnityEngine
 			}
 			return t;
 		}
-		public Transform FindChild(string path) => Find(path);
 
 		Vector3 lossyScaleParent => m_parent == null ? Vector3.one : m_parent.lossyScale;
 		public Vector3 lossyScale => Vector3.Scale(lossyScaleParent, localScale);
@@ -344,7 +336,6 @@ namespace UnityEngine
 		public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
 		public Vector3 right => rotation * Vector3.right;
 		public Vector3 up => rotation * Vector3.up;
-		public Matrix4x4 localToWorldMatrix => Matrix4x4.TRS(position, rotation, lossyScale);
 
 		public Vector3 TransformPoint(Vector3 p) => position + rotation * Vector3.Scale(lossyScale, p);
 		public Vector3 InverseTransformPoint(Vector3 p)
@@ -364,12 +355,6 @@ namespace UnityEngine
 		}
 		public void Rotate(float x, float y, float z, Space space = Space.Self) => Rotate(new Vector3(x, y, z), space);
 		public void Rotate(Vector3 axis, float angle, Space space = Space.Self) => Rotate(Quaternion.AngleAxis(angle, axis).eulerAngles, space);
-		public void RotateAround(Vector3 point, Vector3 axis, float angle)
-		{
-			Quaternion q = Quaternion.AngleAxis(angle, axis);
-			position = point + q * (position - point);
-			rotation = q * rotation;
-		}
 		public void LookAt(Vector3 target) => LookAt(target, Vector3.up);
 		public void LookAt(Vector3 target, Vector3 up) { if (target != position) rotation = Quaternion.LookRotation(target - position, up); }
 		public void LookAt(Transform target) { if (target) LookAt(target.position); }

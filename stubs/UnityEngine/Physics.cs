@@ -17,11 +17,6 @@ namespace UnityEngine
 		/// <summary>Distance from the point to the collider's surface (0 inside).</summary>
 		internal virtual float Distance(Vector3 p) => Mathf.Max(0, Vector3.Distance(p, Center) - Radius);
 		internal bool Live => enabled && !destroyed && gameObject.activeInHierarchy;
-		public Vector3 ClosestPointOnBounds(Vector3 p)
-		{
-			float d = Vector3.Distance(p, Center);
-			return d <= Radius ? p : Center + (p - Center) / d * Radius;
-		}
 		public bool Raycast(Ray ray, out RaycastHit hit, float distance) => Physics.Cast(this, ray, 0, distance, out hit);
 	}
 	public class PhysicMaterial : Object { }
@@ -35,11 +30,8 @@ namespace UnityEngine
 	public class CapsuleCollider : SphereCollider { public float height = 2; public int direction = 1; }
 	public class CharacterController : CapsuleCollider
 	{
-		public bool isGrounded = true;
 		public Vector3 velocity;
-		public float slopeLimit = 45, stepOffset = 0.3f;
 		public CollisionFlags Move(Vector3 motion) { transform.position += motion; velocity = motion / Time.deltaTime; return CollisionFlags.None; }
-		public bool SimpleMove(Vector3 speed) { Move(speed * Time.deltaTime); return true; }
 	}
 	[Flags] public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
 	public class BoxCollider : Collider
@@ -54,43 +46,19 @@ namespace UnityEngine
 			return Vector3.Scale(q, transform.lossyScale).magnitude;
 		}
 	}
-	public class MeshCollider : BoxCollider { }
 
-	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
-	[Flags] public enum RigidbodyConstraints { None = 0, FreezePositionY = 4, FreezeRotation = 112, FreezeAll = 126 }
 	public class Rigidbody : Component
 	{
-		public Vector3 velocity, angularVelocity, centerOfMass;
-		public bool isKinematic, useGravity = true, detectCollisions = true, freezeRotation;
-		public float mass = 1, drag, angularDrag = 0.05f;
-		public RigidbodyConstraints constraints;
-		public RigidbodyInterpolation interpolation;
+		public Vector3 velocity;
+		public bool isKinematic;
 		public Vector3 position { get => transform.position; set => transform.position = value; }
 		public Quaternion rotation { get => transform.rotation; set => transform.rotation = value; }
-		public void MovePosition(Vector3 p) => transform.position = p;
-		public void MoveRotation(Quaternion r) => transform.rotation = r;
-		public void AddForce(Vector3 f, ForceMode mode = ForceMode.Force)
-		{
-			if (isKinematic) return;
-			velocity += mode == ForceMode.Force ? f / mass * Time.fixedDeltaTime : mode == ForceMode.Acceleration ? f * Time.fixedDeltaTime : mode == ForceMode.Impulse ? f / mass : f;
-		}
-		public void AddExplosionForce(float force, Vector3 at, float radius)
-		{
-			Vector3 d = position - at;
-			if (d.magnitude < radius) AddForce(d.normalized * force * (1 - d.magnitude / radius), ForceMode.Impulse);
-		}
-		public void Sleep() { velocity = Vector3.zero; angularVelocity = Vector3.zero; }
-		public void WakeUp() { }
-		public bool IsSleeping() => velocity == Vector3.zero;
 	}
-	public enum RigidbodyInterpolation { None, Interpolate, Extrapolate }
 
-	public struct ContactPoint { public Vector3 point, normal; public Collider thisCollider, otherCollider; }
 	public class Collision
 	{
 		public Collider collider;
 		public Vector3 relativeVelocity;
-		public ContactPoint[] contacts = new ContactPoint[0];
 		public GameObject gameObject => collider.gameObject;
 		public Transform transform => collider.transform;
 		public Rigidbody rigidbody => collider.attachedRigidbody;
@@ -121,14 +89,11 @@ namespace UnityEngine
 	{
 		public const int DefaultRaycastLayers = ~4;
 		public const int AllLayers = -1;
-		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
 		static readonly HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 		static readonly HashSet<(int, int)> ignored = new HashSet<(int, int)>();
 
 		internal static void Reset() { touching.Clear(); ignored.Clear(); }
 		static IEnumerable<Collider> All(int mask) => Object.FindObjectsOfType<Collider>().Where(c => c.Live && (mask & (1 << c.gameObject.layer)) != 0);
-		public static void IgnoreLayerCollision(int a, int b, bool ignore = true) { if (ignore) { ignored.Add((a, b)); ignored.Add((b, a)); } else { ignored.Remove((a, b)); ignored.Remove((b, a)); } }
-		public static void IgnoreCollision(Collider a, Collider b, bool ignore = true) { }
 
 		/// <summary>One fixed step: moves rigidbodies by their velocity, then sends trigger and collision messages for overlaps that began, stayed or ended.</summary>
 		internal static void Step()
@@ -220,6 +185,5 @@ namespace UnityEngine
 		public static bool Linecast(Vector3 start, Vector3 end, int layerMask = DefaultRaycastLayers) => Raycast(start, end - start, Vector3.Distance(start, end), layerMask);
 		public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hit, int layerMask = DefaultRaycastLayers) => Raycast(start, end - start, out hit, Vector3.Distance(start, end), layerMask);
 		public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = AllLayers) => All(layerMask).Where(c => c.Distance(position) <= radius).ToArray();
-		public static bool CheckSphere(Vector3 position, float radius, int layerMask = DefaultRaycastLayers) => OverlapSphere(position, radius, layerMask).Length > 0;
 	}
 }

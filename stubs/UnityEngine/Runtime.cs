@@ -11,12 +11,9 @@ namespace UnityEngine
 		public const float FrameStep = 0.02f;
 		public static float time { get; private set; }
 		public static float deltaTime => FrameStep * timeScale;
-		public static float smoothDeltaTime => deltaTime;
 		public static float fixedDeltaTime = FrameStep;
-		public static float fixedTime => time;
 		public static float timeScale = 1;
 		public static float realtimeSinceStartup { get; private set; }
-		public static float timeSinceLevelLoad => time - levelLoadTime;
 		internal static float levelLoadTime;
 		public static int frameCount { get; private set; }
 		internal static void Advance() { time += deltaTime; realtimeSinceStartup += FrameStep; frameCount++; }
@@ -26,22 +23,12 @@ namespace UnityEngine
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 	public struct Touch
 	{
-		public int fingerId;
-		public Vector2 position, deltaPosition;
+		public Vector2 position;
 		public float deltaTime;
-		public int tapCount;
 		public TouchPhase phase;
 	}
 
-	public enum KeyCode
-	{
-		None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-		Delete = 127, KeypadEnter = 271, UpArrow = 273, DownArrow, RightArrow, LeftArrow,
-		RightShift = 303, LeftShift, RightControl, LeftControl, RightAlt, LeftAlt,
-		Mouse0 = 323, Mouse1, Mouse2
-	}
+	public enum KeyCode { None = 0, K = 107, LeftShift = 304 }
 
 	/// <summary>Input state a host or a test sets; keys and buttons pressed this frame count as down until the frame ends.</summary>
 	public static class Input
@@ -52,8 +39,6 @@ namespace UnityEngine
 		public static Vector3 mousePosition;
 		public static Touch[] touches = new Touch[0];
 		public static string inputString = "";
-		public static bool multiTouchEnabled = true;
-		public static Vector3 acceleration;
 
 		public static void SetAxis(string name, float value) => axes[name] = value;
 		public static void SetKey(string key, bool pressed)
@@ -81,21 +66,15 @@ namespace UnityEngine
 		}
 
 		public static float GetAxis(string name) => axes.TryGetValue(name, out float v) ? v : 0;
-		public static float GetAxisRaw(string name) => GetAxis(name);
-		public static bool GetButton(string name) => held.Contains(name.ToLowerInvariant());
 		public static bool GetButtonDown(string name) => down.Contains(name.ToLowerInvariant());
-		public static bool GetButtonUp(string name) => up.Contains(name.ToLowerInvariant());
 		public static bool GetKey(string key) => held.Contains(key.ToLowerInvariant());
 		public static bool GetKey(KeyCode key) => GetKey(key.ToString());
 		public static bool GetKeyDown(string key) => down.Contains(key.ToLowerInvariant());
 		public static bool GetKeyDown(KeyCode key) => GetKeyDown(key.ToString());
 		public static bool GetKeyUp(string key) => up.Contains(key.ToLowerInvariant());
 		public static bool GetKeyUp(KeyCode key) => GetKeyUp(key.ToString());
-		public static bool GetMouseButton(int b) => buttons[b];
 		public static bool GetMouseButtonDown(int b) => buttonsDown[b];
 		public static bool GetMouseButtonUp(int b) => buttonsUp[b];
-		public static bool anyKey => held.Count > 0 || buttons.Any(b => b);
-		public static bool anyKeyDown => down.Count > 0 || buttonsDown.Any(b => b);
 		public static int touchCount => touches.Length;
 		public static Touch GetTouch(int i) => touches[i];
 	}
@@ -114,13 +93,10 @@ namespace UnityEngine
 		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration = 0) => lines.Add((start, end, color));
 		public static void DrawRay(Vector3 start, Vector3 dir) => DrawLine(start, start + dir);
 		public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration = 0) => DrawLine(start, start + dir, color);
-		public static void Break() { }
 		/// <summary>Lines drawn since the world was cleared (nothing renders them).</summary>
 		public static readonly List<(Vector3 start, Vector3 end, Color color)> lines = new List<(Vector3, Vector3, Color)>();
 	}
 
-	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer }
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
 	public class AsyncOperation : YieldInstruction { public bool isDone => Engine.pendingLevel == null; public float progress => isDone ? 1 : 0; public bool allowSceneActivation = true; }
 
@@ -128,21 +104,13 @@ namespace UnityEngine
 	{
 		public static bool quitting { get; private set; }
 		public static bool isPlaying => true;
-		public static bool isEditor => false;
-		public static bool isLoadingLevel => Engine.pendingLevel != null;
-		public static bool runInBackground;
 		public static int targetFrameRate = -1;
-		public static RuntimePlatform platform = RuntimePlatform.LinuxPlayer;
-		public static NetworkReachability internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-		public static string unityVersion => "3.5.7";
 		public static string persistentDataPath = Path.Combine(Path.GetTempPath(), "game-data");
-		public static string dataPath => AppContext.BaseDirectory;
 		public static string lastOpenedURL;
 		public static int loadedLevel { get; private set; }
 		public static string loadedLevelName { get; private set; } = "";
 		/// <summary>The build's level names by index; a level loaded by a new name is added.</summary>
 		public static readonly List<string> levels = new List<string>();
-		public static int levelCount => levels.Count;
 
 		public static void Quit() { if (!quitting) { quitting = true; Engine.Quit(); } }
 		public static void OpenURL(string url) => lastOpenedURL = url;
@@ -160,13 +128,9 @@ namespace UnityEngine
 		internal static void Reset() { quitting = false; loadedLevel = 0; loadedLevelName = ""; lastOpenedURL = null; targetFrameRate = -1; }
 	}
 
-	public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation, Landscape = 3 }
 	public static class Screen
 	{
 		public static int width = 960, height = 640;
-		public static float dpi = 160;
-		public static ScreenOrientation orientation = ScreenOrientation.LandscapeLeft;
-		public static int sleepTimeout;
 		public static bool showCursor = true, lockCursor, fullScreen;
 	}
 
@@ -232,18 +196,15 @@ namespace UnityEngine
 	public static class QualitySettings
 	{
 		static int level;
-		public static int GetQualityLevel() => level;
 		public static void SetQualityLevel(int index) => level = index;
 	}
 
 	public static class Random
 	{
 		static System.Random rng = new System.Random(1);
-		public static int seed { set => rng = new System.Random(value); }
 		public static float value => (float)rng.NextDouble();
 		public static float Range(float min, float max) => min + (max - min) * value;
 		public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);
-		public static Vector2 insideUnitCircle { get { float a = Range(0, 2 * Mathf.PI), r = Mathf.Sqrt(value); return new Vector2(Mathf.Cos(a) * r, Mathf.Sin(a) * r); } }
 		public static Vector3 insideUnitSphere => onUnitSphere * Mathf.Pow(value, 1f / 3);
 		public static Vector3 onUnitSphere => new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f)).normalized;
 		public static Quaternion rotation => Quaternion.Euler(Range(0, 360f), Range(0, 360f), Range(0, 360f));

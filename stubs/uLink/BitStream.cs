@@ -130,12 +130,5 @@ namespace uLink
 		public string ReadString() => Read<string>();
 		public Vector3 ReadVector3() => Read<Vector3>();
 		public Quaternion ReadQuaternion() => Read<Quaternion>();
-		public void WriteBoolean(bool v) => Write(v);
-		public void WriteByte(byte v) => Write(v);
-		public void WriteInt32(int v) => Write(v);
-		public void WriteSingle(float v) => Write(v);
-		public void WriteString(string v) => Write(v);
-		public void WriteVector3(Vector3 v) => Write(v);
-		public void WriteQuaternion(Quaternion v) => Write(v);
 	}
 }

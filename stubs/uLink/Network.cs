@@ -9,10 +9,9 @@ using UnityEngine;
 namespace uLink
 {
 	public enum RPCMode { Server, Others, All, Owner, OthersExceptOwner, AllExceptOwner, Buffered, OthersBuffered, AllBuffered }
-	public enum NetworkConnectionError { NoError = 0, RSAPublicKeyMismatch = 21, ConnectionFailed = 15, AlreadyConnectedToAnotherServer = 16, TooManyConnectedPlayers = 18, InvalidPassword = 23, ConnectionBanned = 22, IncompatibleVersions = 25, ApprovalDenied = 27, ServerUnavailable = 1, NoRouteToServer = 28, DetectedDuplicatePlayerID = 29, CreateSocketOrThreadFailure = -1, IncorrectParameters = -5, EmptyConnectTarget = -3, InternalDirectConnectFailed = -4, UserDefined1 = 128 }
+	public enum NetworkConnectionError { NoError = 0, ConnectionFailed = 15, AlreadyConnectedToAnotherServer = 16, TooManyConnectedPlayers = 18, ApprovalDenied = 27, CreateSocketOrThreadFailure = -1 }
 	public enum NetworkDisconnection { Disconnected, LostConnection, Redirecting }
 	public enum NetworkPeerType { Disconnected, Server, Client, Connecting }
-	public enum NetworkStatus { Disconnected, Connecting, Connected, Disconnecting }
 	public enum NetworkStateSynchronization { Off, Reliable, Unreliable, ReliableDeltaCompressed }
 	[Flags] public enum NetworkLogFlags { None = 0, Error = 1, Warning = 2, Info = 4, Debug = 8, All = -1 }
 
@@ -56,7 +55,6 @@ namespace uLink
 		public NetworkPlayer sender;
 		public double timestamp;
 		public NetworkView networkView;
-		public double localTimestamp => timestamp;
 	}
 
 	public class NetworkPlayerApproval
@@ -87,14 +85,11 @@ namespace uLink
 		public string prefabName;
 		public bool isMine => owner == Network.player;
 		public bool isOwner => isMine;
-		public bool isProxy => !isMine && !Network.isServer;
-		public bool isCreator => Network.isServer;
 		public void RPC(string name, RPCMode mode, params object[] args) => Network.SendRPC(this, name, mode, null, args);
 		public void RPC(string name, NetworkPlayer target, params object[] args) => Network.SendRPC(this, name, RPCMode.Server, target, args);
 		public void RPC(string name, IEnumerable<NetworkPlayer> targets, params object[] args) { foreach (NetworkPlayer p in targets) RPC(name, p, args); }
 		public void UnreliableRPC(string name, RPCMode mode, params object[] args) => RPC(name, mode, args);
 		public void UnreliableRPC(string name, NetworkPlayer target, params object[] args) => RPC(name, target, args);
-		public void SetScope(NetworkPlayer player, bool relevancy) { }
 		public static NetworkView Find(NetworkViewID id) => Network.FindView(id);
 		public static NetworkView Get(UnityEngine.Component c) => c.GetComponent<NetworkView>();
 		public static NetworkView Get(GameObject g) => g.GetComponent<NetworkView>();

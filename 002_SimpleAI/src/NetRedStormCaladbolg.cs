@@ -85,41 +85,109 @@ public class NetRedStormCaladbolg : MonoBehaviour
 
     private void Start()
     {
+        myTransform = transform;
     }
 
     private void StartMe()
     {
+        if(bStarted) return;
+        bStarted = true;
+        skill = GetComponent<NetSkill>();
+        hero = skill.hero;
+        heroAnimation = hero.GetComponentInChildren<Animation>();
+        heroAttributesController = hero.GetComponent<NetAttributesController>();
+        skillPosition = GetComponent<NetSkillPosition>();
+        skillTargets = GetComponent<NetSkillTargets>();
+        trail = hero.GetComponentInChildren<TrailRenderer>();
+        glowWeapon = transform.Find("GlowWeapon").gameObject;
+        timeToPass1 = heroAnimation[ACTIVATE].length;
     }
 
     public void ActivateSkill(int indexSkill)
     {
+        StartMe();
+        skillIndex = indexSkill;
+        heroAnimation.CrossFade(ACTIVATE);
+        heroAttributesController.SetCooldown(skill.indexSkill, cooldown[skillIndex]);
+        originalSpeed = heroAttributesController.movement;
+        heroAttributesController.movement = Mathf.Max(minSpeed[skillIndex], originalSpeed * speedFactor[skillIndex]);
+        heroAttributesController.RefreshMovement();
+        damageEffect.effectHealthValue[skillIndex] = -(heroAttributesController.damage * damageMultiplier[skillIndex] + constDamage[skillIndex]);
+        timeToPass2 = timeToPass1 + skill.waveDuration;
+        timeToPass3 = timeToPass2 + heroAnimation[DEACTIVATE].length;
+        isUsed = true;
     }
 
     private void SkillPass1()
     {
+        didPass1 = true;
+        isMoving = true;
+        updateTimer = updateTick;
+        trail.enabled = true;
+        glowWeapon.SetActive(true);
+        wave.gameObject.SetActive(true);
+        iTween.ScaleTo(glowWeapon, iTween.Hash("scale", Vector3.one * scaleFactor[skillIndex], "time", timeToPass2 - timeToPass1));
     }
 
     private void SkillPass2()
     {
+        didPass2 = true;
+        isMoving = false;
+        heroAnimation.CrossFade(DEACTIVATE);
+        iTween.ValueTo(gameObject, iTween.Hash("from", 1f, "to", 0f, "time", timeToPass3 - timeToPass2, "onupdate", "UpdateAlpha"));
     }
 
     private void UpdateAlpha(float newAlpha)
     {
+        foreach(Renderer r in glowWeapon.GetComponentsInChildren<Renderer>())
+        {
+            Color c = r.material.color;
+            c.a = newAlpha;
+            r.material.color = c;
+        }
     }
 
     private void Update()
     {
+        if(!isUsed) return;
+        timeToSkill += Time.deltaTime;
+        if(!didPass1 && timeToSkill >= timeToPass1) SkillPass1();
+        if(isMoving)
+        {
+            wave.position = myTransform.position;
+            updateTimer += Time.deltaTime;
+            if(updateTimer >= updateTick)
+            {
+                updateTimer = 0;
+                if(!uLink.Network.isClient) damageEffect.ApplyEffectCurrent();
+            }
+        }
+        if(!didPass2 && timeToSkill >= timeToPass2) SkillPass2();
+        if(!didPass3 && timeToSkill >= timeToPass3) Finished();
     }
 
     private void SetTarget(Transform target)
     {
+        wave.position = target.position;
     }
 
     private void Finished()
     {
+        didPass3 = true;
+        heroAttributesController.movement = originalSpeed;
+        heroAttributesController.RefreshMovement();
+        skill.SetFinishedSkill();
     }
 	
 	private void ResetScript()
 	{
+		if(!bStarted) return;
+		trail.enabled = false;
+		glowWeapon.transform.localScale = Vector3.one;
+		UpdateAlpha(1);
+		glowWeapon.SetActive(false);
+		wave.gameObject.SetActive(false);
+		isUsed = isMoving = didPass1 = didPass2 = didPass3 = false;
+		timeToSkill = 0;
 	}
 }

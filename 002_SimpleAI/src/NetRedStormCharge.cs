@@ -66,18 +66,45 @@ public class NetRedStormCharge : MonoBehaviour
 
     private void StartMe()
     {
+        if(bStarted) return;
+        bStarted = true;
+        skill = GetComponent<NetSkill>();
+        hero = skill.hero;
+        heroTransform = hero.transform;
+        heroAnimation = hero.GetComponentInChildren<Animation>();
+        heroAttributesController = hero.GetComponent<NetAttributesController>();
+        skillPosition = GetComponent<NetSkillPosition>();
+        skillTargets = GetComponent<NetSkillTargets>();
+        heroColider = hero.collider;
+        glowWeapon = transform.Find("GlowWeapon").renderer;
+        glowAnimation = glowWeapon.animation;
+        explosion = transform.Find("Explosion");
+        standardMaterial = heroAttributesController.heroRenderer[0].material;
     }
 
     public void SetTarget(Transform targ)
     {
+        SetChargePosition(targ.position);
     }
 
     public void ActivateSkill(int indexSkill)
     {
+        StartMe();
+        skillIndex = indexSkill;
+        heroAnimation.CrossFade(ACTIVATE);
+        heroAttributesController.SetCooldown(skill.indexSkill, cooldown[skillIndex]);
+        glowWeapon.enabled = true;
+        glowAnimation.Play(ACTIVATE);
+        isUsed = true;
+        if(!uLink.Network.isClient) SkillPass1Server();
     }
 
     private void SkillPass1Server()
     {
+        Vector3 chosen = skillPosition.transform.position;
+        Vector3 point = heroTransform.position + Vector3.ClampMagnitude(chosen - heroTransform.position, distance);
+        uLink.NetworkView.Get(this).RPC("RSChargePosition", uLink.RPCMode.Others, point);
+        SetChargePosition(point);
     }
 
     /// <summary>
@@ -86,29 +113,65 @@ public class NetRedStormCharge : MonoBehaviour
     /// </summary>
     public void SetChargePosition(Vector3 hit)
     {
+        isChasing = true;
+        heroColider.enabled = false;
+        foreach(Renderer r in heroAttributesController.heroRenderer) r.material = glowWeapon.material;
+        foreach(Transform t in chargeEffect) t.gameObject.SetActive(true);
+        heroTransform.LookAt(hit);
+        iTween.MoveTo(hero, iTween.Hash("position", hit, "time", heroAnimation[ACTIVATE].length, "easeType", iTween.EaseType.linear, "oncomplete", "Charged", "oncompletetarget", gameObject));
     }
 
     public void Charged()
     {
+        isChasing = false;
+        didCharge = true;
+        heroColider.enabled = true;
+        explosion.position = heroTransform.position;
+        explosion.gameObject.SetActive(true);
+        if(!uLink.Network.isClient)
+            foreach(NetSkillEffect effect in skillEffects) effect.ApplyEffectCurrent();
+        timeToPass2 = timeToSkill + glowAnimation[DEACTIVATE].length;
+        timeToPass3 = timeToPass2 + heroAnimation[DEACTIVATE].length;
     }
 
     private void SkillPass2()
     {
+        didPass2 = true;
+        foreach(Renderer r in heroAttributesController.heroRenderer) r.material = standardMaterial;
+        foreach(Transform t in chargeEffect) t.gameObject.SetActive(false);
+        glowAnimation.Play(DEACTIVATE);
+        heroAnimation.CrossFade(DEACTIVATE);
+        iTween.ValueTo(gameObject, iTween.Hash("from", 1f, "to", 0f, "time", timeToPass3 - timeToPass2, "onupdate", "UpdateAlpha"));
     }
 
     private void UpdateAlpha(float newAlpha)
     {
+        Color c = glowWeapon.material.color;
+        c.a = newAlpha;
+        glowWeapon.material.color = c;
     }
 
     private void Update()
     {
+        if(!isUsed) return;
+        timeToSkill += Time.deltaTime;
+        if(didCharge && !didPass2 && timeToSkill >= timeToPass2) SkillPass2();
+        if(didPass2 && !didPass3 && timeToSkill >= timeToPass3) Finished();
     }
 
     private void Finished()
     {
+        didPass3 = true;
+        skill.SetFinishedSkill();
     }
 
     private void ResetScript()
     {
+        if(!bStarted) return;
+        UpdateAlpha(1);
+        glowWeapon.enabled = false;
+        explosion.gameObject.SetActive(false);
+        isUsed = isChasing = didCharge = didPass2 = didPass3 = false;
+        timeToSkill = 0;
     }
 }

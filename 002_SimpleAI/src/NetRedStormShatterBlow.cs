@@ -79,41 +79,113 @@ public class NetRedStormShatterBlow : MonoBehaviour
 
 	private void StartMe()
 	{
+		if(bStarted) return;
+		bStarted = true;
+		skill = GetComponent<NetSkill>();
+		hero = skill.hero;
+		heroTransform = hero.transform;
+		heroAnimation = hero.GetComponentInChildren<Animation>();
+		heroAttributesController = hero.GetComponent<NetAttributesController>();
+		skillPosition = GetComponent<NetSkillPosition>();
+		skillTargets = GetComponent<NetSkillTargets>();
+		glowWeapon = transform.Find("GlowWeapon").renderer;
+		glowAnimation = glowWeapon.animation;
+		ultimateObject = transform.Find("Ultimate");
+		explosion = ultimateObject.Find("Explosion");
+		crack = ultimateObject.Find("Crack").renderer;
+		crackAnimation = crack.animation;
+		rocks = ultimateObject.Find("Rocks").GetComponentsInChildren<Renderer>();
+		rocksAnimation = ultimateObject.Find("Rocks").GetComponentsInChildren<Animation>();
+		dust = ultimateObject.Find("Dust");
+		timeToSound = heroAnimation[ACTIVATE].length / 2;
+		timeToPass1 = heroAnimation[ACTIVATE].length;
+		timeToPass2 = timeToPass1 + crackAnimation[ACTIVATE].length;
 	}
 	
 	public void ActivateSkill(int indexSkill)
 	{
+		StartMe();
+		skillIndex = indexSkill;
+		heroAnimation.CrossFade(ACTIVATE);
+		heroAttributesController.SetCooldown(skill.indexSkill, cooldown[skillIndex]);
+		glowWeapon.enabled = true;
+		glowAnimation.Play(ACTIVATE);
+		selfeffetValue = selfEffect.effectBuffValue[skillIndex];
+		if(!uLink.Network.isClient) selfEffect.ApplyEffectBuffAgent(hero);
+		isUsed = true;
 	}
 
 	private void Update()
 	{
+		if(!isUsed) return;
+		timeToSkill += Time.deltaTime;
+		if(!didSound && timeToSkill >= timeToSound) PlaySound();
+		if(!didPass1 && timeToSkill >= timeToPass1) SkillPass1();
+		if(!didPass2 && timeToSkill >= timeToPass2)
+		{
+			didPass2 = true;
+			iTween.ValueTo(gameObject, iTween.Hash("from", 1f, "to", 0f, "time", heroAnimation[DEACTIVATE].length, "onupdate", "UpdateAlpha", "oncomplete", "RemoveRocks"));
+		}
 	}
 
 	private void PlaySound()
 	{
+		didSound = true;
+		audio.Play();
 	}
 
 	private void SkillPass1()
 	{
+		didPass1 = true;
+		ultimateObject.parent = null;
+		ultimateObject.position = heroTransform.position;
+		ultimateObject.gameObject.SetActive(true);
+		explosion.gameObject.SetActive(true);
+		dust.gameObject.SetActive(true);
+		CrackFloor();
+		if(!uLink.Network.isClient) skill.ApplyEffectCurrent();
 	}
 
 	private void CrackFloor()
 	{
+		crack.enabled = true;
+		crackAnimation.Play(ACTIVATE);
+		foreach(Renderer r in rocks) r.enabled = true;
+		foreach(Animation a in rocksAnimation) a.Play(ACTIVATE);
 	}
 
 	private void UpdateAlpha(float newAlpha)
 	{
+		Color c = crack.material.color;
+		c.a = newAlpha;
+		crack.material.color = c;
+		foreach(Renderer r in rocks) r.material.color = c;
 	}
 
 	private void RemoveRocks()
 	{
+		crack.enabled = false;
+		foreach(Renderer r in rocks) r.enabled = false;
+		Finished();
 	}
 
 	private void Finished()
 	{
+		heroAnimation.CrossFade(DEACTIVATE);
+		if(!uLink.Network.isClient) selfEffect.RemoveBuff(hero);
+		skill.SetFinishedSkill();
 	}
 
 	private void ResetScript()
 	{
+		if(!bStarted) return;
+		UpdateAlpha(1);
+		glowWeapon.enabled = false;
+		explosion.gameObject.SetActive(false);
+		dust.gameObject.SetActive(false);
+		ultimateObject.parent = transform;
+		ultimateObject.gameObject.SetActive(false);
+		isUsed = didSound = didPass1 = didPass2 = false;
+		timeToSkill = 0;
 	}
 }

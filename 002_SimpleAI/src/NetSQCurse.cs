@@ -108,49 +108,173 @@ public class NetSQCurse : MonoBehaviour
 
 	private void StartMe()
 	{
+		if(bStarted) return;
+		bStarted = true;
+		myTransform = transform;
+		skill = GetComponent<NetSkill>();
+		hero = skill.hero;
+		heroAnimation = hero.GetComponentInChildren<Animation>();
+		heroAttributesController = hero.GetComponent<NetAttributesController>();
+		skillPosition = GetComponent<NetSkillPosition>();
+		skillTargets = GetComponent<NetSkillTargets>();
+		trailRenderer = hero.GetComponentsInChildren<TrailRenderer>();
+		explosion = myTransform.Find("Explosion").gameObject;
+		explosion2 = myTransform.Find("Explosion2").gameObject;
+		esfera = myTransform.Find("Esfera");
+		cilindro = FXTargets.Find("Cilindro");
+		plane_cursedown1 = FXTargets.Find("Plane_CurseDown1");
+		plane_cursedown2 = FXTargets.Find("Plane_CurseDown2");
+		sphere_curse = FXTargets.Find("Sphere_Curse").gameObject;
+		cilindro_cursefinish1 = FXTargets.Find("Cilindro_CurseFinish1").gameObject;
+		cilindro_cursefinish2 = FXTargets.Find("Cilindro_CurseFinish2").gameObject;
+		fCastingDuration = heroAnimation["Activate"].length;
+		fSkillPassDuration = 0.5f;
 	}
 	
 	public void ActivateSkill(int indexSkill)
 	{
+		StartMe();
+		skillIndex = indexSkill;
+		target = skill.opponent.transform;
+		heroAnimation.CrossFade("Activate");
+		heroAttributesController.SetCooldown(skill.indexSkill, cooldown[skillIndex]);
+		timeActivated = Time.time;
+		currentPass = SkillPass.Activated;
+		isUsed = true;
 	}
 
 	public void SkillPass1()
 	{
+		currentPass = SkillPass.SkillPass1;
+		timeSkillPass1 = Time.time;
+		finishLookAt = true;
+		explosion.transform.position = esfera.position = hero.transform.position;
+		explosion.SetActive(true);
+		esfera.gameObject.SetActive(true);
+		foreach(TrailRenderer t in trailRenderer) t.enabled = true;
+		iTween.MoveTo(esfera.gameObject, iTween.Hash("position", target.position, "time", fSkillPassDuration, "easeType", iTween.EaseType.linear));
 	}
 
 	public void SkillPass2()
 	{
+		currentPass = SkillPass.SkillPass2;
+		timeSkillPass2 = Time.time;
+		esfera.gameObject.SetActive(false);
+		foreach(TrailRenderer t in trailRenderer) t.enabled = false;
+		explosion2.transform.position = FXTargets.position = target.position;
+		explosion2.SetActive(true);
+		FXTargets.gameObject.SetActive(true);
+		doDamage = true;
+		timeToDamage = 0;
+		if(!uLink.Network.isClient) skill.ApplyEffectBuffAgent(target.gameObject);
 	}
 
 	private void SkillPass3()
 	{
+		didEffect1 = true;
+		currentPass = SkillPass.SkillPass3;
+		sphere_curse.SetActive(true);
+		iTween.ValueTo(gameObject, iTween.Hash("from", 0f, "to", 1f, "time", fSkillPassDuration, "onupdate", "UpdateAlphaSphere"));
 	}
 
 	private void UpdateAlphaSphere(float newAlpha)
 	{
+		Color c = sphere_curse.renderer.material.color;
+		c.a = newAlpha;
+		sphere_curse.renderer.material.color = c;
 	}
 
 	private void UpdateAlphaCilindro(float newAlpha)
 	{
+		foreach(Renderer r in cilindro.GetComponentsInChildren<Renderer>())
+		{
+			Color c = r.material.color;
+			c.a = newAlpha;
+			r.material.color = c;
+		}
 	}
 
 	private void SkillPass4()
 	{
+		didEffect2 = true;
+		currentPass = SkillPass.SkillPass4;
+		cilindro.gameObject.SetActive(true);
+		plane_cursedown1.gameObject.SetActive(true);
+		plane_cursedown2.gameObject.SetActive(true);
+		iTween.ValueTo(gameObject, iTween.Hash("from", 0f, "to", 1f, "time", fSkillPassDuration, "onupdate", "UpdateAlphaCilindro"));
 	}
 
 	private void SkillPass5()
 	{
+		didEffect3 = true;
+		currentPass = SkillPass.SkillPass5;
+		doDamage = false;
+		plane_cursedown1.gameObject.SetActive(false);
+		plane_cursedown2.gameObject.SetActive(false);
+		cilindro_cursefinish1.SetActive(true);
+		cilindro_cursefinish2.SetActive(true);
+		iTween.ValueTo(gameObject, iTween.Hash("from", 1f, "to", 0f, "time", fSkillPassDuration, "onupdate", "UpdateAlphaSphere"));
+		iTween.ValueTo(gameObject, iTween.Hash("from", 1f, "to", 0f, "time", fSkillPassDuration, "onupdate", "UpdateAlphaCilindro"));
+		SkillPass6();
 	}
 
 	private void SkillPass6()
 	{
+		currentPass = SkillPass.SkillPass6;
+		timeSkillPass6 = Time.time;
 	}
 
 	private void Update()
 	{
+		if(!isUsed) return;
+		if(!finishLookAt) hero.transform.LookAt(target.position);
+		if(didEffect1 && !completedCurse) FXTargets.position = target.position;
+		if(doDamage)
+		{
+			timeToDamage += Time.deltaTime;
+			if(timeToDamage >= 1)
+			{
+				timeToDamage = 0;
+				if(!uLink.Network.isClient) skill.ApplyEffectCurrentAgent(target.gameObject);
+			}
+		}
+		switch(currentPass)
+		{
+		case SkillPass.Activated:
+			if(Time.time - timeActivated >= fCastingDuration) SkillPass1();
+			break;
+		case SkillPass.SkillPass1:
+			if(Time.time - timeSkillPass1 >= fSkillPassDuration) SkillPass2();
+			break;
+		case SkillPass.SkillPass2:
+			if(Time.time - timeSkillPass2 >= timeToEffect1) SkillPass3();
+			break;
+		case SkillPass.SkillPass3:
+			if(Time.time - timeSkillPass2 >= timeToEffect2) SkillPass4();
+			break;
+		case SkillPass.SkillPass4:
+			if(Time.time - timeSkillPass2 >= timeToFinish[skillIndex]) SkillPass5();
+			break;
+		case SkillPass.SkillPass6:
+			if(completedCurse || Time.time - timeSkillPass6 < fSkillPassDuration) break;
+			completedCurse = true;
+			skill.SetFinishedSkill();
+			break;
+		}
 	}
 	
 	private void ResetScript()
 	{
+		if(!bStarted) return;
+		explosion.SetActive(false);
+		explosion2.SetActive(false);
+		esfera.gameObject.SetActive(false);
+		FXTargets.gameObject.SetActive(false);
+		sphere_curse.SetActive(false);
+		cilindro.gameObject.SetActive(false);
+		cilindro_cursefinish1.SetActive(false);
+		cilindro_cursefinish2.SetActive(false);
+		isUsed = doDamage = finishLookAt = completedCurse = didEffect1 = didEffect2 = didEffect3 = false;
+		currentPass = SkillPass.Activated;
 	}
 }

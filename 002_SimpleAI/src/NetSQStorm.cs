@@ -73,42 +73,109 @@ public class NetSQStorm : MonoBehaviour
 
 	private void StartMe()
 	{
+		if(bStarted) return;
+		bStarted = true;
+		myTransform = transform;
+		skill = GetComponent<NetSkill>();
+		hero = skill.hero;
+		heroAnimation = hero.GetComponentInChildren<Animation>();
+		heroAttributesController = hero.GetComponent<NetAttributesController>();
+		skillPosition = GetComponent<NetSkillPosition>();
+		skillTargets = GetComponent<NetSkillTargets>();
+		explosion = myTransform.Find("Explosion").gameObject;
+		fSkillPassDuration = heroAnimation["Activate"].length;
 	}
 	
 	public void ActivateSkill(int indexSkill)
 	{
+		StartMe();
+		skillIndex = indexSkill;
+		heroAnimation.CrossFade("Activate");
+		heroAttributesController.SetCooldown(skill.indexSkill, cooldown[skillIndex]);
+		timeActivated = Time.time;
+		currentPass = SkillPass.Activated;
+		isUsed = true;
 	}
 
 	public void SkillPass2()
 	{
+		currentPass = SkillPass.SkillPass2;
+		timeSkillPass2 = Time.time;
+		stormEffect.position = hero.transform.position;
+		stormEffect.gameObject.SetActive(true);
+		iTween.ValueTo(gameObject, iTween.Hash("from", hero.transform.position, "to", myTransform.position, "time", fSkillPassDuration, "onupdate", "UpdatePosition", "oncomplete", "SkillPass3"));
 	}
 
 	private void UpdatePosition(Vector3 newPosition)
 	{
+		stormEffect.position = newPosition;
 	}
 
 	private void SkillPass3()
 	{
+		didEffect = true;
+		currentPass = SkillPass.SkillPass3;
+		explosion.transform.position = myTransform.position;
+		explosion.SetActive(true);
+		if(uLink.Network.isClient) return;
+		foreach(NetSkillEffect effect in GetComponentsInChildren<NetSkillEffect>())
+			if(effect.targetType != NetSkillEffect.typeTarget.CasterOnly) effect.ApplyEffectCurrent();
 	}
 
 	private void ToFinish()
 	{
+		currentPass = SkillPass.SkillPass4;
+		iTween.ScaleTo(stormEffect.gameObject, iTween.Hash("scale", Vector3.zero, "time", fSkillPassDuration, "oncomplete", "SkillPass5", "oncompletetarget", gameObject));
 	}
 
 	private void SkillPass4()
 	{
+		didEffect2 = true;
+		timeToHealth = 0;
+		if(uLink.Network.isClient) return;
+		foreach(NetSkillEffect effect in GetComponentsInChildren<NetSkillEffect>())
+			if(effect.targetType == NetSkillEffect.typeTarget.CasterOnly) effect.ApplyEffectCurrent();
 	}
 
 	private void SkillPass5()
 	{
+		didEffect3 = true;
+		currentPass = SkillPass.SkillPass5;
+		timeSkillPass5 = Time.time;
+		stormEffect.gameObject.SetActive(false);
+		explosion.SetActive(false);
 	}
 
 	private void Update()
 	{
+		if(!isUsed) return;
+		switch(currentPass)
+		{
+		case SkillPass.Activated:
+			if(Time.time - timeActivated >= fSkillPassDuration) SkillPass2();
+			break;
+		case SkillPass.SkillPass3:
+			if(heroInStorm)
+			{
+				timeToHealth += Time.deltaTime;
+				if(timeToHealth >= 1) SkillPass4();
+			}
+			if(Time.time - timeSkillPass2 >= timeToFinish[skillIndex]) ToFinish();
+			break;
+		case SkillPass.SkillPass5:
+			if(Time.time - timeSkillPass5 >= fSkillPassDuration) skill.SetFinishedSkill();
+			break;
+		}
 	}
 	
 	private void ResetScript()
 	{
+		if(!bStarted) return;
+		stormEffect.localScale = Vector3.one;
+		stormEffect.gameObject.SetActive(false);
+		explosion.SetActive(false);
+		isUsed = didEffect = didEffect2 = didEffect3 = false;
+		currentPass = SkillPass.Activated;
 	}
 
 	/// <summary>
@@ -117,9 +184,12 @@ public class NetSQStorm : MonoBehaviour
 	/// </summary>
 	public void SetTarget(Transform agent)
 	{
+		heroInStorm = true;
+		timeToHealth = 0;
 	}
 
 	public void UnsetTarget(Transform agent)
 	{
+		heroInStorm = false;
 	}
 }

@@ -73,42 +73,93 @@ public class NetSQSummoning : MonoBehaviour {
     #endregion
     #region Private Methods -> ProcessSkill
     private void StartMe() {
+        if (bStarted) return;
+        bStarted = true;
+        skill = GetComponent<NetSkill>();
+        hero = skill.hero;
+        heroAnimation = hero.GetComponentInChildren<Animation>();
+        heroNetAttributesController = hero.GetComponent<NetAttributesController>();
+        skillPosition = GetComponent<NetSkillPosition>();
+        skillTargets = GetComponent<NetSkillTargets>();
+        skillTarget = skillPosition.transform;
+        explosion = transform.Find("Explosion").gameObject;
+        fCastingDuration = heroAnimation["Activate"].length;
+        fSkillPassDuration = enemyEffect.animation["Activate"].length;
     }
     public void StartTrail() {
+        bStartedTrails = true;
+        trails.enabled = true;
     }
     public void FinishTrail() {
+        bFinishedTrails = true;
+        trails.enabled = false;
     }
     #endregion
 
     #region Public Methods
     public void ActivateSkill(int indexSkill) {
+        StartMe();
+        skillIndex = indexSkill;
+        heroAnimation.CrossFade("Activate");
+        heroNetAttributesController.SetCooldown(skill.indexSkill, cooldown[skillIndex]);
+        currentPass = SkillPass.Activated;
+        timeStartTrail = Time.time;
+        timeSkillPass2 = timeStartTrail + fCastingDuration;
+        timeFinishTrail = timeFinal = timeSkillPass2 + fSkillPassDuration;
+        isUsed = true;
+        if (uLink.Network.isClient) return;
+        myOpponent = skill.opponent;
+        enemyEffectPivot.transform.position = myOpponent.transform.position;
+        GetComponent<NetSummoningWrapper>().SetProxyTargetPRC(myOpponent.transform.position, skillTarget.position);
     }
     #endregion
     #region Private Methods -> SkillPass
     private void UpdateAlpha(float newAlpha) {
+        foreach (Renderer r in enemyEffect.GetComponentsInChildren<Renderer>()) {
+            Color c = r.material.color;
+            c.a = newAlpha;
+            r.material.color = c;
+        }
     }
     /// <summary>
     /// Public so it can be called from outside, for example by the network wrapper. Renaming it
     /// breaks those callers.
     /// </summary>
     public void SkillPass2() {
+        currentPass = SkillPass.SkillPass2;
+        explosion.transform.position = enemyEffectPivot.transform.position;
+        explosion.SetActive(true);
+        enemyEffectPivot.SetActive(true);
+        enemyEffect.animation.Play("Activate");
+        iTween.ValueTo(gameObject, iTween.Hash("from", enemyEffectPivot.transform.position, "to", skillTarget.position, "time", fSkillPassDuration, "onupdate", "UpdatePosition"));
+        if (myOpponent) StunEffect(myOpponent.GetComponent<NetAttributesController>());
     }
     /// <summary>
     /// Receives positions relayed through NetSummoningWrapper, so its parameters must match
     /// SetProxyTarget.
     /// </summary>
     public void SetTargetOnProxy(Vector3 proxyOpponentPosition, Vector3 targetPosition) {
+        StartMe();
+        enemyEffectPivot.transform.position = proxyOpponentPosition;
+        skillTarget.position = targetPosition;
     }
     private void Final() {
+        currentPass = SkillPass.Final;
+        timeToFinish = Time.time + fSkillPassDuration;
+        iTween.ValueTo(gameObject, iTween.Hash("from", 1f, "to", 0f, "time", fSkillPassDuration, "onupdate", "UpdateAlpha"));
     }
     private void UpdatePosition(Vector3 newPosition) {
+        enemyEffectPivot.transform.position = newPosition;
+        if (myOpponent) myOpponent.transform.position = newPosition;
     }
     #endregion
     #region Private Methods -> Stun
     private void StunEffect(NetAttributesController agent) {
-
+        skill.ApplyEffectCurrentAgent(agent.gameObject);
     }
     private void ToFinish() {
+        bFinished = true;
+        skill.SetFinishedSkill();
     }
     #endregion
 
@@ -117,9 +168,22 @@ public class NetSQSummoning : MonoBehaviour {
     /// Unity calls this by name every frame. Renaming it stops the skill from advancing.
     /// </summary>
     void Update() {
+        if (!isUsed) return;
+        if (!bStartedTrails && Time.time >= timeStartTrail) StartTrail();
+        if (!bFinishedTrails && Time.time >= timeFinishTrail) FinishTrail();
+        if (currentPass == SkillPass.Activated && Time.time >= timeSkillPass2) SkillPass2();
+        else if (currentPass == SkillPass.SkillPass2 && Time.time >= timeFinal) Final();
+        else if (currentPass == SkillPass.Final && !bFinished && Time.time >= timeToFinish) ToFinish();
     }
     #region Private Methods -> Animation
     private void ResetScript() {
+        if (!bStarted) return;
+        UpdateAlpha(1);
+        explosion.SetActive(false);
+        enemyEffectPivot.SetActive(false);
+        myOpponent = null;
+        isUsed = bStartedTrails = bFinishedTrails = bFinished = false;
+        currentPass = SkillPass.Activated;
     }
     #endregion
 }

@@ -63,22 +63,77 @@ public class NetSQueenClaimLife : MonoBehaviour {
     #endregion
     #region Private Methods -> ProcessSkill
     private void StartMe() {
+        if (bStarted) return;
+        bStarted = true;
+        myTransform = transform;
+        skill = GetComponent<NetSkill>();
+        hero = skill.hero;
+        heroAnimation = hero.GetComponentInChildren<Animation>();
+        heroAttributesController = hero.GetComponent<NetAttributesController>();
+        skillPosition = GetComponent<NetSkillPosition>();
+        skillTargets = GetComponent<NetSkillTargets>();
+        trailRenderer = hero.GetComponentsInChildren<TrailRenderer>();
+        explosion = myTransform.Find("Explosion").gameObject;
+        explosion2 = myTransform.Find("Explosion2").gameObject;
+        affectedTargets = new List<Transform>();
+        fSkillPassDuration = heroAnimation["Activate"].length;
     }
     public void ActivateSkill(int indexSkill) {
+        StartMe();
+        skillIndex = indexSkill;
+        heroAnimation.CrossFade("Activate");
+        heroAttributesController.SetCooldown(skill.indexSkill, cooldown[skillIndex]);
+        currentPass = SkillPass.Activated;
+        timeSkillPass2 = Time.time + fSkillPassDuration;
+        isUsed = true;
     }
     #endregion
     #region Private Methods -> SkillPass
     public void SkillPass2() {
+        currentPass = SkillPass.SkillPass2;
+        didEffect = true;
+        explosion.transform.position = myTransform.position;
+        explosion.SetActive(true);
+        foreach (TrailRenderer t in trailRenderer) t.enabled = true;
+        foreach (GameObject enemy in hero.layer == LayerMask.NameToLayer("BlueSide") ? skill.redTeam : skill.blueTeam) {
+            if (uLink.Network.isClient) SetTargetClient(enemy.transform);
+            else SetTarget(enemy.transform);
+        }
     }
     private void SkillPass3() {
+        currentPass = SkillPass.SkillPass3;
+        didEffect2 = true;
+        explosion2.transform.position = hero.transform.position;
+        explosion2.SetActive(true);
+        foreach (Transform fx in FXTargets)
+            iTween.MoveTo(fx.gameObject, hero.transform.position, timeToEffect);
+        iTween.ValueTo(gameObject, iTween.Hash("from", 1f, "to", 0f, "time", timeToEffect, "onupdate", "UpdateAlpha"));
+        SkillPass4();
     }
     private void SkillPass4() {
+        if (uLink.Network.isClient) return;
+        int drained = 0;
+        foreach (NetSkillEffect effect in GetComponentsInChildren<NetSkillEffect>())
+            drained -= (int)effect.effectHealthValue[skill.indexLevel] * affectedTargets.Count;
+        heroAttributesController.SetCurrentHealth(drained, heroAttributesController.matchIndex, true, false);
     }
     private void SkillPass5() {
+        currentPass = SkillPass.SkillPass5;
+        didPass5 = true;
+        foreach (TrailRenderer t in trailRenderer) t.enabled = false;
+        skill.SetFinishedSkill();
     }
     #endregion
     #region Private Methods -> Update
     void Update() {
+        if (!isUsed) return;
+        if (!bActivateSound) {
+            bActivateSound = true;
+            audio.Play();
+        }
+        if (currentPass == SkillPass.Activated && Time.time >= timeSkillPass2) SkillPass2();
+        else if (currentPass == SkillPass.SkillPass2 && Time.time >= timeSkillPass2 + timeToEffect) SkillPass3();
+        else if (currentPass == SkillPass.SkillPass3 && Time.time >= timeSkillPass2 + timeToFinish) SkillPass5();
     }
     #endregion
 
@@ -87,12 +142,33 @@ public class NetSQueenClaimLife : MonoBehaviour {
     /// SetTarget and SetTargetClient are separate entry points, one for each side of the network.
     /// </summary>
     public void SetTarget(Transform targ) {
+        affectedTargets.Add(targ);
+        skill.ApplyEffectCurrentAgent(targ.gameObject);
+        SetTargetClient(targ);
     }
     public void SetTargetClient(Transform targ) {
+        if (fxIndex >= FXTargets.Count) return;
+        FXTargets[fxIndex].position = targ.position;
+        FXTargets[fxIndex].gameObject.SetActive(true);
+        fxIndex++;
     }
     private void UpdateAlpha(float newAlpha) {
+        foreach (Transform fx in FXTargets) {
+            Color c = fx.renderer.material.color;
+            c.a = newAlpha;
+            fx.renderer.material.color = c;
+        }
     }
     #endregion
     void ResetScript() {
+        if (!bStarted) return;
+        UpdateAlpha(1);
+        foreach (Transform fx in FXTargets) fx.gameObject.SetActive(false);
+        explosion.SetActive(false);
+        explosion2.SetActive(false);
+        affectedTargets.Clear();
+        fxIndex = 0;
+        isUsed = didEffect = didEffect2 = didPass5 = bActivateSound = false;
+        currentPass = SkillPass.Activated;
     }
 }

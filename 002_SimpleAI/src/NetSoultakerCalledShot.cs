@@ -76,22 +76,63 @@ public class NetSoultakerCalledShot : MonoBehaviour {
     #endregion
     #region Private Methods -> ProcessSkill
     private void StartMe() {
+        if (bStarted) return;
+        bStarted = true;
+        myTransform = transform;
+        skill = GetComponent<NetSkill>();
+        hero = skill.hero;
+        heroTransform = hero.transform;
+        heroAnimation = hero.GetComponentInChildren<Animation>();
+        skillPosition = GetComponent<NetSkillPosition>();
+        skillTargets = GetComponent<NetSkillTargets>();
+        fSkillPassDuration = heroAnimation[ACTIVATE].length;
     }
     #endregion
 
     #region Public Method
     public void ActivateSkill(int indexSkill) {
+        StartMe();
+        skillIndex = indexSkill;
+        target = skill.opponent.transform;
+        heroAnimation.CrossFade(ACTIVATE);
+        hero.GetComponent<NetAttributesController>().SetCooldown(skill.indexSkill, cooldown[skillIndex]);
+        timeActivated = Time.time;
+        currentPass = SkillPass.Activated;
+        isUsed = true;
     }
     private void PlaySound() {
+        bActivateSound = true;
+        audio.Play();
     }
     #endregion
 
     #region Private Methods -> SkillPass
     private void SkillPass1() {
+        currentPass = SkillPass.SkillPass1;
+        timeSkillPass1 = Time.time;
+        shot.position = attackPivot.position;
+        shot.gameObject.SetActive(true);
+        speed = Vector3.Distance(shot.position, target.position) / fSkillPassDuration;
+        didShot = true;
     }
     private void SkillPass2() {
+        currentPass = SkillPass.SkillPass2;
+        didShot = false;
+        shot.gameObject.SetActive(false);
+        hitEffect.position = paralyzeEffect.position = target.position;
+        hitEffect.gameObject.SetActive(true);
+        paralyzeEffect.gameObject.SetActive(true);
+        doingDamage = true;
+        timeToFinish = Time.time + effectDuration[skillIndex];
+        if (!uLink.Network.isClient) skill.ApplyEffectCurrentAgent(target.gameObject);
     }
     private void SkillPass3() {
+        currentPass = SkillPass.SkillPass3;
+        timeSkillPass3 = Time.time;
+        doingDamage = false;
+        hitEffect.gameObject.SetActive(false);
+        paralyzeEffect.gameObject.SetActive(false);
+        heroAnimation.CrossFade(DEACTIVATE);
     }
     #endregion
 
@@ -100,11 +141,33 @@ public class NetSoultakerCalledShot : MonoBehaviour {
     /// Public, but Unity calls it by name every frame, so it must keep this exact name.
     /// </summary>
     public void Update() {
+        if (!isUsed) return;
+        if (!bActivateSound) PlaySound();
+        switch (currentPass) {
+            case SkillPass.Activated:
+                if (Time.time - timeActivated >= fSkillPassDuration) SkillPass1();
+                break;
+            case SkillPass.SkillPass1:
+                shot.position = Vector3.MoveTowards(shot.position, target.position, speed * Time.deltaTime);
+                if (Vector3.Distance(shot.position, target.position) <= minDistance) SkillPass2();
+                break;
+            case SkillPass.SkillPass2:
+                paralyzeEffect.position = target.position;
+                if (Time.time >= timeToFinish) SkillPass3();
+                break;
+            case SkillPass.SkillPass3:
+                if (Time.time - timeSkillPass3 >= heroAnimation[DEACTIVATE].length) skill.SetFinishedSkill();
+                break;
+        }
     }
     #endregion
 
     #region Private Methods -> Reset
     private void ResetScript() {
+        if (!bStarted) return;
+        shot.gameObject.SetActive(false);
+        isUsed = didShot = doingDamage = bActivateSound = false;
+        currentPass = SkillPass.Activated;
     }
     #endregion
 }

@@ -97,6 +97,19 @@ public class NetSoultakerHornetNest : MonoBehaviour {
 
     #region Private Methods -> Process Skill
     private void StartMe() {
+		if (bStarted) return;
+		bStarted = true;
+		skill = GetComponent<NetSkill>();
+		hero = skill.hero;
+		heroTransform = hero.transform;
+		heroAnimation = hero.GetComponentInChildren<Animation>();
+		skillPosition = GetComponent<NetSkillPosition>();
+		skillTargets = GetComponent<NetSkillTargets>();
+		attackPivot = heroTransform;
+		affectedTargets = new List<GameObject>();
+		fSkillPassDuration = heroAnimation[ACTIVATE].length;
+		movementTime = hornetNest.animation[ACTIVATE].length;
+		hornetHeight = hornets[0].localPosition.y;
 	}
     #endregion
     #region Public Methods
@@ -105,32 +118,82 @@ public class NetSoultakerHornetNest : MonoBehaviour {
     /// message.
     /// </summary>
     private void ActivateSkill(int indexSkill) {
-	
+		StartMe();
+		skillIndex = indexSkill;
+		heroAnimation.CrossFade(ACTIVATE);
+		hero.GetComponent<NetAttributesController>().SetCooldown(skill.indexSkill, cooldown[skillIndex]);
+		timeActivated = Time.time;
+		currentPass = SkillPass.Activated;
+		isUsed = true;
 	}
 
     void Update() {
+        if (!isUsed) return;
+        if (!bActivateSound) PlaySound();
+        if (currentPass == SkillPass.Activated && Time.time - timeActivated >= fSkillPassDuration) SkillPass1();
+        if (currentPass != SkillPass.SkillPass2) return;
+        for (int i = 0; i < countTargets; i++)
+            hornets[i].position = affectedTargets[i].transform.position + Vector3.up * hornetHeight;
+        if (applyDamage) {
+            timerTick += Time.deltaTime;
+            if (timerTick >= 1) {
+                timerTick = 0;
+                if (!uLink.Network.isClient)
+                    foreach (GameObject t in affectedTargets) skill.ApplyEffectCurrentAgent(t);
+            }
+        }
+        durationTimer += Time.deltaTime;
+        if (durationTimer >= effectDuration) skill.SetFinishedSkill();
     }
     private void PlaySound() {
+        bActivateSound = true;
+        audio.Play();
     }
     #endregion
 
     #region Private Methods -> SkillPass
     private void SkillPass1() {
+        currentPass = SkillPass.SkillPass1;
+        timeSkillPass1 = Time.time;
+        hornetNestPivot.position = attackPivot.position;
+        hornetNestPivot.gameObject.SetActive(true);
+        hornetNest.animation.Play(ACTIVATE);
+        iTween.ValueTo(gameObject, iTween.Hash(FROM, attackPivot.position, TO, transform.position, TIME, movementTime, EASE_TYPE, iTween.EaseType.linear, ON_UPDATE, UPDATE_POSITION, ON_COMPLETE, SKILL_PASS_2));
     }
     private void SkillPass2() {
+        currentPass = SkillPass.SkillPass2;
+        timeSkillPass2 = Time.time;
+        explosionFX.position = hornetNestPivot.position;
+        explosionFX.gameObject.SetActive(true);
+        foreach (GameObject enemy in hero.layer == LayerMask.NameToLayer("BlueSide") ? skill.redTeam : skill.blueTeam)
+            if (countTargets < maximumHornets) SetTargetClient(enemy);
+        durationTimer = timerTick = 0;
+        applyDamage = true;
     }
     public void SetTargetClient(GameObject paramTarget) {
+        affectedTargets.Add(paramTarget);
+        hornets[countTargets].gameObject.SetActive(true);
+        countTargets++;
     }
     /// <summary>
     /// Only reached by name through UPDATE_POSITION, so a rename breaks movement without any
     /// compile error.
     /// </summary>
     private void UpdatePosition(Vector3 newPosition) {
+        hornetNestPivot.position = newPosition;
     }
     #endregion
 
     #region Private Methods -> Animation
     private void ResetScript() {
+        if (!bStarted) return;
+        foreach (Transform h in hornets) h.gameObject.SetActive(false);
+        hornetNestPivot.gameObject.SetActive(false);
+        explosionFX.gameObject.SetActive(false);
+        affectedTargets.Clear();
+        countTargets = 0;
+        isUsed = applyDamage = bActivateSound = false;
+        currentPass = SkillPass.Activated;
     }
     #endregion
 }

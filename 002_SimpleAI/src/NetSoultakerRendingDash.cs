@@ -62,41 +62,94 @@ public class NetSoultakerRendingDash : MonoBehaviour {
     #endregion
     #region Private Methods -> ProcessSkill
     private void StartMe() {
+        if (bStarted) return;
+        bStarted = true;
+        skill = GetComponent<NetSkill>();
+        hero = skill.hero;
+        heroTransform = hero.transform;
+        heroAnimation = hero.GetComponentInChildren<Animation>();
+        heroAttributesController = hero.GetComponent<NetAttributesController>();
+        skillPosition = GetComponent<NetSkillPosition>();
+        skillTargets = GetComponent<NetSkillTargets>();
+        skillEffectManager = GetComponentInChildren<SkillEffectManager>();
+        fSkillPassDuration = heroAnimation[ACTIVATE].length;
     }
 	
     public void SetTarget(Transform targ) {
+		if (isChasing && !uLink.Network.isClient && targ.gameObject.layer != hero.layer && targ.GetComponent<NetAttributesController>())
+		    skillEffectManager.ApplyEffectCurrentAgent(targ.gameObject);
 	}
     #endregion
 
     #region Public Methods
     public void ActivateSkill(int indexSkill) {
+        StartMe();
+        skillIndex = indexSkill;
+        heroAnimation.CrossFade(ACTIVATE);
+        heroAttributesController.SetCooldown(skill.indexSkill, cooldown[skillIndex]);
+        timeActivated = Time.time;
+        currentPass = SkillPass.Activated;
+        isUsed = true;
     }
     #endregion
 
     #region Private Methods -> SkillPass
     private void SkillPass1() {
-
+		currentPass = SkillPass.SkillPass1;
+		timeSkillPass1 = Time.time;
+		Vector3 end = transform.position;
+		transform.parent = heroTransform;
+		transform.localPosition = Vector3.zero;
+		heroTransform.LookAt(end);
+		trails.gameObject.SetActive(true);
+		UpdateAlpha(1);
+		foreach (Animation blade in blades) blade.Play(ACTIVATE);
+		isChasing = true;
+		iTween.MoveTo(hero, iTween.Hash("position", end, "time", fSkillPassDuration, "easeType", iTween.EaseType.linear, "oncomplete", "SkillPass2", "oncompletetarget", gameObject));
 	}
 
 	void SkillPass2() {
+		currentPass = SkillPass.SkillPass2;
+		isChasing = false;
+		foreach (Animation blade in blades) blade.Play(DEACTIVATE);
+		heroAnimation.CrossFade(DEACTIVATE);
+		timeToFinish = Time.time + fSkillPassDuration;
+		iTween.ValueTo(gameObject, iTween.Hash("from", 1f, "to", 0f, "time", fSkillPassDuration, "onupdate", "UpdateAlpha"));
 	}
     #endregion
 
     #region Private Methods -> Update
     private void UpdateAlpha(float newAlpha) {
+        foreach (Renderer r in trails.GetComponentsInChildren<Renderer>()) {
+            Color c = r.material.color;
+            c.a = newAlpha;
+            r.material.color = c;
+        }
     }
     /// <summary>
     /// Unity calls this by name every frame.
     /// </summary>
     void Update() {
+        if (!isUsed) return;
+        if (!bActivateSound) {
+            bActivateSound = true;
+            audio.Play();
+        }
+        if (currentPass == SkillPass.Activated && Time.time - timeActivated >= fSkillPassDuration) SkillPass1();
+        if (currentPass == SkillPass.SkillPass2 && Time.time >= timeToFinish) Finished();
     }
 
     void Finished() {
+        currentPass = SkillPass.SkillPass3;
+        trails.gameObject.SetActive(false);
+        skill.SetFinishedSkill();
     }
     #endregion
 
     #region Private Methods -> Animation
     private void ResetScript() {
+        isUsed = isChasing = bActivateSound = false;
+        currentPass = SkillPass.Activated;
     }
     #endregion
 
@@ -105,6 +158,7 @@ public class NetSoultakerRendingDash : MonoBehaviour {
     /// A Unity physics message. It needs a collider and a rigidbody on one side, or it never fires.
     /// </summary>
     private void OnCollisionEnter(Collision collision) {
+		SetTarget(collision.transform);
 	}
     #endregion
 }

@@ -91,27 +91,76 @@ public class NetSoultakerSacrificialDagger : MonoBehaviour {
     #endregion
     #region Private Methods -> Process Skill
     private void StartMe() {
+        if (bStarted) return;
+        bStarted = true;
+        skill = GetComponent<NetSkill>();
+        hero = skill.hero;
+        heroTransform = hero.transform;
+        heroAnimation = hero.GetComponentInChildren<Animation>();
+        skillPosition = GetComponent<NetSkillPosition>();
+        skillTargets = GetComponent<NetSkillTargets>();
+        skillEffectManager = GetComponentInChildren<SkillEffectManager>();
+        enemyEffectAnimation = enemyEffect.animation;
+        enemyEffectParticles = enemyEffect.particleEmitter;
+        casterEffectParticles = casterEffect.particleEmitter;
+        fSkillPassDuration = heroAnimation[ACTIVATE].length;
     }
     #endregion
 
     #region Public Method
     public void ActivateSkill(int indexSkill) {
+        StartMe();
+        skillIndex = indexSkill;
+        target = skill.opponent.transform;
+        heroAnimation.CrossFade(ACTIVATE);
+        hero.GetComponent<NetAttributesController>().SetCooldown(skill.indexSkill, cooldown[skillIndex]);
+        timeActivated = Time.time;
+        currentPass = SkillPass.Activated;
+        isUsed = true;
     }
     private void PlaySound() {
+        bActivateSound = true;
+        audio.Play();
     }
     #endregion
 
     #region Private Methods -> Skill Pass
     private void SkillPass1() {
+        currentPass = SkillPass.SkillPass1;
+        timeSkillPass1 = Time.time;
+        shot.position = attackPivot.position;
+        shot.gameObject.SetActive(true);
+        speed = Vector3.Distance(shot.position, target.position) / fSkillPassDuration;
+        didShot = true;
     }
     private void SkillPass2() {
+        currentPass = SkillPass.SkillPass2;
+        didShot = false;
+        shot.gameObject.SetActive(false);
+        hitEffect.position = enemyEffect.position = target.position;
+        hitEffect.gameObject.SetActive(true);
+        enemyEffect.gameObject.SetActive(true);
+        casterEffect.gameObject.SetActive(true);
+        UpdateFXAlpha(1);
+        enemyEffectAnimation.Play(ACTIVATE);
+        enemyEffectParticles.emit = casterEffectParticles.emit = true;
+        affecting = true;
+        InvokeRepeating("ApplyDamage", 0, effectDuration[skillIndex] / effectTimes);
+        Invoke("Finished", effectDuration[skillIndex]);
     }
     private void ApplyDamage() {
+        if (!uLink.Network.isClient) skillEffectManager.ApplyEffectCurrent();
     }
     #endregion
 
     #region Private Methods -> Finished
     private void Finished() {
+        CancelInvoke("ApplyDamage");
+        affecting = false;
+        enemyEffectParticles.emit = casterEffectParticles.emit = false;
+        heroAnimation.CrossFade(DEACTIVATE);
+        iTween.ValueTo(gameObject, iTween.Hash(FROM, 1f, TO, 0f, TIME, heroAnimation[DEACTIVATE].length, ON_UPDATE, "UpdateFXAlpha"));
+        skill.SetFinishedSkill();
     }
     #endregion
 
@@ -120,13 +169,33 @@ public class NetSoultakerSacrificialDagger : MonoBehaviour {
     /// Unity calls this by name every frame.
     /// </summary>
     public void Update() {
+        if (!isUsed) return;
+        if (!bActivateSound) PlaySound();
+        if (currentPass == SkillPass.Activated && Time.time - timeActivated >= fSkillPassDuration) SkillPass1();
+        if (didShot) {
+            shot.position = Vector3.MoveTowards(shot.position, target.position, speed * Time.deltaTime);
+            if (Vector3.Distance(shot.position, target.position) <= minDistance) SkillPass2();
+        }
+        if (!affecting) return;
+        enemyEffect.position = target.position;
+        casterEffect.position = heroTransform.position;
     }
     #endregion
 
     #region Private Methods -> Reset
     private void ResetScript() {
+        if (!bStarted) return;
+        shot.gameObject.SetActive(false);
+        hitEffect.gameObject.SetActive(false);
+        isUsed = didShot = affecting = bActivateSound = false;
+        currentPass = SkillPass.Activated;
     }
     private void UpdateFXAlpha(float newAlpha) {
+        foreach (Renderer r in enemyEffect.GetComponentsInChildren<Renderer>()) {
+            Color c = r.material.color;
+            c.a = newAlpha;
+            r.material.color = c;
+        }
     }
     #endregion
 }

@@ -84,7 +84,7 @@ public class NetRedStormCharge : MonoBehaviour
 
     public void SetTarget(Transform targ)
     {
-        SetChargePosition(targ.position);
+        if(targ.gameObject != hero) SetChargePosition(targ.position);
     }
 
     public void ActivateSkill(int indexSkill)

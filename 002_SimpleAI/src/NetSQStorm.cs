@@ -184,12 +184,13 @@ public class NetSQStorm : MonoBehaviour
 	/// </summary>
 	public void SetTarget(Transform agent)
 	{
+		if(agent.gameObject != hero) return;
 		heroInStorm = true;
 		timeToHealth = 0;
 	}
 
 	public void UnsetTarget(Transform agent)
 	{
-		heroInStorm = false;
+		if(agent.gameObject == hero) heroInStorm = false;
 	}
 }

@@ -142,6 +142,7 @@ public class NetSQueenClaimLife : MonoBehaviour {
     /// SetTarget and SetTargetClient are separate entry points, one for each side of the network.
     /// </summary>
     public void SetTarget(Transform targ) {
+        if (!isUsed || targ.gameObject.layer == hero.layer) return;
         affectedTargets.Add(targ);
         skill.ApplyEffectCurrentAgent(targ.gameObject);
         SetTargetClient(targ);

@@ -78,6 +78,7 @@ namespace UnityEngine
 				return result;
 			}
 			catch (TargetInvocationException e) { Debug.LogException(e.InnerException); return null; }
+			catch (ArgumentException) { Debug.LogError(b.GetType().Name + "." + name + " cannot take " + arg); return null; }
 		}
 
 		static object Convert(object v, Type t)

@@ -95,9 +95,7 @@ public class NetRedStormCaladbolg : MonoBehaviour
         skill = GetComponent<NetSkill>();
         hero = skill.hero;
         heroAnimation = hero.GetComponentInChildren<Animation>();
-        heroAttributesController = hero.GetComponent<NetAttributesController>();
-        skillPosition = GetComponent<NetSkillPosition>();
-        skillTargets = GetComponent<NetSkillTargets>();
+        heroAttributesController = skill.heroAttributes;
         trail = hero.GetComponentInChildren<TrailRenderer>();
         glowWeapon = transform.Find("GlowWeapon").gameObject;
         timeToPass1 = heroAnimation[ACTIVATE].length;

@@ -72,9 +72,8 @@ public class NetRedStormCharge : MonoBehaviour
         hero = skill.hero;
         heroTransform = hero.transform;
         heroAnimation = hero.GetComponentInChildren<Animation>();
-        heroAttributesController = hero.GetComponent<NetAttributesController>();
+        heroAttributesController = skill.heroAttributes;
         skillPosition = GetComponent<NetSkillPosition>();
-        skillTargets = GetComponent<NetSkillTargets>();
         heroColider = hero.collider;
         glowWeapon = transform.Find("GlowWeapon").renderer;
         glowAnimation = glowWeapon.animation;

@@ -53,9 +53,7 @@ public class NetRedStormPushThrough : MonoBehaviour
 		skill = GetComponent<NetSkill>();
 		hero = skill.hero;
 		heroAnimation = hero.GetComponentInChildren<Animation>();
-		heroAttributesController = hero.GetComponent<NetAttributesController>();
-		skillPosition = GetComponent<NetSkillPosition>();
-		skillTargets = GetComponent<NetSkillTargets>();
+		heroAttributesController = skill.heroAttributes;
 		sparkle = transform.Find("Sparkle");
 		effects = sparkle.GetComponentsInChildren<Renderer>();
 		timeToPass1 = heroAnimation[ACTIVATE].length;

@@ -85,9 +85,7 @@ public class NetRedStormShatterBlow : MonoBehaviour
 		hero = skill.hero;
 		heroTransform = hero.transform;
 		heroAnimation = hero.GetComponentInChildren<Animation>();
-		heroAttributesController = hero.GetComponent<NetAttributesController>();
-		skillPosition = GetComponent<NetSkillPosition>();
-		skillTargets = GetComponent<NetSkillTargets>();
+		heroAttributesController = skill.heroAttributes;
 		glowWeapon = transform.Find("GlowWeapon").renderer;
 		glowAnimation = glowWeapon.animation;
 		ultimateObject = transform.Find("Ultimate");

@@ -114,19 +114,13 @@ public class NetSQCurse : MonoBehaviour
 		skill = GetComponent<NetSkill>();
 		hero = skill.hero;
 		heroAnimation = hero.GetComponentInChildren<Animation>();
-		heroAttributesController = hero.GetComponent<NetAttributesController>();
-		skillPosition = GetComponent<NetSkillPosition>();
-		skillTargets = GetComponent<NetSkillTargets>();
+		heroAttributesController = skill.heroAttributes;
 		trailRenderer = hero.GetComponentsInChildren<TrailRenderer>();
 		explosion = myTransform.Find("Explosion").gameObject;
 		explosion2 = myTransform.Find("Explosion2").gameObject;
 		esfera = myTransform.Find("Esfera");
 		cilindro = FXTargets.Find("Cilindro");
-		plane_cursedown1 = FXTargets.Find("Plane_CurseDown1");
-		plane_cursedown2 = FXTargets.Find("Plane_CurseDown2");
 		sphere_curse = FXTargets.Find("Sphere_Curse").gameObject;
-		cilindro_cursefinish1 = FXTargets.Find("Cilindro_CurseFinish1").gameObject;
-		cilindro_cursefinish2 = FXTargets.Find("Cilindro_CurseFinish2").gameObject;
 		fCastingDuration = heroAnimation["Activate"].length;
 		fSkillPassDuration = 0.5f;
 	}
@@ -199,8 +193,6 @@ public class NetSQCurse : MonoBehaviour
 		didEffect2 = true;
 		currentPass = SkillPass.SkillPass4;
 		cilindro.gameObject.SetActive(true);
-		plane_cursedown1.gameObject.SetActive(true);
-		plane_cursedown2.gameObject.SetActive(true);
 		iTween.ValueTo(gameObject, iTween.Hash("from", 0f, "to", 1f, "time", fSkillPassDuration, "onupdate", "UpdateAlphaCilindro"));
 	}
 
@@ -209,10 +201,6 @@ public class NetSQCurse : MonoBehaviour
 		didEffect3 = true;
 		currentPass = SkillPass.SkillPass5;
 		doDamage = false;
-		plane_cursedown1.gameObject.SetActive(false);
-		plane_cursedown2.gameObject.SetActive(false);
-		cilindro_cursefinish1.SetActive(true);
-		cilindro_cursefinish2.SetActive(true);
 		iTween.ValueTo(gameObject, iTween.Hash("from", 1f, "to", 0f, "time", fSkillPassDuration, "onupdate", "UpdateAlphaSphere"));
 		iTween.ValueTo(gameObject, iTween.Hash("from", 1f, "to", 0f, "time", fSkillPassDuration, "onupdate", "UpdateAlphaCilindro"));
 		SkillPass6();
@@ -272,8 +260,6 @@ public class NetSQCurse : MonoBehaviour
 		FXTargets.gameObject.SetActive(false);
 		sphere_curse.SetActive(false);
 		cilindro.gameObject.SetActive(false);
-		cilindro_cursefinish1.SetActive(false);
-		cilindro_cursefinish2.SetActive(false);
 		isUsed = doDamage = finishLookAt = completedCurse = didEffect1 = didEffect2 = didEffect3 = false;
 		currentPass = SkillPass.Activated;
 	}

@@ -79,9 +79,7 @@ public class NetSQStorm : MonoBehaviour
 		skill = GetComponent<NetSkill>();
 		hero = skill.hero;
 		heroAnimation = hero.GetComponentInChildren<Animation>();
-		heroAttributesController = hero.GetComponent<NetAttributesController>();
-		skillPosition = GetComponent<NetSkillPosition>();
-		skillTargets = GetComponent<NetSkillTargets>();
+		heroAttributesController = skill.heroAttributes;
 		explosion = myTransform.Find("Explosion").gameObject;
 		fSkillPassDuration = heroAnimation["Activate"].length;
 	}

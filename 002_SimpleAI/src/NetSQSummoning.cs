@@ -78,9 +78,8 @@ public class NetSQSummoning : MonoBehaviour {
         skill = GetComponent<NetSkill>();
         hero = skill.hero;
         heroAnimation = hero.GetComponentInChildren<Animation>();
-        heroNetAttributesController = hero.GetComponent<NetAttributesController>();
+        heroNetAttributesController = skill.heroAttributes;
         skillPosition = GetComponent<NetSkillPosition>();
-        skillTargets = GetComponent<NetSkillTargets>();
         skillTarget = skillPosition.transform;
         explosion = transform.Find("Explosion").gameObject;
         fCastingDuration = heroAnimation["Activate"].length;

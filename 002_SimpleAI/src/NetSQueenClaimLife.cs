@@ -69,9 +69,7 @@ public class NetSQueenClaimLife : MonoBehaviour {
         skill = GetComponent<NetSkill>();
         hero = skill.hero;
         heroAnimation = hero.GetComponentInChildren<Animation>();
-        heroAttributesController = hero.GetComponent<NetAttributesController>();
-        skillPosition = GetComponent<NetSkillPosition>();
-        skillTargets = GetComponent<NetSkillTargets>();
+        heroAttributesController = skill.heroAttributes;
         trailRenderer = hero.GetComponentsInChildren<TrailRenderer>();
         explosion = myTransform.Find("Explosion").gameObject;
         explosion2 = myTransform.Find("Explosion2").gameObject;
@@ -91,7 +89,6 @@ public class NetSQueenClaimLife : MonoBehaviour {
     #region Private Methods -> SkillPass
     public void SkillPass2() {
         currentPass = SkillPass.SkillPass2;
-        didEffect = true;
         explosion.transform.position = myTransform.position;
         explosion.SetActive(true);
         foreach (TrailRenderer t in trailRenderer) t.enabled = true;
@@ -102,7 +99,6 @@ public class NetSQueenClaimLife : MonoBehaviour {
     }
     private void SkillPass3() {
         currentPass = SkillPass.SkillPass3;
-        didEffect2 = true;
         explosion2.transform.position = hero.transform.position;
         explosion2.SetActive(true);
         foreach (Transform fx in FXTargets)
@@ -119,7 +115,6 @@ public class NetSQueenClaimLife : MonoBehaviour {
     }
     private void SkillPass5() {
         currentPass = SkillPass.SkillPass5;
-        didPass5 = true;
         foreach (TrailRenderer t in trailRenderer) t.enabled = false;
         skill.SetFinishedSkill();
     }
@@ -127,10 +122,8 @@ public class NetSQueenClaimLife : MonoBehaviour {
     #region Private Methods -> Update
     void Update() {
         if (!isUsed) return;
-        if (!bActivateSound) {
-            bActivateSound = true;
-            audio.Play();
-        }
+        if (!bActivateSound) audio.Play();
+        bActivateSound = true;
         if (currentPass == SkillPass.Activated && Time.time >= timeSkillPass2) SkillPass2();
         else if (currentPass == SkillPass.SkillPass2 && Time.time >= timeSkillPass2 + timeToEffect) SkillPass3();
         else if (currentPass == SkillPass.SkillPass3 && Time.time >= timeSkillPass2 + timeToFinish) SkillPass5();
@@ -169,7 +162,7 @@ public class NetSQueenClaimLife : MonoBehaviour {
         explosion2.SetActive(false);
         affectedTargets.Clear();
         fxIndex = 0;
-        isUsed = didEffect = didEffect2 = didPass5 = bActivateSound = false;
+        isUsed = bActivateSound = false;
         currentPass = SkillPass.Activated;
     }
 }

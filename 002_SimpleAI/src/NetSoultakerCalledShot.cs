@@ -83,8 +83,6 @@ public class NetSoultakerCalledShot : MonoBehaviour {
         hero = skill.hero;
         heroTransform = hero.transform;
         heroAnimation = hero.GetComponentInChildren<Animation>();
-        skillPosition = GetComponent<NetSkillPosition>();
-        skillTargets = GetComponent<NetSkillTargets>();
         fSkillPassDuration = heroAnimation[ACTIVATE].length;
     }
     #endregion
@@ -95,7 +93,7 @@ public class NetSoultakerCalledShot : MonoBehaviour {
         skillIndex = indexSkill;
         target = skill.opponent.transform;
         heroAnimation.CrossFade(ACTIVATE);
-        hero.GetComponent<NetAttributesController>().SetCooldown(skill.indexSkill, cooldown[skillIndex]);
+        skill.heroAttributes.SetCooldown(skill.indexSkill, cooldown[skillIndex]);
         timeActivated = Time.time;
         currentPass = SkillPass.Activated;
         isUsed = true;

@@ -103,8 +103,6 @@ public class NetSoultakerHornetNest : MonoBehaviour {
 		hero = skill.hero;
 		heroTransform = hero.transform;
 		heroAnimation = hero.GetComponentInChildren<Animation>();
-		skillPosition = GetComponent<NetSkillPosition>();
-		skillTargets = GetComponent<NetSkillTargets>();
 		attackPivot = heroTransform;
 		affectedTargets = new List<GameObject>();
 		fSkillPassDuration = heroAnimation[ACTIVATE].length;
@@ -121,7 +119,7 @@ public class NetSoultakerHornetNest : MonoBehaviour {
 		StartMe();
 		skillIndex = indexSkill;
 		heroAnimation.CrossFade(ACTIVATE);
-		hero.GetComponent<NetAttributesController>().SetCooldown(skill.indexSkill, cooldown[skillIndex]);
+		skill.heroAttributes.SetCooldown(skill.indexSkill, cooldown[skillIndex]);
 		timeActivated = Time.time;
 		currentPass = SkillPass.Activated;
 		isUsed = true;

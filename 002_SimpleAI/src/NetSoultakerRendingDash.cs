@@ -68,9 +68,7 @@ public class NetSoultakerRendingDash : MonoBehaviour {
         hero = skill.hero;
         heroTransform = hero.transform;
         heroAnimation = hero.GetComponentInChildren<Animation>();
-        heroAttributesController = hero.GetComponent<NetAttributesController>();
-        skillPosition = GetComponent<NetSkillPosition>();
-        skillTargets = GetComponent<NetSkillTargets>();
+        heroAttributesController = skill.heroAttributes;
         skillEffectManager = GetComponentInChildren<SkillEffectManager>();
         fSkillPassDuration = heroAnimation[ACTIVATE].length;
     }
@@ -131,10 +129,8 @@ public class NetSoultakerRendingDash : MonoBehaviour {
     /// </summary>
     void Update() {
         if (!isUsed) return;
-        if (!bActivateSound) {
-            bActivateSound = true;
-            audio.Play();
-        }
+        if (!bActivateSound) audio.Play();
+        bActivateSound = true;
         if (currentPass == SkillPass.Activated && Time.time - timeActivated >= fSkillPassDuration) SkillPass1();
         if (currentPass == SkillPass.SkillPass2 && Time.time >= timeToFinish) Finished();
     }

@@ -97,8 +97,6 @@ public class NetSoultakerSacrificialDagger : MonoBehaviour {
         hero = skill.hero;
         heroTransform = hero.transform;
         heroAnimation = hero.GetComponentInChildren<Animation>();
-        skillPosition = GetComponent<NetSkillPosition>();
-        skillTargets = GetComponent<NetSkillTargets>();
         skillEffectManager = GetComponentInChildren<SkillEffectManager>();
         enemyEffectAnimation = enemyEffect.animation;
         enemyEffectParticles = enemyEffect.particleEmitter;
@@ -113,7 +111,7 @@ public class NetSoultakerSacrificialDagger : MonoBehaviour {
         skillIndex = indexSkill;
         target = skill.opponent.transform;
         heroAnimation.CrossFade(ACTIVATE);
-        hero.GetComponent<NetAttributesController>().SetCooldown(skill.indexSkill, cooldown[skillIndex]);
+        skill.heroAttributes.SetCooldown(skill.indexSkill, cooldown[skillIndex]);
         timeActivated = Time.time;
         currentPass = SkillPass.Activated;
         isUsed = true;

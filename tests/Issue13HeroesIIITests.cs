@@ -31,7 +31,7 @@ public class Issue13HeroesIIITests : World
 		return a;
 	}
 
-	// The hero with its skill as its prefab holds it (an enemy and a caster effect), an ally and an enemy in range.
+	// The hero and its skill as the prefab holds them (effects for the enemy and the caster), an ally and an enemy in range.
 	T Hero<T>(float enemyHp, float casterHp, params string[] children) where T : MonoBehaviour
 	{
 		hero = Unit("BlueSide", 0);
@@ -52,6 +52,7 @@ public class Issue13HeroesIIITests : World
 		}
 		hit = Effect(go, Target.EnemyTeam, enemyHp);
 		self = Effect(go, Target.CasterOnly, casterHp);
+		go.AddComponent<SkillEffectManager>();
 		skill = go.AddComponent<NetSkill>();
 		skill.positionType = NetSkill.typePosition.HeroLocal;
 		controller.skill[0] = go; controller.skillLevels[0] = 1;
@@ -77,14 +78,6 @@ public class Issue13HeroesIIITests : World
 		return t;
 	}
 
-	void Manager(params (Target, float)[] effects)
-	{
-		GameObject m = skill.transform.Find("Manager").gameObject;
-		m.SetActive(true);
-		foreach (var (t, hp) in effects) Effect(m, t, hp);
-		m.AddComponent<SkillEffectManager>();
-	}
-
 	// Activated on the server side (in-process): on the hero, at a chosen point, or on an opponent.
 	void Use(GameObject opponent = null, Vector3? point = null)
 	{
@@ -98,7 +91,6 @@ public class Issue13HeroesIIITests : World
 		Assert.Equal(5, hero.cooldownToCast[0], 1);
 	}
 
-	// It ends, hands the skill back and resets.
 	void Finished(int frames)
 	{
 		Frames(frames);
@@ -249,8 +241,7 @@ public class Issue13HeroesIIITests : World
 	[Fact]
 	public void RendingDashCutsTheEnemiesItRunsInto()
 	{
-		var s = Hero<NetSoultakerRendingDash>(0, 0, "Manager");
-		Manager((Target.EnemyTeam, -10));
+		var s = Hero<NetSoultakerRendingDash>(-10, 0);
 		s.blades = new[] { Fx("Blade").GetComponent<Animation>() }; s.trails = Fx("Trails");
 		hero.gameObject.AddComponent<Rigidbody>().isKinematic = true;
 		skill.gameObject.AddComponent<SphereCollider>();
@@ -263,8 +254,7 @@ public class Issue13HeroesIIITests : World
 	[Fact]
 	public void DaggerHurtsTheEnemyAtTheCastersCost()
 	{
-		var s = Hero<NetSoultakerSacrificialDagger>(0, 0, "Manager");
-		Manager((Target.EnemyTeam, -10), (Target.CasterOnly, -3));
+		var s = Hero<NetSoultakerSacrificialDagger>(-10, -3);
 		s.shot = Fx("Dagger"); s.hitEffect = Fx("Hit"); s.enemyEffect = Fx("Enemy"); s.casterEffect = Fx("Caster");
 		s.attackPivot = hero.transform; s.minDistance = 0.2f; s.effectDuration = new[] { 1f }; s.effectTimes = 2.5f;
 		Use(enemy.gameObject);

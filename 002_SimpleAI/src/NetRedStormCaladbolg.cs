@@ -179,13 +179,12 @@ public class NetRedStormCaladbolg : MonoBehaviour
 	
 	private void ResetScript()
 	{
-		if(!bStarted) return;
-		trail.enabled = false;
-		glowWeapon.transform.localScale = Vector3.one;
-		UpdateAlpha(1);
-		glowWeapon.SetActive(false);
-		wave.gameObject.SetActive(false);
-		isUsed = isMoving = didPass1 = didPass2 = didPass3 = false;
-		timeToSkill = 0;
+        trail.enabled = false;
+        glowWeapon.transform.localScale = Vector3.one;
+        UpdateAlpha(1);
+        glowWeapon.SetActive(false);
+        wave.gameObject.SetActive(false);
+        isUsed = isMoving = didPass1 = didPass2 = didPass3 = false;
+        timeToSkill = 0;
 	}
 }

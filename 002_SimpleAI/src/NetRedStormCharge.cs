@@ -112,7 +112,6 @@ public class NetRedStormCharge : MonoBehaviour
     /// </summary>
     public void SetChargePosition(Vector3 hit)
     {
-        isChasing = true;
         heroColider.enabled = false;
         foreach(Renderer r in heroAttributesController.heroRenderer) r.material = glowWeapon.material;
         foreach(Transform t in chargeEffect) t.gameObject.SetActive(true);
@@ -122,7 +121,6 @@ public class NetRedStormCharge : MonoBehaviour
 
     public void Charged()
     {
-        isChasing = false;
         didCharge = true;
         heroColider.enabled = true;
         explosion.position = heroTransform.position;
@@ -166,11 +164,10 @@ public class NetRedStormCharge : MonoBehaviour
 
     private void ResetScript()
     {
-        if(!bStarted) return;
         UpdateAlpha(1);
         glowWeapon.enabled = false;
         explosion.gameObject.SetActive(false);
-        isUsed = isChasing = didCharge = didPass2 = didPass3 = false;
+        isUsed = didCharge = didPass2 = didPass3 = false;
         timeToSkill = 0;
     }
 }

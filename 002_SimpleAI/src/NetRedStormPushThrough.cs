@@ -118,7 +118,6 @@ public class NetRedStormPushThrough : MonoBehaviour
 	
 	private void ResetScript()
 	{
-		if(!bStarted) return;
 		UpdateAlpha(1);
 		foreach(Renderer r in effects) r.enabled = false;
 		sparkle.gameObject.SetActive(false);

@@ -108,7 +108,6 @@ public class NetRedStormShatterBlow : MonoBehaviour
 		heroAttributesController.SetCooldown(skill.indexSkill, cooldown[skillIndex]);
 		glowWeapon.enabled = true;
 		glowAnimation.Play(ACTIVATE);
-		selfeffetValue = selfEffect.effectBuffValue[skillIndex];
 		if(!uLink.Network.isClient) selfEffect.ApplyEffectBuffAgent(hero);
 		isUsed = true;
 	}
@@ -176,7 +175,6 @@ public class NetRedStormShatterBlow : MonoBehaviour
 
 	private void ResetScript()
 	{
-		if(!bStarted) return;
 		UpdateAlpha(1);
 		glowWeapon.enabled = false;
 		explosion.gameObject.SetActive(false);

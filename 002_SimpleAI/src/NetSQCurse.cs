@@ -190,7 +190,6 @@ public class NetSQCurse : MonoBehaviour
 
 	private void SkillPass4()
 	{
-		didEffect2 = true;
 		currentPass = SkillPass.SkillPass4;
 		cilindro.gameObject.SetActive(true);
 		iTween.ValueTo(gameObject, iTween.Hash("from", 0f, "to", 1f, "time", fSkillPassDuration, "onupdate", "UpdateAlphaCilindro"));
@@ -198,7 +197,6 @@ public class NetSQCurse : MonoBehaviour
 
 	private void SkillPass5()
 	{
-		didEffect3 = true;
 		currentPass = SkillPass.SkillPass5;
 		doDamage = false;
 		iTween.ValueTo(gameObject, iTween.Hash("from", 1f, "to", 0f, "time", fSkillPassDuration, "onupdate", "UpdateAlphaSphere"));
@@ -253,14 +251,13 @@ public class NetSQCurse : MonoBehaviour
 	
 	private void ResetScript()
 	{
-		if(!bStarted) return;
 		explosion.SetActive(false);
 		explosion2.SetActive(false);
 		esfera.gameObject.SetActive(false);
 		FXTargets.gameObject.SetActive(false);
 		sphere_curse.SetActive(false);
 		cilindro.gameObject.SetActive(false);
-		isUsed = doDamage = finishLookAt = completedCurse = didEffect1 = didEffect2 = didEffect3 = false;
+		isUsed = doDamage = finishLookAt = completedCurse = didEffect1 = false;
 		currentPass = SkillPass.Activated;
 	}
 }

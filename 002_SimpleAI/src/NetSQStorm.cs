@@ -111,7 +111,6 @@ public class NetSQStorm : MonoBehaviour
 
 	private void SkillPass3()
 	{
-		didEffect = true;
 		currentPass = SkillPass.SkillPass3;
 		explosion.transform.position = myTransform.position;
 		explosion.SetActive(true);
@@ -128,7 +127,6 @@ public class NetSQStorm : MonoBehaviour
 
 	private void SkillPass4()
 	{
-		didEffect2 = true;
 		timeToHealth = 0;
 		if(uLink.Network.isClient) return;
 		foreach(NetSkillEffect effect in GetComponentsInChildren<NetSkillEffect>())
@@ -137,7 +135,6 @@ public class NetSQStorm : MonoBehaviour
 
 	private void SkillPass5()
 	{
-		didEffect3 = true;
 		currentPass = SkillPass.SkillPass5;
 		timeSkillPass5 = Time.time;
 		stormEffect.gameObject.SetActive(false);
@@ -168,11 +165,10 @@ public class NetSQStorm : MonoBehaviour
 	
 	private void ResetScript()
 	{
-		if(!bStarted) return;
 		stormEffect.localScale = Vector3.one;
 		stormEffect.gameObject.SetActive(false);
 		explosion.SetActive(false);
-		isUsed = didEffect = didEffect2 = didEffect3 = false;
+		isUsed = false;
 		currentPass = SkillPass.Activated;
 	}
 

@@ -176,7 +176,6 @@ public class NetSQSummoning : MonoBehaviour {
     }
     #region Private Methods -> Animation
     private void ResetScript() {
-        if (!bStarted) return;
         UpdateAlpha(1);
         explosion.SetActive(false);
         enemyEffectPivot.SetActive(false);

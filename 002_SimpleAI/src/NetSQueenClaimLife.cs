@@ -155,7 +155,6 @@ public class NetSQueenClaimLife : MonoBehaviour {
     }
     #endregion
     void ResetScript() {
-        if (!bStarted) return;
         UpdateAlpha(1);
         foreach (Transform fx in FXTargets) fx.gameObject.SetActive(false);
         explosion.SetActive(false);

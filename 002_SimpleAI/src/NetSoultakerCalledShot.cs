@@ -107,7 +107,6 @@ public class NetSoultakerCalledShot : MonoBehaviour {
     #region Private Methods -> SkillPass
     private void SkillPass1() {
         currentPass = SkillPass.SkillPass1;
-        timeSkillPass1 = Time.time;
         shot.position = attackPivot.position;
         shot.gameObject.SetActive(true);
         speed = Vector3.Distance(shot.position, target.position) / fSkillPassDuration;
@@ -120,14 +119,12 @@ public class NetSoultakerCalledShot : MonoBehaviour {
         hitEffect.position = paralyzeEffect.position = target.position;
         hitEffect.gameObject.SetActive(true);
         paralyzeEffect.gameObject.SetActive(true);
-        doingDamage = true;
         timeToFinish = Time.time + effectDuration[skillIndex];
         if (!uLink.Network.isClient) skill.ApplyEffectCurrentAgent(target.gameObject);
     }
     private void SkillPass3() {
         currentPass = SkillPass.SkillPass3;
         timeSkillPass3 = Time.time;
-        doingDamage = false;
         hitEffect.gameObject.SetActive(false);
         paralyzeEffect.gameObject.SetActive(false);
         heroAnimation.CrossFade(DEACTIVATE);
@@ -162,9 +159,8 @@ public class NetSoultakerCalledShot : MonoBehaviour {
 
     #region Private Methods -> Reset
     private void ResetScript() {
-        if (!bStarted) return;
         shot.gameObject.SetActive(false);
-        isUsed = didShot = doingDamage = bActivateSound = false;
+        isUsed = didShot = bActivateSound = false;
         currentPass = SkillPass.Activated;
     }
     #endregion

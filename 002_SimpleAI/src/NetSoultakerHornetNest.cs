@@ -97,17 +97,17 @@ public class NetSoultakerHornetNest : MonoBehaviour {
 
     #region Private Methods -> Process Skill
     private void StartMe() {
-		if (bStarted) return;
-		bStarted = true;
-		skill = GetComponent<NetSkill>();
-		hero = skill.hero;
-		heroTransform = hero.transform;
-		heroAnimation = hero.GetComponentInChildren<Animation>();
-		attackPivot = heroTransform;
-		affectedTargets = new List<GameObject>();
-		fSkillPassDuration = heroAnimation[ACTIVATE].length;
-		movementTime = hornetNest.animation[ACTIVATE].length;
-		hornetHeight = hornets[0].localPosition.y;
+        if (bStarted) return;
+        bStarted = true;
+        skill = GetComponent<NetSkill>();
+        hero = skill.hero;
+        heroTransform = hero.transform;
+        heroAnimation = hero.GetComponentInChildren<Animation>();
+        attackPivot = heroTransform;
+        affectedTargets = new List<GameObject>();
+        fSkillPassDuration = heroAnimation[ACTIVATE].length;
+        movementTime = hornetNest.animation[ACTIVATE].length;
+        hornetHeight = hornets[0].localPosition.y;
 	}
     #endregion
     #region Public Methods
@@ -116,13 +116,13 @@ public class NetSoultakerHornetNest : MonoBehaviour {
     /// message.
     /// </summary>
     private void ActivateSkill(int indexSkill) {
-		StartMe();
-		skillIndex = indexSkill;
-		heroAnimation.CrossFade(ACTIVATE);
-		skill.heroAttributes.SetCooldown(skill.indexSkill, cooldown[skillIndex]);
-		timeActivated = Time.time;
-		currentPass = SkillPass.Activated;
-		isUsed = true;
+        StartMe();
+        skillIndex = indexSkill;
+        heroAnimation.CrossFade(ACTIVATE);
+        skill.heroAttributes.SetCooldown(skill.indexSkill, cooldown[skillIndex]);
+        timeActivated = Time.time;
+        currentPass = SkillPass.Activated;
+        isUsed = true;
 	}
 
     void Update() {
@@ -152,7 +152,6 @@ public class NetSoultakerHornetNest : MonoBehaviour {
     #region Private Methods -> SkillPass
     private void SkillPass1() {
         currentPass = SkillPass.SkillPass1;
-        timeSkillPass1 = Time.time;
         hornetNestPivot.position = attackPivot.position;
         hornetNestPivot.gameObject.SetActive(true);
         hornetNest.animation.Play(ACTIVATE);
@@ -160,7 +159,6 @@ public class NetSoultakerHornetNest : MonoBehaviour {
     }
     private void SkillPass2() {
         currentPass = SkillPass.SkillPass2;
-        timeSkillPass2 = Time.time;
         explosionFX.position = hornetNestPivot.position;
         explosionFX.gameObject.SetActive(true);
         foreach (GameObject enemy in hero.layer == LayerMask.NameToLayer("BlueSide") ? skill.redTeam : skill.blueTeam)
@@ -184,7 +182,6 @@ public class NetSoultakerHornetNest : MonoBehaviour {
 
     #region Private Methods -> Animation
     private void ResetScript() {
-        if (!bStarted) return;
         foreach (Transform h in hornets) h.gameObject.SetActive(false);
         hornetNestPivot.gameObject.SetActive(false);
         explosionFX.gameObject.SetActive(false);

@@ -74,8 +74,8 @@ public class NetSoultakerRendingDash : MonoBehaviour {
     }
 	
     public void SetTarget(Transform targ) {
-		if (isChasing && !uLink.Network.isClient && targ.gameObject.layer != hero.layer && targ.GetComponent<NetAttributesController>())
-		    skillEffectManager.ApplyEffectCurrentAgent(targ.gameObject);
+        if (isChasing && !uLink.Network.isClient && targ.gameObject.layer != hero.layer && targ.GetComponent<NetAttributesController>())
+            skillEffectManager.ApplyEffectCurrentAgent(targ.gameObject);
 	}
     #endregion
 
@@ -93,26 +93,25 @@ public class NetSoultakerRendingDash : MonoBehaviour {
 
     #region Private Methods -> SkillPass
     private void SkillPass1() {
-		currentPass = SkillPass.SkillPass1;
-		timeSkillPass1 = Time.time;
-		Vector3 end = transform.position;
-		transform.parent = heroTransform;
-		transform.localPosition = Vector3.zero;
-		heroTransform.LookAt(end);
-		trails.gameObject.SetActive(true);
-		UpdateAlpha(1);
-		foreach (Animation blade in blades) blade.Play(ACTIVATE);
-		isChasing = true;
-		iTween.MoveTo(hero, iTween.Hash("position", end, "time", fSkillPassDuration, "easeType", iTween.EaseType.linear, "oncomplete", "SkillPass2", "oncompletetarget", gameObject));
+        currentPass = SkillPass.SkillPass1;
+        Vector3 end = transform.position;
+        transform.parent = heroTransform;
+        transform.localPosition = Vector3.zero;
+        heroTransform.LookAt(end);
+        trails.gameObject.SetActive(true);
+        UpdateAlpha(1);
+        foreach (Animation blade in blades) blade.Play(ACTIVATE);
+        isChasing = true;
+        iTween.MoveTo(hero, iTween.Hash("position", end, "time", fSkillPassDuration, "easeType", iTween.EaseType.linear, "oncomplete", "SkillPass2", "oncompletetarget", gameObject));
 	}
 
 	void SkillPass2() {
-		currentPass = SkillPass.SkillPass2;
-		isChasing = false;
-		foreach (Animation blade in blades) blade.Play(DEACTIVATE);
-		heroAnimation.CrossFade(DEACTIVATE);
-		timeToFinish = Time.time + fSkillPassDuration;
-		iTween.ValueTo(gameObject, iTween.Hash("from", 1f, "to", 0f, "time", fSkillPassDuration, "onupdate", "UpdateAlpha"));
+        currentPass = SkillPass.SkillPass2;
+        isChasing = false;
+        foreach (Animation blade in blades) blade.Play(DEACTIVATE);
+        heroAnimation.CrossFade(DEACTIVATE);
+        timeToFinish = Time.time + fSkillPassDuration;
+        iTween.ValueTo(gameObject, iTween.Hash("from", 1f, "to", 0f, "time", fSkillPassDuration, "onupdate", "UpdateAlpha"));
 	}
     #endregion
 
@@ -154,7 +153,7 @@ public class NetSoultakerRendingDash : MonoBehaviour {
     /// A Unity physics message. It needs a collider and a rigidbody on one side, or it never fires.
     /// </summary>
     private void OnCollisionEnter(Collision collision) {
-		SetTarget(collision.transform);
+        SetTarget(collision.transform);
 	}
     #endregion
 }

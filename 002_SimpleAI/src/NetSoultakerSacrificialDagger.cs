@@ -125,7 +125,6 @@ public class NetSoultakerSacrificialDagger : MonoBehaviour {
     #region Private Methods -> Skill Pass
     private void SkillPass1() {
         currentPass = SkillPass.SkillPass1;
-        timeSkillPass1 = Time.time;
         shot.position = attackPivot.position;
         shot.gameObject.SetActive(true);
         speed = Vector3.Distance(shot.position, target.position) / fSkillPassDuration;
@@ -182,7 +181,6 @@ public class NetSoultakerSacrificialDagger : MonoBehaviour {
 
     #region Private Methods -> Reset
     private void ResetScript() {
-        if (!bStarted) return;
         shot.gameObject.SetActive(false);
         hitEffect.gameObject.SetActive(false);
         isUsed = didShot = affecting = bActivateSound = false;

@@ -103,7 +103,6 @@ public class NetRedStormCaladbolg : MonoBehaviour
 
     public void ActivateSkill(int indexSkill)
     {
-        StartMe();
         skillIndex = indexSkill;
         heroAnimation.CrossFade(ACTIVATE);
         heroAttributesController.SetCooldown(skill.indexSkill, cooldown[skillIndex]);

@@ -88,7 +88,6 @@ public class NetRedStormCharge : MonoBehaviour
 
     public void ActivateSkill(int indexSkill)
     {
-        StartMe();
         skillIndex = indexSkill;
         heroAnimation.CrossFade(ACTIVATE);
         heroAttributesController.SetCooldown(skill.indexSkill, cooldown[skillIndex]);

@@ -61,7 +61,6 @@ public class NetRedStormPushThrough : MonoBehaviour
 	
 	public void ActivateSkill(int indexSkill)
 	{
-		StartMe();
 		skillIndex = indexSkill;
 		heroAnimation.CrossFade(ACTIVATE);
 		heroAttributesController.SetCooldown(skill.indexSkill, cooldown[skillIndex]);

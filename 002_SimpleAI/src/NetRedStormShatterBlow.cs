@@ -102,7 +102,6 @@ public class NetRedStormShatterBlow : MonoBehaviour
 	
 	public void ActivateSkill(int indexSkill)
 	{
-		StartMe();
 		skillIndex = indexSkill;
 		heroAnimation.CrossFade(ACTIVATE);
 		heroAttributesController.SetCooldown(skill.indexSkill, cooldown[skillIndex]);

@@ -127,7 +127,6 @@ public class NetSQCurse : MonoBehaviour
 	
 	public void ActivateSkill(int indexSkill)
 	{
-		StartMe();
 		skillIndex = indexSkill;
 		target = skill.opponent.transform;
 		heroAnimation.CrossFade("Activate");

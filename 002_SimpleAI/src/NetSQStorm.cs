@@ -86,7 +86,6 @@ public class NetSQStorm : MonoBehaviour
 	
 	public void ActivateSkill(int indexSkill)
 	{
-		StartMe();
 		skillIndex = indexSkill;
 		heroAnimation.CrossFade("Activate");
 		heroAttributesController.SetCooldown(skill.indexSkill, cooldown[skillIndex]);

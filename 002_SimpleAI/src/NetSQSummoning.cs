@@ -97,7 +97,6 @@ public class NetSQSummoning : MonoBehaviour {
 
     #region Public Methods
     public void ActivateSkill(int indexSkill) {
-        StartMe();
         skillIndex = indexSkill;
         heroAnimation.CrossFade("Activate");
         heroNetAttributesController.SetCooldown(skill.indexSkill, cooldown[skillIndex]);

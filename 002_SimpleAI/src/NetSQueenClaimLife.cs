@@ -77,7 +77,6 @@ public class NetSQueenClaimLife : MonoBehaviour {
         fSkillPassDuration = heroAnimation["Activate"].length;
     }
     public void ActivateSkill(int indexSkill) {
-        StartMe();
         skillIndex = indexSkill;
         heroAnimation.CrossFade("Activate");
         heroAttributesController.SetCooldown(skill.indexSkill, cooldown[skillIndex]);

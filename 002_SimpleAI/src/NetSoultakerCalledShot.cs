@@ -89,7 +89,6 @@ public class NetSoultakerCalledShot : MonoBehaviour {
 
     #region Public Method
     public void ActivateSkill(int indexSkill) {
-        StartMe();
         skillIndex = indexSkill;
         target = skill.opponent.transform;
         heroAnimation.CrossFade(ACTIVATE);

@@ -116,7 +116,6 @@ public class NetSoultakerHornetNest : MonoBehaviour {
     /// message.
     /// </summary>
     private void ActivateSkill(int indexSkill) {
-        StartMe();
         skillIndex = indexSkill;
         heroAnimation.CrossFade(ACTIVATE);
         skill.heroAttributes.SetCooldown(skill.indexSkill, cooldown[skillIndex]);

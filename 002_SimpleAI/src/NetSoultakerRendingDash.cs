@@ -81,7 +81,6 @@ public class NetSoultakerRendingDash : MonoBehaviour {
 
     #region Public Methods
     public void ActivateSkill(int indexSkill) {
-        StartMe();
         skillIndex = indexSkill;
         heroAnimation.CrossFade(ACTIVATE);
         heroAttributesController.SetCooldown(skill.indexSkill, cooldown[skillIndex]);

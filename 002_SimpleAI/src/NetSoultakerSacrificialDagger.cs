@@ -107,7 +107,6 @@ public class NetSoultakerSacrificialDagger : MonoBehaviour {
 
     #region Public Method
     public void ActivateSkill(int indexSkill) {
-        StartMe();
         skillIndex = indexSkill;
         target = skill.opponent.transform;
         heroAnimation.CrossFade(ACTIVATE);

@@ -16,6 +16,15 @@ namespace UnityEngine
 		internal virtual float Radius => 0;
 		/// <summary>Distance from the point to the collider's surface (0 inside).</summary>
 		internal virtual float Distance(Vector3 p) => Mathf.Max(0, Vector3.Distance(p, Center) - Radius);
+		/// <summary>Distance along the ray (unit direction) to where a sphere of the radius first touches it; 0 from inside, -1 for a miss.</summary>
+		internal virtual float Enter(Vector3 o, Vector3 d, float radius)
+		{
+			Vector3 oc = o - Center;
+			float r = Radius + radius, b = Vector3.Dot(oc, d), disc = b * b - (oc.sqrMagnitude - r * r);
+			if (disc < 0) return -1;
+			float far = -b + Mathf.Sqrt(disc);
+			return far < 0 ? -1 : Mathf.Max(0, -b - Mathf.Sqrt(disc));
+		}
 		internal bool Live => enabled && !destroyed && gameObject.activeInHierarchy;
 		public bool Raycast(Ray ray, out RaycastHit hit, float distance) => Physics.Cast(this, ray, 0, distance, out hit);
 	}
@@ -39,6 +48,21 @@ namespace UnityEngine
 		public Vector3 size = Vector3.one, center;
 		internal override Vector3 Center => transform.TransformPoint(center);
 		internal override float Radius => Vector3.Scale(size * 0.5f, transform.lossyScale).magnitude;
+		// Slab test in the box's own space, the box grown by the cast radius.
+		internal override float Enter(Vector3 o, Vector3 d, float radius)
+		{
+			Vector3 s = transform.lossyScale, l = transform.InverseTransformPoint(o) - center, ld = transform.InverseTransformDirection(d);
+			float near = 0, far = float.MaxValue;
+			for (int i = 0; i < 3; i++)
+			{
+				float scale = Mathf.Max(Mathf.Abs(s[i]), 1e-6f), h = size[i] * 0.5f + radius / scale, dir = ld[i] / scale;
+				if (Mathf.Abs(dir) < 1e-9f) { if (Mathf.Abs(l[i]) > h) return -1; continue; }
+				float t1 = (-h - l[i]) / dir, t2 = (h - l[i]) / dir;
+				near = Mathf.Max(near, Mathf.Min(t1, t2));
+				far = Mathf.Min(far, Mathf.Max(t1, t2));
+			}
+			return near > far ? -1 : near;
+		}
 		internal override float Distance(Vector3 p)
 		{
 			Vector3 l = transform.InverseTransformPoint(p) - center, h = size * 0.5f;
@@ -141,25 +165,15 @@ namespace UnityEngine
 			if (rb && rb.gameObject != c.gameObject) rb.gameObject.SendMessage(message, arg, SendMessageOptions.DontRequireReceiver);
 		}
 
-		// Marches along the ray to the first point within `radius` of the collider's surface.
 		internal static bool Cast(Collider c, Ray ray, float radius, float max, out RaycastHit hit)
 		{
 			hit = default;
 			Vector3 d = ray.direction.normalized;
-			float t0 = Vector3.Dot(c.Center - ray.origin, d), reach = c.Radius + radius;
-			Vector3 closest = ray.origin + d * t0;
-			if (Vector3.Distance(closest, c.Center) > reach) return false;
-			float t = Mathf.Max(0, t0 - reach), end = Mathf.Min(max, t0 + reach), step = Mathf.Max(reach / 64, 1e-3f);
-			for (; t <= end; t += step)
-			{
-				Vector3 p = ray.origin + d * t;
-				if (c.Distance(p) <= radius)
-				{
-					hit = new RaycastHit { point = p, distance = t, collider = c, normal = (p - c.Center).normalized };
-					return true;
-				}
-			}
-			return false;
+			float t = c.Enter(ray.origin, d, radius);
+			if (t < 0 || t > max) return false;
+			Vector3 p = ray.origin + d * t;
+			hit = new RaycastHit { point = p, distance = t, collider = c, normal = (p - c.Center).normalized };
+			return true;
 		}
 
 		public static RaycastHit[] SphereCastAll(Ray ray, float radius, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)

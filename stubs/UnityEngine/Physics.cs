@@ -16,12 +16,16 @@ namespace UnityEngine
 		internal virtual float Radius => 0;
 		/// <summary>Distance from the point to the collider's surface (0 inside).</summary>
 		internal virtual float Distance(Vector3 p) => Mathf.Max(0, Vector3.Distance(p, Center) - Radius);
-		internal bool Live => enabled && !destroyed && gameObject.activeInHierarchy;
-		public Vector3 ClosestPointOnBounds(Vector3 p)
+		/// <summary>Distance along the ray (unit direction) to where a sphere of the radius first touches it; 0 from inside, -1 for a miss.</summary>
+		internal virtual float Enter(Vector3 o, Vector3 d, float radius)
 		{
-			float d = Vector3.Distance(p, Center);
-			return d <= Radius ? p : Center + (p - Center) / d * Radius;
+			Vector3 oc = o - Center;
+			float r = Radius + radius, b = Vector3.Dot(oc, d), disc = b * b - (oc.sqrMagnitude - r * r);
+			if (disc < 0) return -1;
+			float far = -b + Mathf.Sqrt(disc);
+			return far < 0 ? -1 : Mathf.Max(0, -b - Mathf.Sqrt(disc));
 		}
+		internal bool Live => enabled && !destroyed && gameObject.activeInHierarchy;
 		public bool Raycast(Ray ray, out RaycastHit hit, float distance) => Physics.Cast(this, ray, 0, distance, out hit);
 	}
 	public class PhysicMaterial : Object { }
@@ -35,11 +39,8 @@ namespace UnityEngine
 	public class CapsuleCollider : SphereCollider { public float height = 2; public int direction = 1; }
 	public class CharacterController : CapsuleCollider
 	{
-		public bool isGrounded = true;
 		public Vector3 velocity;
-		public float slopeLimit = 45, stepOffset = 0.3f;
 		public CollisionFlags Move(Vector3 motion) { transform.position += motion; velocity = motion / Time.deltaTime; return CollisionFlags.None; }
-		public bool SimpleMove(Vector3 speed) { Move(speed * Time.deltaTime); return true; }
 	}
 	[Flags] public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
 	public class BoxCollider : Collider
@@ -47,6 +48,21 @@ namespace UnityEngine
 		public Vector3 size = Vector3.one, center;
 		internal override Vector3 Center => transform.TransformPoint(center);
 		internal override float Radius => Vector3.Scale(size * 0.5f, transform.lossyScale).magnitude;
+		// Slab test in the box's own space, the box grown by the cast radius.
+		internal override float Enter(Vector3 o, Vector3 d, float radius)
+		{
+			Vector3 s = transform.lossyScale, l = transform.InverseTransformPoint(o) - center, ld = transform.InverseTransformDirection(d);
+			float near = 0, far = float.MaxValue;
+			for (int i = 0; i < 3; i++)
+			{
+				float scale = Mathf.Max(Mathf.Abs(s[i]), 1e-6f), h = size[i] * 0.5f + radius / scale, dir = ld[i] / scale;
+				if (Mathf.Abs(dir) < 1e-9f) { if (Mathf.Abs(l[i]) > h) return -1; continue; }
+				float t1 = (-h - l[i]) / dir, t2 = (h - l[i]) / dir;
+				near = Mathf.Max(near, Mathf.Min(t1, t2));
+				far = Mathf.Min(far, Mathf.Max(t1, t2));
+			}
+			return near > far ? -1 : near;
+		}
 		internal override float Distance(Vector3 p)
 		{
 			Vector3 l = transform.InverseTransformPoint(p) - center, h = size * 0.5f;
@@ -54,43 +70,19 @@ namespace UnityEngine
 			return Vector3.Scale(q, transform.lossyScale).magnitude;
 		}
 	}
-	public class MeshCollider : BoxCollider { }
 
-	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
-	[Flags] public enum RigidbodyConstraints { None = 0, FreezePositionY = 4, FreezeRotation = 112, FreezeAll = 126 }
 	public class Rigidbody : Component
 	{
-		public Vector3 velocity, angularVelocity, centerOfMass;
-		public bool isKinematic, useGravity = true, detectCollisions = true, freezeRotation;
-		public float mass = 1, drag, angularDrag = 0.05f;
-		public RigidbodyConstraints constraints;
-		public RigidbodyInterpolation interpolation;
+		public Vector3 velocity;
+		public bool isKinematic;
 		public Vector3 position { get => transform.position; set => transform.position = value; }
 		public Quaternion rotation { get => transform.rotation; set => transform.rotation = value; }
-		public void MovePosition(Vector3 p) => transform.position = p;
-		public void MoveRotation(Quaternion r) => transform.rotation = r;
-		public void AddForce(Vector3 f, ForceMode mode = ForceMode.Force)
-		{
-			if (isKinematic) return;
-			velocity += mode == ForceMode.Force ? f / mass * Time.fixedDeltaTime : mode == ForceMode.Acceleration ? f * Time.fixedDeltaTime : mode == ForceMode.Impulse ? f / mass : f;
-		}
-		public void AddExplosionForce(float force, Vector3 at, float radius)
-		{
-			Vector3 d = position - at;
-			if (d.magnitude < radius) AddForce(d.normalized * force * (1 - d.magnitude / radius), ForceMode.Impulse);
-		}
-		public void Sleep() { velocity = Vector3.zero; angularVelocity = Vector3.zero; }
-		public void WakeUp() { }
-		public bool IsSleeping() => velocity == Vector3.zero;
 	}
-	public enum RigidbodyInterpolation { None, Interpolate, Extrapolate }
 
-	public struct ContactPoint { public Vector3 point, normal; public Collider thisCollider, otherCollider; }
 	public class Collision
 	{
 		public Collider collider;
 		public Vector3 relativeVelocity;
-		public ContactPoint[] contacts = new ContactPoint[0];
 		public GameObject gameObject => collider.gameObject;
 		public Transform transform => collider.transform;
 		public Rigidbody rigidbody => collider.attachedRigidbody;
@@ -121,14 +113,11 @@ namespace UnityEngine
 	{
 		public const int DefaultRaycastLayers = ~4;
 		public const int AllLayers = -1;
-		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
 		static readonly HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 		static readonly HashSet<(int, int)> ignored = new HashSet<(int, int)>();
 
 		internal static void Reset() { touching.Clear(); ignored.Clear(); }
 		static IEnumerable<Collider> All(int mask) => Object.FindObjectsOfType<Collider>().Where(c => c.Live && (mask & (1 << c.gameObject.layer)) != 0);
-		public static void IgnoreLayerCollision(int a, int b, bool ignore = true) { if (ignore) { ignored.Add((a, b)); ignored.Add((b, a)); } else { ignored.Remove((a, b)); ignored.Remove((b, a)); } }
-		public static void IgnoreCollision(Collider a, Collider b, bool ignore = true) { }
 
 		/// <summary>One fixed step: moves rigidbodies by their velocity, then sends trigger and collision messages for overlaps that began, stayed or ended.</summary>
 		internal static void Step()
@@ -176,25 +165,15 @@ namespace UnityEngine
 			if (rb && rb.gameObject != c.gameObject) rb.gameObject.SendMessage(message, arg, SendMessageOptions.DontRequireReceiver);
 		}
 
-		// Marches along the ray to the first point within `radius` of the collider's surface.
 		internal static bool Cast(Collider c, Ray ray, float radius, float max, out RaycastHit hit)
 		{
 			hit = default;
 			Vector3 d = ray.direction.normalized;
-			float t0 = Vector3.Dot(c.Center - ray.origin, d), reach = c.Radius + radius;
-			Vector3 closest = ray.origin + d * t0;
-			if (Vector3.Distance(closest, c.Center) > reach) return false;
-			float t = Mathf.Max(0, t0 - reach), end = Mathf.Min(max, t0 + reach), step = Mathf.Max(reach / 64, 1e-3f);
-			for (; t <= end; t += step)
-			{
-				Vector3 p = ray.origin + d * t;
-				if (c.Distance(p) <= radius)
-				{
-					hit = new RaycastHit { point = p, distance = t, collider = c, normal = (p - c.Center).normalized };
-					return true;
-				}
-			}
-			return false;
+			float t = c.Enter(ray.origin, d, radius);
+			if (t < 0 || t > max) return false;
+			Vector3 p = ray.origin + d * t;
+			hit = new RaycastHit { point = p, distance = t, collider = c, normal = (p - c.Center).normalized };
+			return true;
 		}
 
 		public static RaycastHit[] SphereCastAll(Ray ray, float radius, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
@@ -220,6 +199,5 @@ namespace UnityEngine
 		public static bool Linecast(Vector3 start, Vector3 end, int layerMask = DefaultRaycastLayers) => Raycast(start, end - start, Vector3.Distance(start, end), layerMask);
 		public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hit, int layerMask = DefaultRaycastLayers) => Raycast(start, end - start, out hit, Vector3.Distance(start, end), layerMask);
 		public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = AllLayers) => All(layerMask).Where(c => c.Distance(position) <= radius).ToArray();
-		public static bool CheckSphere(Vector3 position, float radius, int layerMask = DefaultRaycastLayers) => OverlapSphere(position, radius, layerMask).Length > 0;
 	}
 }

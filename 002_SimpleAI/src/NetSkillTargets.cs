@@ -66,7 +66,7 @@ public class NetSkillTargets : MonoBehaviour
 		else
 			return;
 		skill.InsideRadius(otherGameObject);
-		SendMessage(SET_TARGET_IN_AREA, col.transform, SendMessageOptions.DontRequireReceiver);
+		if(otherGameObject == hero) SendMessage(SET_TARGET_IN_AREA, col.transform, SendMessageOptions.DontRequireReceiver);
 	}
 	
 	void OnTriggerExit(Collider col)
@@ -75,7 +75,7 @@ public class NetSkillTargets : MonoBehaviour
 		if(!blueTeam.Remove(otherGameObject) && !redTeam.Remove(otherGameObject)) return;
 		skill.OutOfRadius(otherGameObject);
 		if(otherGameObject == skill.opponent || otherGameObject == skill.target) SetCanUseSkill(false);
-		SendMessage(UNSET_TARGET_IN_AREA, col.transform, SendMessageOptions.DontRequireReceiver);
+		if(otherGameObject == hero) SendMessage(UNSET_TARGET_IN_AREA, col.transform, SendMessageOptions.DontRequireReceiver);
 	}
 	
 	void OnTriggerStay(Collider col)

@@ -67,7 +67,7 @@ public class Issue14ItemTests : World
 			area.radius = 3;
 			foreach (Type t in new[] { typeof(uLinkNetworkView), typeof(PlayMakerFSM), typeof(NetSkillPosition), typeof(NetSkillTargets) }) g.AddComponent(t);
 			var s = g.AddComponent<NetSkill>();
-			s.itemMaxLevel = s.itemQuantity = 2; s.itemGold = 30; s.sName = script.Name;
+			s.itemMaxLevel = s.itemQuantity = 2; s.itemGold = 30; s.sName = script.Name; s.isItem = true;
 			g.AddComponent<Item>().cooldown = 1;
 			var e = new GameObject("Effects").AddComponent<NetSkillEffect>();
 			e.transform.parent = g.transform;

@@ -400,11 +400,13 @@ public class NetSkill : Skill
 	public void ActivateSkill(int index)
     {
 		// Every script on the skill gets ActivateSkill(level index) by message; this one keeps the
-		// controller's state and icon.
-		NetSkillController controller = heroAttributes.skillController;
-		controller.skillState[indexSkill] = NetSkillController.state.Using;
-		controller.Grayscale(indexSkill, true);
-		controller.ForceHideCancel();
+		// controller's state and icon (an item's slot is kept by the controller's item members).
+		if(!isItem){
+			NetSkillController controller = heroAttributes.skillController;
+			controller.skillState[indexSkill] = NetSkillController.state.Using;
+			controller.Grayscale(indexSkill, true);
+			controller.ForceHideCancel();
+		}
 		Debug.Log(heroAttributes.userName + " uses " + sName);
 		if(sounds != null && sounds.Length > 0 && audioSource){
 			audioSource.clip = sounds[0];

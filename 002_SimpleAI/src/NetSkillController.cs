@@ -250,12 +250,7 @@ public class NetSkillController : uLink.MonoBehaviour {
 		itemState[index] = state.InCooldown;
 		ItemGrayscale(index, true);
 		attributes.SetCooldownItem(index, items[index].GetComponent<Item>().cooldown);
-		// NetSkill.ActivateSkill marks the skill slot of its indexSkill too; that slot stays as it was.
-		state slotState = skillState[index];
-		bool slotGray = inGray[index];
 		items[index].SendMessage("ActivateSkill", tmpSkill.indexLevel, SendMessageOptions.DontRequireReceiver);
-		skillState[index] = slotState;
-		inGray[index] = slotGray;
 	}
 	
 	

@@ -6,9 +6,9 @@ using Xunit;
 /// <summary>A cast across processes: this process is the casting client, the server and the other client are spawned.</summary>
 public class Issue10NetworkCastTests : World
 {
-	// A Phoenix hero with its Flame of Hope as the prefab holds it; the host's prefabs carry no tag.
+	// A Phoenix hero with a skill ({1}: Flame of Hope, Enflame) as the prefab holds it; the host's prefabs carry no tag.
 	const string Hero = "uLinkNetworkView,NetAttributesController,NetSkillController,{0},NetFSMWrapper,NetSmoothRigidbody,HeroStats,NetHealthManager,Animation"
-		+ "/Skill=uLinkNetworkView,PlayMakerFSM,MeshRenderer,Animation,NetSkillPosition,NetSkillTargets,NetSkill,NetSkillWrapper,NetSkillEffect,NetPhoenixFlameOfHope";
+		+ "/Skill=uLinkNetworkView,PlayMakerFSM,MeshRenderer,Animation,NetSkillPosition,NetSkillTargets,NetSkill,NetSkillWrapper,NetSkillEffect,{1}";
 	static readonly string[] Fields = { "Wrapper=NetFSMWrapper", "skillController=NetSkillController", "behavior=PlayMakerFSM", "heroStats=HeroStats", "NetHealthManager=NetHealthManager",
 		"heroRenderer=", "cooldownSkills=0,0,0,0,0,0", "cooldownToCast=0,0,0,0,0,0", "cooldownBar=x,x,x,x,x,x", "cooldownItems=", "cooldownToUseItem=" };
 	static readonly string[] Sets = Fields.Select(f => "NetAttributesController." + f).Concat(new[] { "HeroStats.hpMax=100", "NetHealthManager.barRenderer=",
@@ -18,19 +18,20 @@ public class Issue10NetworkCastTests : World
 		"NetSkillEffect.affectHeroes=true", "NetSkillEffect.affectStructures=true", "NetSkillEffect.buffType=HealthBuff", "NetSkillEffect.effectManagement=Duration",
 		"NetSkillEffect.effectBuffValue=10", "NetSkillEffect.effectDuration=3", "NetSkillEffect.applicationTimes=1", "NetSkillEffect.applicationIntervals=0" }).SelectMany(s => new[] { "--set", s }).ToArray();
 
+	string script = "NetPhoenixFlameOfHope";
 	System.Diagnostics.Process Peer(params string[] args) =>
-		Spawn("Player.dll", new[] { "--prefab", "HeroC=" + string.Format(Hero, "PlayerCreator"), "--prefab", "HeroO=" + string.Format(Hero, "PlayerOwner"),
-			"--prefab", "HeroP=" + string.Format(Hero, "PlayerProxy") }.Concat(args).Concat(Sets).ToArray());
+		Spawn("Player.dll", new[] { "--prefab", "HeroC=" + string.Format(Hero, "PlayerCreator", script), "--prefab", "HeroO=" + string.Format(Hero, "PlayerOwner", script),
+			"--prefab", "HeroP=" + string.Format(Hero, "PlayerProxy", script) }.Concat(Sets).Concat(args).ToArray());
 
 	/// <summary>The same prefab built here, fields set as the Inspector would.</summary>
-	static void Prefab(string name, string role)
+	void Prefab(string name, string role)
 	{
 		var go = new GameObject(name);
 		go.SetActive(false);
-		foreach (string n in string.Format(Hero, role).Split('/')[0].Split(',')) go.AddComponent(Engine.FindType(n));
+		foreach (string n in string.Format(Hero, role, script).Split('/')[0].Split(',')) go.AddComponent(Engine.FindType(n));
 		var skill = new GameObject("Skill");
 		skill.transform.parent = go.transform;
-		foreach (string n in Hero.Split("Skill=")[1].Split(',')) skill.AddComponent(Engine.FindType(n));
+		foreach (string n in string.Format(Hero, role, script).Split("Skill=")[1].Split(',')) skill.AddComponent(Engine.FindType(n));
 		var a = go.GetComponent<NetAttributesController>();
 		a.Wrapper = go.GetComponent<NetFSMWrapper>();
 		a.behavior = go.GetComponent<PlayMakerFSM>();
@@ -47,9 +48,19 @@ public class Issue10NetworkCastTests : World
 		if (go.GetComponent<PlayerProxy>()) go.GetComponent<PlayerProxy>().Fsm = a.behavior;
 		skill.GetComponent<NetSkill>().positionType = NetSkill.typePosition.HeroLocal;
 		skill.GetComponent<NetSkill>().sName = "Flame of Hope";
-		var s = skill.GetComponent<NetPhoenixFlameOfHope>();
-		s.explosion = skill.GetComponent<Animation>();
-		s.effectTexture = new Material[2]; s.FXTargets = new List<Transform>(); s.buffDuration = new[] { 3f }; s.cooldown = new[] { 5f };
+		if (skill.GetComponent<NetPhoenixFlameOfHope>() is NetPhoenixFlameOfHope s)
+		{
+			s.explosion = skill.GetComponent<Animation>();
+			s.effectTexture = new Material[2]; s.FXTargets = new List<Transform>(); s.buffDuration = new[] { 3f }; s.cooldown = new[] { 5f };
+		}
+		else if (skill.GetComponent<NetPhoenixEnflame>() is NetPhoenixEnflame e)
+		{
+			skill.GetComponent<NetSkill>().positionType = NetSkill.typePosition.Opponent;
+			e.shot = e.trail = e.fireEffect = e.spinningFire = e.enflameHit = new GameObject("Fx").transform;
+			e.cooldown = new[] { 5f }; e.minDistance = 1; e.overtimeDuration = 0.5f;
+			// A tap meets a unit's body, a child of the unit.
+			new GameObject("Body").AddComponent<SphereCollider>().transform.parent = go.transform;
+		}
 		Resources.Register(name, go);
 	}
 
@@ -75,5 +86,40 @@ public class Issue10NetworkCastTests : World
 		Assert.True(Until(() => casts[1] == 1, 30));
 		Assert.True(Until(() => hero.hpMax == 110, 30));
 		Assert.Equal(new[] { 1, 1 }, casts);
+	}
+
+	[Fact]
+	public void OwnersTapOnAnOpponentGoesToTheServerAndTheProxies()
+	{
+		int port = FreePort();
+		script = "NetPhoenixEnflame";
+		string[] enflame = new[] { "NetSkill.positionType=Opponent", "NetSkill.sName=Enflame", "NetPhoenixEnflame.cooldown=5", "NetPhoenixEnflame.minDistance=1", "NetPhoenixEnflame.overtimeDuration=0.5",
+			"NetSkillEffect.effectHealthValue=-10" }.Concat(new[] { "shot", "trail", "fireEffect", "spinningFire", "enflameHit" }.Select(f => "NetPhoenixEnflame." + f + "=Fx"))
+			.SelectMany(s => new[] { "--set", s }).Concat(new[] { "--prefab", "Fx=MeshRenderer" }).ToArray();
+		Peer(enflame.Concat(new[] { "GameServer", "--set", "GameServer.port=" + port, "--set", "GameServer.totalPlayersToConnect=2", "--set", "GameServer.creatorPrefab=HeroC",
+			"--set", "GameServer.ownerPrefab=HeroO", "--set", "GameServer.proxyPrefab=HeroP" }).ToArray());
+		Assert.True(Until(() => PeerSaid("initialized on port " + port), 60));
+		Prefab("HeroO", "PlayerOwner");
+		Prefab("HeroP", "PlayerProxy");
+		var cam = new GameObject("Camera") { tag = "MainCamera" }.AddComponent<Camera>();
+		cam.transform.position = new Vector3(0, 20, 0);
+		cam.transform.rotation = Quaternion.Euler(90, 0, 0);
+		new GameObject("Client").AddComponent<GameClient>().Connect("localhost", port, "Ann", "Blue");
+		var bob = Peer(enflame.Concat(new[] { "GameClient", "--set", "GameClient.quickHost=localhost", "--set", "GameClient.quickPort=" + port, "--set", "LobbyClient.playerName=Bob", "--set", "LobbyClient.team=Red" }).ToArray());
+		int proxyCasts = 0;
+		bob.OutputDataReceived += (o, e) => { if (e.Data?.Contains("Ann uses Enflame") == true) proxyCasts++; };
+		Assert.True(Until(() => PeerSaid("Bob: all players are in"), 60));
+		var hero = Object.FindObjectOfType<PlayerOwner>().GetComponent<NetAttributesController>();
+		var enemy = Object.FindObjectOfType<PlayerProxy>().GetComponent<NetAttributesController>();
+		// The enemy as the owner's camera sees it.
+		enemy.gameObject.layer = LayerMask.NameToLayer("MainCameraRed");
+		hero.SendMessage("UseSkill", 0);
+		Input.mousePosition = cam.WorldToScreenPoint(enemy.transform.position);
+		foreach (bool down in new[] { true, false }) { Input.SetMouseButton(0, down); Frames(1); }
+		Assert.Equal(NetSkillController.state.Using, hero.skillController.skillState[0]);
+		// The server's burn reaches Bob's health; Bob's proxy of Ann burns its own hero without a fault.
+		Assert.True(Until(() => enemy.hpCurrent == 90, 30));
+		Assert.True(Until(() => proxyCasts == 1, 10));
+		Assert.False(Until(() => PeerSaid("at NetPhoenixEnflame"), 2));
 	}
 }

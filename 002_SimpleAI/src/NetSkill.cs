@@ -371,6 +371,7 @@ public class NetSkill : Skill
 	public void SetSkillTargetOpponent(uLink.NetworkViewID id)
 	{
 	    SetSkillTargetHelperOpponent(uLink.NetworkView.Find(id).gameObject);
+	    if(uLink.Network.isServer) nv.RPC("SetSkillTargetOpponent", uLink.RPCMode.OthersExceptOwner, id);
     }
 	internal void SetSkillTargetOpponentByPosition(Vector3 pos)
 	{

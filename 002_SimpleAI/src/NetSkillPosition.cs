@@ -106,7 +106,7 @@ public class NetSkillPosition : uLink.MonoBehaviour {
 		SetSkillLocationTarget(hit.point);
 		if(uLink.Network.isClient){
 			nv.RPC("SetTarget", uLink.RPCMode.Server, hit.point);
-			nv.RPC("SetSkillLocationTarget", uLink.RPCMode.Server, hit.point);
+			nv.RPC("SetSkillTarget", uLink.RPCMode.Server, uLink.NetworkView.Get(skill.target).viewID);
 		}
 		distance = Vector3.Distance(hero.transform.position, hit.point);
     }
@@ -123,9 +123,9 @@ public class NetSkillPosition : uLink.MonoBehaviour {
 	void SetOpponentTarget()
     {
 		SetSkillOpponentTarget(hit.point);
-		if(uLink.Network.isClient) nv.RPC("SetSkillOpponentTarget", uLink.RPCMode.Server, hit.point);
 		myOpponent = skill.opponent;
 		if(!myOpponent) return;
+		if(uLink.Network.isClient) nv.RPC("SetSkillTargetOpponent", uLink.RPCMode.Server, uLink.NetworkView.Get(myOpponent).viewID);
 		SetTarget(myOpponent.transform.position);
 		distance = Vector3.Distance(hero.transform.position, myOpponent.transform.position);
     }
@@ -170,7 +170,7 @@ public class NetSkillPosition : uLink.MonoBehaviour {
 		SetHeroPosition();
 		transform.LookAt(new Vector3(hit.point.x, transform.position.y, hit.point.z));
 		SetSkillRotationTarget(hit.point);
-		if(uLink.Network.isClient) nv.RPC("SetSkillRotationTarget", uLink.RPCMode.Server, hit.point);
+		if(uLink.Network.isClient) nv.RPC("SetSkillTarget", uLink.RPCMode.Server, uLink.NetworkView.Get(skill.target).viewID);
     }
 	
 	public void SetSkillRotationTarget(Vector3 hit)

@@ -201,10 +201,9 @@ namespace uLink
 			foreach (object o in initialData) data.WriteObject(o.GetType(), o);
 			int id = nextView;
 			byte[] message = Pack(Msg.Instantiate, id, owner, proxyPrefab, ownerPrefab, creatorPrefab, position, rotation, data);
-			GameObject go = Make(id, owner, creatorPrefab, position, rotation, data);
 			buffered.Add(new Record { view = id, message = message });
 			foreach (Peer p in peers.Values) p.Send(message);
-			return go;
+			return Make(id, owner, creatorPrefab, position, rotation, data);
 		}
 
 		static GameObject Make(int id, NetworkPlayer owner, string prefab, Vector3 position, Quaternion rotation, BitStream data)
@@ -223,7 +222,7 @@ namespace uLink
 			}
 			nextView = Math.Max(nextView, id);
 			go.SetActive(true);
-			go.SendMessage("uLink_OnNetworkInstantiate", new NetworkMessageInfo { sender = NetworkPlayer.server, timestamp = time, networkView = all[0] }, SendMessageOptions.DontRequireReceiver);
+			foreach (NetworkView v in all) v.SendMessage("uLink_OnNetworkInstantiate", new NetworkMessageInfo { sender = NetworkPlayer.server, timestamp = time, networkView = v }, SendMessageOptions.DontRequireReceiver);
 			return go;
 		}
 

@@ -133,7 +133,8 @@ public class Issue4VisualTests : World
 		On<RagdollInstantiator>(hero).deadReplacement = ragdoll;
 		var model = new GameObject("Model");
 		model.transform.parent = hero.transform;
-		On<SkillController>(hero);
+		var pass = On<Pass>(new GameObject("Skill"));
+		On<SkillController>(hero).skills = new[] { On<Skill>(pass.gameObject) };
 		On<AnimEvents>(model);
 		var skin = On<SkinnedMeshRenderer>(model);
 		var effects = On<AditionalEffects>(model);
@@ -151,12 +152,8 @@ public class Issue4VisualTests : World
 		hero.transform.position = new Vector3(5, 0, 0);
 		Frames(1);
 		Material standard = skin.material;
-		var stdout = System.Console.Out;
-		var log = new System.IO.StringWriter();
-		System.Console.SetOut(log);
 		model.SendMessage("SkillPass1", 0);
-		System.Console.SetOut(stdout);
-		Assert.Equal("", log.ToString());
+		Assert.Equal(1, pass.passes);
 		relay.objectToActivate.SetActive(false);
 		model.SendMessage("OnActivate");
 		model.SendMessage("OnFinish");
@@ -236,3 +233,5 @@ public class Issue4VisualTests : World
 		Assert.Contains(Debug.lines, l => l.start == new Vector3(20, 10, 10) || l.end == new Vector3(20, 10, 10));
 	}
 }
+
+class Pass : MonoBehaviour { public int passes; void SkillPass1() { passes++; } }

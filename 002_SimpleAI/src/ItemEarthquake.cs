@@ -126,6 +126,7 @@ public class ItemEarthquake : MonoBehaviour
 		int mask = (affectUnits ? 1 << enemyLayer : 0) | (affectStructures ? 1 << enemyStructures : 0);
 		foreach(RaycastHit hit in Physics.SphereCastAll(transform.position, GetComponent<SphereCollider>().radius, Vector3.up, 0, mask))
 			((NetSkill)skill).ApplyEffectCurrentAgent(hit.transform.gameObject);
+		if(shakeCamera) ShakePosition();
 		if(++effectedTimes >= effectTimes) SkillPass3();
 	}
 	
@@ -136,6 +137,7 @@ public class ItemEarthquake : MonoBehaviour
 	
 	private void ShakePosition()
 	{
+		iTween.ShakePosition(Camera.main.gameObject, Vector3.one * 0.2f, effectInterval);
 	}
 	
 	private void ResetScript()

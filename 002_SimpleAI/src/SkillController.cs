@@ -39,9 +39,11 @@ public class SkillController : MonoBehaviour
 
 	public void SkillPass1(int i)
 	{
+		skills[i].SendMessage("SkillPass1", SendMessageOptions.DontRequireReceiver);
 	}
 
 	public void SkillPass2(int i)
 	{
+		skills[i].SendMessage("SkillPass2", SendMessageOptions.DontRequireReceiver);
 	}
 }

@@ -94,6 +94,11 @@ public class NetSkillPosition : uLink.MonoBehaviour {
 		if(!myParent) myParent = transform.parent;
 	}
 	
+	void uLink_OnNetworkInstantiate(uLink.NetworkMessageInfo info)
+	{
+		Start();
+	}
+	
 	public void SetHeroPosition()
 	{
 		transform.position = hero.transform.position;

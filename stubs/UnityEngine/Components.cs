@@ -7,21 +7,14 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public class Texture : Object { public int width = 1, height = 1; public FilterMode filterMode; public TextureWrapMode wrapMode; }
-	public enum FilterMode { Point, Bilinear, Trilinear }
-	public enum TextureWrapMode { Repeat, Clamp }
-	public class Texture2D : Texture
-	{
-		public Texture2D() { }
-		public Texture2D(int width, int height) { this.width = width; this.height = height; }
-	}
-	public class Shader : Object { public static Shader Find(string name) => new Shader { name = name }; }
+	public class Texture : Object { public int width = 1, height = 1; }
+	public class Texture2D : Texture { }
+	public class Shader : Object { }
 	public class Font : Object { }
-	public class Mesh : Object { public Vector3[] vertices = new Vector3[0]; public int[] triangles = new int[0]; public Vector2[] uv = new Vector2[0]; public Color[] colors = new Color[0]; public void Clear() { vertices = new Vector3[0]; triangles = new int[0]; uv = new Vector2[0]; colors = new Color[0]; } public void RecalculateNormals() { } public void RecalculateBounds() { } }
+	public class Mesh : Object { public Vector3[] vertices = new Vector3[0]; public int[] triangles = new int[0]; public Vector2[] uv = new Vector2[0]; public void Clear() { vertices = new Vector3[0]; triangles = new int[0]; uv = new Vector2[0]; } }
 	public class TextAsset : Object
 	{
 		public string text = "";
-		public byte[] bytes => System.Text.Encoding.UTF8.GetBytes(text);
 	}
 
 	public class Material : Object
@@ -32,7 +25,6 @@ namespace UnityEngine
 		public Shader shader;
 		internal Renderer owner;
 		public Material() { name = "Material"; }
-		public Material(Shader shader) : this() { this.shader = shader; }
 		public Material(Material source) : this()
 		{
 			name = source.name; shader = source.shader;
@@ -53,8 +45,6 @@ namespace UnityEngine
 		public void SetTextureOffset(string n, Vector2 v) => offsets[n] = v;
 		public Vector2 GetTextureScale(string n) => scales.TryGetValue(n, out Vector2 v) ? v : Vector2.one;
 		public void SetTextureScale(string n, Vector2 v) => scales[n] = v;
-		public void SetFloat(string n, float f) => colors[n] = new Color(f, 0, 0, 0);
-		public float GetFloat(string n) => colors.TryGetValue(n, out Color c) ? c.r : 0;
 	}
 
 	public class Renderer : Component
@@ -75,47 +65,32 @@ namespace UnityEngine
 		public Bounds bounds => new Bounds(transform.position, transform.lossyScale);
 	}
 	public class MeshRenderer : Renderer { }
-	public class SkinnedMeshRenderer : Renderer { public Mesh sharedMesh; public Transform[] bones = new Transform[0]; }
-	public class LineRenderer : Renderer
-	{
-		public Vector3[] points = new Vector3[2];
-	}
-	public class TrailRenderer : Renderer { public float time = 5, startWidth = 1, endWidth; public bool autodestruct; }
-	public class MeshFilter : Component { public Mesh mesh = new Mesh(); public Mesh sharedMesh { get => mesh; set => mesh = value; } }
+	public class SkinnedMeshRenderer : Renderer { }
+	public class TrailRenderer : Renderer { }
+	public class MeshFilter : Component { public Mesh mesh = new Mesh(); }
 
 	public class ParticleEmitter : Component
 	{
-		public bool emit = true, enabled = true, useWorldSpace;
+		public bool emit = true;
 		public int particleCount;
 		public void Emit() => particleCount++;
-		public void Emit(int count) => particleCount += count;
 	}
-	public class ParticleAnimator : Component { public bool autodestruct; }
-	public class ParticleRenderer : Renderer { }
 	public class ParticleSystem : Component
 	{
 		public bool isPlaying { get; private set; }
-		public bool loop = true, playOnAwake = true;
-		public float duration = 5;
 		public void Play() => isPlaying = true;
-		public void Stop() => isPlaying = false;
-		public void Clear() { }
-		public void Emit(int count) { }
 	}
 
-	public class Light : Behaviour { public float intensity = 1, range = 10; public Color color = Color.white; }
-	public class Projector : Behaviour { public Material material; public float orthographicSize = 10, farClipPlane = 100; }
-
-	public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+	public enum WrapMode { Default = 0, Loop = 2, PingPong = 4, ClampForever = 8 }
 	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
 	public enum QueueMode { CompleteOthers, PlayNow }
-	public class AnimationClip : Object { public float length = 1; public WrapMode wrapMode; public float frameRate = 30; }
+	public class AnimationClip : Object { public float length = 1; public WrapMode wrapMode; }
 	[Serializable]
 	public class AnimationState
 	{
 		public string name;
 		public AnimationClip clip;
-		public float time, speed = 1, weight, normalizedSpeed = 1;
+		public float time, speed = 1, weight;
 		public bool enabled;
 		public int layer;
 		public WrapMode wrapMode;
@@ -132,7 +107,6 @@ namespace UnityEngine
 		public void AddClip(AnimationClip c, string name) { states[name] = new AnimationState { name = name, clip = c, wrapMode = c.wrapMode }; Hook(); }
 		void Hook() { Engine.BeforeUpdate -= Tick; Engine.BeforeUpdate += Tick; }
 		public AnimationClip GetClip(string name) => states.TryGetValue(name, out AnimationState s) ? s.clip : null;
-		public bool isPlaying => states.Values.Any(s => s.enabled);
 		public bool IsPlaying(string name) => states.TryGetValue(name, out AnimationState s) && s.enabled;
 		public bool Play() => clip != null && Play(clip.name);
 		public bool Play(string name) => Play(name, PlayMode.StopSameLayer);
@@ -148,7 +122,6 @@ namespace UnityEngine
 		public void CrossFade(string name, float fade = 0.3f, PlayMode mode = PlayMode.StopSameLayer) => Play(name, mode);
 		public AnimationState PlayQueued(string name, QueueMode q = QueueMode.CompleteOthers, PlayMode m = PlayMode.StopSameLayer) { Play(name, m); return this[name]; }
 		public void Stop() { foreach (AnimationState s in states.Values) { s.enabled = false; s.time = 0; } }
-		public void Stop(string name) { if (states.TryGetValue(name, out AnimationState s)) { s.enabled = false; s.time = 0; } }
 		public IEnumerator GetEnumerator() => states.Values.ToList().GetEnumerator();
 		void Tick()
 		{
@@ -163,12 +136,12 @@ namespace UnityEngine
 		}
 	}
 
-	public class AudioClip : Object { public float length = 1; public int samples, frequency = 44100, channels = 1; }
+	public class AudioClip : Object { public float length = 1; }
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public float volume = 1, pitch = 1, time, minDistance = 1, maxDistance = 500, panLevel = 1, dopplerLevel = 1;
-		public bool loop, mute, playOnAwake = true, ignoreListenerVolume, ignoreListenerPause, bypassEffects;
+		public float volume = 1, dopplerLevel = 1;
+		public bool loop;
 		float startedAt = -1;
 		public bool isPlaying => startedAt >= 0 && clip != null && (loop || Time.time - startedAt < clip.length);
 		public AudioClip lastOneShot;
@@ -178,18 +151,16 @@ namespace UnityEngine
 		public void Pause() => startedAt = -1;
 		public void PlayOneShot(AudioClip c, float volumeScale = 1) => lastOneShot = c;
 	}
-	public class AudioListener : Behaviour { public static float volume = 1; public static bool pause; }
+	public class AudioListener : Behaviour { }
 
 	/// <summary>A perspective (or orthographic) camera: projection math only.</summary>
 	public class Camera : Behaviour
 	{
-		public float fieldOfView = 60, nearClipPlane = 0.3f, farClipPlane = 1000, depth, orthographicSize = 5;
+		public float fieldOfView = 60, orthographicSize = 5;
 		public bool orthographic;
 		public int cullingMask = -1;
-		public Color backgroundColor;
 		public Rect rect = new Rect(0, 0, 1, 1);
 		public static Camera main => Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled && c.CompareTag("MainCamera"));
-		public static Camera current => main;
 		public static Camera[] allCameras => Object.FindObjectsOfType<Camera>().Where(c => c.enabled).ToArray();
 		public float pixelWidth => Screen.width * rect.width;
 		public float pixelHeight => Screen.height * rect.height;
@@ -224,18 +195,13 @@ namespace UnityEngine
 		public Ray ScreenPointToRay(Vector3 s) => ViewportPointToRay(ScreenToViewportPoint(s));
 	}
 
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-	public enum TextAlignment { Left, Center, Right }
-	public class GUIElement : Behaviour { public bool HitTest(Vector3 p) => false; }
+	public class GUIElement : Behaviour { }
 	public class GUIText : GUIElement
 	{
 		public string text = "";
 		public Material material = new Material();
 		public Font font;
-		public int fontSize;
-		public TextAlignment alignment;
 		public Vector2 pixelOffset;
 		public Color color { get => material.color; set => material.color = value; }
 	}
-	public class GUITexture : GUIElement { public Texture texture; public Color color = Color.gray; public Rect pixelInset; }
 }

@@ -10,8 +10,6 @@ namespace UnityEngine
 {
 	public class YieldInstruction { }
 	public class WaitForSeconds : YieldInstruction { internal float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
-	public class WaitForFixedUpdate : YieldInstruction { }
-	public class WaitForEndOfFrame : YieldInstruction { }
 	public sealed class Coroutine : YieldInstruction { internal Engine.Routine routine; }
 
 	public static class Engine
@@ -19,7 +17,6 @@ namespace UnityEngine
 		internal class Routine
 		{
 			public MonoBehaviour owner;
-			public string method;
 			public readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 			public float waitUntil;
 			public Routine waitFor;
@@ -125,9 +122,9 @@ namespace UnityEngine
 				if (c.gameObject.activeSelf) ActivationChanged(c.gameObject, nowActive);
 		}
 
-		internal static Coroutine StartRoutine(MonoBehaviour b, IEnumerator e, string method)
+		internal static Coroutine StartRoutine(MonoBehaviour b, IEnumerator e)
 		{
-			var r = new Routine { owner = b, method = method };
+			var r = new Routine { owner = b };
 			r.stack.Push(e);
 			b.routines.Add(r);
 			Advance(r);
@@ -192,13 +189,6 @@ namespace UnityEngine
 			Input.EndFrame();
 			foreach (var d in destroys.Where(d => d.at <= Time.time).ToList()) { destroys.Remove(d); DestroyNow(d.obj); }
 			if (pendingLevel != null) LoadLevelNow();
-		}
-
-		/// <summary>Runs frames until the given game time has passed or the application quits.</summary>
-		public static void Run(float seconds)
-		{
-			float end = Time.time + seconds;
-			while (Time.time < end && !Application.quitting) Step();
 		}
 
 		internal static void ScheduleDestroy(Object o, float at) => destroys.Add((o, at));

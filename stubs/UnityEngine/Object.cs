@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -37,8 +36,6 @@ namespace UnityEngine
 			GameObject go = obj as GameObject ?? (obj as Component)?.gameObject;
 			if (go != null) go.transform.root.gameObject.keep = true;
 		}
-		public static Object Instantiate(Object original) => Engine.Clone(original, null, null);
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Engine.Clone(original, position, rotation);
 		public static T Instantiate<T>(T original) where T : Object => (T)Engine.Clone(original, null, null);
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Engine.Clone(original, position, rotation);
 		public static Object FindObjectOfType(Type t) => FindObjectsOfType(t).FirstOrDefault();
@@ -71,10 +68,8 @@ namespace UnityEngine
 			foreach (Type t in types) AddComponent(t);
 		}
 
-		public GameObject gameObject => this;
 		public bool activeSelf => m_active;
 		public bool activeInHierarchy => m_active && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
-		public bool active { get => activeInHierarchy; set => SetActive(value); }
 		public void SetActive(bool value)
 		{
 			if (m_active == value) return;
@@ -82,20 +77,13 @@ namespace UnityEngine
 			m_active = value;
 			if (was != activeInHierarchy) Engine.ActivationChanged(this, !was);
 		}
-		public void SetActiveRecursively(bool value)
-		{
-			foreach (Transform t in transform) t.gameObject.SetActiveRecursively(value);
-			SetActive(value);
-		}
 		public bool CompareTag(string t) => tag == t;
 
 		public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
-		public Component AddComponent(string typeName) => AddComponent(Engine.FindType(typeName));
 		public Component AddComponent(Type t)
 		{
 			foreach (RequireComponent r in t.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (Type req in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
-					if (req != null && GetComponent(req) == null) AddComponent(req);
+				if (GetComponent(r.m_Type0) == null) AddComponent(r.m_Type0);
 			var c = (Component)Activator.CreateInstance(t);
 			c.Attach(this);
 			components.Add(c);
@@ -105,7 +93,6 @@ namespace UnityEngine
 
 		public Component GetComponent(Type t) => components.FirstOrDefault(c => t.IsInstanceOfType(c) && !c.destroyed);
 		public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
-		public Component GetComponent(string typeName) => components.FirstOrDefault(c => c.GetType().Name == typeName && !c.destroyed);
 		public Component[] GetComponents(Type t) => components.Where(c => t.IsInstanceOfType(c) && !c.destroyed).ToArray();
 		public T[] GetComponents<T>() => GetComponents(typeof(T)).Cast<T>().ToArray();
 		public Component GetComponentInChildren(Type t) => GetComponentsInChildren(t, false).FirstOrDefault();
@@ -195,14 +182,11 @@ namespace UnityEngine
 		public Rigidbody rigidbody => GetComponent<Rigidbody>();
 		public Animation animation => GetComponent<Animation>();
 		public AudioSource audio => GetComponent<AudioSource>();
-		public Camera camera => GetComponent<Camera>();
 		public GUIText guiText => GetComponent<GUIText>();
-		public GUITexture guiTexture => GetComponent<GUITexture>();
 		public ParticleEmitter particleEmitter => GetComponent<ParticleEmitter>();
-		public Light light => GetComponent<Light>();
 	}
 
-	public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane }
+	public enum PrimitiveType { Sphere, Cube, Plane }
 
 	public class Component : Object
 	{
@@ -215,12 +199,8 @@ namespace UnityEngine
 		public bool CompareTag(string t) => m_gameObject.tag == t;
 		public Component GetComponent(Type t) => m_gameObject.GetComponent(t);
 		public T GetComponent<T>() => m_gameObject.GetComponent<T>();
-		public Component GetComponent(string t) => m_gameObject.GetComponent(t);
-		public Component[] GetComponents(Type t) => m_gameObject.GetComponents(t);
 		public T[] GetComponents<T>() => m_gameObject.GetComponents<T>();
-		public Component GetComponentInChildren(Type t) => m_gameObject.GetComponentInChildren(t);
 		public T GetComponentInChildren<T>() => m_gameObject.GetComponentInChildren<T>();
-		public Component[] GetComponentsInChildren(Type t, bool includeInactive = false) => m_gameObject.GetComponentsInChildren(t, includeInactive);
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => m_gameObject.GetComponentsInChildren<T>(includeInactive);
 		public T GetComponentInParent<T>() => m_gameObject.GetComponentInParent<T>();
 		public void SendMessage(string m) => m_gameObject.SendMessage(m);
@@ -237,11 +217,8 @@ namespace UnityEngine
 		public Rigidbody rigidbody => m_gameObject.rigidbody;
 		public Animation animation => m_gameObject.animation;
 		public AudioSource audio => m_gameObject.audio;
-		public Camera camera => m_gameObject.camera;
 		public GUIText guiText => m_gameObject.guiText;
-		public GUITexture guiTexture => m_gameObject.guiTexture;
 		public ParticleEmitter particleEmitter => m_gameObject.particleEmitter;
-		public Light light => m_gameObject.light;
 	}
 
 	public class Behaviour : Component
@@ -266,21 +243,11 @@ namespace UnityEngine
 		internal readonly List<Engine.Routine> routines = new List<Engine.Routine>();
 		internal readonly List<Engine.Invocation> invokes = new List<Engine.Invocation>();
 
-		public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartRoutine(this, routine, null);
-		public Coroutine StartCoroutine(string method, object value = null)
-		{
-			MethodInfo m = Engine.Method(GetType(), method);
-			return m == null ? null : Engine.StartRoutine(this, (IEnumerator)m.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { value }), method);
-		}
-		public void StopCoroutine(string method) { foreach (var r in routines.Where(r => r.method == method)) r.stopped = true; }
-		public void StopCoroutine(IEnumerator routine) { foreach (var r in routines.Where(r => r.stack.Contains(routine))) r.stopped = true; }
-		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.routine.stopped = true; }
+		public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartRoutine(this, routine);
 		public void Invoke(string method, float time) => invokes.Add(new Engine.Invocation { method = method, time = Time.time + time, repeat = -1 });
 		public void InvokeRepeating(string method, float time, float repeat) => invokes.Add(new Engine.Invocation { method = method, time = Time.time + time, repeat = repeat });
 		public void CancelInvoke() { foreach (var i in invokes) i.cancelled = true; }
 		public void CancelInvoke(string method) { foreach (var i in invokes.Where(i => i.method == method)) i.cancelled = true; }
-		public bool IsInvoking() => invokes.Any(i => !i.cancelled);
-		public bool IsInvoking(string method) => invokes.Any(i => !i.cancelled && i.method == method);
 	}
 
 	public class Transform : Component, IEnumerable
@@ -334,7 +301,6 @@ namespace UnityEngine
 		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
 		public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
 		public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
-		public Vector3 right => rotation * Vector3.right;
 		public Vector3 up => rotation * Vector3.up;
 
 		public Vector3 TransformPoint(Vector3 p) => position + rotation * Vector3.Scale(lossyScale, p);
@@ -345,32 +311,23 @@ namespace UnityEngine
 		}
 		public Vector3 TransformDirection(Vector3 d) => rotation * d;
 		public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
-		public void Translate(Vector3 d, Space space = Space.Self) => position += space == Space.Self ? rotation * d : d;
-		public void Translate(float x, float y, float z, Space space = Space.Self) => Translate(new Vector3(x, y, z), space);
-		public void Translate(Vector3 d, Transform relativeTo) => position += relativeTo ? relativeTo.TransformDirection(d) : d;
 		public void Rotate(Vector3 euler, Space space = Space.Self)
 		{
 			Quaternion q = Quaternion.Euler(euler);
 			if (space == Space.Self) localRotation = localRotation * q; else rotation = q * rotation;
 		}
 		public void Rotate(float x, float y, float z, Space space = Space.Self) => Rotate(new Vector3(x, y, z), space);
-		public void Rotate(Vector3 axis, float angle, Space space = Space.Self) => Rotate(Quaternion.AngleAxis(angle, axis).eulerAngles, space);
 		public void LookAt(Vector3 target) => LookAt(target, Vector3.up);
 		public void LookAt(Vector3 target, Vector3 up) { if (target != position) rotation = Quaternion.LookRotation(target - position, up); }
-		public void LookAt(Transform target) { if (target) LookAt(target.position); }
 	}
 
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public sealed class RequireComponent : Attribute
 	{
-		public Type m_Type0, m_Type1, m_Type2;
+		public Type m_Type0;
 		public RequireComponent(Type t) { m_Type0 = t; }
-		public RequireComponent(Type t, Type t1) { m_Type0 = t; m_Type1 = t1; }
-		public RequireComponent(Type t, Type t1, Type t2) { m_Type0 = t; m_Type1 = t1; m_Type2 = t2; }
 	}
 	[AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menu) { } }
-	[AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
 	[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
 	[AttributeUsage(AttributeTargets.Method)] public sealed class RPC : Attribute { }
 }

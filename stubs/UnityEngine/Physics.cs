@@ -9,7 +9,6 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		public bool enabled = true, isTrigger;
-		public PhysicMaterial material;
 		public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>();
 		public Bounds bounds { get { float r = Radius; return new Bounds(Center, new Vector3(2 * r, 2 * r, 2 * r)); } }
 		internal virtual Vector3 Center => transform.position;
@@ -28,7 +27,6 @@ namespace UnityEngine
 		internal bool Live => enabled && !destroyed && gameObject.activeInHierarchy;
 		public bool Raycast(Ray ray, out RaycastHit hit, float distance) => Physics.Cast(this, ray, 0, distance, out hit);
 	}
-	public class PhysicMaterial : Object { }
 	public class SphereCollider : Collider
 	{
 		public float radius = 0.5f;
@@ -36,13 +34,6 @@ namespace UnityEngine
 		internal override Vector3 Center => transform.TransformPoint(center);
 		internal override float Radius { get { Vector3 s = transform.lossyScale; return radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Max(Mathf.Abs(s.y), Mathf.Abs(s.z))); } }
 	}
-	public class CapsuleCollider : SphereCollider { public float height = 2; public int direction = 1; }
-	public class CharacterController : CapsuleCollider
-	{
-		public Vector3 velocity;
-		public CollisionFlags Move(Vector3 motion) { transform.position += motion; velocity = motion / Time.deltaTime; return CollisionFlags.None; }
-	}
-	[Flags] public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
 	public class BoxCollider : Collider
 	{
 		public Vector3 size = Vector3.one, center;
@@ -76,25 +67,20 @@ namespace UnityEngine
 		public Vector3 velocity;
 		public bool isKinematic;
 		public Vector3 position { get => transform.position; set => transform.position = value; }
-		public Quaternion rotation { get => transform.rotation; set => transform.rotation = value; }
 	}
 
 	public class Collision
 	{
 		public Collider collider;
-		public Vector3 relativeVelocity;
-		public GameObject gameObject => collider.gameObject;
 		public Transform transform => collider.transform;
-		public Rigidbody rigidbody => collider.attachedRigidbody;
 	}
 
 	public struct RaycastHit
 	{
-		public Vector3 point, normal;
+		public Vector3 point;
 		public float distance;
 		public Collider collider;
 		public Transform transform => collider?.transform;
-		public Rigidbody rigidbody => collider?.attachedRigidbody;
 	}
 
 	public struct LayerMask
@@ -150,9 +136,8 @@ namespace UnityEngine
 			}
 			else if (p.a.attachedRigidbody || p.b.attachedRigidbody)
 			{
-				Vector3 rv = (p.a.attachedRigidbody ? p.a.attachedRigidbody.velocity : Vector3.zero) - (p.b.attachedRigidbody ? p.b.attachedRigidbody.velocity : Vector3.zero);
-				Tell(p.a, "OnCollision" + phase, new Collision { collider = p.b, relativeVelocity = rv });
-				Tell(p.b, "OnCollision" + phase, new Collision { collider = p.a, relativeVelocity = -rv });
+				Tell(p.a, "OnCollision" + phase, new Collision { collider = p.b });
+				Tell(p.b, "OnCollision" + phase, new Collision { collider = p.a });
 			}
 		}
 
@@ -172,7 +157,7 @@ namespace UnityEngine
 			float t = c.Enter(ray.origin, d, radius);
 			if (t < 0 || t > max) return false;
 			Vector3 p = ray.origin + d * t;
-			hit = new RaycastHit { point = p, distance = t, collider = c, normal = (p - c.Center).normalized };
+			hit = new RaycastHit { point = p, distance = t, collider = c };
 			return true;
 		}
 
@@ -190,14 +175,9 @@ namespace UnityEngine
 			hit = all.FirstOrDefault();
 			return all.Length > 0;
 		}
-		public static RaycastHit[] RaycastAll(Ray ray, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) => SphereCastAll(ray, 0, distance, layerMask);
-		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) => RaycastAll(new Ray(origin, direction), distance, layerMask);
 		public static bool Raycast(Ray ray, out RaycastHit hit, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) => SphereCast(ray, 0, out hit, distance, layerMask);
 		public static bool Raycast(Ray ray, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) => Raycast(ray, out _, distance, layerMask);
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) => Raycast(new Ray(origin, direction), out hit, distance, layerMask);
-		public static bool Raycast(Vector3 origin, Vector3 direction, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) => Raycast(new Ray(origin, direction), distance, layerMask);
-		public static bool Linecast(Vector3 start, Vector3 end, int layerMask = DefaultRaycastLayers) => Raycast(start, end - start, Vector3.Distance(start, end), layerMask);
-		public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hit, int layerMask = DefaultRaycastLayers) => Raycast(start, end - start, out hit, Vector3.Distance(start, end), layerMask);
 		public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = AllLayers) => All(layerMask).Where(c => c.Distance(position) <= radius).ToArray();
 	}
 }

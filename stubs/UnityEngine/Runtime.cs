@@ -14,17 +14,15 @@ namespace UnityEngine
 		public static float fixedDeltaTime = FrameStep;
 		public static float timeScale = 1;
 		public static float realtimeSinceStartup { get; private set; }
-		internal static float levelLoadTime;
 		public static int frameCount { get; private set; }
 		internal static void Advance() { time += deltaTime; realtimeSinceStartup += FrameStep; frameCount++; }
-		internal static void Reset() { time = 0; realtimeSinceStartup = 0; frameCount = 0; timeScale = 1; levelLoadTime = 0; }
+		internal static void Reset() { time = 0; realtimeSinceStartup = 0; frameCount = 0; timeScale = 1; }
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Ended }
 	public struct Touch
 	{
 		public Vector2 position;
-		public float deltaTime;
 		public TouchPhase phase;
 	}
 
@@ -34,7 +32,7 @@ namespace UnityEngine
 	public static class Input
 	{
 		static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
-		static readonly HashSet<string> held = new HashSet<string>(), down = new HashSet<string>(), up = new HashSet<string>();
+		static readonly HashSet<string> held = new HashSet<string>(), down = new HashSet<string>();
 		static readonly bool[] buttons = new bool[3], buttonsDown = new bool[3], buttonsUp = new bool[3];
 		public static Vector3 mousePosition;
 		public static Touch[] touches = new Touch[0];
@@ -45,7 +43,7 @@ namespace UnityEngine
 		{
 			key = key.ToLowerInvariant();
 			if (pressed && held.Add(key)) down.Add(key);
-			if (!pressed && held.Remove(key)) up.Add(key);
+			if (!pressed) held.Remove(key);
 		}
 		public static void SetKey(KeyCode key, bool pressed) => SetKey(key.ToString(), pressed);
 		public static void SetMouseButton(int b, bool pressed)
@@ -56,7 +54,7 @@ namespace UnityEngine
 		}
 		internal static void EndFrame()
 		{
-			down.Clear(); up.Clear(); inputString = "";
+			down.Clear(); inputString = "";
 			Array.Clear(buttonsDown, 0, 3); Array.Clear(buttonsUp, 0, 3);
 		}
 		internal static void Reset()
@@ -71,8 +69,6 @@ namespace UnityEngine
 		public static bool GetKey(KeyCode key) => GetKey(key.ToString());
 		public static bool GetKeyDown(string key) => down.Contains(key.ToLowerInvariant());
 		public static bool GetKeyDown(KeyCode key) => GetKeyDown(key.ToString());
-		public static bool GetKeyUp(string key) => up.Contains(key.ToLowerInvariant());
-		public static bool GetKeyUp(KeyCode key) => GetKeyUp(key.ToString());
 		public static bool GetMouseButtonDown(int b) => buttonsDown[b];
 		public static bool GetMouseButtonUp(int b) => buttonsUp[b];
 		public static int touchCount => touches.Length;
@@ -81,29 +77,21 @@ namespace UnityEngine
 
 	public static class Debug
 	{
-		public static bool isDebugBuild = true;
 		public static void Log(object message) => Console.WriteLine(message);
-		public static void Log(object message, Object context) => Log(message);
 		public static void LogWarning(object message) => Console.WriteLine("Warning: " + message);
-		public static void LogWarning(object message, Object context) => LogWarning(message);
 		public static void LogError(object message) => Console.WriteLine("Error: " + message);
-		public static void LogError(object message, Object context) => LogError(message);
 		public static void LogException(Exception e) => Console.WriteLine("Exception: " + e);
-		public static void DrawLine(Vector3 start, Vector3 end) => DrawLine(start, end, Color.white);
 		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration = 0) => lines.Add((start, end, color));
-		public static void DrawRay(Vector3 start, Vector3 dir) => DrawLine(start, start + dir);
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration = 0) => DrawLine(start, start + dir, color);
 		/// <summary>Lines drawn since the world was cleared (nothing renders them).</summary>
 		public static readonly List<(Vector3 start, Vector3 end, Color color)> lines = new List<(Vector3, Vector3, Color)>();
 	}
 
 
-	public class AsyncOperation : YieldInstruction { public bool isDone => Engine.pendingLevel == null; public float progress => isDone ? 1 : 0; public bool allowSceneActivation = true; }
+	public class AsyncOperation : YieldInstruction { }
 
 	public static class Application
 	{
 		public static bool quitting { get; private set; }
-		public static bool isPlaying => true;
 		public static int targetFrameRate = -1;
 		public static string persistentDataPath = Path.Combine(Path.GetTempPath(), "game-data");
 		public static string lastOpenedURL;
@@ -115,15 +103,12 @@ namespace UnityEngine
 		public static void Quit() { if (!quitting) { quitting = true; Engine.Quit(); } }
 		public static void OpenURL(string url) => lastOpenedURL = url;
 		public static void LoadLevel(string name) => Engine.pendingLevel = name;
-		public static void LoadLevel(int index) => Engine.pendingLevel = index < levels.Count ? levels[index] : index.ToString();
 		public static AsyncOperation LoadLevelAsync(string name) { LoadLevel(name); return new AsyncOperation(); }
-		public static AsyncOperation LoadLevelAsync(int index) { LoadLevel(index); return new AsyncOperation(); }
 		internal static void SetLevel(string name)
 		{
 			if (!levels.Contains(name)) levels.Add(name);
 			loadedLevel = levels.IndexOf(name);
 			loadedLevelName = name;
-			Time.levelLoadTime = Time.time;
 		}
 		internal static void Reset() { quitting = false; loadedLevel = 0; loadedLevelName = ""; lastOpenedURL = null; targetFrameRate = -1; }
 	}
@@ -131,7 +116,6 @@ namespace UnityEngine
 	public static class Screen
 	{
 		public static int width = 960, height = 640;
-		public static bool showCursor = true, lockCursor, fullScreen;
 	}
 
 	/// <summary>Key/value settings kept in a file under Application.persistentDataPath.</summary>
@@ -164,10 +148,8 @@ namespace UnityEngine
 			File.WriteAllLines(FilePath, Data.Select(p => Uri.EscapeDataString(p.Key) + "\t" + Uri.EscapeDataString(p.Value)));
 		}
 		public static void SetInt(string key, int value) => Set(key, value.ToString());
-		public static void SetFloat(string key, float value) => Set(key, value.ToString(System.Globalization.CultureInfo.InvariantCulture));
 		public static void SetString(string key, string value) => Set(key, value);
 		public static int GetInt(string key, int def = 0) => Data.TryGetValue(key, out string v) && int.TryParse(v, out int r) ? r : def;
-		public static float GetFloat(string key, float def = 0) => Data.TryGetValue(key, out string v) && float.TryParse(v, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float r) ? r : def;
 		public static string GetString(string key, string def = "") => Data.TryGetValue(key, out string v) ? v : def;
 		public static bool HasKey(string key) => Data.ContainsKey(key);
 		public static void DeleteKey(string key) { Data.Remove(key); Save(); }
@@ -187,8 +169,6 @@ namespace UnityEngine
 			string file = Directory.Exists(dir) ? Directory.GetFiles(dir, Path.GetFileName(path) + ".*").FirstOrDefault() : null;
 			return file == null ? null : assets[path] = new TextAsset { name = Path.GetFileName(path), text = File.ReadAllText(file) };
 		}
-		public static Object Load(string path, Type t) { Object o = Load(path); return t.IsInstanceOfType(o) ? o : null; }
-		public static T Load<T>(string path) where T : Object => Load(path) as T;
 		public static Object[] LoadAll(string path) => assets.Where(p => p.Key.StartsWith(path)).Select(p => p.Value).ToArray();
 		public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation();
 	}
@@ -207,6 +187,5 @@ namespace UnityEngine
 		public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);
 		public static Vector3 insideUnitSphere => onUnitSphere * Mathf.Pow(value, 1f / 3);
 		public static Vector3 onUnitSphere => new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f)).normalized;
-		public static Quaternion rotation => Quaternion.Euler(Range(0, 360f), Range(0, 360f), Range(0, 360f));
 	}
 }

@@ -39,10 +39,6 @@ namespace uLink
 
 		public void Write<T>(T value, params object[] codecOptions) => WriteObject(typeof(T), value, codecOptions);
 		public T Read<T>(params object[] codecOptions) => (T)ReadObject(typeof(T), codecOptions);
-		public void Serialize<T>(ref T value, params object[] codecOptions)
-		{
-			if (isWriting) Write(value, codecOptions); else value = Read<T>(codecOptions);
-		}
 
 		/// <summary>Writes a value of a known type; "object" values carry their type's name first.</summary>
 		public void WriteObject(Type t, object v, params object[] codecOptions)
@@ -123,10 +119,8 @@ namespace uLink
 			throw new NotSupportedException("No codec for " + t);
 		}
 
-		public bool ReadBoolean() => Read<bool>();
 		public byte ReadByte() => Read<byte>();
 		public int ReadInt32() => Read<int>();
-		public float ReadSingle() => Read<float>();
 		public string ReadString() => Read<string>();
 		public Vector3 ReadVector3() => Read<Vector3>();
 		public Quaternion ReadQuaternion() => Read<Quaternion>();

@@ -1,9 +1,6 @@
 // Stand-in for uLink, the game's networking library: its public types as the scripts call them.
 // The transport behind them (TCP on loopback or a configured host) is in NetworkTransport.cs.
 using System;
-using System.Collections.Generic;
-using System.Linq;
-using System.Net;
 using UnityEngine;
 
 namespace uLink
@@ -13,7 +10,7 @@ namespace uLink
 	public enum NetworkDisconnection { Disconnected, LostConnection, Redirecting }
 	public enum NetworkPeerType { Disconnected, Server, Client, Connecting }
 	public enum NetworkStateSynchronization { Off, Reliable, Unreliable, ReliableDeltaCompressed }
-	[Flags] public enum NetworkLogFlags { None = 0, Error = 1, Warning = 2, Info = 4, Debug = 8, All = -1 }
+	[Flags] public enum NetworkLogFlags { }
 
 	public struct NetworkPlayer
 	{
@@ -22,13 +19,7 @@ namespace uLink
 		public static NetworkPlayer server => new NetworkPlayer(0);
 		public static NetworkPlayer unassigned => new NetworkPlayer(-1);
 		public bool isServer => id == 0;
-		public bool isClient => id > 0;
-		public bool isConnected => Network.IsConnected(this);
-		public string ipAddress => endpoint?.Address.ToString() ?? "";
-		public int port => endpoint?.Port ?? 0;
-		public IPEndPoint endpoint => Network.EndPointOf(this);
 		public BitStream loginData => Network.LoginDataOf(this);
-		public object localData { get => Network.LocalDataOf(this); set => Network.SetLocalData(this, value); }
 		public static bool operator ==(NetworkPlayer a, NetworkPlayer b) => a.id == b.id;
 		public static bool operator !=(NetworkPlayer a, NetworkPlayer b) => a.id != b.id;
 		public override bool Equals(object o) => o is NetworkPlayer p && p.id == id;
@@ -41,8 +32,6 @@ namespace uLink
 		public readonly int id;
 		public NetworkViewID(int id) { this.id = id; }
 		public static NetworkViewID unassigned => new NetworkViewID(0);
-		public bool isMine => NetworkView.Find(this)?.isMine ?? false;
-		public NetworkPlayer owner => NetworkView.Find(this)?.owner ?? NetworkPlayer.unassigned;
 		public static bool operator ==(NetworkViewID a, NetworkViewID b) => a.id == b.id;
 		public static bool operator !=(NetworkViewID a, NetworkViewID b) => a.id != b.id;
 		public override bool Equals(object o) => o is NetworkViewID v && v.id == id;
@@ -63,8 +52,7 @@ namespace uLink
 		public BitStream loginData;
 		internal bool? approved;
 		internal NetworkConnectionError denial;
-		internal object[] localData;
-		public void Approve(params object[] approvalData) { approved = true; localData = approvalData; }
+		public void Approve(params object[] approvalData) { approved = true; }
 		public void Deny(NetworkConnectionError error = NetworkConnectionError.ApprovalDenied) { approved = false; denial = error; }
 	}
 
@@ -78,18 +66,12 @@ namespace uLink
 	{
 		public NetworkViewID viewID;
 		public NetworkPlayer owner = NetworkPlayer.server;
-		public NetworkPlayer creator = NetworkPlayer.server;
 		public UnityEngine.Component observed;
 		public NetworkStateSynchronization stateSynchronization = NetworkStateSynchronization.Unreliable;
 		public BitStream initialData;
-		public string prefabName;
 		public bool isMine => owner == Network.player;
-		public bool isOwner => isMine;
 		public void RPC(string name, RPCMode mode, params object[] args) => Network.SendRPC(this, name, mode, null, args);
 		public void RPC(string name, NetworkPlayer target, params object[] args) => Network.SendRPC(this, name, RPCMode.Server, target, args);
-		public void RPC(string name, IEnumerable<NetworkPlayer> targets, params object[] args) { foreach (NetworkPlayer p in targets) RPC(name, p, args); }
-		public void UnreliableRPC(string name, RPCMode mode, params object[] args) => RPC(name, mode, args);
-		public void UnreliableRPC(string name, NetworkPlayer target, params object[] args) => RPC(name, target, args);
 		public static NetworkView Find(NetworkViewID id) => Network.FindView(id);
 		public static NetworkView Get(UnityEngine.Component c) => c.GetComponent<NetworkView>();
 		public static NetworkView Get(GameObject g) => g.GetComponent<NetworkView>();

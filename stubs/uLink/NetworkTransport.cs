@@ -23,7 +23,6 @@ namespace uLink
 			public int id;
 			public TcpClient tcp;
 			public BitStream loginData;
-			public object localData;
 			public IPEndPoint endpoint;
 			public void Send(byte[] data)
 			{
@@ -58,11 +57,7 @@ namespace uLink
 			Engine.OnReset += Close;
 		}
 
-		internal static bool IsConnected(NetworkPlayer p) => p == player || (isServer && peers.ContainsKey(p.id)) || (isClient && p.isServer);
-		internal static IPEndPoint EndPointOf(NetworkPlayer p) => PeerOf(p)?.endpoint;
 		internal static BitStream LoginDataOf(NetworkPlayer p) { BitStream b = PeerOf(p)?.loginData; return b == null ? null : new BitStream(b.GetDataByteArray()); }
-		internal static object LocalDataOf(NetworkPlayer p) => PeerOf(p)?.localData;
-		internal static void SetLocalData(NetworkPlayer p, object value) { Peer peer = PeerOf(p); if (peer != null) peer.localData = value; }
 		static Peer PeerOf(NetworkPlayer p) => isServer ? (peers.TryGetValue(p.id, out Peer peer) ? peer : null) : p.isServer ? server : null;
 		internal static NetworkView FindView(NetworkViewID id) => views.TryGetValue(id.id, out NetworkView v) ? v : null;
 		/// <summary>View IDs below this are the scene's own (set on a scene object's view before it wakes).</summary>
@@ -127,7 +122,7 @@ namespace uLink
 					{
 						TcpClient c = l.AcceptTcpClient();
 						c.NoDelay = true;
-						Start(new Peer { tcp = c, endpoint = (IPEndPoint)c.Client.RemoteEndPoint });
+						Start(new Peer { tcp = c });
 					}
 				}
 				catch (Exception) { }
@@ -216,7 +211,6 @@ namespace uLink
 			{
 				v.viewID = new NetworkViewID(id++);
 				v.owner = owner;
-				v.prefabName = prefab;
 				v.initialData = new BitStream(data.GetDataByteArray());
 				Register(v);
 			}

@@ -4,9 +4,6 @@ using UnityEngine;
 public interface IUIListObject
 {
 	GameObject gameObject { get; }
-	Transform transform { get; }
-	int Index { get; set; }
-	string Text { get; set; }
 }
 
 public class UIProgressBar : MonoBehaviour
@@ -35,13 +32,4 @@ public class UIPanelManager : MonoBehaviour
 public class UIBtnChangePanel : MonoBehaviour
 {
 	public UIPanelManager panelManager;
-	public string panel;
-}
-
-public class SpriteText : MonoBehaviour
-{
-	public string text = "";
-	public Color color = Color.white;
-	public string Text { get => text; set => text = value; }
-	public void SetColor(Color c) => color = c;
 }

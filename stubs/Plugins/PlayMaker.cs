@@ -11,8 +11,6 @@ namespace HutongGames.PlayMaker
 	[Serializable] public abstract class NamedVariable { public string Name; }
 	[Serializable] public class FsmBool : NamedVariable { public bool Value; }
 	[Serializable] public class FsmInt : NamedVariable { public int Value; }
-	[Serializable] public class FsmFloat : NamedVariable { public float Value; }
-	[Serializable] public class FsmString : NamedVariable { public string Value = ""; }
 	[Serializable] public class FsmVector3 : NamedVariable { public Vector3 Value; }
 	[Serializable] public class FsmGameObject : NamedVariable { public GameObject Value; }
 	public class FsmEvent { public string Name; public FsmEvent(string name) { Name = name; } }
@@ -38,7 +36,6 @@ namespace HutongGames.PlayMaker
 	[Serializable]
 	public class Fsm
 	{
-		public string Name = "FSM";
 		public readonly FsmVariables Variables = new FsmVariables();
 		public string ActiveStateName = "";
 		/// <summary>Events received, oldest first (the graph that would act on them is scene data).</summary>

@@ -6,7 +6,7 @@ using UnityEngine;
 
 public class iTween : MonoBehaviour
 {
-	public enum EaseType { linear, easeInQuad, easeOutQuad, easeInOutQuad, easeInCubic, easeOutCubic, easeInOutCubic, easeInSine, easeOutSine, easeInOutSine, easeInExpo, easeOutExpo, easeInOutExpo, spring, easeInBounce, easeOutBounce, easeInOutBounce, easeInBack, easeOutBack, easeInOutBack, punch }
+	public enum EaseType { linear, easeOutQuad, easeOutExpo, easeOutBack }
 
 	public static Hashtable Hash(params object[] args)
 	{
@@ -26,11 +26,8 @@ public class iTween : MonoBehaviour
 	public static void MoveTo(GameObject target, Hashtable args) => Launch(target, "move", args);
 	public static void MoveTo(GameObject target, Vector3 position, float time) => MoveTo(target, Hash("position", position, "time", time));
 	public static void ScaleTo(GameObject target, Hashtable args) => Launch(target, "scale", args);
-	public static void ScaleTo(GameObject target, Vector3 scale, float time) => ScaleTo(target, Hash("scale", scale, "time", time));
 	public static void ShakePosition(GameObject target, Hashtable args) => Launch(target, "shake", args);
 	public static void ShakePosition(GameObject target, Vector3 amount, float time) => ShakePosition(target, Hash("amount", amount, "time", time));
-	public static void PunchScale(GameObject target, Hashtable args) => Launch(target, "punchscale", args);
-	public static void PunchScale(GameObject target, Vector3 amount, float time) => PunchScale(target, Hash("amount", amount, "time", time));
 
 	/// <summary>Stops the target's tweens (of one type if given), leaving it where they were.</summary>
 	public static void Stop(GameObject target, string type = null)
@@ -38,7 +35,6 @@ public class iTween : MonoBehaviour
 		foreach (iTween t in target.GetComponents<iTween>())
 			if (type == null || t.type == type) { t.enabled = false; Destroy(t); }
 	}
-	public static void Stop() { foreach (iTween t in FindObjectsOfType<iTween>()) Stop(t.gameObject); }
 
 	static void Launch(GameObject target, string type, Hashtable args)
 	{
@@ -69,7 +65,7 @@ public class iTween : MonoBehaviour
 
 	Vector3 Current()
 	{
-		if (type == "scale" || type == "punchscale") return transform.localScale;
+		if (type == "scale") return transform.localScale;
 		if (type == "rotate") return isLocal ? transform.localEulerAngles : transform.eulerAngles;
 		return isLocal ? transform.localPosition : transform.position;
 	}
@@ -98,9 +94,8 @@ public class iTween : MonoBehaviour
 		if (!began) Begin();
 		float t = time > 0 ? Mathf.Clamp01((elapsed - delay) / time) : 1;
 		Vector3 v = type == "shake" ? from + Vector3.Scale(to, UnityEngine.Random.insideUnitSphere) * (1 - t)
-			: type.StartsWith("punch") ? from + to * (Mathf.Sin(t * Mathf.PI * 6) * (1 - t))
 			: from + (to - from) * (t >= 1 ? 1 : Ease(easeType, t));
-		if (type == "scale" || type == "punchscale") transform.localScale = v;
+		if (type == "scale") transform.localScale = v;
 		else if (type == "rotate") { if (isLocal) transform.localEulerAngles = v; else transform.eulerAngles = v; }
 		else if (type != "value") { if (isLocal) transform.localPosition = v; else transform.position = v; }
 		Callback("onupdate", type != "value" ? args["onupdateparams"] : isFloat ? (object)v.x : v);
@@ -120,22 +115,10 @@ public class iTween : MonoBehaviour
 	static float Ease(EaseType e, float t)
 	{
 		string n = e.ToString();
-		if (e == EaseType.linear || e == EaseType.punch) return t;
-		if (e == EaseType.spring) return (Mathf.Sin(t * Mathf.PI * (0.2f + 2.5f * t * t * t)) * Mathf.Pow(1 - t, 2.2f) + t) * (1 + 1.2f * (1 - t));
-		// Each curve is written as its ease-in; ease-out and in-out are derived from it.
-		Func<float, float> f = n.EndsWith("Quad") ? x => x * x : n.EndsWith("Cubic") ? x => x * x * x
-			: n.EndsWith("Sine") ? x => 1 - Mathf.Cos(x * Mathf.PI / 2) : n.EndsWith("Expo") ? x => x <= 0 ? 0 : Mathf.Pow(2, 10 * (x - 1))
-			: n.EndsWith("Back") ? x => x * x * (2.70158f * x - 1.70158f) : (Func<float, float>)(x => 1 - BounceOut(1 - x));
-		if (n.StartsWith("easeInOut")) return t < 0.5f ? f(2 * t) / 2 : 1 - f(2 - 2 * t) / 2;
-		return n.StartsWith("easeOut") ? 1 - f(1 - t) : f(t);
-	}
-
-	static float BounceOut(float x)
-	{
-		if (x < 1 / 2.75f) return 7.5625f * x * x;
-		if (x < 2 / 2.75f) { x -= 1.5f / 2.75f; return 7.5625f * x * x + 0.75f; }
-		if (x < 2.5f / 2.75f) { x -= 2.25f / 2.75f; return 7.5625f * x * x + 0.9375f; }
-		x -= 2.625f / 2.75f;
-		return 7.5625f * x * x + 0.984375f;
+		if (e == EaseType.linear) return t;
+		// Each curve is written as its ease-in; the ease-out is derived from it.
+		Func<float, float> f = n.EndsWith("Quad") ? x => x * x : n.EndsWith("Expo") ? x => x <= 0 ? 0 : Mathf.Pow(2, 10 * (x - 1))
+			: (Func<float, float>)(x => x * x * (2.70158f * x - 1.70158f));
+		return 1 - f(1 - t);
 	}
 }

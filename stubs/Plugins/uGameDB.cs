@@ -53,5 +53,5 @@ namespace uGameDB
 		public BitStream(byte[] data) : base(data) { }
 	}
 
-	public enum RequestError { None, NotFound, ConnectionFailed }
+	public enum RequestError { None, NotFound }
 }

@@ -98,9 +98,6 @@ public class LobbyServer : MonoBehaviour
 	}
 
 	[RPC]
-	void ClientResponse(LobbyMessageInfo info) { }
-
-	[RPC]
 	void PlayNow(LobbyMessageInfo info)
 	{
 		if (MatchOf(info.sender) != null) return;
@@ -192,12 +189,6 @@ public class LobbyServer : MonoBehaviour
 		Lobby.RPC("FormGroupMatchStarted", info.sender);
 		foreach (KeyValuePair<LobbyPeer, GameAccount> client in loggedIn)
 			if (client.Key != info.sender && match.invited.Contains(client.Value.accountID)) Lobby.RPC("InvitedMatchServerFound", client.Key);
-	}
-
-	[RPC]
-	void TryToFindMatchServer(LobbyMessageInfo info)
-	{
-		if (matches.Any(m => m.server == null && m.invited != null && m.invited.Contains(Name(info.sender)))) Lobby.RPC("InvitedMatchServerFound", info.sender);
 	}
 
 	// A game server accepting connections (again) is free for the next match.

@@ -23,11 +23,8 @@ public class ItemPackage : MonoBehaviour
 	
 	public void InitializePack(ItemInformation itemInfo, int index)
 	{
-		this.index = index;
-		totalCrystals = 0;
 		for(int i = 0; i < itemsInPack.Length; i++){
 			itemInPackTemplates[i].SetItem(itemsInPack[i], false);
-			totalCrystals += ((NetSkill)itemsInPack[i]).itemCrystal * packQuantity[i];
 		}
 	}
 	

@@ -63,8 +63,6 @@ public class MultiPlayerStoreManager : uLink.MonoBehaviour
 	void Awake()
 	{
 		instance = this;
-		usedItems = new List<KeyValuePair<int, GameObject>>();
-		usedItemsQuantity = new List<KeyValuePair<int, int>>();
 		itemInformation = GetComponentInChildren<NetItemInformationInGame>();
 	}
 	
@@ -142,7 +140,6 @@ public class MultiPlayerStoreManager : uLink.MonoBehaviour
 	
 	public void SetUsingItem (GameObject item)
 	{
-		usedItems.Add(new KeyValuePair<int, GameObject>(item.GetComponent<NetSkill>().ItemAutoID, item));
 	}
 	
 	void FixedUpdate()

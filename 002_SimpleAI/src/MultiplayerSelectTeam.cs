@@ -28,10 +28,7 @@ public class MultiplayerSelectTeam : MonoBehaviour
 	
 	public void ResetRoom()
 	{
-		filledPlayers = new bool[10];
-		filledBlueTeam = new bool[5];
-		filledRedTeam = new bool[5];
-		teamPicked = randomPicked = false;
+		teamPicked = false;
 		bluePlayersCount = redPlayersCount = 0;
 	}
 	
@@ -42,12 +39,6 @@ public class MultiplayerSelectTeam : MonoBehaviour
 	
 	public void RemoveFromInterface(KeyValuePair<int,PlayerData> player)
 	{
-		if (player.Value.TeamColor == PlayerData.TEAM_COLOR.BLUE)
-			filledBlueTeam[player.Value.MyIndexTeam] = false;
-		else if (player.Value.TeamColor == PlayerData.TEAM_COLOR.RED)
-			filledRedTeam[player.Value.MyIndexTeam] = false;
-		else
-			filledPlayers[player.Value.MyIndexTeam] = false;
 	}
 	
 	public void RemoveFromTeam(string accountID)
@@ -59,15 +50,12 @@ public class MultiplayerSelectTeam : MonoBehaviour
 	{
 		ResetRoom();
 		teamPicked = multiplayerSetupMatch.myTeamColor != PlayerData.TEAM_COLOR.NONE;
-		int waiting = 0;
 		foreach (PlayerData player in multiplayerSetupMatch.playersDataDict.Values)
 		{
 			if (player.TeamColor == PlayerData.TEAM_COLOR.BLUE)
-				filledBlueTeam[bluePlayersCount++] = true;
+				bluePlayersCount++;
 			else if (player.TeamColor == PlayerData.TEAM_COLOR.RED)
-				filledRedTeam[redPlayersCount++] = true;
-			else
-				filledPlayers[waiting++] = true;
+				redPlayersCount++;
 		}
 	}
 	
@@ -96,7 +84,6 @@ public class MultiplayerSelectTeam : MonoBehaviour
 	{
 		if (teamPicked)
 			return;
-		randomPicked = true;
 		if (bluePlayersCount == redPlayersCount)
 			ChangeTeam(Random.Range(0, 2) == 0 ? PlayerData.TEAM_COLOR.BLUE : PlayerData.TEAM_COLOR.RED);
 		else
@@ -105,7 +92,7 @@ public class MultiplayerSelectTeam : MonoBehaviour
 	
 	public void RepickTeam()
 	{
-		teamPicked = randomPicked = false;
+		teamPicked = false;
 		multiplayerSetupMatch.RepickTeam();
 	}
 }

@@ -55,11 +55,6 @@ public class Skill : MonoBehaviour
 		Apply(null, Buff);
 	}
 
-	public void ApplyHealthOverTime()
-	{
-		Apply(null, HealthOverTime);
-	}
-
 	public void ApplyEffectCurrentAgent(GameObject go)
 	{
 		Apply(go, Current);
@@ -68,11 +63,6 @@ public class Skill : MonoBehaviour
 	public void ApplyEffectBuffAgent(GameObject go)
 	{
 		Apply(go, Buff);
-	}
-
-	public void ApplyHealthOverTimeAgent(GameObject go)
-	{
-		Apply(go, HealthOverTime);
 	}
 
 	public void RemoveBuff(GameObject go)
@@ -91,12 +81,6 @@ public class Skill : MonoBehaviour
 	{
 		agent.SetBuff(e.effectID, hero, (AttributesController.BuffType)e.buffType, e.effectBuffValue[indexLevel], (AttributesController.EffectManagement)e.effectManagement, e.effectDuration[indexLevel],
 			e.applicationTimes[indexLevel], e.applicationIntervals[indexLevel], e.applyBeforeFirstInterval, e.isStackable);
-	}
-
-	void HealthOverTime(NetSkillEffect e, AttributesController agent)
-	{
-		agent.SetHealthOverTime(e.effectID, hero, (AttributesController.EffectManagement)e.effectManagement, e.effectHealthValue[indexLevel], e.effectHealthValueIncreasePerApplication[indexLevel],
-			e.applicationTimes[indexLevel], e.applicationIntervals[indexLevel], e.effectDuration[indexLevel], e.ignoreArmor, e.ignoreInvincibility, e.applyBeforeFirstInterval, e.isStackable);
 	}
 
 	/// <summary>

@@ -17,11 +17,6 @@ public class SkillEffectManager : MonoBehaviour
 		foreach(NetSkillEffect effect in effects) effect.ApplyEffectCurrent();
 	}
 
-	public void ApplyEffectBuff()
-	{
-		foreach(NetSkillEffect effect in effects) effect.ApplyEffectBuff();
-	}
-
 	public void ApplyHealthOverTime()
 	{
 		foreach(NetSkillEffect effect in effects) effect.ApplyHealthOverTime();

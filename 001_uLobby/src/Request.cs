@@ -38,7 +38,6 @@ namespace uLobby
 		public event OnSuccessfulHandler OnSuccessful { add { successHandler += value; } remove { successHandler -= value; } }
 		public event OnExceptionHandler OnException { add { exceptionHandler += value; } remove { exceptionHandler -= value; } }
 
-		public Exception exception { get { return lastException; } }
 		public bool isDone { get { return doneFlag; } }
 		public bool isSuccessful { get { return doneFlag && lastException == null; } }
 
@@ -123,12 +122,6 @@ namespace uLobby
 		OnExceptionHandler exceptionCallback;
 
 		internal Request(MonoBehaviour owner) : base(owner) { }
-
-		public new event OnDoneHandler OnDone { add { doneCallback += value; } remove { doneCallback -= value; } }
-		public new event OnSuccessfulHandler OnSuccessful { add { successCallback += value; } remove { successCallback -= value; } }
-		public new event OnExceptionHandler OnException { add { exceptionCallback += value; } remove { exceptionCallback -= value; } }
-
-		public T result { get { return resultValue; } }
 
 		/// <summary>
 		/// This only stores the value. It does not mark the request done or call any handler.

@@ -16,7 +16,6 @@ namespace uLobby
 
 
 		public void Accept() { FriendListManager.AcceptInvitationLocally(this); }
-		public void Decline() { FriendListManager.DeclineInvitationLocally(this); }
 
 
 		public Account inviter { get { return this.m_inviter; } }

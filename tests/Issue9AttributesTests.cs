@@ -69,23 +69,50 @@ public class Issue9AttributesTests : World
 	public void NetServerKillsCreditsAggressorAndRespawnsHero()
 	{
 		var stats = new GameObject().AddComponent<NetAIStats>();
-		stats.xpPerHero = 50; stats.goldPerHero = 30;
-		NetAttributesController killer = NetUnit("RedSide"), victim = NetUnit("BlueSide");
-		stats.matchPlayers[3] = killer;
-		victim.respawnHero = 1;
+		stats.xpPerHero = 50; stats.goldPerHero = 30; stats.maxDistanceToEarnXP = 10; stats.matchTimer = 100; stats.timeToBonus = 100;
+		GameObject hero = NetUnit("Hero").gameObject;
+		hero.SetActive(false);
+		hero.AddComponent<PlayerCreator>();
+		hero.GetComponent<NetAttributesController>().respawnHero = 1;
+		Resources.Register("Hero", hero);
+		var go = new GameObject();
+		go.SetActive(false);
+		var server = go.AddComponent<GameServer>();
+		server.port = FreePort();
+		server.proxyPrefab = server.ownerPrefab = server.creatorPrefab = new[] { hero };
+		go.SetActive(true);
+		server.SetTotalPlayers(3, 0, 0);
+		foreach (string p in new[] { "Ann", "Bob", "Cid" })
+			Spawn("Player.dll", "--prefab", "Hero=uLinkNetworkView", "GameClient", "--set", "GameClient.quickHost=localhost", "--set", "GameClient.quickPort=" + server.port,
+				"--set", "LobbyClient.playerName=" + p, "--set", "LobbyClient.team=" + (p == "Ann" ? "Blue" : "Red"));
+		Assert.True(Until(() => stats.matchPlayers[0] && stats.matchPlayers[6], 60));
 		Frames(1);
-		victim.SetCurrentHealth(-50, 3, false, false);
+		// Bob kills Ann with Cid's help; then a tower kills Bob while Ann is dead.
+		NetAttributesController ann = stats.matchPlayers[0], bob = stats.matchPlayers[5], cid = stats.matchPlayers[6];
+		ann.transform.position = Vector3.one;
+		bob.transform.position = new Vector3(20, 0, 0);
+		cid.target = ann.gameObject;
+		ann.SetCurrentHealth(-50, bob.matchIndex, false, false);
 		Frames(1);
-		Assert.Equal(55, victim.hpCurrent);
-		Assert.Equal(0.55f, victim.NetHealthManager.healthBar.Value, 3);
-		victim.SetCurrentHealth(-100, 3, true, false);
-		Assert.True(victim.isDead);
-		Assert.Equal(LayerMask.NameToLayer("Dead"), victim.gameObject.layer);
-		Assert.Equal(50, killer.xpCurrent);
-		Assert.Equal(30, killer.gold);
+		Assert.Equal(55, ann.hpCurrent);
+		Assert.Equal(0.55f, ann.NetHealthManager.healthBar.Value, 3);
+		ann.SetCurrentHealth(-100, bob.matchIndex, true, false);
+		Assert.True(ann.isDead);
+		Assert.Equal(LayerMask.NameToLayer("Dead"), ann.gameObject.layer);
+		Assert.Equal(new[] { 50f, 30, 50, 30 }, new[] { bob.xpCurrent, bob.gold, cid.xpCurrent, cid.gold });
+		NetAttributesController tower = NetUnit("BlueStructures");
+		tower.characterType = NetAttributesController.CharacterType.Tower;
+		tower.damage = 1000;
+		var shot = new GameObject().AddComponent<NetAmmunition>();
+		shot.transform.parent = tower.transform;
+		shot.target = bob.transform;
+		shot.HitEvent();
+		Assert.True(bob.isDead);
+		Assert.Equal(0, ann.xpCurrent);
 		Frames(51);
-		Assert.False(victim.isDead);
-		Assert.Equal(100, victim.hpCurrent);
+		Assert.False(ann.isDead);
+		Assert.Equal(Vector3.zero, ann.transform.position);
+		Assert.Equal(100, ann.hpCurrent);
 	}
 
 	static NetAttributesController NetUnit(string layer)
@@ -103,7 +130,7 @@ public class Issue9AttributesTests : World
 		a.heroStats.hpMax = 100; a.heroStats.armor = 5;
 		a.myStringLayer = layer; a.xpNextLevel = 100;
 		a.cooldownSkills = a.cooldownToCast = a.cooldownItems = a.cooldownToUseItem = new float[0];
-		a.spawnPoint = go.transform; a.heroRenderer = new List<Renderer>();
+		a.heroRenderer = new List<Renderer>();
 		go.AddComponent<SteeringAgentComponent>();
 		go.SetActive(true);
 		return a;

@@ -186,7 +186,7 @@ public class GameServer : uLink.MonoBehaviour
 	{
 		for (int i = 0; i < playerReferences.Count; i++)
 		{
-			playerReferences[i].Key.SetMatchIndex(i);
+			playerReferences[i].Key.SetMatchIndex(playerReferences[i].Key.matchIndex);
 			playerReferences[i].Key.SetAccountID(playerReferences[i].Value);
 		}
 		CheckTotalPlayers(connectedBluePlayers, connectedRedPlayers);

@@ -230,7 +230,7 @@ public class NetAIStats : MonoBehaviour
 		tempAttr = go.GetComponent<NetAttributesController>();
 		int team = tempAttr.myLayer == redSideLayer || tempAttr.myLayer == redStructuresLayer ? blueSideLayer : redSideLayer;
 		foreach(NetAttributesController hero in matchPlayers)
-			if(hero && hero.myLayer == team && !hero.isDead && hero.target != go
+			if(hero && hero.myLayer == team && !hero.isDead && hero.gameObject != tempAttr.myLastOpponent
 				&& Vector3.Distance(hero.transform.position, go.transform.position) < maxDistanceToEarnXP){
 				hero.SetCurrentXP(xpBonus);
 				hero.gold += goldBonus;

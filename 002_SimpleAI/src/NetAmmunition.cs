@@ -32,7 +32,7 @@ public class NetAmmunition : MonoBehaviour
 		// The shooter's damage at the moment of the hit, buffs included.
 		NetAttributesController shooter = GetComponentInParent<NetAttributesController>();
 		damage = (int)(shooter.damage + shooter.damageBuff);
-		shooterIndex = shooter.matchIndex;
+		shooterIndex = shooter.characterType == NetAttributesController.CharacterType.Hero ? shooter.matchIndex : -1;
 		if(!uLink.Network.isClient) target.GetComponent<NetAttributesController>().SetCurrentHealth(-damage, shooterIndex, false, false);
 		if(hit){
 			hit.transform.position = target.position;

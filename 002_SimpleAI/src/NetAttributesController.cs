@@ -260,6 +260,7 @@ public class NetAttributesController : uLink.MonoBehaviour
 	Transform redTowerFeedback;
 	
 	public Transform spawnPoint;
+	Vector3 firstPosition;
 	
 	/// <summary>
 	/// Tower or source attack warnings are shown at most once per this interval in seconds.
@@ -674,6 +675,7 @@ public class NetAttributesController : uLink.MonoBehaviour
 		foreach(EffectHealthOverTime effect in listHealthOverTime) effect.expired = true;
 		refreshHealthOverTimeList = true;
 		NetAttributesController killer = aggressorIndex >= 0 ? netAIStats.matchPlayers[aggressorIndex] : null;
+		myLastOpponent = killer ? killer.gameObject : null;
 		float xp = 0, bonusGold = 0, orbs = 0;
 		if(characterType == CharacterType.Hero){
 			netAIStats.SetDeadHero(gameObject);
@@ -805,6 +807,7 @@ public class NetAttributesController : uLink.MonoBehaviour
 	void Awake()
 	{
 		myTransform = transform;
+		firstPosition = myTransform.position;
 		nv = GetComponent<uLinkNetworkView>();
 		blueLayer = LayerMask.NameToLayer("BlueSide");
 		redLayer = LayerMask.NameToLayer("RedSide");
@@ -1014,7 +1017,7 @@ public class NetAttributesController : uLink.MonoBehaviour
 	
 	void NetRespawnHero()
 	{
-		myTransform.position = spawnPoint.position;
+		myTransform.position = spawnPoint ? spawnPoint.position : firstPosition;
 		AwakeCharacter();
 	}
 	

@@ -151,9 +151,12 @@ public class Issue15MatchWorldTests : World
 		spawner.blueMinionCreator = spawner.blueMinionProxy = Resources.Load("BlueSide") as GameObject;
 		spawner.redMinionCreator = spawner.redMinionProxy = Resources.Load("RedSide") as GameObject;
 		spawner.maxMinions = 1; spawner.secondsBeforeInitialMinionInstantiate = 1; spawner.timerToSpawn = 100;
-		uLink.Network.InitializeServer(4, FreePort());
+		var go = new GameObject();
+		go.SetActive(false);
+		go.AddComponent<GameServer>().port = FreePort();
+		go.SetActive(true);
 		Frames(1);
-		spawner.OnStartMatch();
+		go.SendMessage("StartMatch");
 		Frames(1);
 		Assert.Empty(GameObject.FindGameObjectsWithTag("Minion"));
 		Assert.True(Until(() => GameObject.FindGameObjectsWithTag("Minion").Length == 4));

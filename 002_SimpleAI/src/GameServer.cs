@@ -79,6 +79,9 @@ public class GameServer : uLink.MonoBehaviour
 		NetAIStats stats = (NetAIStats)FindObjectOfType(typeof(NetAIStats));
 		if (stats != null)
 			stats.OnStartMatch();
+		NetSpawnMinion spawner = (NetSpawnMinion)FindObjectOfType(typeof(NetSpawnMinion));
+		if (spawner != null)
+			spawner.OnStartMatch();
 		foreach (KeyValuePair<NetAttributesController, string> reference in playerReferences)
 			if (reference.Key != null)
 				reference.Key.networkView.RPC("AllCharSpawned", uLink.RPCMode.Server);

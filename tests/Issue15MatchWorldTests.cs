@@ -226,8 +226,8 @@ public class Issue15MatchWorldTests : World
 		stats.blueNexus = nexus[0].GetComponent<NetAttributesController>(); stats.redNexus = nexus[1].GetComponent<NetAttributesController>();
 		NetAttributesController hero = NetUnit("BlueSide", Type.Hero, 5);
 		Frames(1);
-		stats.SetHero(hero);
 		hero.isPlayer = true; hero.gold = 30; init.isClient = true;
+		int purse = ItemInformation.gold;
 		nexus[1].GetComponent<NetAttributesController>().SetCurrentHealth(-1000, -1, true, true);
 		Frames(2);
 		Assert.True(nexus[1].sourceAnim.activeSelf);
@@ -236,6 +236,7 @@ public class Issue15MatchWorldTests : World
 		Frames(55);
 		Assert.Equal("Victory", label.text);
 		Assert.Equal(180, init.cash);
+		Assert.Equal(purse + 180, ItemInformation.gold);
 		init.QuitMatch();
 		Frames(1);
 		Assert.True(hero.gameObject == null);

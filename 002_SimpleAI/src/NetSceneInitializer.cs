@@ -148,6 +148,7 @@ public class NetSceneInitializer : MonoBehaviour
 		PopulateObjectives();
 		SetGoldBonus();
 		SetSecundaryObjectivesBonus();
+		ItemInformation.gold += (int)cash;
 		ShowMessage(Victorious ? "Victory" : "Defeat", Victorious ? Color.green : Color.red);
 		UpdateScene();
 	}

@@ -65,15 +65,17 @@ public class Issue10NetworkCastTests : World
 	}
 
 	[Fact]
-	public void OwnersCastRunsOnTheServerAndTheProxies()
+	public void OwnersCastRunsOnTheServerAndTheProxiesUntilTheTimeIsOver()
 	{
 		int port = FreePort();
 		int[] casts = new int[2];
-		var server = Peer("GameServer", "--set", "GameServer.port=" + port, "--set", "GameServer.totalPlayersToConnect=2", "--set", "GameServer.creatorPrefab=HeroC", "--set", "GameServer.ownerPrefab=HeroO", "--set", "GameServer.proxyPrefab=HeroP");
+		var server = Peer("GameServer", "--set", "GameServer.port=" + port, "--set", "GameServer.totalPlayersToConnect=2", "--set", "GameServer.creatorPrefab=HeroC", "--set", "GameServer.ownerPrefab=HeroO", "--set", "GameServer.proxyPrefab=HeroP",
+			"NetAIStats", "--set", "NetAIStats.matchTimer=4", "--set", "NetAIStats.timeToBonus=99");
 		Assert.True(Until(() => PeerSaid("initialized on port " + port), 60));
 		Prefab("HeroO", "PlayerOwner");
 		Prefab("HeroP", "PlayerProxy");
 		new GameObject("Client").AddComponent<GameClient>().Connect("localhost", port, "Ann", "Blue");
+		var init = new GameObject().AddComponent<NetSceneInitializer>();
 		var bob = Peer("GameClient", "--set", "GameClient.quickHost=localhost", "--set", "GameClient.quickPort=" + port, "--set", "LobbyClient.playerName=Bob", "--set", "LobbyClient.team=Red");
 		server.OutputDataReceived += (o, e) => { if (e.Data?.Contains("Ann uses Flame of Hope") == true) casts[0]++; };
 		bob.OutputDataReceived += (o, e) => { if (e.Data?.Contains("Ann uses Flame of Hope") == true) casts[1]++; };
@@ -86,6 +88,8 @@ public class Issue10NetworkCastTests : World
 		Assert.True(Until(() => casts[1] == 1, 30));
 		Assert.True(Until(() => hero.hpMax == 110, 30));
 		Assert.Equal(new[] { 1, 1 }, casts);
+		Assert.True(Until(() => init.matchOver, 30));
+		Assert.False(PeerSaid("RefreshHPLabel"));
 	}
 
 	[Fact]

@@ -148,6 +148,8 @@ public class NetAIStats : MonoBehaviour
 		if(timeCount > 0) return;
 		matchStarted = false;
 		CancelInvoke();
+		foreach(NetAttributesController player in matchPlayers)
+			if(player) player.networkView.RPC("TimeOver", uLink.RPCMode.Owner);
 		NetSceneInitializer.instance.OnTimeOver();
 	}
 	

@@ -529,7 +529,7 @@ public class NetAttributesController : uLink.MonoBehaviour
 	{
 		NetHealthManager.BuffHealth = hpMaxBuff;
 		NetHealthManager.SetHp(hpMax, hpCurrent);
-		if(!isPlayer) return;
+		if(!isPlayer || !hpBar) return;
 		hpBar.Value = (float)hpCurrent / (hpMax + hpMaxBuff);
 		GameObject.Find("HPLabel").guiText.text = hpCurrent + "/" + (hpMax + hpMaxBuff);
 	}
@@ -1049,6 +1049,12 @@ public class NetAttributesController : uLink.MonoBehaviour
 	void SetLayer(string layer)
 	{
 		SetLayers(layer);
+	}
+	
+	[RPC]
+	void TimeOver()
+	{
+		NetSceneInitializer.instance.OnTimeOver();
 	}
 	
 	[RPC]

@@ -151,9 +151,12 @@ public class Issue15MatchWorldTests : World
 		spawner.blueMinionCreator = spawner.blueMinionProxy = Resources.Load("BlueSide") as GameObject;
 		spawner.redMinionCreator = spawner.redMinionProxy = Resources.Load("RedSide") as GameObject;
 		spawner.maxMinions = 1; spawner.secondsBeforeInitialMinionInstantiate = 1; spawner.timerToSpawn = 100;
-		uLink.Network.InitializeServer(4, FreePort());
+		var go = new GameObject();
+		go.SetActive(false);
+		go.AddComponent<GameServer>().port = FreePort();
+		go.SetActive(true);
 		Frames(1);
-		spawner.OnStartMatch();
+		go.SendMessage("StartMatch");
 		Frames(1);
 		Assert.Empty(GameObject.FindGameObjectsWithTag("Minion"));
 		Assert.True(Until(() => GameObject.FindGameObjectsWithTag("Minion").Length == 4));
@@ -223,8 +226,8 @@ public class Issue15MatchWorldTests : World
 		stats.blueNexus = nexus[0].GetComponent<NetAttributesController>(); stats.redNexus = nexus[1].GetComponent<NetAttributesController>();
 		NetAttributesController hero = NetUnit("BlueSide", Type.Hero, 5);
 		Frames(1);
-		stats.SetHero(hero);
 		hero.isPlayer = true; hero.gold = 30; init.isClient = true;
+		int purse = ItemInformation.gold;
 		nexus[1].GetComponent<NetAttributesController>().SetCurrentHealth(-1000, -1, true, true);
 		Frames(2);
 		Assert.True(nexus[1].sourceAnim.activeSelf);
@@ -233,6 +236,7 @@ public class Issue15MatchWorldTests : World
 		Frames(55);
 		Assert.Equal("Victory", label.text);
 		Assert.Equal(180, init.cash);
+		Assert.Equal(purse + 180, ItemInformation.gold);
 		init.QuitMatch();
 		Frames(1);
 		Assert.True(hero.gameObject == null);

@@ -79,6 +79,9 @@ public class GameServer : uLink.MonoBehaviour
 		NetAIStats stats = (NetAIStats)FindObjectOfType(typeof(NetAIStats));
 		if (stats != null)
 			stats.OnStartMatch();
+		NetSpawnMinion spawner = (NetSpawnMinion)FindObjectOfType(typeof(NetSpawnMinion));
+		if (spawner != null)
+			spawner.OnStartMatch();
 		foreach (KeyValuePair<NetAttributesController, string> reference in playerReferences)
 			if (reference.Key != null)
 				reference.Key.networkView.RPC("AllCharSpawned", uLink.RPCMode.Server);
@@ -186,7 +189,7 @@ public class GameServer : uLink.MonoBehaviour
 	{
 		for (int i = 0; i < playerReferences.Count; i++)
 		{
-			playerReferences[i].Key.SetMatchIndex(i);
+			playerReferences[i].Key.SetMatchIndex(playerReferences[i].Key.matchIndex);
 			playerReferences[i].Key.SetAccountID(playerReferences[i].Value);
 		}
 		CheckTotalPlayers(connectedBluePlayers, connectedRedPlayers);

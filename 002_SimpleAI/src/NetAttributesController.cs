@@ -260,6 +260,7 @@ public class NetAttributesController : uLink.MonoBehaviour
 	Transform redTowerFeedback;
 	
 	public Transform spawnPoint;
+	Vector3 firstPosition;
 	
 	/// <summary>
 	/// Tower or source attack warnings are shown at most once per this interval in seconds.
@@ -528,7 +529,7 @@ public class NetAttributesController : uLink.MonoBehaviour
 	{
 		NetHealthManager.BuffHealth = hpMaxBuff;
 		NetHealthManager.SetHp(hpMax, hpCurrent);
-		if(!isPlayer) return;
+		if(!isPlayer || !hpBar) return;
 		hpBar.Value = (float)hpCurrent / (hpMax + hpMaxBuff);
 		GameObject.Find("HPLabel").guiText.text = hpCurrent + "/" + (hpMax + hpMaxBuff);
 	}
@@ -674,6 +675,7 @@ public class NetAttributesController : uLink.MonoBehaviour
 		foreach(EffectHealthOverTime effect in listHealthOverTime) effect.expired = true;
 		refreshHealthOverTimeList = true;
 		NetAttributesController killer = aggressorIndex >= 0 ? netAIStats.matchPlayers[aggressorIndex] : null;
+		myLastOpponent = killer ? killer.gameObject : null;
 		float xp = 0, bonusGold = 0, orbs = 0;
 		if(characterType == CharacterType.Hero){
 			netAIStats.SetDeadHero(gameObject);
@@ -805,6 +807,7 @@ public class NetAttributesController : uLink.MonoBehaviour
 	void Awake()
 	{
 		myTransform = transform;
+		firstPosition = myTransform.position;
 		nv = GetComponent<uLinkNetworkView>();
 		blueLayer = LayerMask.NameToLayer("BlueSide");
 		redLayer = LayerMask.NameToLayer("RedSide");
@@ -1014,7 +1017,7 @@ public class NetAttributesController : uLink.MonoBehaviour
 	
 	void NetRespawnHero()
 	{
-		myTransform.position = spawnPoint.position;
+		myTransform.position = spawnPoint ? spawnPoint.position : firstPosition;
 		AwakeCharacter();
 	}
 	
@@ -1046,6 +1049,12 @@ public class NetAttributesController : uLink.MonoBehaviour
 	void SetLayer(string layer)
 	{
 		SetLayers(layer);
+	}
+	
+	[RPC]
+	void TimeOver()
+	{
+		NetSceneInitializer.instance.OnTimeOver();
 	}
 	
 	[RPC]

@@ -38,9 +38,9 @@ public class Issue15MatchWorldTests : World
 		return a;
 	}
 
-	static NetAttributesController NetUnit(string layer, Type type, float x)
+	static NetAttributesController NetUnit(string layer, Type type, float x, float radius = 0.5f)
 	{
-		GameObject go = Body(layer, type, x, 0.5f, out PlayMakerFSM fsm);
+		GameObject go = Body(layer, type, x, radius, out PlayMakerFSM fsm);
 		go.AddComponent<uLinkNetworkView>();
 		var a = Empty(go.AddComponent<NetAttributesController>());
 		a.NetHealthManager = Empty(go.AddComponent<NetHealthManager>()); a.NetHealthManager.healthBar = go.AddComponent<UIProgressBar>();
@@ -96,7 +96,6 @@ public class Issue15MatchWorldTests : World
 		tower.lstAmmunition.Add(Obj("Ammo").AddComponent<Ammunition>());
 		tower.damage = 30; tower.shootingInterval = 1;
 		AttributesController minion = Unit("RedSide", Type.Minion, 3), hero = Unit("RedSide", Type.Hero, 5);
-		t.SendMessage("AwakeCharacter");
 		Frames(51);
 		Assert.Equal(70, minion.hpCurrent);
 		hero.target = Unit("BlueSide", Type.Hero, 6).gameObject;
@@ -106,6 +105,23 @@ public class Issue15MatchWorldTests : World
 		Frames(1);
 		Assert.False(tower.towerStatic.activeSelf);
 		Assert.True(tower.towerAnim.activeSelf);
+	}
+
+	[Fact]
+	public void SceneStartWakesNetTowerThatShootsAMinionAlreadyInRange()
+	{
+		NetAttributesController t = NetUnit("BlueStructures", Type.Tower, 0, 10), minion = NetUnit("RedSide", Type.Minion, 3);
+		var tower = Empty(t.gameObject.AddComponent<NetTowerBehaviour>());
+		tower.Shooter = Part(t.gameObject).transform; tower.towerAnim = Part(t.gameObject);
+		tower.lstAmmunition.Add(Obj("Ammo").AddComponent<NetAmmunition>());
+		uLink.Network.InitializeServer(4, FreePort());
+		Frames(1);	// the minion is in range before the scene starts
+		var init = Obj("Init").AddComponent<NetSceneInitializer>();
+		var nexus = NetUnit("BlueStructures", Type.Source, -50).gameObject.AddComponent<NetNexus>();
+		nexus.sourceAnim = Obj("Anim");
+		init.blueNexus = init.redNexus = nexus;
+		Frames(60);
+		Assert.True(minion.hpCurrent < 100);
 	}
 
 	[Fact]

@@ -8,7 +8,7 @@ using HutongGames.PlayMaker;
 /// </summary>
 public class AISensor : MonoBehaviour 
 {
-	private void AwakeCharacter()
+	public void AwakeCharacter()
 	{
 		brain = GetComponent<Brain>();
 		behavior = GetComponent<PlayMakerFSM>();

@@ -20,6 +20,8 @@ public class AIStats : MonoBehaviour
 		timeCount = matchTimer;
 		CancelInvoke("SubTimer");
 		InvokeRepeating("SubTimer", 1, 1);
+		foreach(TowerBehaviour tower in FindObjectsOfType<TowerBehaviour>()) tower.AwakeCharacter();
+		foreach(AISensor sensor in FindObjectsOfType<AISensor>()) sensor.AwakeCharacter();
 	}
 	
 	void Start()

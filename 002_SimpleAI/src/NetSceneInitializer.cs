@@ -73,6 +73,8 @@ public class NetSceneInitializer : MonoBehaviour
 		blueSideLayer = LayerMask.NameToLayer("BlueSide");
 		isClient = uLink.Network.isClient;
 		matchOver = false;
+		foreach(NetTowerBehaviour tower in FindObjectsOfType<NetTowerBehaviour>()) tower.AwakeCharacter();
+		foreach(AISensor sensor in FindObjectsOfType<AISensor>()) sensor.AwakeCharacter();
 	}
 
 	void Update () {

@@ -58,7 +58,7 @@ public class NetTowerBehaviour : uLink.MonoBehaviour
 	bool hasShot = false;
 	
 	
-void AwakeCharacter()
+public void AwakeCharacter()
     {
 		bActive = true;
 		myLayer = gameObject.layer;
@@ -70,6 +70,7 @@ void AwakeCharacter()
 		totalAmmunition = lstAmmunition.Count;
 		attackSound = Shooter.audio;
 		destroyTower = towerAnim.audio;
+		foreach(Collider col in Physics.OverlapSphere(transform.position, maxRange)) OnTriggerEnter(col);
 	}
 	
 	void FixedUpdate()

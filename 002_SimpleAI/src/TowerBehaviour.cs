@@ -44,7 +44,7 @@ public class TowerBehaviour : MonoBehaviour
 	private bool hasShot;
 	
 
-	private void AwakeCharacter()
+	public void AwakeCharacter()
 	{
 		bActive = true;
 		myLayer = gameObject.layer;
@@ -56,6 +56,7 @@ public class TowerBehaviour : MonoBehaviour
 		totalAmmunition = lstAmmunition.Count;
 		attackSound = Shooter.audio;
 		destroyTower = towerAnim.audio;
+		foreach(Collider col in Physics.OverlapSphere(transform.position, maxRange)) OnTriggerEnter(col);
 	}
 	
 	void FixedUpdate ()

@@ -180,15 +180,18 @@ public class Issue10SkillTests : World
 	[Fact]
 	public void RangesSetOpponentSendEventsAndQuitChase()
 	{
-		NA minion = Unit("BlueSide", Vector3.zero, "Minion"), enemy = Unit("RedSide", new Vector3(2, 0, 0), "Minion");
-		Make<NetTriggerControllers>("Ignore Raycast", minion.transform, Vector3.zero, go => go.AddComponent<NetTriggerControllers>().GetComponent<SphereCollider>().radius = 3);
+		NA minion = Unit("BlueSide", Vector3.zero, "Minion"), enemy = Unit("RedSide", new Vector3(4, 0, 0), "Minion");
+		foreach (var range in new[] { NetTriggerControllers.tipo.View, NetTriggerControllers.tipo.Attack })
+			Make<NetTriggerControllers>("Ignore Raycast", minion.transform, Vector3.zero, go => { go.AddComponent<NetTriggerControllers>().range = range; go.GetComponent<SphereCollider>().radius = 3 + 3 * (int)range; });
 		PlayMakerFSM fsm = minion.behavior;
 		Frames(3);
 		Assert.Same(enemy.gameObject, fsm.FsmVariables.GetFsmGameObject("Opponent").Value);
+		enemy.transform.position = new Vector3(2, 0, 0);
+		Frames(2);
 		Assert.True(fsm.FsmVariables.GetFsmBool("isValid").Value);
 		enemy.transform.position = new Vector3(9, 0, 0);
 		Frames(2);
-		Assert.Equal(new[] { "Attack", "OutOfAttackRange" }, fsm.Fsm.Events);
+		Assert.Equal(new[] { "Chase", "Attack", "OutOfAttackRange" }, fsm.Fsm.Events);
 
 		Make<TriggerPlayer>("Ignore Raycast", minion.transform, Vector3.zero, go => go.AddComponent<TriggerPlayer>().timeToQuitChase = 0.1f);
 		Frames(10);

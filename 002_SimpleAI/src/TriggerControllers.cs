@@ -85,7 +85,7 @@ public class TriggerControllers : MonoBehaviour {
 		// A structure counts as nearer by its size, so a unit beside it is not preferred wrongly.
 		structureCompensation = otherLayer == structureLayer ? other.bounds.extents.x : 0;
 		Vector3 me = transform.parent.position;
-		if(opponent.Value && Vector3.Distance(me, otherGameObject.transform.position) - structureCompensation >= Vector3.Distance(me, opponent.Value.transform.position)) return;
+		if(opponent.Value && Vector3.Distance(me, otherGameObject.transform.position) - structureCompensation > Vector3.Distance(me, opponent.Value.transform.position)) return;
 		bool wasEmpty = !opponent.Value;
 		opponent.Value = otherGameObject;
 		if(range == tipo.View){

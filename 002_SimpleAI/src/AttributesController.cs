@@ -744,7 +744,7 @@ public class AttributesController : MonoBehaviour
 	public void	SetCurrentXP(float bonusXP)
 	{
 		xpCurrent += bonusXP;
-		if(xpCurrent >= xpNextLevel){
+		while(xpCurrent >= xpNextLevel){
 			xpCurrent -= xpNextLevel;
 			xpNextLevel *= xpPowerPerLevel;
 			IncreaseLevel();

@@ -984,7 +984,7 @@ public class NetAttributesController : uLink.MonoBehaviour
 	{
 		xpCurrent += bonusXP;
 		xpTotalAmount += bonusXP;
-		if(xpCurrent >= xpNextLevel){
+		while(xpCurrent >= xpNextLevel){
 			xpCurrent -= xpNextLevel;
 			xpNextLevel *= XpPowerPerLevel;
 			IncreaseLevel();

@@ -28,13 +28,18 @@ public class Issue16NavigationTests : World
 
 	static Vector3 Cell(int row, int col) { return new Vector3(col + 0.5f, 0, row + 0.5f); }
 
-	/// <summary>5 x 5 cells of 1 m; column 2 is solid but for the top row.</summary>
+	/// <summary>The scene's path grid, 5 x 5 cells of 1 m; a wall makes column 2 solid but for the top row.</summary>
 	static SolidityGrid WalledGrid()
 	{
-		var grid = new SolidityGrid();
-		grid.Awake(Vector3.zero, 5, 5, 1, false);
-		for (int row = 0; row < 4; row++) grid.SetSolidity(Cell(row, 2), true);
-		return grid;
+		var wall = new GameObject("Wall") { layer = LayerMask.NameToLayer("Obstaculo") }.AddComponent<BoxCollider>();
+		wall.transform.position = new Vector3(2.5f, 0, 1.75f);
+		wall.size = new Vector3(0.5f, 1, 3.5f);
+		var go = new GameObject("Grid");
+		go.SetActive(false);
+		var grid = go.AddComponent<SolidityGridComponent>();
+		grid.m_numRows = grid.m_numCols = 5;
+		go.SetActive(true);
+		return grid.m_grid;
 	}
 
 	[Fact]
@@ -72,11 +77,11 @@ public class Issue16NavigationTests : World
 		Assert.Equal(7, line.TotalPathLength, 3);
 		Assert.Equal(new Vector3(3, 0, 2), line.MapPathDistanceToPoint(5));
 
+		WalledGrid();
 		var go = new GameObject("Minion");
 		go.transform.position = Cell(0, 0);
 		var listener = go.AddComponent<Listener>();
 		var nav = go.AddComponent<NavigationAgentComponent>();
-		nav.m_pathTerrain = WalledGrid();
 		go.GetComponent<SteeringAgentComponent>().m_speed = 5;
 		nav.MoveToPosition(Cell(0, 4), 10);
 
@@ -94,29 +99,24 @@ public class Issue16NavigationTests : World
 	}
 
 	[Fact]
-	public void ChaseReplansTowardMovingTargetUntilCleared()
+	public void ChaseWalksAroundTheWallRestsThereAndFollowsTheTargetUntilCleared()
 	{
+		WalledGrid();
 		var target = new GameObject("Target");
 		target.transform.position = Cell(0, 4);
 		var go = new GameObject("Hero");
 		go.transform.position = Cell(0, 0);
+		var listener = go.AddComponent<Listener>();
 		var chase = go.AddComponent<NetInteraction_Chase>();
-		var grid = new SolidityGrid();
-		grid.Awake(Vector3.zero, 5, 5, 1, false);
-		go.GetComponent<NavigationAgentComponent>().m_pathTerrain = grid;
-		go.GetComponent<SteeringAgentComponent>().m_speed = 2;
 		chase.SetChaseTarget(target);
 
-		Frames(10);
-		Assert.True(go.transform.position.x > 0.5f);
-		target.transform.position = Cell(4, 0);
-		Frames(20);	// past m_replanInterval: now heading up the grid
-		Assert.True(go.transform.position.z > 0.6f);
-		Assert.True(Until(() => go.transform.position == target.transform.position, 5));
-
-		target.transform.position = Cell(4, 4);
-		Frames(20);
-		Assert.True(go.transform.position.x > 0.5f);
+		Assert.True(Until(() => { Vector3 p = go.transform.position; Assert.False(p.x > 2 && p.x < 3 && p.z < 4); return p == target.transform.position; }, 5));
+		int heard = listener.heard.Count;
+		Frames(10);	// within m_replanInterval: no new plan
+		Assert.Equal(heard, listener.heard.Count);
+		target.transform.position = Cell(0, 0);
+		Frames(20);	// past m_replanInterval: back up around the wall
+		Assert.True(go.transform.position.z > 1);
 		chase.ClearChaseTarget();
 		Vector3 stopped = go.transform.position;
 		Frames(20);
@@ -141,7 +141,7 @@ public class Issue16NavigationTests : World
 		var fsm = me.AddComponent<PlayMakerFSM>();
 		var brain = me.AddComponent<Brain>();
 		me.AddComponent<AISensor>();
-		me.SendMessage("AwakeCharacter");
+		new GameObject().AddComponent<AIStats>();
 
 		GameObject enemy = Unit("RedHero", "Hero", "RedSide", new Vector3(2, 0, 0));
 		Unit("RedMinion", "Minion", "RedSide", new Vector3(0, 0, 2));

@@ -25,6 +25,10 @@ public class NavigationAgentComponent : MonoBehaviour, IPathAgent
 		m_steeringAgent = GetComponent<SteeringAgentComponent>();
 		m_pathPlannerPool = new Pool<PathPlanner>(1);
 		m_pathway = new PolylinePathway();
+		if (m_pathTerrain == null)
+		{
+			m_pathTerrain = FindObjectOfType<SolidityGridComponent>().m_grid;
+		}
 	}
 
 	/// <summary>

@@ -17,6 +17,8 @@ public class NetInteraction_Chase : uLink.MonoBehaviour
 	
 	bool m_bNavRequestCompleted;
 	
+	float m_replanTimer;
+	
 	PlayMakerFSM m_playMakerFSM;
 	
 	NetFSMWrapper m_netFSM;
@@ -26,7 +28,7 @@ public class NetInteraction_Chase : uLink.MonoBehaviour
 	}
     
 	void Update() {
-		if (m_chaseObject && m_bNavRequestCompleted) {
+		if (m_chaseObject && m_bNavRequestCompleted && (m_replanTimer += Time.deltaTime) >= m_replanInterval) {
 			SetChaseTarget(m_chaseObject);
 		}
 	}
@@ -35,6 +37,7 @@ public class NetInteraction_Chase : uLink.MonoBehaviour
 		StartMe();
 		m_chaseObject = go;
 		m_bNavRequestCompleted = false;
+		m_replanTimer = 0;
 		m_navigationAgent.MoveToGameObject(go, m_replanInterval);
 	}
     

@@ -104,7 +104,7 @@ namespace UnityEngine
 		public static implicit operator LayerMask(int v) => new LayerMask { value = v };
 		/// <summary>The project's layer table (the scenes' layer names; the engine reserves 0-7).</summary>
 		public static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "", "", "",
-			"BlueSide", "RedSide", "BlueStructures", "RedStructures", "Dead", "MainCameraBlue", "MainCameraRed", "Ground", "Minimap", "GUI" };
+			"BlueSide", "RedSide", "BlueStructures", "RedStructures", "Dead", "MainCameraBlue", "MainCameraRed", "Ground", "Minimap", "GUI", "Obstaculo" };
 		public static int NameToLayer(string name) => Array.IndexOf(names, name);
 		public static string LayerToName(int layer) => layer >= 0 && layer < names.Length ? names[layer] : "";
 	}

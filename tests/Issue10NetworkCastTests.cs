@@ -64,12 +64,12 @@ public class Issue10NetworkCastTests : World
 		Resources.Register(name, go);
 	}
 
-	[Fact]
-	public void OwnersCastRunsOnTheServerAndTheProxies()
+	[Theory, InlineData(false), InlineData(true)]
+	public void OwnersCastRunsOnTheServerAndTheProxiesUnlessTheServerRefusesIt(bool stunned)
 	{
 		int port = FreePort();
 		int[] casts = new int[2];
-		var server = Peer("GameServer", "--set", "GameServer.port=" + port, "--set", "GameServer.totalPlayersToConnect=2", "--set", "GameServer.creatorPrefab=HeroC", "--set", "GameServer.ownerPrefab=HeroO", "--set", "GameServer.proxyPrefab=HeroP");
+		var server = Peer("GameServer", "--set", "NetAttributesController.disableSkills=" + stunned, "--set", "GameServer.port=" + port, "--set", "GameServer.totalPlayersToConnect=2", "--set", "GameServer.creatorPrefab=HeroC", "--set", "GameServer.ownerPrefab=HeroO", "--set", "GameServer.proxyPrefab=HeroP");
 		Assert.True(Until(() => PeerSaid("initialized on port " + port), 60));
 		Prefab("HeroO", "PlayerOwner");
 		Prefab("HeroP", "PlayerProxy");
@@ -82,6 +82,13 @@ public class Issue10NetworkCastTests : World
 		hero.SendMessage("UseSkill", 0);
 		Assert.Equal(NetSkillController.state.Using, hero.skillController.skillState[0]);
 		Assert.Equal(5, hero.cooldownToCast[0], 1);
+		// A hero stunned on the server: the owner hears the refusal and the skill runs neither there nor on Bob's proxy.
+		if (stunned)
+		{
+			Assert.True(Until(() => hero.skillController.skillState[0] == NetSkillController.state.Ready, 30));
+			Assert.False(Until(() => casts[0] + casts[1] > 0, 3));
+			return;
+		}
 		// The server and Bob's proxy of Ann run the skill; the server's buff at its second pass comes back.
 		Assert.True(Until(() => casts[1] == 1, 30));
 		Assert.True(Until(() => hero.hpMax == 110, 30));

@@ -109,6 +109,7 @@ public class NetSkillWrapper : MonoBehaviour
 	[RPC]
 	private void FinishAnticipation()
 	{
+		if(uLink.Network.isServer && skill.heroAttributes.skillController.skillState[skill.indexSkill] != NetSkillController.state.Anticipation) return;
 		skill.SetDidFinishAnticipation(true);
 		skillPosition.FinishAnticipation();
 	}

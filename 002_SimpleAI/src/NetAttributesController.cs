@@ -987,7 +987,7 @@ public class NetAttributesController : uLink.MonoBehaviour
 	{
 		xpCurrent += bonusXP;
 		xpTotalAmount += bonusXP;
-		if(xpCurrent >= xpNextLevel){
+		while(xpCurrent >= xpNextLevel){
 			xpCurrent -= xpNextLevel;
 			xpNextLevel *= XpPowerPerLevel;
 			IncreaseLevel();

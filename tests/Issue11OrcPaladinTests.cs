@@ -101,7 +101,7 @@ public class Issue11OrcPaladinTests : World
 	[Fact]
 	public void Sweep() => Sweeps(SkillOf<PaladinSweep>(s => s.trails = new TrailRenderer[0]));
 
-	// Lay On Hands heals its target, the ally, and shows a pooled effect there (single player: on the hero).
+	// Lay On Hands heals its target, the ally, and shows a pooled effect there.
 	void Heals(Component lay)
 	{
 		var e = lay.GetComponent<NetSkillEffect>();
@@ -110,8 +110,7 @@ public class Issue11OrcPaladinTests : World
 		ally.hpCurrent = 50;
 		Cast(lay, 30);
 		Assert.True(ally.hpCurrent == 90 && enemy.hpCurrent == 100);
-		Vector3 at = net ? ally.transform.position : hero.transform.position;
-		Assert.Contains(UnityEngine.Object.FindObjectsOfType<Transform>(), t => t.name == "HealFX(Clone)" && t.position == at);
+		Assert.Contains(UnityEngine.Object.FindObjectsOfType<Transform>(), t => t.name == "HealFX(Clone)" && t.position == ally.transform.position);
 		CooledDown(lay);
 	}
 
@@ -142,7 +141,7 @@ public class Issue11OrcPaladinTests : World
 	// Eagle Flight: takes off, the sword's fire strikes, lands on the target, fades.
 	void Flies(Component eagle)
 	{
-		Vector3 to = Vector3.left * 2;
+		Vector3 to = enemy.transform.position = Vector3.left * 6;
 		Child(eagle, "EagleFlight", typeof(Animation));
 		Child(eagle, "BlindingBall");
 		var sword = Child(eagle, "BrightAndMagicSwordOfHeavens").transform;
@@ -159,7 +158,7 @@ public class Issue11OrcPaladinTests : World
 		Assert.True(hero.characterModel.activeSelf);
 		Assert.True(hero.transform.position == to && Hit());
 		Frames(100);
-		Assert.False(fire.activeInHierarchy);
+		Assert.True(!fire.activeInHierarchy && eagle.transform.parent == hero.transform);
 		CooledDown(eagle);
 	}
 
@@ -175,14 +174,14 @@ public class Issue11OrcPaladinTests : World
 		new GameObject("Camera", typeof(Camera)).tag = "MainCamera";
 		var fx = new GameObject();
 		var leap = SkillOf<OrcLeap>(s => { s.FX = fx; s.jumpingTime = 0.5f; s.timeToEffect = 0.2f; s.timeToFinish = 1.5f; });
-		leap.transform.position = Vector3.left * 2;
+		leap.transform.position = enemy.transform.position = Vector3.left * 6;
 		Cast(leap, 20);
 		Assert.True(hero.transform.position.y > 1);
 		Frames(20);
-		Assert.Equal(Vector3.left * 2, hero.transform.position);
+		Assert.Equal(Vector3.left * 6, hero.transform.position);
 		Assert.True(hero.animation.IsPlaying("skill2c") && fx.activeSelf && Hit());
 		Frames(40);
-		Assert.False(fx.activeSelf);
+		Assert.True(!fx.activeSelf && leap.transform.parent == hero.transform);
 		CooledDown(leap);
 	}
 

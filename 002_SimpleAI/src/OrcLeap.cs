@@ -105,6 +105,7 @@ public class OrcLeap : MonoBehaviour {
     public void SkillPass1() {
         did = true;
         lobTime = 0;
+        transform.parent = null;
         foreach (TrailRenderer trail in trails) trail.enabled = true;
         iTween.ValueTo(gameObject, iTween.Hash(FROM, heroTransform.position, TO, target.position, TIME, jumpingTime, ON_UPDATE, UPDATE_POSITION, ON_COMPLETE, SKILL_PASS_2, EASE_TYPE, iTween.EaseType.linear));
     }
@@ -138,6 +139,8 @@ public class OrcLeap : MonoBehaviour {
     #region Private Methods -> Animation
     private void ResetScript() {
         isUsed = false;
+        transform.parent = heroTransform;
+        transform.localPosition = Vector3.zero;
     }
     #endregion
 }

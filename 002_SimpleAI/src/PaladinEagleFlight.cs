@@ -145,6 +145,7 @@ public class PaladinEagleFlight : MonoBehaviour {
     public void SkillPass1() {
         didPass1 = true;
         lobTime = 0;
+        transform.parent = null;
         graphics.gameObject.SetActive(false);
         PlaySound();
         iTween.ValueTo(gameObject, iTween.Hash(FROM, heroTransform.position, TO, target.position, TIME, flightTime, ON_UPDATE, UPDATE_POSITION, EASE_TYPE, iTween.EaseType.linear));
@@ -196,6 +197,8 @@ public class PaladinEagleFlight : MonoBehaviour {
         brightAndMagicSwordOfHeavens.gameObject.SetActive(false);
         blindingBall.SetActive(false);
         isUsed = false;
+        transform.parent = heroTransform;
+        transform.localPosition = Vector3.zero;
     }
     #endregion
 }

@@ -94,7 +94,7 @@ public class PaladinLayOnHands : MonoBehaviour {
     private void SkillPass2() {
         didPass2 = true;
         skill.ApplyEffectCurrentAgent(skill.target);
-        healingFX[fxIndex].position = hero.transform.position;
+        healingFX[fxIndex].position = skill.target.transform.position;
         healingFX[fxIndex].gameObject.SetActive(true);
         fxIndex = (fxIndex + 1) % healingFX.Length;
         ResetScript();

@@ -152,6 +152,7 @@ public class Issue12PhoenixPillbugTests : World
 		GameObject manager = skill.transform.Find("Manager").gameObject;
 		Effect(manager, Target.CasterOnly, 30).buffType = Buff.ArmorBuff;
 		manager.AddComponent<SkillEffectManager>();
+		Material skin = hero.GetComponent<SkinAttributes>().skinMaterial = new Material();
 		Use(() => hero.hpCurrent = 50);
 		Frames(55);
 		Assert.Equal(80, enemy.hpCurrent);
@@ -161,6 +162,7 @@ public class Issue12PhoenixPillbugTests : World
 		Assert.Equal(0, hero.armorBuff);
 		Assert.Equal(80, hero.hpCurrent);
 		Finished(50);
+		Assert.Same(skin, hero.heroRenderer[0].material);
 	}
 
 	[Fact]
@@ -201,7 +203,8 @@ public class Issue12PhoenixPillbugTests : World
 	public void FirebombCarriesThePillbugAndBurns()
 	{
 		var s = Hero<NetPillbugDFirebomb>(Target.EnemyTeam, -10, "UltimatePivot", "UltimatePivot/YellowBall", "Explosion", "Manager");
-		skill.transform.Find("UltimatePivot").gameObject.AddComponent<TrailRenderer>();
+		var trail = skill.transform.Find("UltimatePivot").gameObject.AddComponent<TrailRenderer>();
+		trail.enabled = false; trail.gameObject.SetActive(false);
 		GameObject manager = skill.transform.Find("Manager").gameObject;
 		NetSkillEffect burn = Effect(manager, Target.EnemyTeam, -5);
 		burn.isHealthOverTime = true; burn.applicationTimes = new[] { 3 }; burn.effectManagement = NetAttributesController.EffectManagement.Permanent;
@@ -211,12 +214,11 @@ public class Issue12PhoenixPillbugTests : World
 		Use();
 		skill.transform.position = new Vector3(8, 0, 0);
 		Frames(55);
-		Assert.False(hero.collider.enabled || hero.characterModel.activeSelf);
+		Assert.False(hero.collider.enabled || hero.characterModel.activeSelf || !trail.enabled);
 		Frames(50);
 		Assert.Equal(new Vector3(8, 0, 0), hero.transform.position);
 		Finished(50);
-		Assert.Equal(75, enemy.hpCurrent);
-		Assert.Equal(100, ally.hpCurrent);
+		Assert.Equal((75, 100, 100), (enemy.hpCurrent, ally.hpCurrent, hero.hpCurrent));
 	}
 
 	[Fact]
@@ -278,15 +280,16 @@ public class Issue12PhoenixPillbugTests : World
 	}
 
 	[Fact]
-	public void SinglePlayerFlameOfHopeBuffsThenDebuffs()
+	public void SinglePlayerFlameOfHopeBuffsThenDebuffsTheAlly()
 	{
+		dynamic ally = Issue11OrcPaladinTests.Hero(false, "BlueSide", 1);
 		SingleSkill<PhoenixFlameOfHope>(0, s => {
 			s.explosion = new GameObject("Explosion", typeof(MeshRenderer)).AddComponent<Animation>();
 			s.effectTexture = new[] { new Material(), new Material() };
-			s.FXTargets = Objects("Bird"); s.buffDuration = new[] { 1f }; });
+			s.FXTargets = Objects("Bird"); s.buffDuration = new[] { 1f }; s.GetComponent<Skill>().target = ally.gameObject; });
 		Frames(105);
-		Assert.Equal(10, foe.damageBuff);
+		Assert.True(ally.damageBuff == 10 && foe.damageBuff == 0);
 		Frames(50);
-		Assert.Equal(0, foe.damageBuff);
+		Assert.Equal(0, ally.damageBuff);
 	}
 }

@@ -113,7 +113,6 @@ public class NetPhoenixRebirth : MonoBehaviour
 		fireUp = rebirthFireBall.animation;
 		rebirthEgg = myTransform.Find("RebirthEgg").gameObject;
 		rebirthEggHit = rebirthEgg.animation;
-		standardMaterial = heroAttributesController.heroRenderer[0].material;
 		timeToPass1 = heroAnimation[ACTIVATE].length;
 		timeToPass3 = timeToPass1 + fireUp[ACTIVATE].length;
 		timeToPass4 = timeToPass3 + buffDuration;
@@ -123,6 +122,7 @@ public class NetPhoenixRebirth : MonoBehaviour
 	{
 		StartMe();
 		skillIndex = indexSkill;
+		standardMaterial = heroAttributesController.heroRenderer[0].material;
 		heroAnimation.CrossFade(ACTIVATE);
 		heroAttributesController.SetCooldown(skill.indexSkill, cooldown[skillIndex]);
 		isUsed = true;

@@ -100,7 +100,7 @@ public class NetPillbugDFirebomb : MonoBehaviour
 		ultimatePivot = myTransform.Find("UltimatePivot");
 		arcBall = ultimatePivot.animation;
 		yellowBall = ultimatePivot.Find("YellowBall").renderer;
-		trail = ultimatePivot.GetComponentInChildren<TrailRenderer>();
+		trail = ultimatePivot.GetComponentsInChildren<TrailRenderer>(true)[0];
 		ballTrail = trail;
 		explosionSpriteSheet = myTransform.Find("Explosion");
 		positionOriginalScale = myTransform.localScale.x;
@@ -153,7 +153,7 @@ public class NetPillbugDFirebomb : MonoBehaviour
 
 	public void SetTarget(Transform targ)
 	{
-		if(uLink.Network.isClient || !didPass2 || didFinished) return;
+		if(uLink.Network.isClient || !didPass2 || didFinished || targ.gameObject.layer == hero.layer) return;
 		skillEffectManager.ApplyHealthOverTimeAgent(targ.gameObject);
 	}
 

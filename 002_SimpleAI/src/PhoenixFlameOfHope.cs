@@ -113,7 +113,7 @@ public class PhoenixFlameOfHope : MonoBehaviour {
 
     private void SkillPass2() {
         didPass2 = true;
-        affectedAtt = heroAttributesController.target.GetComponent<AttributesController>();
+        affectedAtt = skill.target.GetComponent<AttributesController>();
         skill.ApplyEffectBuffAgent(affectedAtt.gameObject);
         for (int i = 0; i < lstHeroes.Count && i < FXTargets.Count; i++) FXTargets[i].gameObject.SetActive(true);
         Invoke(DEBUFF, buffDuration[skillIndex]);

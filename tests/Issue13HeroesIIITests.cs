@@ -113,18 +113,18 @@ public class Issue13HeroesIIITests : World
 	}
 
 	[Fact]
-	public void ChargeHitsAtThePointAndRestoresTheMaterial()
+	public void ChargeHitsWhereItStopsAndRestoresTheSkin()
 	{
 		var s = Hero<NetRedStormCharge>(-20, 0, "GlowWeapon", "Explosion");
 		s.distance = 4; s.skillEffects = new[] { hit }; s.chargeEffect = new[] { Fx("Dust") };
 		enemy.transform.position = new Vector3(5, 0, 0);
-		Material standard = hero.heroRenderer[0].material;
-		Use(null, new Vector3(6, 0, 0));
+		Material skin = hero.GetComponent<SkinAttributes>().skinMaterial = new Material();
+		Use(null, new Vector3(10, 0, 0));
 		Frames(25);
-		Assert.NotSame(standard, hero.heroRenderer[0].material);
+		Assert.NotSame(skin, hero.heroRenderer[0].material);
 		Finished(135);
 		Assert.Equal((new Vector3(4, 0, 0), 80), (hero.transform.position, enemy.hpCurrent));
-		Assert.Same(standard, hero.heroRenderer[0].material);
+		Assert.Same(skin, hero.heroRenderer[0].material);
 	}
 
 	[Fact]

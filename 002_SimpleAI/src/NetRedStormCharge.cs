@@ -78,7 +78,6 @@ public class NetRedStormCharge : MonoBehaviour
         glowWeapon = transform.Find("GlowWeapon").renderer;
         glowAnimation = glowWeapon.animation;
         explosion = transform.Find("Explosion");
-        standardMaterial = heroAttributesController.heroRenderer[0].material;
     }
 
     public void SetTarget(Transform targ)
@@ -89,6 +88,7 @@ public class NetRedStormCharge : MonoBehaviour
     public void ActivateSkill(int indexSkill)
     {
         skillIndex = indexSkill;
+        standardMaterial = heroAttributesController.heroRenderer[0].material;
         heroAnimation.CrossFade(ACTIVATE);
         heroAttributesController.SetCooldown(skill.indexSkill, cooldown[skillIndex]);
         glowWeapon.enabled = true;
@@ -101,6 +101,7 @@ public class NetRedStormCharge : MonoBehaviour
     {
         Vector3 chosen = skillPosition.transform.position;
         Vector3 point = heroTransform.position + Vector3.ClampMagnitude(chosen - heroTransform.position, distance);
+        transform.position = point;
         uLink.NetworkView.Get(this).RPC("RSChargePosition", uLink.RPCMode.Others, point);
         SetChargePosition(point);
     }

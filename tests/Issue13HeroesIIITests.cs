@@ -127,6 +127,27 @@ public class Issue13HeroesIIITests : World
 		Assert.Same(skin, hero.heroRenderer[0].material);
 	}
 
+	// A wave sets off from the hero toward the point tapped on the ground.
+	[Fact]
+	public void WaveGoesTowardTheTappedPoint()
+	{
+		var cam = new GameObject { tag = "MainCamera" }.AddComponent<Camera>();
+		cam.transform.position = Vector3.up * 20;
+		cam.transform.rotation = Quaternion.Euler(90, 0, 0);
+		var ground = new GameObject("Ground").AddComponent<BoxCollider>();
+		ground.size = new Vector3(20, 0, 20);
+		ground.transform.parent = new GameObject("Level").transform;
+		Hero<NetRedStormPushThrough>(0, 0, "Sparkle", "Sparkle/Fx").duration = new[] { 1f };
+		skill.positionType = NetSkill.typePosition.WaveRotation; skill.waveSpeed = 10; skill.waveDuration = 1;
+		controller.StartMe();
+		Frames(2);
+		controller.UseSkill(0);
+		Input.mousePosition = cam.WorldToScreenPoint(new Vector3(0, 0, -6));
+		foreach (bool down in new[] { true, false }) { Input.SetMouseButton(0, down); Frames(1); }
+		Frames(20);
+		Assert.True(skill.transform.position.z < -2);
+	}
+
 	[Fact]
 	public void PushThroughHitsTheEnemiesAndSpeedsTheHero()
 	{

@@ -217,7 +217,7 @@ public class NetSkillPosition : uLink.MonoBehaviour {
 	public void StartWave()
     {
 		if(!isParent) transform.parent = null;
-		if(positionType != NetSkill.typePosition.WaveLocal) SetHeroPosition();
+		if(positionType != NetSkill.typePosition.WaveLocal) transform.position = hero.transform.position;
 		if(myOpponent) transform.LookAt(myOpponent.transform.position);
 		waveTimer = 0;
 		isWaveMoving = true;

@@ -6,7 +6,7 @@ using Xunit;
 /// <summary>A cast across processes: this process is the casting client, the server and the other client are spawned.</summary>
 public class Issue10NetworkCastTests : World
 {
-	// A Phoenix hero with a skill ({1}: Flame of Hope, Enflame) as the prefab holds it; the host's prefabs carry no tag.
+	// A hero with a skill ({1}: Flame of Hope, Sacrificial Dagger) as the prefab holds it; the host's prefabs carry no tag.
 	const string Hero = "uLinkNetworkView,NetAttributesController,NetSkillController,{0},NetFSMWrapper,NetSmoothRigidbody,HeroStats,NetHealthManager,Animation"
 		+ "/Skill=uLinkNetworkView,PlayMakerFSM,MeshRenderer,Animation,NetSkillPosition,NetSkillTargets,NetSkill,NetSkillWrapper,NetSkillEffect,{1}";
 	static readonly string[] Fields = { "Wrapper=NetFSMWrapper", "skillController=NetSkillController", "behavior=PlayMakerFSM", "heroStats=HeroStats", "NetHealthManager=NetHealthManager",
@@ -20,7 +20,7 @@ public class Issue10NetworkCastTests : World
 
 	string script = "NetPhoenixFlameOfHope";
 	System.Diagnostics.Process Peer(params string[] args) =>
-		Spawn("Player.dll", new[] { "--prefab", "HeroC=" + string.Format(Hero, "PlayerCreator", script), "--prefab", "HeroO=" + string.Format(Hero, "PlayerOwner", script),
+		Spawn("Player.dll", new[] { "--prefab", "HeroC=" + string.Format(Hero, "PlayerCreator,SphereCollider", script), "--prefab", "HeroO=" + string.Format(Hero, "PlayerOwner", script),
 			"--prefab", "HeroP=" + string.Format(Hero, "PlayerProxy", script) }.Concat(Sets).Concat(args).ToArray());
 
 	/// <summary>The same prefab built here, fields set as the Inspector would.</summary>
@@ -53,11 +53,12 @@ public class Issue10NetworkCastTests : World
 			s.explosion = skill.GetComponent<Animation>();
 			s.effectTexture = new Material[2]; s.FXTargets = new List<Transform>(); s.buffDuration = new[] { 3f }; s.cooldown = new[] { 5f };
 		}
-		else if (skill.GetComponent<NetPhoenixEnflame>() is NetPhoenixEnflame e)
+		else if (skill.GetComponent<NetSoultakerSacrificialDagger>() is NetSoultakerSacrificialDagger d)
 		{
 			skill.GetComponent<NetSkill>().positionType = NetSkill.typePosition.Opponent;
-			e.shot = e.trail = e.fireEffect = e.spinningFire = e.enflameHit = new GameObject("Fx").transform;
-			e.cooldown = new[] { 5f }; e.minDistance = 1; e.overtimeDuration = 0.5f;
+			d.shot = d.hitEffect = d.enemyEffect = d.casterEffect = d.attackPivot = new GameObject("Fx", typeof(Animation), typeof(ParticleEmitter)).transform;
+			d.cooldown = new[] { 5f }; d.minDistance = 1; d.effectDuration = new[] { 1f }; d.effectTimes = 0.5f;
+			a.heroStats.attackRange = 10;
 			// A tap meets a unit's body, a child of the unit.
 			new GameObject("Body").AddComponent<SphereCollider>().transform.parent = go.transform;
 		}
@@ -92,11 +93,11 @@ public class Issue10NetworkCastTests : World
 	public void OwnersTapOnAnOpponentGoesToTheServerAndTheProxies()
 	{
 		int port = FreePort();
-		script = "NetPhoenixEnflame";
-		string[] enflame = new[] { "NetSkill.positionType=Opponent", "NetSkill.sName=Enflame", "NetPhoenixEnflame.cooldown=5", "NetPhoenixEnflame.minDistance=1", "NetPhoenixEnflame.overtimeDuration=0.5",
-			"NetSkillEffect.effectHealthValue=-10" }.Concat(new[] { "shot", "trail", "fireEffect", "spinningFire", "enflameHit" }.Select(f => "NetPhoenixEnflame." + f + "=Fx"))
-			.SelectMany(s => new[] { "--set", s }).Concat(new[] { "--prefab", "Fx=MeshRenderer" }).ToArray();
-		Peer(enflame.Concat(new[] { "GameServer", "--set", "GameServer.port=" + port, "--set", "GameServer.totalPlayersToConnect=2", "--set", "GameServer.creatorPrefab=HeroC",
+		script = "NetSoultakerSacrificialDagger,SkillEffectManager,BoxCollider,AudioSource";
+		string[] dagger = new[] { "cooldown=5", "minDistance=1", "effectDuration=1", "effectTimes=0.5", "shot=Fx", "hitEffect=Fx", "enemyEffect=Fx", "casterEffect=Fx", "attackPivot=Fx" }
+			.Select(f => "NetSoultakerSacrificialDagger." + f).Concat(new[] { "NetSkill.positionType=Opponent", "NetSkill.sName=Dagger", "NetSkillEffect.effectHealthValue=-10",
+			"NetSkillEffect.targetType=EnemyTeam", "BoxCollider.isTrigger=true" }).SelectMany(s => new[] { "--set", s }).Concat(new[] { "--prefab", "Fx=Animation,ParticleEmitter" }).ToArray();
+		Peer(dagger.Concat(new[] { "GameServer", "--set", "GameServer.port=" + port, "--set", "GameServer.totalPlayersToConnect=3", "--set", "GameServer.creatorPrefab=HeroC",
 			"--set", "GameServer.ownerPrefab=HeroO", "--set", "GameServer.proxyPrefab=HeroP" }).ToArray());
 		Assert.True(Until(() => PeerSaid("initialized on port " + port), 60));
 		Prefab("HeroO", "PlayerOwner");
@@ -105,21 +106,29 @@ public class Issue10NetworkCastTests : World
 		cam.transform.position = new Vector3(0, 20, 0);
 		cam.transform.rotation = Quaternion.Euler(90, 0, 0);
 		new GameObject("Client").AddComponent<GameClient>().Connect("localhost", port, "Ann", "Blue");
-		var bob = Peer(enflame.Concat(new[] { "GameClient", "--set", "GameClient.quickHost=localhost", "--set", "GameClient.quickPort=" + port, "--set", "LobbyClient.playerName=Bob", "--set", "LobbyClient.team=Red" }).ToArray());
+		System.Func<string, System.Diagnostics.Process> red = name => Peer(dagger.Concat(new[] { "GameClient", "--set", "GameClient.quickHost=localhost", "--set", "GameClient.quickPort=" + port,
+			"--set", "LobbyClient.playerName=" + name, "--set", "LobbyClient.team=Red" }).ToArray());
+		var bob = red("Bob");
+		red("Cid");
 		int proxyCasts = 0;
-		bob.OutputDataReceived += (o, e) => { if (e.Data?.Contains("Ann uses Enflame") == true) proxyCasts++; };
-		Assert.True(Until(() => PeerSaid("Bob: all players are in"), 60));
+		bob.OutputDataReceived += (o, e) => { if (e.Data?.Contains("Ann uses Dagger") == true) proxyCasts++; };
+		Assert.True(Until(() => PeerSaid("Bob: all players are in") && PeerSaid("Cid: all players are in"), 60));
 		var hero = Object.FindObjectOfType<PlayerOwner>().GetComponent<NetAttributesController>();
-		var enemy = Object.FindObjectOfType<PlayerProxy>().GetComponent<NetAttributesController>();
-		// The enemy as the owner's camera sees it.
+		var foes = Object.FindObjectsOfType<PlayerProxy>().Select(p => p.GetComponent<NetAttributesController>()).OrderBy(u => u.userName).ToArray();
+		var enemy = foes[0];
+		// Bob away from Ann and Cid (held till the server's states agree), as the owner's camera sees him.
+		enemy.networkView.RPC("Teleport", uLink.RPCMode.Server, Vector3.forward * 6);
+		int held = 0;
+		Assert.True(Until(() => enemy.transform.position == Vector3.forward * 6 && ++held > 30, 10));
 		enemy.gameObject.layer = LayerMask.NameToLayer("MainCameraRed");
 		hero.SendMessage("UseSkill", 0);
 		Input.mousePosition = cam.WorldToScreenPoint(enemy.transform.position);
 		foreach (bool down in new[] { true, false }) { Input.SetMouseButton(0, down); Frames(1); }
 		Assert.Equal(NetSkillController.state.Using, hero.skillController.skillState[0]);
-		// The server's burn reaches Bob's health; Bob's proxy of Ann burns its own hero without a fault.
+		// The server's dagger reaches Bob's health, not Cid's beside Ann; Bob's proxy of Ann runs it without a fault.
 		Assert.True(Until(() => enemy.hpCurrent == 90, 30));
 		Assert.True(Until(() => proxyCasts == 1, 10));
-		Assert.False(Until(() => PeerSaid("at NetPhoenixEnflame"), 2));
+		Assert.False(Until(() => PeerSaid("at NetSoultakerSacrificialDagger"), 2));
+		Assert.Equal(100, foes[1].hpCurrent);
 	}
 }

@@ -131,6 +131,7 @@ public class NetSkillPosition : uLink.MonoBehaviour {
 		myOpponent = skill.opponent;
 		if(!myOpponent) return;
 		if(uLink.Network.isClient) nv.RPC("SetSkillTargetOpponent", uLink.RPCMode.Server, uLink.NetworkView.Get(myOpponent).viewID);
+		if(uLink.Network.isClient) nv.RPC("SetTarget", uLink.RPCMode.Server, myOpponent.transform.position);
 		SetTarget(myOpponent.transform.position);
 		distance = Vector3.Distance(hero.transform.position, myOpponent.transform.position);
     }

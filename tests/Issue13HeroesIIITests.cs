@@ -113,18 +113,39 @@ public class Issue13HeroesIIITests : World
 	}
 
 	[Fact]
-	public void ChargeHitsAtThePointAndRestoresTheMaterial()
+	public void ChargeHitsWhereItStopsAndRestoresTheSkin()
 	{
 		var s = Hero<NetRedStormCharge>(-20, 0, "GlowWeapon", "Explosion");
 		s.distance = 4; s.skillEffects = new[] { hit }; s.chargeEffect = new[] { Fx("Dust") };
 		enemy.transform.position = new Vector3(5, 0, 0);
-		Material standard = hero.heroRenderer[0].material;
-		Use(null, new Vector3(6, 0, 0));
+		Material skin = hero.GetComponent<SkinAttributes>().skinMaterial = new Material();
+		Use(null, new Vector3(10, 0, 0));
 		Frames(25);
-		Assert.NotSame(standard, hero.heroRenderer[0].material);
+		Assert.NotSame(skin, hero.heroRenderer[0].material);
 		Finished(135);
 		Assert.Equal((new Vector3(4, 0, 0), 80), (hero.transform.position, enemy.hpCurrent));
-		Assert.Same(standard, hero.heroRenderer[0].material);
+		Assert.Same(skin, hero.heroRenderer[0].material);
+	}
+
+	// A wave sets off from the hero toward the point tapped on the ground.
+	[Fact]
+	public void WaveGoesTowardTheTappedPoint()
+	{
+		var cam = new GameObject { tag = "MainCamera" }.AddComponent<Camera>();
+		cam.transform.position = Vector3.up * 20;
+		cam.transform.rotation = Quaternion.Euler(90, 0, 0);
+		var ground = new GameObject("Ground").AddComponent<BoxCollider>();
+		ground.size = new Vector3(20, 0, 20);
+		ground.transform.parent = new GameObject("Level").transform;
+		Hero<NetRedStormPushThrough>(0, 0, "Sparkle", "Sparkle/Fx").duration = new[] { 1f };
+		skill.positionType = NetSkill.typePosition.WaveRotation; skill.waveSpeed = 10; skill.waveDuration = 1;
+		controller.StartMe();
+		Frames(2);
+		controller.UseSkill(0);
+		Input.mousePosition = cam.WorldToScreenPoint(new Vector3(0, 0, -6));
+		foreach (bool down in new[] { true, false }) { Input.SetMouseButton(0, down); Frames(1); }
+		Frames(20);
+		Assert.True(skill.transform.position.z < -2);
 	}
 
 	[Fact]

@@ -131,6 +131,7 @@ public class NetSkillPosition : uLink.MonoBehaviour {
 		myOpponent = skill.opponent;
 		if(!myOpponent) return;
 		if(uLink.Network.isClient) nv.RPC("SetSkillTargetOpponent", uLink.RPCMode.Server, uLink.NetworkView.Get(myOpponent).viewID);
+		if(uLink.Network.isClient) nv.RPC("SetTarget", uLink.RPCMode.Server, myOpponent.transform.position);
 		SetTarget(myOpponent.transform.position);
 		distance = Vector3.Distance(hero.transform.position, myOpponent.transform.position);
     }
@@ -217,7 +218,7 @@ public class NetSkillPosition : uLink.MonoBehaviour {
 	public void StartWave()
     {
 		if(!isParent) transform.parent = null;
-		if(positionType != NetSkill.typePosition.WaveLocal) SetHeroPosition();
+		if(positionType != NetSkill.typePosition.WaveLocal) transform.position = hero.transform.position;
 		if(myOpponent) transform.LookAt(myOpponent.transform.position);
 		waveTimer = 0;
 		isWaveMoving = true;

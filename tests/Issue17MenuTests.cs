@@ -151,8 +151,13 @@ public class Issue17MenuTests : World
 		loading.SetLoadingMultiplayerLevel("Map01", true, new PlayerData[2]);
 		Frames(3);
 		Assert.Equal("Map01", Application.loadedLevelName);
-		loading.SendMessage("OnDisconnectedFromServer");
-		Assert.Equal("Disconnected Panel", panels.CurrentPanel.name);
+		int port = FreePort();
+		var server = Spawn("Player.dll", "GameServer", "--set", "GameServer.port=" + port);
+		Assert.True(Until(() => PeerSaid("initialized on port " + port), 60));
+		new GameObject().AddComponent<GameClient>().Connect("localhost", port, "Ann", "Blue");
+		Assert.True(Until(() => uLink.Network.isClient));
+		server.Kill();
+		Assert.True(Until(() => panels.CurrentPanel?.name == "Disconnected Panel"));
 
 		var logo = new GameObject("Logo");
 		logo.SetActive(false);

@@ -133,7 +133,7 @@ public class LoadingManager : MonoBehaviour
     }
 	
 	//Shows a disconnected popup when needed
-	void OnDisconnectedFromServer()
+	void uLink_OnDisconnectedFromServer()
 	{
 		if (players != null)
 			GetComponent<UIPanelManager>().BringIn(DISCONNECTED_PANEL);

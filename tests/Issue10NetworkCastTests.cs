@@ -88,8 +88,12 @@ public class Issue10NetworkCastTests : World
 		// A hero stunned on the server: the owner hears the refusal and the skill runs neither there nor on Bob's proxy.
 		if (stunned)
 		{
+			var output = new System.IO.StringWriter();
+			System.Console.SetOut(output);
+			hero.networkView.RPC("TryUseItem", uLink.RPCMode.Server, 0);
 			Assert.True(Until(() => hero.skillController.skillState[0] == NetSkillController.state.Ready, 30));
 			Assert.False(Until(() => casts[0] + casts[1] > 0, 3));
+			Assert.DoesNotContain("at PlayerOwner", output.ToString());
 			return;
 		}
 		// The server and Bob's proxy of Ann run the skill; the server's buff at its second pass comes back.

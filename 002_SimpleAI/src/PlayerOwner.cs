@@ -47,12 +47,14 @@ public class PlayerOwner : uLink.MonoBehaviour
 	[RPC]
 	private void FailSkill(int i)
 	{
-		_attributes.skillController.skill[i].GetComponent<NetSkillWrapper>().FailSkillClient();
+		if (_attributes.skillController.skill[i])
+			_attributes.skillController.skill[i].GetComponent<NetSkillWrapper>().FailSkillClient();
 	}
     
     [RPC]
 	private void FailItem(int i)
 	{
-		_attributes.skillController.items[i].GetComponent<NetSkillWrapper>().FailSkillClient();
+		if (_attributes.skillController.items[i])
+			_attributes.skillController.items[i].GetComponent<NetSkillWrapper>().FailSkillClient();
 	}
 }

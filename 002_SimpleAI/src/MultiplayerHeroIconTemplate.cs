@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 public class MultiplayerHeroIconTemplate : MonoBehaviour
 {
@@ -83,6 +84,16 @@ public class MultiplayerHeroIconTemplate : MonoBehaviour
 			multiplayerSetupMatch.HeroNotAvailable();
 		else if (boughtHero[selectedIndex] || freeHero[selectedIndex])
 			multiplayerSetupMatch.SelectHero(myHeroStats[selectedIndex]);
+	}
+	
+	public void SelectRandomHero()
+	{
+		List<HeroStats> usable = new List<HeroStats>();
+		for (int i = 0; i < myHeroStats.Length; i++)
+			if (!unavailable[i] && (boughtHero[i] || freeHero[i]))
+				usable.Add(myHeroStats[i]);
+		if (usable.Count > 0)
+			multiplayerSetupMatch.SelectHero(usable[Random.Range(0, usable.Count)]);
 	}
 
 	public void SetHeroAvailable(int index)

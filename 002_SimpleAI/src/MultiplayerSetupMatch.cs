@@ -367,10 +367,10 @@ public class MultiplayerSetupMatch : MonoBehaviour
 		didTimeout = autoReady = true;
 		if (heroSelected)
 			ReadyButton();
-		else if (heroStatList.Count > 0)
+		else if (heroIconTemplate && heroStatList.Count > 0)
 		{
 			heroRandom = true;
-			SelectHero(heroStatList[UnityEngine.Random.Range(0, heroStatList.Count)]);
+			heroIconTemplate.GetComponent<MultiplayerHeroIconTemplate>().SelectRandomHero();
 		}
 	}
 	
@@ -510,7 +510,7 @@ public class MultiplayerSetupMatch : MonoBehaviour
 	public void PlayNowInvited()
 	{
 		tryingToFindInvitedMatchServer = false;
-		lobbyClient.PlayNow();
+		lobbyClient.QueuePlayNow();
 	}
 	
 	void TrytoFindInvitedMatchServer()

@@ -101,6 +101,12 @@ public class LobbyClient : MonoBehaviour
 		Lobby.AddListener(this);
 	}
 	
+	void OnGUI()
+	{
+		if (databaseScript)
+			databaseScript.OnGUI_Database();
+	}
+	
 	void UpdateLobbyStatus()
 	{
 		if (connected)

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 public class MultiplayerSelectHero : MonoBehaviour {
 
@@ -16,6 +17,20 @@ public class MultiplayerSelectHero : MonoBehaviour {
 	void Start()
 	{
 		multiplayerSetupMatch = (MultiplayerSetupMatch)FindObjectOfType(typeof(MultiplayerSetupMatch));
+		bluePlayers = Slots("Blue");
+		redPlayers = Slots("Red");
+		bluePlayerEmpty = Slots("BlueEmpty");
+		redPlayerEmpty = Slots("RedEmpty");
+		bluePlayerFilled = Slots("BlueFilled");
+		redPlayerFilled = Slots("RedFilled");
+	}
+	
+	Transform[] Slots(string name)
+	{
+		List<Transform> slots = new List<Transform>();
+		while (transform.Find(name + slots.Count))
+			slots.Add(transform.Find(name + slots.Count));
+		return slots.ToArray();
 	}
 
 	public void ResetHeroes()

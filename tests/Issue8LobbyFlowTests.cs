@@ -23,7 +23,7 @@ public class Issue8LobbyFlowTests : LobbyWorld
 		Func<string, dynamic> make = n => Activator.CreateInstance(a.GetType("UnityEngine.GameObject"), n);
 		dynamic go = make("client");
 		Func<string, dynamic> add = t => go.AddComponent(a.GetType(t));
-		dynamic panels = add("UIPanelManager"), lobby = add("LobbyClient"), match = add("MultiplayerSetupMatch");
+		dynamic panels = add("UIPanelManager"), lobby = add("LobbyClient"), match = add("MultiplayerSetupMatch"), icons = add("MultiplayerHeroIconTemplate");
 		lobby.lobbyServerPort = port;
 		lobby.multiplayerSetupMatch = match;
 		match.multiplayerSelectTeam = add("MultiplayerSelectTeam");
@@ -31,6 +31,18 @@ public class Issue8LobbyFlowTests : LobbyWorld
 		match.lobbyState = add("MultiplayerLobbyState");
 		match.lobbyState.oneMatch = make("one match");
 		match.menuPanelManager = match.multiplayerPanelManager = match.pickUpPanelManager = match.setupHeroPanelManager = panels;
+		match.heroIconTemplate = go;
+		dynamic marks = Array.CreateInstance(a.GetType("UnityEngine.Transform"), 7);
+		for (int i = 0; i < 7; i++)
+		{
+			marks.SetValue(make("icon").transform, i);
+			match.heroStatList.Add(add("HeroStats"));
+			match.singlePlayerheroStatList.Add(null);
+		}
+		icons.blackScreen = icons.locked = icons.explanationMark = marks;
+		foreach (string slot in new[] { "Blue", "Red", "BlueEmpty", "RedEmpty", "BlueFilled", "RedFilled" })
+			for (int i = 0; i < 5; i++)
+				make(slot + i).transform.parent = go.transform;
 		return new { lobby, match, db = add("DatabaseGUI") };
 	}
 
@@ -76,8 +88,9 @@ public class Issue8LobbyFlowTests : LobbyWorld
 		var both = With(other);
 		Assert.True(both(() => State(a) == "MainMenu" && State(b) == "MainMenu"));
 
-		a.lobby.PlayNow();
-		Assert.True(both(() => State(a) == "MatchAccessSequence"));
+		a.lobby.InviteGroup(S(b.lobby, "accountID"));
+		Assert.True(both(() => State(a) == "FormGroup" && S(b.lobby, "displayHudMessage").Contains("expired")));
+		Assert.Equal("MainMenu", State(b));
 		a.lobby.QuitServer();
 		Assert.True(both(() => State(a) == "MainMenu"));
 
@@ -92,8 +105,10 @@ public class Issue8LobbyFlowTests : LobbyWorld
 		b.match.SwichToBlueTeam();
 		Assert.True(both(() => S(b.lobby, "team") == "Blue"));
 
-		a.lobby.SelectHero(HeroType.Orc);
+		Time.timeScale = 100;
 		Assert.True(both(() => LobbyClient.selectedHero == HeroType.Orc));
+		Time.timeScale = 1;
+		Assert.False(a.lobby.transform.Find("BlueEmpty0").gameObject.activeSelf || a.lobby.transform.Find("BlueFilled1").gameObject.activeSelf);
 		b.lobby.SelectHero(Hero(b, 0));
 		Assert.True(both(() => S(b.lobby, "displayHudMessage").Contains("already taken")));
 		b.match.multiplayerSelectTeam.RepickTeam();
@@ -155,7 +170,7 @@ public class Issue8LobbyFlowTests : LobbyWorld
 		dynamic c = Client(typeof(LobbyClient).Assembly, StartLobby());
 		DatabaseGUI db = c.db;
 		Assert.True(Until(() => State(c) == "MainMenu"));
-		Func<string, Func<bool>, bool> press = (button, cond) => { GUI.Press(button); return Until(() => { db.OnGUI_Database(); return cond(); }); };
+		Func<string, Func<bool>, bool> press = (button, cond) => { GUI.Press(button); Frames(1); return Until(cond); };
 		Func<string[]> ids = () => (string[])Get(db, "internalAccountIDs");
 		Assert.True(press("Refresh list", () => ids() != null && ids().Length == 1));
 		Assert.True(press(ids()[0], () => S(db, "accountID") == S(c.lobby, "accountID")));

@@ -1,10 +1,10 @@
 // The start: does the Unity player's part and no more. Each argument names the components of one
 // GameObject ("A,B" puts A and B on one object); arguments that begin with "-" are left for the game.
 // What scenes and prefabs would hold: "--prefab Name=A,B" registers an inactive template with those
-// components for Resources.Load(Name) ("Name=A,B/Child=C" gives it a child with C); "--set
+// components for Resources.Load(Name) ("Name=A,B/Child=C" gives it a child with C; its copies are active); "--set
 // Type.field=value" sets a field as the Inspector would (on every such component made here or in
-// their children, or a static field; a component-typed field takes that component of the prefab of
-// that name, else of the same object; an object-typed one a child of that name) before the objects wake.
+// their children, or a static field; an object- or component-typed field naming a child takes that child,
+// else a component-typed one that component of the prefab of that name, else of the same object) before the objects wake.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -55,7 +55,7 @@ static class Program
 			if (f.IsStatic) f.SetValue(null, Parse(text, f.FieldType));
 			foreach (GameObject go in made.Concat(Resources.LoadAll("").OfType<GameObject>()))
 				foreach (Component c in go.GetComponentsInChildren(t, true))
-					f.SetValue(c, typeof(Component).IsAssignableFrom(f.FieldType) ? (Resources.Load(text) is GameObject p ? p.GetComponent(f.FieldType) : c.GetComponent(Engine.FindType(text))) : Parse(text, f.FieldType, c.transform));
+					f.SetValue(c, typeof(Component).IsAssignableFrom(f.FieldType) && !c.transform.Find(text) ? (Resources.Load(text) is GameObject p ? p.GetComponent(f.FieldType) : c.GetComponent(Engine.FindType(text))) : Parse(text, f.FieldType, c.transform));
 		}
 		foreach (GameObject go in made) go.SetActive(true);
 		var clock = Stopwatch.StartNew();

@@ -171,6 +171,8 @@ public class Issue17MenuTests : World
 		Add<Etcetera>("Etcetera");
 		Add<SetUpMatch>("SetUp").menuPanelManager = Panels("Menu", "Setup Panel");
 		var template = new GameObject("Card");
+		template.SetActive(false);
+		Resources.Register("Card", template);
 		var card = template.AddComponent<MapSelectionTemplate>();
 		template.AddComponent<Renderer>();
 		card.selectButton = template.AddComponent<GUIButtonState>();

@@ -31,7 +31,10 @@ public class Issue18ChatTests : World
 		go.AddComponent<GUIText>();
 		var chat = go.AddComponent<ChatClient>();
 		chat.messageList = go.AddComponent<MessageList>();
-		chat.messageList.messagePrefab = new GameObject("Line").AddComponent<GUIText>();
+		var line = new GameObject("Line");
+		line.SetActive(false);
+		Resources.Register("Line", line);
+		chat.messageList.messagePrefab = line.AddComponent<GUIText>();
 		go.AddComponent<PingManager>();
 		go.SetActive(true);
 		return go;

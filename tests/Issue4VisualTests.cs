@@ -176,6 +176,10 @@ public class Issue4VisualTests : World
 		Transform deadArm = GameObject.Find("Ragdoll(Clone)").transform.Find("Arm");
 		Assert.Equal(0, Vector3.Distance(armAt, deadArm.position), 3);
 		Assert.Equal(Vector3.up, deadArm.rigidbody.velocity);
+		// Player sets a Transform field to a child of that name.
+		var p = Spawn("Player.dll", "AnimationController/Body=Animation", "--set", "AnimationController.character=Body", "--seconds", "1");
+		p.WaitForExit();
+		Assert.True(p.ExitCode == 0 && !PeerSaid("Exception"));
 	}
 
 	[Fact]

@@ -258,7 +258,7 @@ namespace UnityEngine
 		static GameObject CopyTree(GameObject src, Transform parent, Dictionary<object, object> map)
 		{
 			var go = new GameObject(src.name) { tag = src.tag, layer = src.layer };
-			go.SetActive(src.activeSelf);
+			go.SetActive(src.activeSelf || parent == null && Resources.LoadAll("").Contains(src));
 			map[src] = go;
 			map[src.transform] = go.transform;
 			go.transform.SetParent(parent, false);

@@ -75,7 +75,7 @@ namespace uLink
 		public static NetworkView Find(NetworkViewID id) => Network.FindView(id);
 		public static NetworkView Get(UnityEngine.Component c) => c.GetComponent<NetworkView>();
 		public static NetworkView Get(GameObject g) => g.GetComponent<NetworkView>();
-		protected virtual void Awake() { if (viewID != NetworkViewID.unassigned) Network.Register(this); }
+		protected virtual void Awake() { if (viewID != NetworkViewID.unassigned && Find(viewID) == null) Network.Register(this); }
 		protected virtual void OnDestroy() => Network.Forget(this);
 	}
 }

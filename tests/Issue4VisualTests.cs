@@ -160,8 +160,6 @@ public class Issue4VisualTests : World
 		model.SendMessage("OnPlayAnimation");
 		Assert.True(relay.objectToActivate.activeSelf && !relay.objetctToFinish.activeSelf);
 		Assert.True(anim.IsPlaying("Open"));
-		thrower.Throw();
-		Assert.NotNull(anim.GetClip("Throw"));
 
 		model.SendMessage("Death");
 		Assert.Equal(effects.deathMaterial, skin.material);
@@ -176,7 +174,12 @@ public class Issue4VisualTests : World
 		Transform deadArm = GameObject.Find("Ragdoll(Clone)").transform.Find("Arm");
 		Assert.Equal(0, Vector3.Distance(armAt, deadArm.position), 3);
 		Assert.Equal(Vector3.up, deadArm.rigidbody.velocity);
-		// Player sets a Transform field to a child of that name.
+		// Fire1 throws, then the queued Idle follows; Player sets a Transform field to a child of that name.
+		Input.SetKey("Fire1", true);
+		Frames(1);
+		Assert.True(anim.IsPlaying("Throw"));
+		Frames(60);
+		Assert.True(anim.IsPlaying("Idle"));
 		var p = Spawn("Player.dll", "AnimationController/Body=Animation", "--set", "AnimationController.character=Body", "--seconds", "1");
 		p.WaitForExit();
 		Assert.True(p.ExitCode == 0 && !PeerSaid("Exception"));

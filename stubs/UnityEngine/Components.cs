@@ -120,7 +120,12 @@ namespace UnityEngine
 			return true;
 		}
 		public void CrossFade(string name, float fade = 0.3f, PlayMode mode = PlayMode.StopSameLayer) => Play(name, mode);
-		public AnimationState PlayQueued(string name, QueueMode q = QueueMode.CompleteOthers, PlayMode m = PlayMode.StopSameLayer) { Play(name, m); return this[name]; }
+		readonly Queue<string> queued = new Queue<string>();
+		public AnimationState PlayQueued(string name, QueueMode q = QueueMode.CompleteOthers, PlayMode m = PlayMode.StopSameLayer)
+		{
+			if (q == QueueMode.PlayNow || !states.Values.Any(s => s.enabled)) Play(name, m); else queued.Enqueue(name);
+			return this[name];
+		}
 		public void Stop() { foreach (AnimationState s in states.Values) { s.enabled = false; s.time = 0; } }
 		public IEnumerator GetEnumerator() => states.Values.ToList().GetEnumerator();
 		void Tick()
@@ -133,6 +138,7 @@ namespace UnityEngine
 				WrapMode w = s.wrapMode == WrapMode.Default ? wrapMode : s.wrapMode;
 				if (s.time >= s.length && w != WrapMode.Loop && w != WrapMode.PingPong && w != WrapMode.ClampForever) { s.enabled = false; s.time = 0; }
 			}
+			if (queued.Count > 0 && !states.Values.Any(s => s.enabled)) Play(queued.Dequeue());
 		}
 	}
 

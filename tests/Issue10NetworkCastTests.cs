@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -10,11 +9,11 @@ public class Issue10NetworkCastTests : World
 	const string Hero = "uLinkNetworkView,NetAttributesController,NetSkillController,{0},NetFSMWrapper,NetSmoothRigidbody,HeroStats,NetHealthManager,Animation"
 		+ "/Skill=uLinkNetworkView,PlayMakerFSM,MeshRenderer,Animation,NetSkillPosition,NetSkillTargets,NetSkill,NetSkillWrapper,NetSkillEffect,{1}";
 	static readonly string[] Fields = { "Wrapper=NetFSMWrapper", "skillController=NetSkillController", "behavior=PlayMakerFSM", "heroStats=HeroStats", "NetHealthManager=NetHealthManager",
-		"heroRenderer=", "cooldownSkills=0,0,0,0,0,0", "cooldownToCast=0,0,0,0,0,0", "cooldownBar=x,x,x,x,x,x", "cooldownItems=", "cooldownToUseItem=" };
-	static readonly string[] Sets = Fields.Select(f => "NetAttributesController." + f).Concat(new[] { "HeroStats.hpMax=100", "NetHealthManager.barRenderer=",
-		"NetSkillController.skill=Skill", "NetSkillController.skillLevels=1,0,0,0,0,0", "NetSkillController.cancelIcon=", "PlayerCreator.Fsm=PlayMakerFSM", "PlayerOwner.Fsm=PlayMakerFSM",
+		"cooldownSkills=0,0,0,0,0,0", "cooldownToCast=0,0,0,0,0,0", "cooldownBar=x,x,x,x,x,x" };
+	static readonly string[] Sets = Fields.Select(f => "NetAttributesController." + f).Concat(new[] { "HeroStats.hpMax=100",
+		"NetSkillController.skill=Skill", "NetSkillController.skillLevels=1,0,0,0,0,0", "PlayerCreator.Fsm=PlayMakerFSM", "PlayerOwner.Fsm=PlayMakerFSM",
 		"PlayerProxy.Fsm=PlayMakerFSM", "NetSkill.positionType=HeroLocal", "NetSkill.sName=Flame of Hope", "NetPhoenixFlameOfHope.explosion=Animation", "NetPhoenixFlameOfHope.effectTexture=a,b",
-		"NetPhoenixFlameOfHope.FXTargets=", "NetPhoenixFlameOfHope.buffDuration=3", "NetPhoenixFlameOfHope.cooldown=5", "NetSkillEffect.targetType=AllyTeam",
+		"NetPhoenixFlameOfHope.buffDuration=3", "NetPhoenixFlameOfHope.cooldown=5", "NetSkillEffect.targetType=AllyTeam",
 		"NetSkillEffect.affectHeroes=true", "NetSkillEffect.affectStructures=true", "NetSkillEffect.buffType=HealthBuff", "NetSkillEffect.effectManagement=Duration",
 		"NetSkillEffect.effectBuffValue=10", "NetSkillEffect.effectDuration=3", "NetSkillEffect.applicationTimes=1", "NetSkillEffect.applicationIntervals=0" }).SelectMany(s => new[] { "--set", s }).ToArray();
 
@@ -36,14 +35,11 @@ public class Issue10NetworkCastTests : World
 		a.Wrapper = go.GetComponent<NetFSMWrapper>();
 		a.behavior = go.GetComponent<PlayMakerFSM>();
 		(a.heroStats = go.GetComponent<HeroStats>()).hpMax = 100;
-		(a.NetHealthManager = go.GetComponent<NetHealthManager>()).barRenderer = new Renderer[0];
-		a.heroRenderer = new List<Renderer>();
+		a.NetHealthManager = go.GetComponent<NetHealthManager>();
 		a.cooldownSkills = new float[6]; a.cooldownToCast = new float[6]; a.cooldownBar = new UIProgressBar[6];
-		a.cooldownItems = a.cooldownToUseItem = new float[0];
 		var c = go.GetComponent<NetSkillController>();
 		c.skill = new[] { skill };
 		c.skillLevels[0] = 1;
-		c.cancelIcon = new List<GameObject>();
 		if (go.GetComponent<PlayerOwner>()) go.GetComponent<PlayerOwner>().Fsm = a.behavior;
 		if (go.GetComponent<PlayerProxy>()) go.GetComponent<PlayerProxy>().Fsm = a.behavior;
 		skill.GetComponent<NetSkill>().positionType = NetSkill.typePosition.HeroLocal;
@@ -51,7 +47,7 @@ public class Issue10NetworkCastTests : World
 		if (skill.GetComponent<NetPhoenixFlameOfHope>() is NetPhoenixFlameOfHope s)
 		{
 			s.explosion = skill.GetComponent<Animation>();
-			s.effectTexture = new Material[2]; s.FXTargets = new List<Transform>(); s.buffDuration = new[] { 3f }; s.cooldown = new[] { 5f };
+			s.effectTexture = new Material[2]; s.buffDuration = new[] { 3f }; s.cooldown = new[] { 5f };
 		}
 		else if (skill.GetComponent<NetSoultakerSacrificialDagger>() is NetSoultakerSacrificialDagger d)
 		{

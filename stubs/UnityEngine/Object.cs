@@ -85,6 +85,9 @@ namespace UnityEngine
 			foreach (RequireComponent r in t.GetCustomAttributes(typeof(RequireComponent), true))
 				if (GetComponent(r.m_Type0) == null) AddComponent(r.m_Type0);
 			var c = (Component)Activator.CreateInstance(t);
+			foreach (var f in t.GetFields())
+				if (!f.IsStatic && f.GetValue(c) == null && (f.FieldType.IsArray || f.FieldType.IsGenericType && typeof(IList).IsAssignableFrom(f.FieldType)))
+					f.SetValue(c, f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), 0) : Activator.CreateInstance(f.FieldType));
 			c.Attach(this);
 			components.Add(c);
 			Engine.Added(c);

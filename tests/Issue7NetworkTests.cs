@@ -6,12 +6,14 @@ using Xunit;
 /// <summary>Game server, game clients and their relays in separate processes on loopback.</summary>
 public class Issue7NetworkTests : World
 {
-	const string Creator = "uLinkNetworkView,NetAttributesController,NetSkillController,PlayerCreator,NetFSMWrapper,NetSmoothRigidbody";
-	const string Owner = "uLinkNetworkView,NetAttributesController,NetSkillController,PlayerOwner,NetFSMWrapper,NetSmoothRigidbody";
-	const string Proxy = "uLinkNetworkView,NetAttributesController,PlayerProxy,PlayMakerFSM,NetSmoothRigidbody";
+	// The README's hero prefab per role.
+	const string Hero = "uLinkNetworkView,NetAttributesController,NetSkillController,NetFSMWrapper,NetSmoothRigidbody,HeroStats,NetHealthManager,UIProgressBar,";
+	const string Creator = Hero + "PlayerCreator", Owner = Hero + "PlayerOwner", Proxy = Hero + "PlayerProxy";
 	const string Events = "Move To Target,Target Set";
-	static readonly string[] Fields = { "--set", "NetAttributesController.Wrapper=NetFSMWrapper", "--set", "NetAttributesController.skillController=NetSkillController",
-		"--set", "PlayerCreator.Fsm=PlayMakerFSM", "--set", "PlayerOwner.Fsm=PlayMakerFSM", "--set", "PlayerProxy.Fsm=PlayMakerFSM", "--set", "PlayMakerFSM.FsmEvents=" + Events };
+	static readonly string[] Fields = new[] { "NetAttributesController.Wrapper=NetFSMWrapper", "NetAttributesController.skillController=NetSkillController",
+		"NetAttributesController.behavior=PlayMakerFSM", "NetAttributesController.heroStats=HeroStats", "NetAttributesController.NetHealthManager=NetHealthManager",
+		"NetHealthManager.healthBar=UIProgressBar", "HeroStats.hpMax=100", "PlayerCreator.Fsm=PlayMakerFSM", "PlayerOwner.Fsm=PlayMakerFSM", "PlayerProxy.Fsm=PlayMakerFSM",
+		"PlayMakerFSM.FsmEvents=" + Events, "PlayMakerFSM.BoolVariables=isValid,SetChase" }.SelectMany(s => new[] { "--set", s }).ToArray();
 
 	/// <summary>A hero prefab as the assets hold it, fields set as the Inspector would.</summary>
 	static GameObject Prefab(string name, string components)
@@ -21,10 +23,13 @@ public class Issue7NetworkTests : World
 		foreach (string c in components.Split(',')) go.AddComponent(Engine.FindType(c));
 		var fsm = go.GetComponent<PlayMakerFSM>();
 		fsm.FsmEvents = Events.Split(',').Select(e => new FsmEvent(e)).ToArray();
-		fsm.FsmVariables.GetFsmBool("isValid");
+		fsm.BoolVariables = new[] { "isValid", "SetChase" };
 		var a = go.GetComponent<NetAttributesController>();
 		a.Wrapper = go.GetComponent<NetFSMWrapper>();
 		a.skillController = go.GetComponent<NetSkillController>();
+		a.behavior = fsm;
+		(a.heroStats = go.GetComponent<HeroStats>()).hpMax = 100;
+		(a.NetHealthManager = go.GetComponent<NetHealthManager>()).healthBar = go.GetComponent<UIProgressBar>();
 		if (go.GetComponent<PlayerCreator>()) go.GetComponent<PlayerCreator>().Fsm = fsm;
 		if (go.GetComponent<PlayerOwner>()) go.GetComponent<PlayerOwner>().Fsm = fsm;
 		if (go.GetComponent<PlayerProxy>()) go.GetComponent<PlayerProxy>().Fsm = fsm;
@@ -41,7 +46,7 @@ public class Issue7NetworkTests : World
 	}
 
 	System.Diagnostics.Process Client(int port, string name, string team) =>
-		Spawn("Player.dll", new[] { "--prefab", "HeroO=" + Owner, "--prefab", "HeroP=" + Proxy, "GameClient", "--set", "GameClient.quickHost=localhost", "--set", "GameClient.quickPort=" + port,
+		Spawn("Player.dll", new[] { "--prefab", "HeroO=" + Owner, "--prefab", "HeroP=" + Proxy, "GUIText/HPBar=UIProgressBar/XPBar=UIProgressBar/HPLabel=GUIText/XPLabel=GUIText/LevelLabel=GUIText/OrbLabel=GUIText", "GameClient", "--set", "GameClient.quickHost=localhost", "--set", "GameClient.quickPort=" + port,
 			"--set", "LobbyClient.playerName=" + name, "--set", "LobbyClient.team=" + team }.Concat(Fields).ToArray());
 
 	GameObject Join(int port)
@@ -116,6 +121,12 @@ public class Issue7NetworkTests : World
 		hero.GetComponent<NetFSMWrapper>().SetChaseOnServer(new Vector3(3, 0, 4));
 		Assert.True(Until(() => fsm.Fsm.Events.Contains("Move To Target"), 30));
 		Assert.True(Until(() => !fsm.FsmVariables.GetFsmBool("isValid").Value, 30));
+		// The server's chase bool reaches the owner and the proxy (Bob's here) at the index it declares; the server and Bob run clean.
+		Client(port, "Bob", "Red");
+		Assert.True(Until(() => Object.FindObjectOfType<PlayerProxy>() != null, 60));
+		foreach (NetFSMWrapper w in Object.FindObjectsOfType<NetFSMWrapper>()) w.SetNetChaseOpponent(w.networkView.viewID);
+		Assert.True(Until(() => Object.FindObjectsOfType<PlayMakerFSM>().All(f => f.FsmVariables.BoolVariables.Any(v => v.Name == "SetChase" && v.Value)), 30));
+		Assert.False(Until(() => PeerSaid("Exception"), 2));
 	}
 
 	[Fact]

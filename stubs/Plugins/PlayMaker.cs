@@ -28,7 +28,7 @@ namespace HutongGames.PlayMaker
 		public FsmInt GetFsmInt(string name) => Get<FsmInt>(name);
 		public FsmVector3 GetFsmVector3(string name) => Get<FsmVector3>(name);
 		public FsmGameObject GetFsmGameObject(string name) => Get<FsmGameObject>(name);
-		/// <summary>The variables of each kind in the order the graph declares them (first use here).</summary>
+		/// <summary>The variables of each kind in the order the graph declares them (a host's declared ones, then first use).</summary>
 		public FsmBool[] BoolVariables => vars.Values.OfType<FsmBool>().ToArray();
 		public FsmInt[] IntVariables => vars.Values.OfType<FsmInt>().ToArray();
 	}
@@ -48,9 +48,16 @@ public class PlayMakerFSM : MonoBehaviour
 {
 	/// <summary>The events the graph declares, in order (scene data a host sets).</summary>
 	public FsmEvent[] FsmEvents = new FsmEvent[0];
+	/// <summary>The bool and int variables the graph declares, in order (scene data a host sets).</summary>
+	public string[] BoolVariables, IntVariables;
 	readonly Fsm fsm = new Fsm();
 	public Fsm Fsm => fsm;
 	public FsmVariables FsmVariables => fsm.Variables;
 	public string ActiveStateName => fsm.ActiveStateName;
 	public void SendEvent(string eventName) => fsm.Event(eventName);
+	void Awake()
+	{
+		foreach (string n in BoolVariables) fsm.Variables.GetFsmBool(n);
+		foreach (string n in IntVariables) fsm.Variables.GetFsmInt(n);
+	}
 }

@@ -9,10 +9,10 @@ using NA = NetAttributesController;
 public class SkillScriptProbe : MonoBehaviour
 {
 	public int activations, level = -1;
-	public bool passive;
+	public string passive = "";
 	void ActivateSkill(int i) { activations++; level = i; }
-	void ActivatePassive(int i) { passive = true; }
-	void DeactivatePassive(int i) { passive = false; }
+	void ActivatePassive(int i) { passive += "+" + i; }
+	void DeactivatePassive(int i) { passive += "-" + i; }
 }
 
 public class Issue10SkillTests : World
@@ -119,15 +119,16 @@ public class Issue10SkillTests : World
 		var passive = AddSkill(c, 0, NetSkill.typePosition.HeroStay, go => go.GetComponent<NetSkill>().isPassive = true).GetComponent<SkillScriptProbe>();
 		AddSkill(c, 1, NetSkill.typePosition.Opponent);
 		c.skillLevels[0] = c.skillLevels[1] = 0;
+		c.maxSkillLevels[0] = 2;
 		c.StartMe();
 		c.LevelUpSkill(1);
 		c.LevelUpSkill(0);
 		c.LevelUpSkill(0);
-		Assert.Equal(new[] { 1, 0 }, c.skillLevels[..2]);
-		Assert.Equal(1, c.GetComponent<NA>().skillPoints);
-		Assert.True(passive.passive);
+		Assert.Equal(new[] { 2, 0 }, c.skillLevels[..2]);
+		Assert.Equal(0, c.GetComponent<NA>().skillPoints);
+		Assert.Equal("+0-0+1", passive.passive);
 		c.DeactivateAllPassive();
-		Assert.False(passive.passive);
+		Assert.Equal("+0-0+1-1", passive.passive);
 	}
 
 	[Fact]

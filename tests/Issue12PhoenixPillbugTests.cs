@@ -42,6 +42,7 @@ public class Issue12PhoenixPillbugTests : World
 		enemy = Unit("RedSide", new Vector3(2, 0, 0));
 		var go = new GameObject("Skill");
 		go.transform.parent = hero.transform;
+		go.SetActive(false);
 		foreach (var t in new[] { typeof(uLinkNetworkView), typeof(PlayMakerFSM), typeof(AudioSource), typeof(NetSkillPosition), typeof(NetSkillTargets) }) go.AddComponent(t);
 		var area = go.AddComponent<SphereCollider>();
 		area.isTrigger = true; area.radius = 3;
@@ -57,6 +58,7 @@ public class Issue12PhoenixPillbugTests : World
 		controller.skill[0] = go; controller.skillLevels[0] = 1;
 		T script = go.AddComponent<T>();
 		script.GetType().GetField("cooldown").SetValue(script, new float[] { 5 });
+		go.SetActive(true);
 		return script;
 	}
 

@@ -43,6 +43,7 @@ public class Issue13HeroesIIITests : World
 		enemy = Unit("RedSide", 2);
 		var go = new GameObject("Skill", typeof(uLinkNetworkView), typeof(PlayMakerFSM), typeof(AudioSource), typeof(NetSkillPosition), typeof(NetSkillTargets));
 		go.transform.parent = hero.transform;
+		go.SetActive(false);
 		var area = go.AddComponent<SphereCollider>();
 		area.isTrigger = true; area.radius = 3;
 		foreach (string path in children)
@@ -58,6 +59,7 @@ public class Issue13HeroesIIITests : World
 		controller.skill[0] = go; controller.skillLevels[0] = 1;
 		T script = go.AddComponent<T>();
 		script.GetType().GetField("cooldown").SetValue(script, new float[] { 5 });
+		go.SetActive(true);
 		return script;
 	}
 

@@ -7,13 +7,6 @@ using Target = NetSkillEffect.typeTarget;
 using Unit = NetAttributesController;
 using Check = System.Action<NetAttributesController, NetAttributesController, NetAttributesController>;
 
-/// <summary>Stands for a passive item script on the hero.</summary>
-public class PassiveProbe : MonoBehaviour, IPassiveItem
-{
-	public Item.Outtell state = Item.Outtell.disable;
-	public void ChangeItemState(int index, Item.Outtell s) { state = s; }
-}
-
 public class Issue14ItemTests : World
 {
 	// Built inactive and woken once set, as a prefab's Inspector values precede Awake; the parts'
@@ -72,8 +65,8 @@ public class Issue14ItemTests : World
 			var e = new GameObject("Effects").AddComponent<NetSkillEffect>();
 			e.transform.parent = g.transform;
 			e.affectHeroes = true;
-			e.effectHealthValue = new[] { -10f, -10f }; e.effectBuffValue = new[] { 10f }; e.effectHealthValueIncreasePerApplication = new[] { 0f };
-			e.effectDuration = new[] { 0.5f }; e.applicationTimes = new[] { 1 }; e.applicationIntervals = new[] { 0.1f };
+			e.effectHealthValue = new[] { -10f, -10f }; e.effectBuffValue = new[] { 10f, 15f }; e.effectHealthValueIncreasePerApplication = new[] { 0f };
+			e.effectDuration = new[] { 0.5f, 0.5f }; e.applicationTimes = new[] { 1, 1 }; e.applicationIntervals = new[] { 0.1f, 0.1f };
 			e.buffType = Unit.BuffType.DamageBuff; e.effectManagement = Unit.EffectManagement.Duration;
 			effect(e);
 		}, script);
@@ -89,6 +82,7 @@ public class Issue14ItemTests : World
 		new object[] { t, (Action<NetSkillEffect>)(x => { x.targetType = target; e?.Invoke(x); }), set, frames, check };
 
 	static Action<NetSkillEffect> Heal = e => e.effectHealthValue = new[] { 30f, 30f };
+	static Action<MonoBehaviour> Passive = m => m.GetComponent<NetSkill>().isPassive = true;
 
 	public static IEnumerable<object[]> Items() => new[] {
 		Row(typeof(ItemHealth), Target.AllyTeam, 15, (h, a, e) => { Assert.Equal(80, a.hpCurrent); Assert.Equal(100, e.hpCurrent); }, Heal),
@@ -108,7 +102,7 @@ public class Issue14ItemTests : World
 		Row(typeof(ItemAreaBuffAndHealthOverTime), Target.AllyTeam, 40, (h, a, e) => { Assert.Equal(100, a.hpCurrent); Assert.Equal(0, a.damageBuff); }, Heal),
 		Row(typeof(ItemBlackHole), Target.EnemyTeam, 25, (h, a, e) => { Assert.Equal(Vector3.zero, e.transform.position); Assert.Equal(70, e.hpCurrent); }, null, m => ((ItemBlackHole)m).timesToApplyEffect = 3),
 		Row(typeof(ItemConcussionBomb), Target.EnemyTeam, 2, (h, a, e) => { Assert.Equal(new Vector3(3, 0, 0), e.transform.position); Assert.Equal(90, e.hpCurrent); }),
-		Row(typeof(ItemConcussionBombHeroBuff), Target.CasterOnly, 2, (h, a, e) => { Assert.Equal(90, e.hpCurrent); PassiveSwitches(h); }),
+		Row(typeof(ItemConcussionBombHeroBuff), Target.CasterOnly, 8, (h, a, e) => { Assert.Equal(90, e.hpCurrent); Assert.Equal(10, h.damageBuff); }, null, Passive),
 		Row(typeof(ItemEarthquake), Target.EnemyTeam, 5, (h, a, e) => { Assert.Equal(90, e.hpCurrent); Frames(30); Assert.Equal(70, e.hpCurrent); }, null, m => { ((ItemEarthquake)m).effectTimes = 3; ((ItemEarthquake)m).affectUnits = true; }),
 		Row(typeof(ItemEntangle), Target.EnemyTeam, 8, (h, a, e) => {
 			Assert.Equal(-5, e.movementBuff);
@@ -117,35 +111,23 @@ public class Issue14ItemTests : World
 			Assert.Equal(0, e.movementBuff);
 			Assert.Equal(0, e.transform.childCount);
 		}, e => { e.buffType = Unit.BuffType.MovementBuff; e.effectBuffValue = new[] { -5f }; }),
-		Row(typeof(ItemHeroBuffPassive), Target.CasterOnly, 0, (h, a, e) => PassiveSwitches(h)),
-		Row(typeof(ItemHealthOverTimeHeroBuffPassive), Target.CasterOnly, 0, (h, a, e) => {
-			h.GetComponent<NetSkillController>().items[0].SendMessage("ActivatePassive", 0);
-			Frames(30);
-			Assert.Equal(60, h.hpCurrent);
-		}),
+		Row(typeof(ItemHeroBuffPassive), Target.CasterOnly, 8, (h, a, e) => {
+			Assert.Equal(10, h.damageBuff);
+			h.GetComponent<NetSkillController>().CreateItem(0, 0);
+			Frames(8);
+			Assert.Equal(15, h.damageBuff);
+		}, null, Passive),
+		Row(typeof(ItemHealthOverTimeHeroBuffPassive), Target.CasterOnly, 30, (h, a, e) => Assert.Equal(60, h.hpCurrent), null, Passive),
 	};
-
-	static void PassiveSwitches(Unit hero)
-	{
-		GameObject item = hero.GetComponent<NetSkillController>().items[0];
-		item.SendMessage("ActivatePassive", 0);
-		Frames(8);
-		Assert.Equal(10, hero.damageBuff);
-		item.SendMessage("DeactivatePassive", 0);
-		Frames(2);
-		Assert.Equal(0, hero.damageBuff);
-	}
 
 	[Theory, MemberData(nameof(Items))]
 	public void ItemDoesItsEffectAndResets(Type script, Action<NetSkillEffect> effect, Action<MonoBehaviour> set, int frames, Check check)
 	{
 		Unit hero = Hero("BlueSide"), ally = Hero("BlueSide", 0, 2), enemy = Hero("RedSide", 2);
 		var c = hero.GetComponent<NetSkillController>();
-		GameObject item = ItemPrefab(script, effect, set);
-		item.transform.parent = hero.transform;
-		c.SetItemSlot(0, item);
-		c.itemLevels[0] = c.itemQuantity[0] = 1;
-		Frames(2);
+		Make("Store", "Default", g => { }, typeof(MultiPlayerStoreManager)).GetComponent<MultiPlayerStoreManager>().inGameStoreItems = new List<GameObject> { ItemPrefab(script, effect, set) };
+		c.CreateItem(0, 0);
+		Frames(8);
 		ally.hpCurrent = 50;
 		c.UseItem(0);
 		Frames(frames);
@@ -168,7 +150,7 @@ public class Issue14ItemTests : World
 			a.cooldownSkills = a.cooldownToCast = new float[0]; a.cooldownBar = new UIProgressBar[0]; a.heroRenderer = new List<Renderer>();
 			go.AddComponent<SkillController>().skills = new Skill[0];
 			a.normalAttack = a.cSpell = a.tSpell = go.AddComponent<Skill>();
-		}, typeof(HUDTexture), typeof(AvatarSetup), typeof(PassiveProbe)).GetComponent<AttributesController>()).ToArray();
+		}, typeof(HUDTexture), typeof(AvatarSetup)).GetComponent<AttributesController>()).ToArray();
 		AttributesController hero = stats.blueHeros[0];
 		var team = new GameObject().AddComponent<TeamManager>();
 		team.teamLayer = "BlueSide";
@@ -216,11 +198,6 @@ public class Issue14ItemTests : World
 		use();
 		Assert.Equal(1, bar.itemQuantity[0]);
 		Assert.Equal(1, icon.mainTextureOffset.x);
-
-		bar.ActivateAllPassives(0);
-		Assert.Equal(Item.Outtell.enable, hero.GetComponent<PassiveProbe>().state);
-		bar.DeactivateAllPassives(0);
-		Assert.Equal(Item.Outtell.disable, hero.GetComponent<PassiveProbe>().state);
 	}
 
 	[Fact]

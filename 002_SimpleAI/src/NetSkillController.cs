@@ -263,7 +263,10 @@ public class NetSkillController : uLink.MonoBehaviour {
 		int level = skillLevels[skillIndex];
 		attributes.IncreaseSkillLevel(skillIndex);
 		tmpSkill = skill[skillIndex].GetComponent<NetSkill>();
-		if(tmpSkill.isPassive && skillLevels[skillIndex] > level) tmpSkill.EnablePassive();
+		if(tmpSkill.isPassive && skillLevels[skillIndex] > level){
+			if(level > 0) tmpSkill.DisablePassive();
+			tmpSkill.EnablePassive();
+		}
 	}
 	
 	void CheckDoubleTap()

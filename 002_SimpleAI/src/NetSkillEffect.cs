@@ -53,7 +53,7 @@ public class NetSkillEffect : MonoBehaviour
 
 	List<GameObject> team;
 	
-	void Start () 
+	void Awake () 
 	{
 		skill = GetComponentInParent<NetSkill>();
 		redSideLayer = LayerMask.NameToLayer("RedSide");

@@ -128,6 +128,7 @@ public class Issue14ItemTests : World
 		Make("Store", "Default", g => { }, typeof(MultiPlayerStoreManager)).GetComponent<MultiPlayerStoreManager>().inGameStoreItems = new List<GameObject> { ItemPrefab(script, effect, set) };
 		c.CreateItem(0, 0);
 		Frames(8);
+		Assert.Equal(0, ally.damageBuff);
 		ally.hpCurrent = 50;
 		c.UseItem(0);
 		Frames(frames);

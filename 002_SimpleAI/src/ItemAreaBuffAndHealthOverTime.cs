@@ -92,7 +92,7 @@ public class ItemAreaBuffAndHealthOverTime : MonoBehaviour
 	public void ActivateSkill(int indexSkill)
 	{
 		skillIndex = indexSkill;
-		isUsed = true;
+		collider.enabled = isUsed = true;
 		foreach(ParticleEmitter p in particles) p.emit = true;
 		iTween.ValueTo(gameObject, iTween.Hash(FROM, Vector3.zero, TO, Vector3.one, TIME, areaFXScalingTime, EASE_TYPE, iTween.EaseType.easeOutQuad, ON_UPDATE, UPDATE_VALUE));
 		Invoke(SKILL_PASS_1, areaFXScalingTime);
@@ -141,7 +141,7 @@ public class ItemAreaBuffAndHealthOverTime : MonoBehaviour
 	private void ResetScript()
 	{
 		CancelInvoke();
-		isUsed = false;
+		collider.enabled = isUsed = false;
 		foreach(ParticleEmitter p in particles) p.emit = false;
 		areaFX.localScale = Vector3.zero;
 	}

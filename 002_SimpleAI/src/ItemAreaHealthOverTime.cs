@@ -89,7 +89,7 @@ public class ItemAreaHealthOverTime : MonoBehaviour
 	public void ActivateSkill(int indexSkill)
 	{
 		skillIndex = indexSkill;
-		isUsed = true;
+		collider.enabled = isUsed = true;
 		FX1.gameObject.SetActive(true);
 		iTween.ValueTo(gameObject, iTween.Hash(FROM, Vector3.zero, TO, Vector3.one, TIME, areaFXScalingTime, EASE_TYPE, iTween.EaseType.easeOutQuad, ON_UPDATE, UPDATE_VALUE));
 		Invoke(SKILL_PASS_1, areaFXScalingTime);
@@ -135,7 +135,7 @@ public class ItemAreaHealthOverTime : MonoBehaviour
 	private void ResetScript()
 	{
 		CancelInvoke();
-		isUsed = false;
+		collider.enabled = isUsed = false;
 		FX1.gameObject.SetActive(false);
 		areaFX.localScale = Vector3.zero;
 	}

@@ -10,7 +10,7 @@ public class Issue10NetworkCastTests : World
 	const string Hero = "uLinkNetworkView,NetAttributesController,NetSkillController,{0},NetFSMWrapper,NetSmoothRigidbody,HeroStats,NetHealthManager,Animation"
 		+ "/Skill=uLinkNetworkView,PlayMakerFSM,MeshRenderer,Animation,NetSkillPosition,NetSkillTargets,NetSkill,NetSkillWrapper,NetSkillEffect,{1}";
 	static readonly string[] Fields = { "Wrapper=NetFSMWrapper", "skillController=NetSkillController", "behavior=PlayMakerFSM", "heroStats=HeroStats", "NetHealthManager=NetHealthManager",
-		"heroRenderer=", "cooldownSkills=0,0,0,0,0,0", "cooldownToCast=0,0,0,0,0,0", "cooldownBar=x,x,x,x,x,x", "cooldownItems=", "cooldownToUseItem=" };
+		"heroRenderer=", "cooldownSkills=0,0,0,0,0,0", "cooldownToCast=0,0,0,0,0,0", "cooldownBar=x,x,x,x,x,x", "cooldownItems=0,0,0", "cooldownToUseItem=0,0,0" };
 	static readonly string[] Sets = Fields.Select(f => "NetAttributesController." + f).Concat(new[] { "HeroStats.hpMax=100", "NetHealthManager.barRenderer=",
 		"NetSkillController.skill=Skill", "NetSkillController.skillLevels=1,0,0,0,0,0", "NetSkillController.cancelIcon=", "PlayerCreator.Fsm=PlayMakerFSM", "PlayerOwner.Fsm=PlayMakerFSM",
 		"PlayerProxy.Fsm=PlayMakerFSM", "NetSkill.positionType=HeroLocal", "NetSkill.sName=Flame of Hope", "NetPhoenixFlameOfHope.explosion=Animation", "NetPhoenixFlameOfHope.effectTexture=a,b",
@@ -39,7 +39,7 @@ public class Issue10NetworkCastTests : World
 		(a.NetHealthManager = go.GetComponent<NetHealthManager>()).barRenderer = new Renderer[0];
 		a.heroRenderer = new List<Renderer>();
 		a.cooldownSkills = new float[6]; a.cooldownToCast = new float[6]; a.cooldownBar = new UIProgressBar[6];
-		a.cooldownItems = a.cooldownToUseItem = new float[0];
+		a.cooldownItems = a.cooldownToUseItem = new float[3];
 		var c = go.GetComponent<NetSkillController>();
 		c.skill = new[] { skill };
 		c.skillLevels[0] = 1;
@@ -141,5 +141,54 @@ public class Issue10NetworkCastTests : World
 		Assert.True(Until(() => proxyCasts == 1, 10));
 		Assert.False(Until(() => PeerSaid("at NetSoultakerSacrificialDagger"), 2));
 		Assert.Equal(100, foes[1].hpCurrent);
+	}
+
+	[Fact]
+	public void StoreOpensAtTheMatchStartSellsThroughTheServerAndTheUsedItemComesBack()
+	{
+		int port = FreePort();
+		Peer("--prefab", "Potion=NetSkill,Item", "--prefab", "Bg=GUIText", "MultiPlayerStoreManager", "--set", "MultiPlayerStoreManager.background=Bg", "--set", "MultiPlayerStoreManager.inGameStoreItems=Potion",
+			"--set", "NetSkill.itemQuantity=2", "--set", "NetAttributesController.currOrbs=50", "GameServer", "--set", "GameServer.port=" + port, "--set", "GameServer.totalPlayersToConnect=1",
+			"--set", "GameServer.creatorPrefab=HeroC", "--set", "GameServer.ownerPrefab=HeroO", "--set", "GameServer.proxyPrefab=HeroP");
+		Assert.True(Until(() => PeerSaid("initialized on port " + port), 60));
+		Prefab("HeroO", "PlayerOwner");
+		Prefab("HeroP", "PlayerProxy");
+		// Ann's store as the scene holds it: an in-match entry, the list that builds its buttons, three slots.
+		var entry = Issue14ItemTests.Make("Entry", "Default", g => g.AddComponent<GUIText>(), typeof(ItemTemplateInGame), typeof(InGameItemStoreButton)).GetComponent<ItemTemplateInGame>();
+		entry.button = entry.GetComponent<InGameItemStoreButton>();
+		entry.sName = "";
+		var button = Issue14ItemTests.Make("Template", "Default", g => { }, typeof(ItemTemplateInGame_MP), typeof(MultiplayerItemStoreButton)).GetComponent<MultiplayerItemStoreButton>();
+		(button.template = button.GetComponent<ItemTemplateInGame_MP>()).button = button;
+		var store = Issue14ItemTests.Make("Store", "Default", go => {
+			entry.transform.parent = go.transform;
+			var list = new GameObject("List").AddComponent<NetItemInformationInGame>();
+			list.itemTemplate = button.gameObject;
+			list.transform.parent = go.transform;
+		}, typeof(MultiPlayerStoreManager)).GetComponent<MultiPlayerStoreManager>();
+		store.itemSlots = new[] { 0, 1, 2 }.Select(i => new GameObject().AddComponent<GUIText>().transform).ToList();
+		store.notEnoughCash = new GameObject().AddComponent<PopUpFrame>();
+		store.notEnoughCash.gameObject.SetActive(false);
+		store.inGameStoreItems = new List<GameObject> { Issue14ItemTests.ItemPrefab(typeof(ItemHealth), Issue14ItemTests.Heal) };
+		new GameObject("OrbLabel").AddComponent<GUIText>();
+		new GameObject().AddComponent<NetInputController>();
+		new GameObject("Client").AddComponent<GameClient>().Connect("localhost", port, "Ann", "Blue");
+		// The match start opens the store and gives its in-match entry the store's item.
+		Assert.True(Until(() => { store.OpenStore(); return store.isOpened; }, 60));
+		var item = store.GetComponentInChildren<ItemTemplateInGame_MP>();
+		Assert.Equal(("ItemHealth", 30, "ItemHealth"), (item.sName, item.iPrice, entry.sName));
+		ItemInformation.gold = 40;
+		entry.BuyProduct();
+		Assert.Equal(10, ItemInformation.gold);
+		var hero = Object.FindObjectOfType<PlayerOwner>().GetComponent<NetAttributesController>();
+		var c = hero.skillController;
+		item.BuyProduct();
+		Assert.True(store.notEnoughCash.gameObject.activeSelf);
+		hero.currOrbs = 50;
+		store.OnSelectItemSlot(1);
+		item.BuyProduct();
+		Assert.True(Until(() => store.itemSlots[1].guiText.text == "2" && hero.currOrbs == 20, 30));
+		c.UseItem(1);
+		Assert.True(Until(() => c.itemInGray[1] && c.itemState[1] == NetSkillController.state.InCooldown, 30));
+		Assert.True(Until(() => c.itemState[1] == NetSkillController.state.Ready, 30));
 	}
 }

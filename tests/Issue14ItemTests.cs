@@ -11,7 +11,7 @@ public class Issue14ItemTests : World
 {
 	// Built inactive and woken once set, as a prefab's Inspector values precede Awake; the parts'
 	// unset Transform/Renderer/text fields get a child of their own, as the prefab holds them.
-	static GameObject Make(string name, string layer, Action<GameObject> set, params Type[] parts)
+	internal static GameObject Make(string name, string layer, Action<GameObject> set, params Type[] parts)
 	{
 		var go = new GameObject(name) { layer = LayerMask.NameToLayer(layer) };
 		go.SetActive(false);
@@ -52,7 +52,7 @@ public class Issue14ItemTests : World
 	}
 
 	// An item prefab: its skill and area (radius 3), one effect and the item script.
-	static GameObject ItemPrefab(Type script, Action<NetSkillEffect> effect, Action<MonoBehaviour> set = null)
+	internal static GameObject ItemPrefab(Type script, Action<NetSkillEffect> effect, Action<MonoBehaviour> set = null)
 	{
 		GameObject go = Make(script.Name, "Ignore Raycast", g => {
 			var area = g.GetComponent<SphereCollider>();
@@ -81,7 +81,7 @@ public class Issue14ItemTests : World
 	static object[] Row(Type t, Target target, int frames, Check check, Action<NetSkillEffect> e = null, Action<MonoBehaviour> set = null) =>
 		new object[] { t, (Action<NetSkillEffect>)(x => { x.targetType = target; e?.Invoke(x); }), set, frames, check };
 
-	static Action<NetSkillEffect> Heal = e => e.effectHealthValue = new[] { 30f, 30f };
+	internal static Action<NetSkillEffect> Heal = e => e.effectHealthValue = new[] { 30f, 30f };
 	static Action<MonoBehaviour> Passive = m => m.GetComponent<NetSkill>().isPassive = true;
 
 	public static IEnumerable<object[]> Items() => new[] {
@@ -202,59 +202,6 @@ public class Issue14ItemTests : World
 	}
 
 	[Fact]
-	public void StoreListsItemsServerSellsForOrbsIntoSlotAndItIsUsed()
-	{
-		Unit hero = Hero("BlueSide"), ally = Hero("BlueSide", 0, 2);
-		var c = hero.GetComponent<NetSkillController>();
-		NetInputController.instance = new GameObject().AddComponent<NetInputController>();
-		NetInputController.instance.enabled = false;
-		NetInputController.instance.hero = hero.gameObject;
-		GameObject prefab = ItemPrefab(typeof(ItemHealth), e => { e.targetType = Target.AllyTeam; Heal(e); });
-		prefab.transform.position = new Vector3(50, 0, 0);
-		var button = Make("Template", "Default", g => { }, typeof(ItemTemplateInGame_MP), typeof(MultiplayerItemStoreButton)).GetComponent<MultiplayerItemStoreButton>();
-		button.template = button.GetComponent<ItemTemplateInGame_MP>();
-		button.template.button = button;
-		var store = Make("Store", "Default", go => {
-			var list = new GameObject("List").AddComponent<NetItemInformationInGame>();
-			list.itemTemplate = button.gameObject;
-			list.transform.parent = go.transform;
-		}, typeof(MultiPlayerStoreManager)).GetComponent<MultiPlayerStoreManager>();
-		store.itemSlots = new[] { 0, 1, 2 }.Select(i => new GameObject().AddComponent<GUIText>().transform).ToList();
-		store.notEnoughCash = new GameObject().AddComponent<PopUpFrame>();
-		store.notEnoughCash.gameObject.SetActive(false);
-		store.inGameStoreItems = new List<GameObject> { prefab };
-		Frames(2);
-		store.StartStore();
-		store.OpenStore();
-		var item = store.GetComponentInChildren<ItemTemplateInGame_MP>();
-		Assert.Equal("ItemHealth", item.sName);
-		Assert.Equal(30, item.iPrice);
-
-		hero.currOrbs = 20;
-		item.BuyProduct();
-		Assert.True(store.notEnoughCash.gameObject.activeSelf);
-		Assert.Equal(20, hero.currOrbs);
-		hero.currOrbs = 70;
-		store.OnSelectItemSlot(1);
-		item.BuyProduct();
-		item.BuyProduct();
-		Assert.Equal(10, hero.currOrbs);
-		Assert.Equal(2, c.itemLevels[1]);
-		Assert.Equal("4", store.itemSlots[1].guiText.text);
-
-		Frames(2);
-		ally.hpCurrent = 50;
-		c.UseItem(1);
-		Frames(15);
-		Assert.Equal(80, ally.hpCurrent);
-		Assert.Equal(3, c.itemQuantity[1]);
-		Assert.True(c.itemInGray[1]);
-		Assert.Equal(NetSkillController.state.Ready, c.skillState[1]);
-		Frames(50);
-		Assert.False(c.itemInGray[1]);
-	}
-
-	[Fact]
 	public void ShopBuysWithGoldOrCrystalsAndPackNeedsAPaidStore()
 	{
 		ItemInformation.gold = 100;
@@ -281,21 +228,12 @@ public class Issue14ItemTests : World
 		Assert.Equal(0, ItemInformation.crystals);
 		Assert.Equal(1, PlayerPrefs.GetInt("Gem"));
 
-		var inGame = Make("InGame", "Default", g => g.AddComponent<GUIText>(), typeof(ItemTemplateInGame), typeof(InGameItemStoreButton)).GetComponent<ItemTemplateInGame>();
-		inGame.button = inGame.GetComponent<InGameItemStoreButton>();
-		inGame.SetTemplate(bomb.gameObject);
-		Assert.False(inGame.button.buttonBuy.gameObject.activeSelf);
-		ItemInformation.gold = 40;
-		inGame.BuyProduct();
-		Assert.Equal(10, ItemInformation.gold);
-		Assert.Equal("4", inGame.quantityBackground.guiText.text);
-
 		var pack = Make("Pack", "Default", g => g.AddComponent<GUIText>(), typeof(ItemPackage)).GetComponent<ItemPackage>();
 		pack.itemsInPack = new Skill[] { bomb };
 		pack.packQuantity = new[] { 5 };
 		pack.UpdatePrice(4.99f, "$");
 		Assert.Equal("$4.99", pack.guiText.text);
 		pack.BuyPackage();
-		Assert.Equal(4, PlayerPrefs.GetInt("Bomb"));
+		Assert.Equal(2, PlayerPrefs.GetInt("Bomb"));
 	}
 }

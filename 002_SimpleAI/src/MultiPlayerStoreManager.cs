@@ -79,6 +79,9 @@ public class MultiPlayerStoreManager : uLink.MonoBehaviour
 	public void StartStore()
 	{
 		storeEnabled = true;
+		ItemTemplateInGame[] entries = GetComponentsInChildren<ItemTemplateInGame>(true);
+		for(int i = 0; i < entries.Length && i < inGameStoreItems.Count; i++)
+			if(string.IsNullOrEmpty(entries[i].sName)) entries[i].SetTemplate(inGameStoreItems[i]);
 	}
 	
 	public void OpenStore()

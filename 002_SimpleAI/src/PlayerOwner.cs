@@ -29,6 +29,8 @@ public class PlayerOwner : uLink.MonoBehaviour
 	{
 		allPlayers = true;
 		Debug.Log(_attributes.userName + ": all players are in, the match starts");
+		if (MultiPlayerStoreManager.instance != null)
+			MultiPlayerStoreManager.instance.StartStore();
 	}
 	
 	/// <summary>

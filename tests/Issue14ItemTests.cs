@@ -136,10 +136,12 @@ public class Issue14ItemTests : World
 	}
 
 	[Fact]
-	public void ItemBarKeepsCooldownsQuantityGoldGreysDeadTeamAndPassives()
+	public void ItemBarStartsWithTheMatchKeepsCooldownsQuantityGoldHealsAndGreysWhileTheTeamIsDead()
 	{
 		new GameObject().AddComponent<GameplaySettings>();
 		new GameObject().AddComponent<InputManager>();
+		foreach (string n in new[] { "HPBar", "XPBar" }) new GameObject(n).AddComponent<UIProgressBar>();
+		foreach (string n in new[] { "LevelLabel", "XPLabel", "HPLabel" }) new GameObject(n).AddComponent<GUIText>();
 		var stats = new GameObject().AddComponent<AIStats>();
 		stats.blueHeros = new[] { 0, 1 }.Select(i => Make("Hero", "BlueSide", go => {
 			var a = go.AddComponent<AttributesController>();
@@ -147,7 +149,7 @@ public class Issue14ItemTests : World
 			a.healthManager.barRenderer = new Renderer[0];
 			a.behavior = go.AddComponent<PlayMakerFSM>();
 			a.soundEffect = go.AddComponent<AudioSource>();
-			a.myStringLayer = "BlueSide"; a.characterType = AttributesController.CharacterType.Minion; a.hpMax = 10;
+			a.myStringLayer = "BlueSide"; go.tag = "Hero"; (a.heroStats = go.AddComponent<HeroStats>()).hpMax = 10; a.spawnPoint = go.transform; a.isPlayer = i == 0;
 			a.cooldownSkills = a.cooldownToCast = new float[0]; a.cooldownBar = new UIProgressBar[0]; a.heroRenderer = new List<Renderer>();
 			go.AddComponent<SkillController>().skills = new Skill[0];
 			a.normalAttack = a.cSpell = a.tSpell = go.AddComponent<Skill>();
@@ -156,10 +158,16 @@ public class Issue14ItemTests : World
 		var team = new GameObject().AddComponent<TeamManager>();
 		team.teamLayer = "BlueSide";
 		new GameObject().AddComponent<GameManager>().TEAMLIST = new[] { team.gameObject };
-		var item = new GameObject("Bomb");
-		item.transform.parent = hero.transform;
-		item.AddComponent<Skill>().gold = 10;
-		item.AddComponent<Item>().cooldown = 1;
+		var item = Make("Bomb", "Default", go => {
+			go.transform.parent = hero.transform;
+			var e = new GameObject("Effects");
+			e.transform.parent = go.transform;
+			var fx = e.AddComponent<NetSkillEffect>();
+			fx.affectHeroes = true;
+			fx.effectHealthValue = new[] { 5f };
+		}, typeof(Skill), typeof(Item), typeof(ItemHealth));
+		item.GetComponent<Skill>().gold = 10;
+		item.GetComponent<Item>().cooldown = 1;
 		var icon = new GameObject("ItemSlot0").AddComponent<MeshRenderer>().material;
 		new GameObject("ItemCooldownBar0").AddComponent<UIProgressBar>();
 		var bar = new GameObject().AddComponent<ItemManager>();
@@ -169,12 +177,9 @@ public class Issue14ItemTests : World
 		bar.grayIcons = new List<Rect> { new Rect(1, 0, 1, 1) };
 		bar.quantityBackground = bar.levelBackground = new List<Transform>();
 		Frames(1);
-		hero.isPlayer = true;
-		bar.StartMe();
-		bar.Initialize();
-		Frames(1);
-		Action use = () => bar.UseItem(0, hero.gameObject);
+		Action use = () => hero.mySkillManager.UseItem(0);
 
+		hero.hpCurrent = 4;
 		use();
 		Assert.Equal(2, bar.itemQuantity[0]);
 		hero.gold = 10;
@@ -183,6 +188,7 @@ public class Issue14ItemTests : World
 		Assert.Equal(1, bar.itemQuantity[0]);
 		Frames(1);
 		Assert.Equal(1, icon.mainTextureOffset.x);
+		Assert.Equal(9, hero.hpCurrent);
 		Frames(50);
 		Assert.Equal(0, icon.mainTextureOffset.x);
 		use();
@@ -192,13 +198,13 @@ public class Issue14ItemTests : World
 		Assert.Equal(1, icon.mainTextureOffset.x);
 
 		bar.itemQuantity[0] = 1;
-		hero.isPlayer = false;
-		foreach (var unit in stats.blueHeros) { unit.SetCurrentHealth(-99, true, true); bar.CheckDeadHeros(); }
-		hero.isPlayer = true;
+		foreach (var unit in stats.blueHeros) unit.SetCurrentHealth(-99, true, true);
 		Frames(1);
 		use();
 		Assert.Equal(1, bar.itemQuantity[0]);
 		Assert.Equal(1, icon.mainTextureOffset.x);
+		Frames(500);
+		Assert.Equal(0, icon.mainTextureOffset.x);
 	}
 
 	[Fact]

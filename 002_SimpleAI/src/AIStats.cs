@@ -22,6 +22,9 @@ public class AIStats : MonoBehaviour
 		InvokeRepeating("SubTimer", 1, 1);
 		foreach(TowerBehaviour tower in FindObjectsOfType<TowerBehaviour>()) tower.AwakeCharacter();
 		foreach(AISensor sensor in FindObjectsOfType<AISensor>()) sensor.AwakeCharacter();
+		if(!ItemManager.instance) return;
+		ItemManager.instance.StartMe();
+		ItemManager.instance.Initialize();
 	}
 	
 	void Start()

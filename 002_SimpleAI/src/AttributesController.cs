@@ -395,6 +395,7 @@ public class AttributesController : MonoBehaviour
 		float xp = 0, bonusGold = 0;
 		if(characterType == CharacterType.Hero){
 			aiStats.SetDeadHero(gameObject);
+			if(ItemManager.instance) ItemManager.instance.CheckDeadHeros();
 			xp = aiStats.xpPerHero; bonusGold = aiStats.goldPerHero;
 			respawnHero = Time.time + RESPAWN_TIME;
 		}else if(characterType == CharacterType.Minion){
@@ -447,6 +448,7 @@ public class AttributesController : MonoBehaviour
 	{
 		myTransform.position = spawnPoint.position;
 		AwakeCharacter();
+		if(ItemManager.instance) ItemManager.instance.CheckDeadHeros();
 		soundEffect.PlayOneShot(respawAudio);
 	}
 	

@@ -109,7 +109,7 @@ public class ItemAreaBuff : MonoBehaviour
 	
 	public void SkillPass1()
 	{
-		((NetSkill)skill).ApplyEffectBuff();
+		skill.ApplyEffectBuff();
 		Invoke(SKILL_PASS_2, timeToFinish);
 	}
 	
@@ -130,12 +130,12 @@ public class ItemAreaBuff : MonoBehaviour
 		if(lstTargets.Contains(targ)) return;
 		lstTargets.Add(targ);
 		if(!isUsed) return;
-		((NetSkill)skill).ApplyEffectBuffAgent(targ.gameObject);
+		skill.ApplyEffectBuffAgent(targ.gameObject);
 	}
 	
 	public void UnsetTarget(Transform targ)
 	{
-		if(lstTargets.Remove(targ) && isUsed) ((NetSkill)skill).RemoveBuff(targ.gameObject);
+		if(lstTargets.Remove(targ) && isUsed) skill.RemoveBuff(targ.gameObject);
 	}
 	
 	private void ResetScript()

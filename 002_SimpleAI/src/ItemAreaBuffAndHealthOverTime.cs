@@ -106,7 +106,7 @@ public class ItemAreaBuffAndHealthOverTime : MonoBehaviour
 	
 	public void SkillPass1()
 	{
-		((NetSkill)skill).ApplyEffectBuff();
+		skill.ApplyEffectBuff();
 		((NetSkill)skill).ApplyHealthOverTime();
 		Invoke(SKILL_PASS_2, timeToFinish);
 	}
@@ -135,7 +135,7 @@ public class ItemAreaBuffAndHealthOverTime : MonoBehaviour
 	
 	public void UnsetTarget(Transform targ)
 	{
-		if(lstTargets.Remove(targ) && isUsed) ((NetSkill)skill).RemoveBuff(targ.gameObject);
+		if(lstTargets.Remove(targ) && isUsed) skill.RemoveBuff(targ.gameObject);
 	}
 	
 	private void ResetScript()

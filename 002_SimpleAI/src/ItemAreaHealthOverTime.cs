@@ -129,7 +129,7 @@ public class ItemAreaHealthOverTime : MonoBehaviour
 	
 	public void UnsetTarget(Transform targ)
 	{
-		if(lstTargets.Remove(targ) && isUsed) ((NetSkill)skill).RemoveBuff(targ.gameObject);
+		if(lstTargets.Remove(targ) && isUsed) skill.RemoveBuff(targ.gameObject);
 	}
 	
 	private void ResetScript()

@@ -120,7 +120,7 @@ public class ItemBlackHole : MonoBehaviour
 		foreach(RaycastHit hit in Physics.SphereCastAll(myTransform.position, radius, Vector3.up, 0, collisionDetectionLayer)) SetTarget(hit.transform);
 		foreach(GameObject target in affectedTargets){
 			target.transform.position = Vector3.MoveTowards(target.transform.position, myTransform.position, moveAmount);
-			((NetSkill)skill).ApplyEffectCurrentAgent(target);
+			skill.ApplyEffectCurrentAgent(target);
 		}
 		if(++timesEffected >= timesToApplyEffect) SkillPass2();
 	}

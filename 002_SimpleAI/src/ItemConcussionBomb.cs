@@ -108,7 +108,7 @@ public class ItemConcussionBomb : MonoBehaviour
 			Vector3 away = hit.transform.position - myTransform.position;
 			away.y = 0;
 			hit.transform.position = myTransform.position + away.normalized * moveAmount;
-			((NetSkill)skill).ApplyEffectCurrentAgent(hit.transform.gameObject);
+			skill.ApplyEffectCurrentAgent(hit.transform.gameObject);
 		}
 		Invoke(SKILL_PASS_2, timeToFinish);
 	}

@@ -105,7 +105,7 @@ public class ItemConcussionBombHeroBuff : MonoBehaviour, IPassiveItem {
 			Vector3 away = hit.transform.position - myTransform.position;
 			away.y = 0;
 			hit.transform.position = myTransform.position + away.normalized * moveAmount;
-			((NetSkill)skill).ApplyEffectCurrentAgent(hit.transform.gameObject);
+			skill.ApplyEffectCurrentAgent(hit.transform.gameObject);
 		}
 		Invoke(SKILL_PASS_2, timeToFinish);
 	}
@@ -140,14 +140,14 @@ public class ItemConcussionBombHeroBuff : MonoBehaviour, IPassiveItem {
 	{
 		if(isPassiveActive[index]) return;
 		isPassiveActive[index] = true;
-		((NetSkill)skill).ApplyEffectBuff();
+		skill.ApplyEffectBuff();
 	}
 	
 	private void DeactivatePassive(int index)
 	{
 		if(!isPassiveActive[index]) return;
 		isPassiveActive[index] = false;
-		((NetSkill)skill).RemoveBuff(hero);
+		skill.RemoveBuff(hero);
 	}
 
 	#endregion

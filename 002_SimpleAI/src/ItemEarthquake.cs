@@ -125,7 +125,7 @@ public class ItemEarthquake : MonoBehaviour
 		// One pulse: the chosen enemy units and structures inside the area take the skill's effect.
 		int mask = (affectUnits ? 1 << enemyLayer : 0) | (affectStructures ? 1 << enemyStructures : 0);
 		foreach(RaycastHit hit in Physics.SphereCastAll(transform.position, GetComponent<SphereCollider>().radius, Vector3.up, 0, mask))
-			((NetSkill)skill).ApplyEffectCurrentAgent(hit.transform.gameObject);
+			skill.ApplyEffectCurrentAgent(hit.transform.gameObject);
 		if(shakeCamera) ShakePosition();
 		if(++effectedTimes >= effectTimes) SkillPass3();
 	}

@@ -104,7 +104,7 @@ public class ItemEntangle : MonoBehaviour
 		// The skill's effect roots the target; the vines grow on it for the effect's duration.
 		if(affectedTargets.Contains(targ.gameObject)) return;
 		affectedTargets.Add(targ.gameObject);
-		((NetSkill)skill).ApplyEffectBuffAgent(targ.gameObject);
+		skill.ApplyEffectBuffAgent(targ.gameObject);
 		Transform fx = (Transform)Instantiate(affectedGraphics, targ.position, targ.rotation);
 		fx.parent = targ;
 		affectedTrans.Add(fx);

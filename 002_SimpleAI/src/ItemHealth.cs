@@ -82,7 +82,7 @@ public class ItemHealth : MonoBehaviour
 	
 	public void SkillPass1()
 	{
-		((NetSkill)skill).ApplyEffectCurrent();
+		skill.ApplyEffectCurrent();
 		Invoke(SKILL_PASS_2, timeToFinish);
 	}
 	

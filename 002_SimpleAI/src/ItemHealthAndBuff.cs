@@ -85,8 +85,8 @@ public class ItemHealthAndBuff : MonoBehaviour
 
 	public void SkillPass1()
 	{
-		((NetSkill)skill).ApplyEffectCurrent();
-		((NetSkill)skill).ApplyEffectBuff();
+		skill.ApplyEffectCurrent();
+		skill.ApplyEffectBuff();
 		Invoke(SKILL_PASS_2, timeToFinish);
 	}
 	

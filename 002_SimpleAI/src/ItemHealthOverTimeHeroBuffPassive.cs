@@ -48,7 +48,7 @@ public class ItemHealthOverTimeHeroBuffPassive : MonoBehaviour, IPassiveItem {
 	{
 		if(!isPassiveActive[index]) return;
 		isPassiveActive[index] = false;
-		((NetSkill)skill).RemoveBuff(((NetSkill)skill).hero);
+		skill.RemoveBuff(((NetSkill)skill).hero);
 	}
 
 	public void ChangeItemState(int index, Item.Outtell state)

@@ -59,7 +59,7 @@ public class ItemHeroBuff : MonoBehaviour
 	
 	public void SkillPass1()
 	{
-		((NetSkill)skill).ApplyEffectBuff();
+		skill.ApplyEffectBuff();
 		Invoke(SKILL_PASS_2, timeToFinish);
 	}
 	

@@ -39,7 +39,7 @@ public class ItemHeroBuffPassive : MonoBehaviour, IPassiveItem {
 		if(isUsed[index]) return;
 		isUsed[index] = true;
 		skillIndex = index;
-		((NetSkill)skill).ApplyEffectBuff();
+		skill.ApplyEffectBuff();
 	}
 	
 	/// <summary>
@@ -49,7 +49,7 @@ public class ItemHeroBuffPassive : MonoBehaviour, IPassiveItem {
 	{
 		if(!isUsed[index]) return;
 		isUsed[index] = false;
-		((NetSkill)skill).RemoveBuff(((NetSkill)skill).hero);
+		skill.RemoveBuff(((NetSkill)skill).hero);
 	}
 
 	#endregion

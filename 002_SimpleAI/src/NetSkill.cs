@@ -313,25 +313,25 @@ public class NetSkill : Skill
 	
 	/* EFFECT CODE */
 	
-	public void ApplyEffectCurrent()
+	public override void ApplyEffectCurrent()
 	{
 		foreach(NetSkillEffect effect in effects)
 			effect.ApplyEffectCurrent();
 	}	
 	
-	public void ApplyEffectBuff()
+	public override void ApplyEffectBuff()
 	{
 		foreach(NetSkillEffect effect in effects)
 			effect.ApplyEffectBuff();
 	}
 	
-    public void ApplyEffectBuffAgent(GameObject go)
+    public override void ApplyEffectBuffAgent(GameObject go)
 	{
 		foreach(NetSkillEffect effect in effects)
 			effect.ApplyEffectBuffAgent(go);
 	}
 	
-	public void ApplyEffectCurrentAgent(GameObject go)
+	public override void ApplyEffectCurrentAgent(GameObject go)
 	{
 		foreach(NetSkillEffect effect in effects)
 			effect.ApplyEffectCurrentAgent(go);
@@ -361,7 +361,7 @@ public class NetSkill : Skill
 			effect.InEffectRange(go);
 	}
 	
-	public void RemoveBuff(GameObject go)
+	public override void RemoveBuff(GameObject go)
 	{
 		foreach(NetSkillEffect effect in effects)
 			effect.RemoveBuff(go);

@@ -45,27 +45,27 @@ public class Skill : MonoBehaviour
 
 	/* EFFECT CODE: the NetSkillEffect data applied to AttributesController */
 
-	public void ApplyEffectCurrent()
+	public virtual void ApplyEffectCurrent()
 	{
 		Apply(null, Current);
 	}
 
-	public void ApplyEffectBuff()
+	public virtual void ApplyEffectBuff()
 	{
 		Apply(null, Buff);
 	}
 
-	public void ApplyEffectCurrentAgent(GameObject go)
+	public virtual void ApplyEffectCurrentAgent(GameObject go)
 	{
 		Apply(go, Current);
 	}
 
-	public void ApplyEffectBuffAgent(GameObject go)
+	public virtual void ApplyEffectBuffAgent(GameObject go)
 	{
 		Apply(go, Buff);
 	}
 
-	public void RemoveBuff(GameObject go)
+	public virtual void RemoveBuff(GameObject go)
 	{
 		AttributesController agent = go.GetComponent<AttributesController>();
 		foreach(NetSkillEffect effect in effects)

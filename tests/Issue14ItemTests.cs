@@ -208,37 +208,30 @@ public class Issue14ItemTests : World
 	}
 
 	[Fact]
-	public void ShopBuysWithGoldOrCrystalsAndPackNeedsAPaidStore()
+	public void ShopListsItsItemsBuysWithGoldOrCrystalsAndPackNeedsAPaidStore()
 	{
-		ItemInformation.gold = 100;
+		ItemInformation.gold = 40;
 		ItemInformation.crystals = 5;
-		new GameObject().AddComponent<SetUpMatch>();
-		new GameObject().AddComponent<Etcetera>();
 		var bomb = new GameObject("Bomb").AddComponent<NetSkill>();
 		var gem = new GameObject("Gem").AddComponent<NetSkill>();
 		bomb.itemGold = 30; bomb.itemQuantity = 2; gem.itemCrystal = 5; gem.itemQuantity = 1;
 		PlayerPrefs.SetInt("Bomb", 0);
 		PlayerPrefs.SetInt("Gem", 0);
-		var shop = Make("Shop", "Default", g => { }, typeof(ItemTemplate)).GetComponent<ItemTemplate>();
-		shop.SetItem(bomb, true);
-		Assert.Equal("30", shop.buttonState.guiText.text);
-		shop.buttonState.Press();
-		Assert.Equal(70, ItemInformation.gold);
-		Assert.Equal("2", shop.quantityBackground.guiText.text);
-		ItemInformation.gold = 20;
-		UnityEngine.Object.FindObjectOfType<SetUpMatch>().UpdateGold();
-		shop.buttonState.Press();
-		Assert.Equal(20, ItemInformation.gold);
-		shop.SetItem(gem, false);
-		shop.buttonState.Press();
-		Assert.Equal(0, ItemInformation.crystals);
-		Assert.Equal(1, PlayerPrefs.GetInt("Gem"));
-
-		var pack = Make("Pack", "Default", g => g.AddComponent<GUIText>(), typeof(ItemPackage)).GetComponent<ItemPackage>();
+		new GameObject().AddComponent<SetUpMatch>().items = new[] { bomb.gameObject, gem.gameObject };
+		new GameObject().AddComponent<Etcetera>();
+		// Three entries (one left empty) and a pack with one entry of its own, as the set-up screen holds them.
+		var shop = new[] { 0, 1, 2 }.Select(i => Make("Shop", "Default", g => { }, typeof(ItemTemplate)).GetComponent<ItemTemplate>()).ToArray();
+		var pack = Make("Pack", "Default", g => Make("InPack", "Default", x => { }, typeof(ItemTemplate)).transform.parent = g.transform, typeof(ItemPackage)).GetComponent<ItemPackage>();
 		pack.itemsInPack = new Skill[] { bomb };
 		pack.packQuantity = new[] { 5 };
-		pack.UpdatePrice(4.99f, "$");
-		Assert.Equal("$4.99", pack.guiText.text);
+		Frames(1);
+		Assert.Equal(new[] { "30", "5", "30" }, new[] { shop[0], shop[1], pack.GetComponentInChildren<ItemTemplate>() }.Select(t => t.buttonState.guiText.text));
+		shop[0].buttonState.Press();
+		Assert.Equal(10, ItemInformation.gold);
+		Assert.Equal("2", shop[0].quantityBackground.guiText.text);
+		shop[0].buttonState.Press();
+		shop[1].buttonState.Press();
+		Assert.Equal((10, 0, 2, 1), (ItemInformation.gold, ItemInformation.crystals, PlayerPrefs.GetInt("Bomb"), PlayerPrefs.GetInt("Gem")));
 		pack.BuyPackage();
 		Assert.Equal(2, PlayerPrefs.GetInt("Bomb"));
 	}

@@ -26,6 +26,10 @@ public class ItemPackage : MonoBehaviour
 		for(int i = 0; i < itemsInPack.Length; i++){
 			itemInPackTemplates[i].SetItem(itemsInPack[i], false);
 		}
+		float price;
+		string currencySymbol;
+		if(((Etcetera)FindObjectOfType(typeof(Etcetera))).Price(packKind.ToString().ToLower() + "_pack", out price, out currencySymbol))
+			UpdatePrice(price, currencySymbol);
 	}
 	
 	//call this when your store data updates

@@ -40,6 +40,7 @@ public class ItemTemplate : MonoBehaviour {
 	//NOTE: this should show how many you have, not how many are available to purchase !!!
 	public void UpdateQuantity()
 	{
+		if(!attributes) return;
 		NetSkill item = (NetSkill)attributes;
 		quantityBackground.guiText.text = ItemInformation.Quantity(attributes).ToString();
 		buttonState.SetState(item.itemCrystal > 0 ? ItemInformation.crystals >= item.itemCrystal : ItemInformation.gold >= item.itemGold);

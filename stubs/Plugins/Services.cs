@@ -14,6 +14,14 @@ public class Etcetera : MonoBehaviour
 		Debug.Log(productID + " not purchased");
 	}
 
+	// Store: a product's live price and currency symbol; nothing is on sale here, so none is known.
+	public bool Price(string productID, out float price, out string currencySymbol)
+	{
+		price = 0;
+		currencySymbol = null;
+		return false;
+	}
+
 	public void RestorePurchases()
 	{
 		Debug.Log("Nothing restored");

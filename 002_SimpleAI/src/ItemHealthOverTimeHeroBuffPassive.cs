@@ -48,7 +48,7 @@ public class ItemHealthOverTimeHeroBuffPassive : MonoBehaviour, IPassiveItem {
 	{
 		if(!isPassiveActive[index]) return;
 		isPassiveActive[index] = false;
-		skill.RemoveBuff(((NetSkill)skill).hero);
+		((NetSkill)skill).RemoveBuff(((NetSkill)skill).hero);
 	}
 
 	public void ChangeItemState(int index, Item.Outtell state)

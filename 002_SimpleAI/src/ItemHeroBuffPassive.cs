@@ -49,7 +49,7 @@ public class ItemHeroBuffPassive : MonoBehaviour, IPassiveItem {
 	{
 		if(!isUsed[index]) return;
 		isUsed[index] = false;
-		skill.RemoveBuff(((NetSkill)skill).hero);
+		((NetSkill)skill).RemoveBuff(((NetSkill)skill).hero);
 	}
 
 	#endregion

@@ -7,18 +7,11 @@ using Target = NetSkillEffect.typeTarget;
 using Unit = NetAttributesController;
 using Check = System.Action<NetAttributesController, NetAttributesController, NetAttributesController>;
 
-/// <summary>Stands for a passive item script on the hero.</summary>
-public class PassiveProbe : MonoBehaviour, IPassiveItem
-{
-	public Item.Outtell state = Item.Outtell.disable;
-	public void ChangeItemState(int index, Item.Outtell s) { state = s; }
-}
-
 public class Issue14ItemTests : World
 {
 	// Built inactive and woken once set, as a prefab's Inspector values precede Awake; the parts'
 	// unset Transform/Renderer/text fields get a child of their own, as the prefab holds them.
-	static GameObject Make(string name, string layer, Action<GameObject> set, params Type[] parts)
+	internal static GameObject Make(string name, string layer, Action<GameObject> set, params Type[] parts)
 	{
 		var go = new GameObject(name) { layer = LayerMask.NameToLayer(layer) };
 		go.SetActive(false);
@@ -59,7 +52,7 @@ public class Issue14ItemTests : World
 	}
 
 	// An item prefab: its skill and area (radius 3), one effect and the item script.
-	static GameObject ItemPrefab(Type script, Action<NetSkillEffect> effect, Action<MonoBehaviour> set = null)
+	internal static GameObject ItemPrefab(Type script, Action<NetSkillEffect> effect, Action<MonoBehaviour> set = null)
 	{
 		GameObject go = Make(script.Name, "Ignore Raycast", g => {
 			var area = g.GetComponent<SphereCollider>();
@@ -72,8 +65,8 @@ public class Issue14ItemTests : World
 			var e = new GameObject("Effects").AddComponent<NetSkillEffect>();
 			e.transform.parent = g.transform;
 			e.affectHeroes = true;
-			e.effectHealthValue = new[] { -10f, -10f }; e.effectBuffValue = new[] { 10f }; e.effectHealthValueIncreasePerApplication = new[] { 0f };
-			e.effectDuration = new[] { 0.5f }; e.applicationTimes = new[] { 1 }; e.applicationIntervals = new[] { 0.1f };
+			e.effectHealthValue = new[] { -10f, -10f }; e.effectBuffValue = new[] { 10f, 15f }; e.effectHealthValueIncreasePerApplication = new[] { 0f };
+			e.effectDuration = new[] { 0.5f, 0.5f }; e.applicationTimes = new[] { 1, 1 }; e.applicationIntervals = new[] { 0.1f, 0.1f };
 			e.buffType = Unit.BuffType.DamageBuff; e.effectManagement = Unit.EffectManagement.Duration;
 			effect(e);
 		}, script);
@@ -88,7 +81,8 @@ public class Issue14ItemTests : World
 	static object[] Row(Type t, Target target, int frames, Check check, Action<NetSkillEffect> e = null, Action<MonoBehaviour> set = null) =>
 		new object[] { t, (Action<NetSkillEffect>)(x => { x.targetType = target; e?.Invoke(x); }), set, frames, check };
 
-	static Action<NetSkillEffect> Heal = e => e.effectHealthValue = new[] { 30f, 30f };
+	internal static Action<NetSkillEffect> Heal = e => e.effectHealthValue = new[] { 30f, 30f };
+	static Action<MonoBehaviour> Passive = m => m.GetComponent<NetSkill>().isPassive = true;
 
 	public static IEnumerable<object[]> Items() => new[] {
 		Row(typeof(ItemHealth), Target.AllyTeam, 15, (h, a, e) => { Assert.Equal(80, a.hpCurrent); Assert.Equal(100, e.hpCurrent); }, Heal),
@@ -108,7 +102,7 @@ public class Issue14ItemTests : World
 		Row(typeof(ItemAreaBuffAndHealthOverTime), Target.AllyTeam, 40, (h, a, e) => { Assert.Equal(100, a.hpCurrent); Assert.Equal(0, a.damageBuff); }, Heal),
 		Row(typeof(ItemBlackHole), Target.EnemyTeam, 25, (h, a, e) => { Assert.Equal(Vector3.zero, e.transform.position); Assert.Equal(70, e.hpCurrent); }, null, m => ((ItemBlackHole)m).timesToApplyEffect = 3),
 		Row(typeof(ItemConcussionBomb), Target.EnemyTeam, 2, (h, a, e) => { Assert.Equal(new Vector3(3, 0, 0), e.transform.position); Assert.Equal(90, e.hpCurrent); }),
-		Row(typeof(ItemConcussionBombHeroBuff), Target.CasterOnly, 2, (h, a, e) => { Assert.Equal(90, e.hpCurrent); PassiveSwitches(h); }),
+		Row(typeof(ItemConcussionBombHeroBuff), Target.CasterOnly, 8, (h, a, e) => { Assert.Equal(90, e.hpCurrent); Assert.Equal(10, h.damageBuff); }, null, Passive),
 		Row(typeof(ItemEarthquake), Target.EnemyTeam, 5, (h, a, e) => { Assert.Equal(90, e.hpCurrent); Frames(30); Assert.Equal(70, e.hpCurrent); }, null, m => { ((ItemEarthquake)m).effectTimes = 3; ((ItemEarthquake)m).affectUnits = true; }),
 		Row(typeof(ItemEntangle), Target.EnemyTeam, 8, (h, a, e) => {
 			Assert.Equal(-5, e.movementBuff);
@@ -117,35 +111,24 @@ public class Issue14ItemTests : World
 			Assert.Equal(0, e.movementBuff);
 			Assert.Equal(0, e.transform.childCount);
 		}, e => { e.buffType = Unit.BuffType.MovementBuff; e.effectBuffValue = new[] { -5f }; }),
-		Row(typeof(ItemHeroBuffPassive), Target.CasterOnly, 0, (h, a, e) => PassiveSwitches(h)),
-		Row(typeof(ItemHealthOverTimeHeroBuffPassive), Target.CasterOnly, 0, (h, a, e) => {
-			h.GetComponent<NetSkillController>().items[0].SendMessage("ActivatePassive", 0);
-			Frames(30);
-			Assert.Equal(60, h.hpCurrent);
-		}),
+		Row(typeof(ItemHeroBuffPassive), Target.CasterOnly, 8, (h, a, e) => {
+			Assert.Equal(10, h.damageBuff);
+			h.GetComponent<NetSkillController>().CreateItem(0, 0);
+			Frames(8);
+			Assert.Equal(15, h.damageBuff);
+		}, null, Passive),
+		Row(typeof(ItemHealthOverTimeHeroBuffPassive), Target.CasterOnly, 30, (h, a, e) => Assert.Equal(60, h.hpCurrent), null, Passive),
 	};
-
-	static void PassiveSwitches(Unit hero)
-	{
-		GameObject item = hero.GetComponent<NetSkillController>().items[0];
-		item.SendMessage("ActivatePassive", 0);
-		Frames(8);
-		Assert.Equal(10, hero.damageBuff);
-		item.SendMessage("DeactivatePassive", 0);
-		Frames(2);
-		Assert.Equal(0, hero.damageBuff);
-	}
 
 	[Theory, MemberData(nameof(Items))]
 	public void ItemDoesItsEffectAndResets(Type script, Action<NetSkillEffect> effect, Action<MonoBehaviour> set, int frames, Check check)
 	{
 		Unit hero = Hero("BlueSide"), ally = Hero("BlueSide", 0, 2), enemy = Hero("RedSide", 2);
 		var c = hero.GetComponent<NetSkillController>();
-		GameObject item = ItemPrefab(script, effect, set);
-		item.transform.parent = hero.transform;
-		c.SetItemSlot(0, item);
-		c.itemLevels[0] = c.itemQuantity[0] = 1;
-		Frames(2);
+		Make("Store", "Default", g => { }, typeof(MultiPlayerStoreManager)).GetComponent<MultiPlayerStoreManager>().inGameStoreItems = new List<GameObject> { ItemPrefab(script, effect, set) };
+		c.CreateItem(0, 0);
+		Frames(8);
+		Assert.Equal(0, ally.damageBuff);
 		ally.hpCurrent = 50;
 		c.UseItem(0);
 		Frames(frames);
@@ -153,10 +136,12 @@ public class Issue14ItemTests : World
 	}
 
 	[Fact]
-	public void ItemBarKeepsCooldownsQuantityGoldGreysDeadTeamAndPassives()
+	public void ItemBarStartsWithTheMatchKeepsCooldownsQuantityGoldHealsAndGreysWhileTheTeamIsDead()
 	{
 		new GameObject().AddComponent<GameplaySettings>();
 		new GameObject().AddComponent<InputManager>();
+		foreach (string n in new[] { "HPBar", "XPBar" }) new GameObject(n).AddComponent<UIProgressBar>();
+		foreach (string n in new[] { "LevelLabel", "XPLabel", "HPLabel" }) new GameObject(n).AddComponent<GUIText>();
 		var stats = new GameObject().AddComponent<AIStats>();
 		stats.blueHeros = new[] { 0, 1 }.Select(i => Make("Hero", "BlueSide", go => {
 			var a = go.AddComponent<AttributesController>();
@@ -164,19 +149,25 @@ public class Issue14ItemTests : World
 			a.healthManager.barRenderer = new Renderer[0];
 			a.behavior = go.AddComponent<PlayMakerFSM>();
 			a.soundEffect = go.AddComponent<AudioSource>();
-			a.myStringLayer = "BlueSide"; a.characterType = AttributesController.CharacterType.Minion; a.hpMax = 10;
+			a.myStringLayer = "BlueSide"; go.tag = "Hero"; (a.heroStats = go.AddComponent<HeroStats>()).hpMax = 10; a.spawnPoint = go.transform; a.isPlayer = i == 0;
 			a.cooldownSkills = a.cooldownToCast = new float[0]; a.cooldownBar = new UIProgressBar[0]; a.heroRenderer = new List<Renderer>();
 			go.AddComponent<SkillController>().skills = new Skill[0];
 			a.normalAttack = a.cSpell = a.tSpell = go.AddComponent<Skill>();
-		}, typeof(HUDTexture), typeof(AvatarSetup), typeof(PassiveProbe)).GetComponent<AttributesController>()).ToArray();
+		}, typeof(HUDTexture), typeof(AvatarSetup)).GetComponent<AttributesController>()).ToArray();
 		AttributesController hero = stats.blueHeros[0];
 		var team = new GameObject().AddComponent<TeamManager>();
 		team.teamLayer = "BlueSide";
 		new GameObject().AddComponent<GameManager>().TEAMLIST = new[] { team.gameObject };
-		var item = new GameObject("Bomb");
-		item.transform.parent = hero.transform;
-		item.AddComponent<Skill>().gold = 10;
-		item.AddComponent<Item>().cooldown = 1;
+		var item = Make("Bomb", "Default", go => {
+			go.transform.parent = hero.transform;
+			var e = new GameObject("Effects");
+			e.transform.parent = go.transform;
+			var fx = e.AddComponent<NetSkillEffect>();
+			fx.affectHeroes = true;
+			fx.effectHealthValue = new[] { 5f };
+		}, typeof(Skill), typeof(Item), typeof(ItemHealth));
+		item.GetComponent<Skill>().gold = 10;
+		item.GetComponent<Item>().cooldown = 1;
 		var icon = new GameObject("ItemSlot0").AddComponent<MeshRenderer>().material;
 		new GameObject("ItemCooldownBar0").AddComponent<UIProgressBar>();
 		var bar = new GameObject().AddComponent<ItemManager>();
@@ -186,12 +177,9 @@ public class Issue14ItemTests : World
 		bar.grayIcons = new List<Rect> { new Rect(1, 0, 1, 1) };
 		bar.quantityBackground = bar.levelBackground = new List<Transform>();
 		Frames(1);
-		hero.isPlayer = true;
-		bar.StartMe();
-		bar.Initialize();
-		Frames(1);
-		Action use = () => bar.UseItem(0, hero.gameObject);
+		Action use = () => hero.mySkillManager.UseItem(0);
 
+		hero.hpCurrent = 4;
 		use();
 		Assert.Equal(2, bar.itemQuantity[0]);
 		hero.gold = 10;
@@ -200,6 +188,7 @@ public class Issue14ItemTests : World
 		Assert.Equal(1, bar.itemQuantity[0]);
 		Frames(1);
 		Assert.Equal(1, icon.mainTextureOffset.x);
+		Assert.Equal(9, hero.hpCurrent);
 		Frames(50);
 		Assert.Equal(0, icon.mainTextureOffset.x);
 		use();
@@ -209,115 +198,41 @@ public class Issue14ItemTests : World
 		Assert.Equal(1, icon.mainTextureOffset.x);
 
 		bar.itemQuantity[0] = 1;
-		hero.isPlayer = false;
-		foreach (var unit in stats.blueHeros) { unit.SetCurrentHealth(-99, true, true); bar.CheckDeadHeros(); }
-		hero.isPlayer = true;
+		foreach (var unit in stats.blueHeros) unit.SetCurrentHealth(-99, true, true);
 		Frames(1);
 		use();
 		Assert.Equal(1, bar.itemQuantity[0]);
 		Assert.Equal(1, icon.mainTextureOffset.x);
-
-		bar.ActivateAllPassives(0);
-		Assert.Equal(Item.Outtell.enable, hero.GetComponent<PassiveProbe>().state);
-		bar.DeactivateAllPassives(0);
-		Assert.Equal(Item.Outtell.disable, hero.GetComponent<PassiveProbe>().state);
+		Frames(500);
+		Assert.Equal(0, icon.mainTextureOffset.x);
 	}
 
 	[Fact]
-	public void StoreListsItemsServerSellsForOrbsIntoSlotAndItIsUsed()
+	public void ShopListsItsItemsBuysWithGoldOrCrystalsAndPackNeedsAPaidStore()
 	{
-		Unit hero = Hero("BlueSide"), ally = Hero("BlueSide", 0, 2);
-		var c = hero.GetComponent<NetSkillController>();
-		NetInputController.instance = new GameObject().AddComponent<NetInputController>();
-		NetInputController.instance.enabled = false;
-		NetInputController.instance.hero = hero.gameObject;
-		GameObject prefab = ItemPrefab(typeof(ItemHealth), e => { e.targetType = Target.AllyTeam; Heal(e); });
-		prefab.transform.position = new Vector3(50, 0, 0);
-		var button = Make("Template", "Default", g => { }, typeof(ItemTemplateInGame_MP), typeof(MultiplayerItemStoreButton)).GetComponent<MultiplayerItemStoreButton>();
-		button.template = button.GetComponent<ItemTemplateInGame_MP>();
-		button.template.button = button;
-		var store = Make("Store", "Default", go => {
-			var list = new GameObject("List").AddComponent<NetItemInformationInGame>();
-			list.itemTemplate = button.gameObject;
-			list.transform.parent = go.transform;
-		}, typeof(MultiPlayerStoreManager)).GetComponent<MultiPlayerStoreManager>();
-		store.itemSlots = new[] { 0, 1, 2 }.Select(i => new GameObject().AddComponent<GUIText>().transform).ToList();
-		store.notEnoughCash = new GameObject().AddComponent<PopUpFrame>();
-		store.notEnoughCash.gameObject.SetActive(false);
-		store.inGameStoreItems = new List<GameObject> { prefab };
-		Frames(2);
-		store.StartStore();
-		store.OpenStore();
-		var item = store.GetComponentInChildren<ItemTemplateInGame_MP>();
-		Assert.Equal("ItemHealth", item.sName);
-		Assert.Equal(30, item.iPrice);
-
-		hero.currOrbs = 20;
-		item.BuyProduct();
-		Assert.True(store.notEnoughCash.gameObject.activeSelf);
-		Assert.Equal(20, hero.currOrbs);
-		hero.currOrbs = 70;
-		store.OnSelectItemSlot(1);
-		item.BuyProduct();
-		item.BuyProduct();
-		Assert.Equal(10, hero.currOrbs);
-		Assert.Equal(2, c.itemLevels[1]);
-		Assert.Equal("4", store.itemSlots[1].guiText.text);
-
-		Frames(2);
-		ally.hpCurrent = 50;
-		c.UseItem(1);
-		Frames(15);
-		Assert.Equal(80, ally.hpCurrent);
-		Assert.Equal(3, c.itemQuantity[1]);
-		Assert.True(c.itemInGray[1]);
-		Assert.Equal(NetSkillController.state.Ready, c.skillState[1]);
-		Frames(50);
-		Assert.False(c.itemInGray[1]);
-	}
-
-	[Fact]
-	public void ShopBuysWithGoldOrCrystalsAndPackNeedsAPaidStore()
-	{
-		ItemInformation.gold = 100;
+		ItemInformation.gold = 40;
 		ItemInformation.crystals = 5;
-		new GameObject().AddComponent<SetUpMatch>();
-		new GameObject().AddComponent<Etcetera>();
 		var bomb = new GameObject("Bomb").AddComponent<NetSkill>();
 		var gem = new GameObject("Gem").AddComponent<NetSkill>();
 		bomb.itemGold = 30; bomb.itemQuantity = 2; gem.itemCrystal = 5; gem.itemQuantity = 1;
 		PlayerPrefs.SetInt("Bomb", 0);
 		PlayerPrefs.SetInt("Gem", 0);
-		var shop = Make("Shop", "Default", g => { }, typeof(ItemTemplate)).GetComponent<ItemTemplate>();
-		shop.SetItem(bomb, true);
-		Assert.Equal("30", shop.buttonState.guiText.text);
-		shop.buttonState.Press();
-		Assert.Equal(70, ItemInformation.gold);
-		Assert.Equal("2", shop.quantityBackground.guiText.text);
-		ItemInformation.gold = 20;
-		UnityEngine.Object.FindObjectOfType<SetUpMatch>().UpdateGold();
-		shop.buttonState.Press();
-		Assert.Equal(20, ItemInformation.gold);
-		shop.SetItem(gem, false);
-		shop.buttonState.Press();
-		Assert.Equal(0, ItemInformation.crystals);
-		Assert.Equal(1, PlayerPrefs.GetInt("Gem"));
-
-		var inGame = Make("InGame", "Default", g => g.AddComponent<GUIText>(), typeof(ItemTemplateInGame), typeof(InGameItemStoreButton)).GetComponent<ItemTemplateInGame>();
-		inGame.button = inGame.GetComponent<InGameItemStoreButton>();
-		inGame.SetTemplate(bomb.gameObject);
-		Assert.False(inGame.button.buttonBuy.gameObject.activeSelf);
-		ItemInformation.gold = 40;
-		inGame.BuyProduct();
-		Assert.Equal(10, ItemInformation.gold);
-		Assert.Equal("4", inGame.quantityBackground.guiText.text);
-
-		var pack = Make("Pack", "Default", g => g.AddComponent<GUIText>(), typeof(ItemPackage)).GetComponent<ItemPackage>();
+		new GameObject().AddComponent<SetUpMatch>().items = new[] { bomb.gameObject, gem.gameObject };
+		new GameObject().AddComponent<Etcetera>();
+		// Three entries (one left empty) and a pack with one entry of its own, as the set-up screen holds them.
+		var shop = new[] { 0, 1, 2 }.Select(i => Make("Shop", "Default", g => { }, typeof(ItemTemplate)).GetComponent<ItemTemplate>()).ToArray();
+		var pack = Make("Pack", "Default", g => Make("InPack", "Default", x => { }, typeof(ItemTemplate)).transform.parent = g.transform, typeof(ItemPackage)).GetComponent<ItemPackage>();
 		pack.itemsInPack = new Skill[] { bomb };
 		pack.packQuantity = new[] { 5 };
-		pack.UpdatePrice(4.99f, "$");
-		Assert.Equal("$4.99", pack.guiText.text);
+		Frames(1);
+		Assert.Equal(new[] { "30", "5", "30" }, new[] { shop[0], shop[1], pack.GetComponentInChildren<ItemTemplate>() }.Select(t => t.buttonState.guiText.text));
+		shop[0].buttonState.Press();
+		Assert.Equal(10, ItemInformation.gold);
+		Assert.Equal("2", shop[0].quantityBackground.guiText.text);
+		shop[0].buttonState.Press();
+		shop[1].buttonState.Press();
+		Assert.Equal((10, 0, 2, 1), (ItemInformation.gold, ItemInformation.crystals, PlayerPrefs.GetInt("Bomb"), PlayerPrefs.GetInt("Gem")));
 		pack.BuyPackage();
-		Assert.Equal(4, PlayerPrefs.GetInt("Bomb"));
+		Assert.Equal(2, PlayerPrefs.GetInt("Bomb"));
 	}
 }

@@ -94,7 +94,7 @@ public class ItemAreaBuff : MonoBehaviour
 	public void ActivateSkill(int indexSkill)
 	{
 		skillIndex = indexSkill;
-		isUsed = true;
+		collider.enabled = isUsed = true;
 		FX1.gameObject.SetActive(true);
 		iTween.ValueTo(gameObject, iTween.Hash(FROM, Vector3.zero, TO, Vector3.one, TIME, areaFXScalingTime, EASE_TYPE, iTween.EaseType.easeOutQuad, ON_UPDATE, UPDATE_VALUE));
 		Invoke(SKILL_PASS_1, areaFXScalingTime);
@@ -109,7 +109,7 @@ public class ItemAreaBuff : MonoBehaviour
 	
 	public void SkillPass1()
 	{
-		((NetSkill)skill).ApplyEffectBuff();
+		skill.ApplyEffectBuff();
 		Invoke(SKILL_PASS_2, timeToFinish);
 	}
 	
@@ -130,18 +130,18 @@ public class ItemAreaBuff : MonoBehaviour
 		if(lstTargets.Contains(targ)) return;
 		lstTargets.Add(targ);
 		if(!isUsed) return;
-		((NetSkill)skill).ApplyEffectBuffAgent(targ.gameObject);
+		skill.ApplyEffectBuffAgent(targ.gameObject);
 	}
 	
 	public void UnsetTarget(Transform targ)
 	{
-		if(lstTargets.Remove(targ) && isUsed) ((NetSkill)skill).RemoveBuff(targ.gameObject);
+		if(lstTargets.Remove(targ) && isUsed) skill.RemoveBuff(targ.gameObject);
 	}
 	
 	private void ResetScript()
 	{
 		CancelInvoke();
-		isUsed = false;
+		collider.enabled = isUsed = false;
 		FX1.gameObject.SetActive(false);
 		areaFX.localScale = Vector3.zero;
 	}

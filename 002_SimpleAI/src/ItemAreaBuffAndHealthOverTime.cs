@@ -92,7 +92,7 @@ public class ItemAreaBuffAndHealthOverTime : MonoBehaviour
 	public void ActivateSkill(int indexSkill)
 	{
 		skillIndex = indexSkill;
-		isUsed = true;
+		collider.enabled = isUsed = true;
 		foreach(ParticleEmitter p in particles) p.emit = true;
 		iTween.ValueTo(gameObject, iTween.Hash(FROM, Vector3.zero, TO, Vector3.one, TIME, areaFXScalingTime, EASE_TYPE, iTween.EaseType.easeOutQuad, ON_UPDATE, UPDATE_VALUE));
 		Invoke(SKILL_PASS_1, areaFXScalingTime);
@@ -106,7 +106,7 @@ public class ItemAreaBuffAndHealthOverTime : MonoBehaviour
 	
 	public void SkillPass1()
 	{
-		((NetSkill)skill).ApplyEffectBuff();
+		skill.ApplyEffectBuff();
 		((NetSkill)skill).ApplyHealthOverTime();
 		Invoke(SKILL_PASS_2, timeToFinish);
 	}
@@ -135,13 +135,13 @@ public class ItemAreaBuffAndHealthOverTime : MonoBehaviour
 	
 	public void UnsetTarget(Transform targ)
 	{
-		if(lstTargets.Remove(targ) && isUsed) ((NetSkill)skill).RemoveBuff(targ.gameObject);
+		if(lstTargets.Remove(targ) && isUsed) skill.RemoveBuff(targ.gameObject);
 	}
 	
 	private void ResetScript()
 	{
 		CancelInvoke();
-		isUsed = false;
+		collider.enabled = isUsed = false;
 		foreach(ParticleEmitter p in particles) p.emit = false;
 		areaFX.localScale = Vector3.zero;
 	}

@@ -89,7 +89,7 @@ public class ItemAreaHealthOverTime : MonoBehaviour
 	public void ActivateSkill(int indexSkill)
 	{
 		skillIndex = indexSkill;
-		isUsed = true;
+		collider.enabled = isUsed = true;
 		FX1.gameObject.SetActive(true);
 		iTween.ValueTo(gameObject, iTween.Hash(FROM, Vector3.zero, TO, Vector3.one, TIME, areaFXScalingTime, EASE_TYPE, iTween.EaseType.easeOutQuad, ON_UPDATE, UPDATE_VALUE));
 		Invoke(SKILL_PASS_1, areaFXScalingTime);
@@ -129,13 +129,13 @@ public class ItemAreaHealthOverTime : MonoBehaviour
 	
 	public void UnsetTarget(Transform targ)
 	{
-		if(lstTargets.Remove(targ) && isUsed) ((NetSkill)skill).RemoveBuff(targ.gameObject);
+		if(lstTargets.Remove(targ) && isUsed) skill.RemoveBuff(targ.gameObject);
 	}
 	
 	private void ResetScript()
 	{
 		CancelInvoke();
-		isUsed = false;
+		collider.enabled = isUsed = false;
 		FX1.gameObject.SetActive(false);
 		areaFX.localScale = Vector3.zero;
 	}

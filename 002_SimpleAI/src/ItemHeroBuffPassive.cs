@@ -39,7 +39,7 @@ public class ItemHeroBuffPassive : MonoBehaviour, IPassiveItem {
 		if(isUsed[index]) return;
 		isUsed[index] = true;
 		skillIndex = index;
-		((NetSkill)skill).ApplyEffectBuff();
+		skill.ApplyEffectBuff();
 	}
 	
 	/// <summary>

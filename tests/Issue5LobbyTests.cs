@@ -138,17 +138,17 @@ public class Issue5LobbyTests : LobbyWorld
 	[Fact]
 	public void AFailedRequestRaisesItsExceptionHandlerAndCheckThrows()
 	{
-		var request = new Request(new GameObject("owner").AddComponent<Listener>());
+		var request = new Request<string>(new GameObject("owner").AddComponent<Listener>());
 		var raised = new List<string>();
 		request.OnException += (r, e) => raised.Add("exception " + e.Message);
 		request.OnSuccessful += r => raised.Add("successful");
-		request.OnDone += r => raised.Add("done");
-		request.userData = (Request.EnumeratorFactory<Request>)(r => Failing());
+		request.OnDone += r => raised.Add("done " + ((Request<string>)r).result);
+		request.userData = (Request.EnumeratorFactory<Request<string>>)(r => { r.SetResult("kept"); return Failing(); });
 		Request.RunRequest(request);
 		Assert.False(request.isDone);
 		Frames(2);
-		Assert.Equal(new[] { "exception failed", "done" }, raised);
-		Assert.True(request.isDone && !request.isSuccessful);
+		Assert.Equal(new[] { "exception failed", "done kept" }, raised);
+		Assert.True(request.isDone && !request.isSuccessful && request.exception.Message == "failed");
 		Assert.Throws<InvalidOperationException>(() => request.Check());
 	}
 }

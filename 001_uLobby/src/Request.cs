@@ -38,6 +38,7 @@ namespace uLobby
 		public event OnSuccessfulHandler OnSuccessful { add { successHandler += value; } remove { successHandler -= value; } }
 		public event OnExceptionHandler OnException { add { exceptionHandler += value; } remove { exceptionHandler -= value; } }
 
+		public Exception exception { get { return lastException; } }
 		public bool isDone { get { return doneFlag; } }
 		public bool isSuccessful { get { return doneFlag && lastException == null; } }
 
@@ -122,6 +123,8 @@ namespace uLobby
 		OnExceptionHandler exceptionCallback;
 
 		internal Request(MonoBehaviour owner) : base(owner) { }
+
+		public T result { get { return resultValue; } }
 
 		/// <summary>
 		/// This only stores the value. It does not mark the request done or call any handler.

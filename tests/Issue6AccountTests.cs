@@ -47,7 +47,7 @@ public class Issue6AccountTests : LobbyWorld
 		Lobby.ConnectAsClient("", port);
 		Assert.True(Until(() => Lobby.isClient));
 		AccountManager.RegisterAccount("bob", "pw");
-		Assert.True(Until(() => FriendListManager.isFriendListLoaded));
+		Assert.True(Until(() => FriendListManager.isFriendListLoaded && AccountManager.isLoggedIn));
 
 		var ann = new OtherPeer();
 		ann.Call("uLobby.Lobby", "ConnectAsClient", "", port);

@@ -2,7 +2,7 @@
 // GameObject ("A,B" puts A and B on one object); arguments that begin with "-" are left for the game.
 // What scenes and prefabs would hold: "--prefab Name=A,B" registers an inactive template with those
 // components for Resources.Load(Name) ("Name=A,B/Child=C" gives it a child with C; its copies are active); "--set
-// Type.field=value" sets a field as the Inspector would (on every such component made here or in
+// Type.field=value" sets a field, or a settable property such as tag, as the Inspector would (on every such component made here or in
 // their children, or a static field; an object- or component-typed field naming a child takes that child,
 // else a component-typed one that component of the prefab of that name, else of the same object) before the objects wake.
 using System;
@@ -49,13 +49,18 @@ static class Program
 		{
 			int dot = set.IndexOf('.'), eq = set.IndexOf('=');
 			Type t = Engine.FindType(set.Substring(0, dot));
-			FieldInfo f = t?.GetField(set.Substring(dot + 1, eq - dot - 1), BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
-			if (f == null) { Console.Error.WriteLine("No field " + set); return 1; }
+			string name = set.Substring(dot + 1, eq - dot - 1);
+			var flags = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+			FieldInfo f = t?.GetField(name, flags);
+			PropertyInfo property = f == null ? t?.GetProperty(name, flags) : null;
+			if (f == null && property == null) { Console.Error.WriteLine("No field " + set); return 1; }
+			Type type = f?.FieldType ?? property.PropertyType;
+			Action<object, object> assign = f != null ? f.SetValue : property.SetValue;
 			string text = set.Substring(eq + 1);
-			if (f.IsStatic) f.SetValue(null, Parse(text, f.FieldType));
+			if (f?.IsStatic == true) f.SetValue(null, Parse(text, type));
 			foreach (GameObject go in made.Concat(Resources.LoadAll("").OfType<GameObject>()))
 				foreach (Component c in go.GetComponentsInChildren(t, true))
-					f.SetValue(c, typeof(Component).IsAssignableFrom(f.FieldType) && !c.transform.Find(text) ? (Resources.Load(text) is GameObject p ? p.GetComponent(f.FieldType) : c.GetComponent(Engine.FindType(text))) : Parse(text, f.FieldType, c.transform));
+					assign(c, typeof(Component).IsAssignableFrom(type) && !c.transform.Find(text) ? (Resources.Load(text) is GameObject p ? p.GetComponent(type) : c.GetComponent(Engine.FindType(text))) : Parse(text, type, c.transform));
 		}
 		foreach (GameObject go in made) go.SetActive(true);
 		var clock = Stopwatch.StartNew();

@@ -6,16 +6,16 @@ using Xunit;
 /// <summary>A cast across processes: this process is the casting client, the server and the other client are spawned.</summary>
 public class Issue10NetworkCastTests : World
 {
-	// A hero with a skill ({1}: Flame of Hope, Sacrificial Dagger) as the prefab holds it; the host's prefabs carry no tag.
+	// A hero with a skill ({1}: Flame of Hope, Sacrificial Dagger) as the prefab holds it.
 	const string Hero = "uLinkNetworkView,NetAttributesController,NetSkillController,{0},NetFSMWrapper,NetSmoothRigidbody,HeroStats,NetHealthManager,Animation"
 		+ "/Skill=uLinkNetworkView,PlayMakerFSM,MeshRenderer,Animation,NetSkillPosition,NetSkillTargets,NetSkill,NetSkillWrapper,NetSkillEffect,{1}";
 	static readonly string[] Fields = { "Wrapper=NetFSMWrapper", "skillController=NetSkillController", "behavior=PlayMakerFSM", "heroStats=HeroStats", "NetHealthManager=NetHealthManager",
 		"cooldownSkills=0,0,0,0,0,0", "cooldownToCast=0,0,0,0,0,0", "cooldownBar=x,x,x,x,x,x", "cooldownItems=0,0,0", "cooldownToUseItem=0,0,0" };
-	static readonly string[] Sets = Fields.Select(f => "NetAttributesController." + f).Concat(new[] { "HeroStats.hpMax=100",
+	static readonly string[] Sets = Fields.Select(f => "NetAttributesController." + f).Concat(new[] { "HeroStats.hpMax=100", "HeroStats.tag=Hero",
 		"NetSkillController.skill=Skill", "NetSkillController.skillLevels=1,0,0,0,0,0", "PlayerCreator.Fsm=PlayMakerFSM", "PlayerOwner.Fsm=PlayMakerFSM",
 		"PlayerProxy.Fsm=PlayMakerFSM", "NetSkill.positionType=HeroLocal", "NetSkill.sName=Flame of Hope", "NetPhoenixFlameOfHope.explosion=Animation", "NetPhoenixFlameOfHope.effectTexture=a,b",
 		"NetPhoenixFlameOfHope.buffDuration=3", "NetPhoenixFlameOfHope.cooldown=5", "NetSkillEffect.targetType=AllyTeam",
-		"NetSkillEffect.affectHeroes=true", "NetSkillEffect.affectStructures=true", "NetSkillEffect.buffType=HealthBuff", "NetSkillEffect.effectManagement=Duration",
+		"NetSkillEffect.affectHeroes=true", "NetSkillEffect.buffType=HealthBuff", "NetSkillEffect.effectManagement=Duration",
 		"NetSkillEffect.effectBuffValue=10", "NetSkillEffect.effectDuration=3", "NetSkillEffect.applicationTimes=1", "NetSkillEffect.applicationIntervals=0" }).SelectMany(s => new[] { "--set", s }).ToArray();
 
 	string script = "NetPhoenixFlameOfHope";
@@ -26,7 +26,7 @@ public class Issue10NetworkCastTests : World
 	/// <summary>The same prefab built here, fields set as the Inspector would.</summary>
 	void Prefab(string name, string role)
 	{
-		var go = new GameObject(name);
+		var go = new GameObject(name) { tag = "Hero" };
 		go.SetActive(false);
 		foreach (string n in string.Format(Hero, role, script).Split('/')[0].Split(',')) go.AddComponent(Engine.FindType(n));
 		var skill = new GameObject("Skill");

@@ -86,8 +86,8 @@ public class Issue10SkillTests : World
 	{
 		NetSkillController c = Hero();
 		NetSkill s = AddSkill(c, 0, NetSkill.typePosition.Opponent);
-		// A tap selects by the collider's parent on the enemy's camera layer.
-		var enemy = new GameObject("Enemy") { layer = LayerMask.NameToLayer("MainCameraRed") };
+		// A tap selects by the collider's parent on the enemy's camera layer, past the enemy's own root collider.
+		var enemy = new GameObject("Enemy", typeof(SphereCollider)) { layer = LayerMask.NameToLayer("MainCameraRed") };
 		new GameObject("Body").AddComponent<SphereCollider>().transform.parent = enemy.transform;
 		enemy.transform.position = new Vector3(4, 0, 0);
 		c.StartMe();
@@ -222,6 +222,12 @@ public class Issue10SkillTests : World
 		c.StartMe();
 		input.UseSkill(0);
 		Assert.Equal(State.Anticipation, c.skillState[0]);
+		// A location skill targets the ally under the tap, past the ally's own root collider.
+		NA friend = Unit("MainCameraBlue", Vector3.zero);
+		new GameObject("Body").AddComponent<SphereCollider>().transform.parent = friend.transform;
+		friend.transform.position = new Vector3(2, 0, 0);
+		Tap(friend.transform.position);
+		Assert.Equal(State.Using, c.skillState[0]);
 
 		Input.touches = new[] { new Touch { position = new Vector2(400, 300) }, new Touch { position = new Vector2(500, 300) } };
 		Frames(1);

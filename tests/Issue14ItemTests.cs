@@ -205,6 +205,12 @@ public class Issue14ItemTests : World
 		Assert.Equal(1, icon.mainTextureOffset.x);
 		Frames(500);
 		Assert.Equal(0, icon.mainTextureOffset.x);
+		// A hero another peer owns can't use this player's items; the player's own hero still can.
+		stats.blueHeros[1].gameObject.AddComponent<uLinkNetworkView>();
+		bar.UseItem(0, stats.blueHeros[1].gameObject);
+		Assert.Equal(1, bar.itemQuantity[0]);
+		use();
+		Assert.Equal(0, bar.itemQuantity[0]);
 	}
 
 	[Fact]

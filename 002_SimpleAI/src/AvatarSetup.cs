@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// A hero's avatar: its team and whether this peer owns it through a uLink view (never in single player).
+/// A hero's avatar: its team and whether this peer owns it (through its uLink view; always in single player, where it has none).
 /// </summary>
 public class AvatarSetup : MonoBehaviour
 {
@@ -10,6 +10,6 @@ public class AvatarSetup : MonoBehaviour
 	public bool IsMine()
 	{
 		uLink.NetworkView view = GetComponent<uLink.NetworkView>();
-		return view != null && view.isMine;
+		return view == null || view.isMine;
 	}
 }

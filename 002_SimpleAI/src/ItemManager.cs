@@ -113,9 +113,9 @@ public partial class ItemManager : MonoBehaviour {
 	//CHAMA UM ITEM DE ACORDO COM O SEU INDEX
 	public void UseItem(int index, GameObject hero ){
 
-		// Runs only when the given hero is not locally owned, and only then are cooldown, gold and
+		// Runs only when the given hero is locally owned, and only then are cooldown, gold and
 		// conditions checked. A null hero skips the whole method.
-		if( hero != null && !hero.GetComponent <AvatarSetup>().IsMine() ){
+		if( hero != null && hero.GetComponent <AvatarSetup>().IsMine() ){
 
 			//DESCONSIDERO O VALOR DA SEGUNDA BARRA DE COOLDOWN, PARA O CASO DO ITEM N SER USAVEL NA PRIMEIRA BARRA
 			if( !itensEnabled || cooldownLst[index] > 0.0000f || isItemActive[index] ) return;

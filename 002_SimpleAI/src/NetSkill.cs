@@ -290,7 +290,7 @@ public class NetSkill : Skill
         {
             // Tests the parent's layer, not the hit collider's, so the hit collider must sit under
             // a parent on the team layer.
-            if (hit.transform.parent.gameObject.layer == LayerMask.NameToLayer("MainCameraBlue"))
+            if (hit.transform.parent != null && hit.transform.parent.gameObject.layer == LayerMask.NameToLayer("MainCameraBlue"))
             {
                 SetSkillTargetHelper(hit.transform.parent.gameObject);
                 // Stops at the first match, so only one target is set even when several units
@@ -380,7 +380,7 @@ public class NetSkill : Skill
         RaycastHit[] hits = Physics.SphereCastAll(pos, 0.25f, mainCamera.transform.forward, 100);
         foreach (RaycastHit hit in hits)
         {
-            if (hit.transform.parent.gameObject.layer == LayerMask.NameToLayer("MainCameraRed"))
+            if (hit.transform.parent != null && hit.transform.parent.gameObject.layer == LayerMask.NameToLayer("MainCameraRed"))
             {
                 SetSkillTargetHelperOpponent(hit.transform.parent.gameObject);
                 break;
